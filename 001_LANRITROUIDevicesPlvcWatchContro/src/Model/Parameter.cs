@@ -1,0 +1,77 @@
+using System;
+using System.Runtime.CompilerServices;
+
+using LANRITRO.Base;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel;
+
+namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
+{
+   //*********************************************************************/
+	/// <summary>
+	/// PLVC  Modell des Parameter.
+	/// </summary>
+	public class Parameter
+		: BaseModel
+
+	{
+		//******************************************************************/
+
+		#region Properties
+
+		public DateTime? DateTimeUpdated
+		{
+			// Null when no update time was supplied.
+			get { return dateTimeUpdated; }
+			set { dateTimeUpdated = value; }
+		}
+
+		public string Unit
+		{
+			get { return unit; }
+			set { unit = value; }
+		}
+
+		/// <summary>
+		/// Raw value as read; untyped, so consumers must cast it.
+		/// </summary>
+		public object Value
+		{
+			get { return value; }
+			set { this.value = value; }
+		}
+
+		/// <summary>
+		/// Value after conversion for display; set together with Value by the view model.
+		/// </summary>
+		public object ValueComputed
+		{
+			get { return valueComputed; }
+			set { valueComputed = value; }
+		}
+
+		/// <summary>
+		/// Timeout in milliseconds; null means none is configured.
+		/// </summary>
+		public int? TimeOutInMs
+		{
+			get { return timeOutInMs; }
+			set { timeOutInMs = value; }
+		}
+
+ 		#endregion
+
+		#region Fields
+
+		DateTime? dateTimeUpdated;
+
+		string unit;
+
+		object value;
+
+		object valueComputed;
+
+		int? timeOutInMs;
+
+		#endregion
+	}
+}

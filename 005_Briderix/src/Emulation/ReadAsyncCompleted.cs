@@ -1,0 +1,7 @@
+namespace Briderix.Emulation
+{
+    /// <summary>
+    /// ReadAsyncCompleted
+    /// </summary>
+    public delegate void ReadAsyncCompleted(TcpBase tcp, Data data, object state);
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.Globalization;
+using log4net;
+
+namespace LANRITRO.Configuration.LocalizedData
+{
+    /// <summary>
+    /// One named string with per-culture values keyed by exact culture name such as "de-DE".
+    /// </summary>
+    public class LocalizedString
+    {
+        private static readonly ILog log = LogManager.GetLogger(typeof(LocalizedString));
+        private readonly CultureInfo cultureIdDefault;
+
+        public string FriendlyName { get; private set; }
+
+        /// <summary>
+        /// Overwrites FriendlyName unconditionally, unlike the three-argument Set.
+        /// </summary>
+        public bool Set(string friendlyName)
+        {
+            bool success = true;
+            this.FriendlyName = friendlyName;
+            return success;
+        }
+
+        /// <summary>
+        /// The first non-null name sticks; later names are ignored. A repeated culture overwrites
+        /// its value.
+        /// </summary>
+        public bool Set(string friendlyName, string culture, string value)
+        {
+            bool success = true;
+            bool flag = this.FriendlyName == null;
+            if (flag)
+            {
+                this.FriendlyName = friendlyName;
+            }
+            this.dictCultureString[culture] = value;
+            return success;
+        }
+
+        /// <summary>
+        /// No fallback by language: "de-AT" does not match a "de-DE" entry and yields FriendlyName.
+        /// </summary>
+        public string Get(CultureInfo culture)
+        {
+            string friendlyName = this.FriendlyName;
+            bool flag = this.dictCultureString.ContainsKey(culture.Name);
+            string result;
+            if (flag)
+            {
+                friendlyName = this.dictCultureString[culture.Name];
+            }
+            result = friendlyName;
+            return result;
+        }
+
+        public override string ToString()
+        {
+            return this.Get(CultureInfo.CurrentCulture);
+        }
+
+        private readonly Dictionary<string, string> dictCultureString = new Dictionary<string, string>();
+    }
+}

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Linq;
+using System.Linq;
+using log4net;
+
+namespace LANRITRO.Configuration.LocalizedData
+{
+    /// <summary>
+    /// Global table of LocalizedString entries looked up by FriendlyName, where each name is
+    /// expected to be unique.
+    /// </summary>
+    public static class LocalizedStrings
+    {
+        private static readonly ILog log = LogManager.GetLogger(typeof(LocalizedStrings));
+
+        /// <summary>
+        /// Adds an empty entry only if the name is new; an existing single entry leaves the call
+        /// successful with no change.
+        /// </summary>
+        public static bool Set(string friendlyName)
+        {
+            bool success = true;
+            Predicate<LocalizedString> match = delegate (LocalizedString p)
+            {
+                // Throws NullReferenceException if any stored entry has a null FriendlyName.
+                return p.FriendlyName.Equals(friendlyName);
+            };
+            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            bool flag = list.Count > 1;
+            if (flag)
+            {
+                success = false;
+            }
+            else
+            {
+                bool flag2 = list.Count == 0 && success;
+                if (flag2)
+                {
+                    LocalizedString localizedStr = new LocalizedString();
+                    bool flag3 = localizedStr.Set(friendlyName);
+                    if (flag3)
+                    {
+                        LocalizedStrings.listLocalizedStrings.Add(localizedStr);
+                    }
+                    else
+                    {
+                        success = false;
+                    }
+                }
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// Creates the entry on first use, otherwise adds or overwrites the culture on the single
+        /// match. More than one match fails.
+        /// </summary>
+        public static bool Set(string friendlyName, string culture, string value)
+        {
+            bool success = true;
+            Predicate<LocalizedString> match = delegate (LocalizedString p)
+            {
+                return p.FriendlyName.Equals(friendlyName);
+            };
+            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            bool flag = list.Count == 0 && success;
+            if (flag)
+            {
+                LocalizedString localizedStr = new LocalizedString();
+                bool flag2 = localizedStr.Set(friendlyName, culture, value);
+                if (flag2)
+                {
+                    LocalizedStrings.listLocalizedStrings.Add(localizedStr);
+                }
+                else
+                {
+                    success = false;
+                }
+            }
+            else
+            {
+                bool flag3 = list.Count == 1 && success;
+                if (flag3)
+                {
+                    bool flag4 = list[0].Set(friendlyName, culture, value);
+                    if (flag4)
+                    {
+                        // list[0] came from the table, so this branch does not add it again.
+                        bool flag5 = !LocalizedStrings.listLocalizedStrings.Contains(list[0]);
+                        if (flag5)
+                        {
+                            LocalizedStrings.listLocalizedStrings.Add(list[0]);
+                        }
+                    }
+                    else
+                    {
+                        success = false;
+                    }
+                }
+                else
+                {
+                    success = false;
+                }
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// Falls back to the friendly name itself when the name is unknown or ambiguous.
+        /// </summary>
+        public static string Get(string friendlyName, CultureInfo culture)
+        {
+            string strValue = friendlyName;
+            Predicate<LocalizedString> match = delegate (LocalizedString p)
+            {
+                return p.FriendlyName.Equals(friendlyName);
+            };
+            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            bool flag = list.Count == 1;
+            if (flag)
+            {
+                strValue = list[0].Get(culture);
+            }
+            return strValue;
+        }
+
+        public static string Get(string friendlyName)
+        {
+            string strValue = friendlyName;
+            Predicate<LocalizedString> match = delegate (LocalizedString p)
+            {
+                return p.FriendlyName.Equals(friendlyName);
+            };
+            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            bool flag = list.Count == 1;
+            if (flag)
+            {
+                strValue = list[0].Get(CultureInfo.CurrentCulture);
+            }
+            return strValue;
+        }
+
+        /// <summary>
+        /// Replaces the table with only two placeholder names that have no culture values.
+        /// </summary>
+        public static bool Init()
+        {
+            bool success = false;
+            LocalizedStrings.listLocalizedStrings.Clear();
+            bool flag = LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings");
+            if (flag)
+            {
+                success = true;
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// content is not read; behaves exactly like Init().
+        /// </summary>
+        public static bool Init(string content)
+        {
+            bool success = false;
+            LocalizedStrings.listLocalizedStrings.Clear();
+            bool flag = LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings");
+            if (flag)
+            {
+                success = true;
+            }
+            return success;
+        }
+
+        /// <summary>
+        /// The first pass creates one entry per distinct name; the second fills culture values. num
+        /// counts both, so success needs as many distinct names as elements, e.g. 2 distinct names
+        /// from 2 elements give 4 ≠ 2.
+        /// </summary>
+        public static bool Init(XElement xElement)
+        {
+            bool success = false;
+            // Count before clearing, so success also requires the new table to exceed the old
+            // size.
+            int count = LocalizedStrings.listLocalizedStrings.Count;
+
+            if (xElement == null)
+            {
+                log.Error("Init failed xElement == null");
+                return success;
+            }
+
+            LocalizedStrings.listLocalizedStrings.Clear();
+            IEnumerable<XElement> source = xElement.Descendants("String");
+            Func<XElement, bool> predicate = delegate (XElement p)
+            {
+                return p.HasAttributes && p.Attribute("FriendlyName") != null;
+            };
+
+            int num = 0;
+            foreach (var xelement in source.Where(predicate))
+            {
+                Predicate<LocalizedString> match = delegate (LocalizedString p)
+                {
+                    return p.FriendlyName.Equals(xelement.Attribute("FriendlyName").Value);
+                };
+
+                LocalizedString localizedString = LocalizedStrings.listLocalizedStrings.Find(match);
+                bool flag = localizedString == null;
+                if (flag)
+                {
+                    localizedString = new LocalizedString();
+                    localizedString.Set(xelement.Attribute("FriendlyName").Value);
+                    LocalizedStrings.listLocalizedStrings.Add(localizedString);
+                    ++num;
+                }
+            }
+            
+            
+            foreach (var xelement in source.Where(predicate))
+            {
+                Predicate<LocalizedString> match = delegate (LocalizedString p)
+                {
+                    return p.FriendlyName.Equals(xelement.Attribute("FriendlyName").Value);
+                };
+
+                LocalizedString localizedString = LocalizedStrings.listLocalizedStrings.Find(match);
+                bool flag = localizedString != null;
+                if (flag)
+                {
+                    // Throws NullReferenceException if an element lacks the Culture attribute.
+                    localizedString.Set(xelement.Attribute("FriendlyName").Value, xelement.Attribute("Culture").Value, xelement.Value);
+                    ++num;
+                }
+            }
+            bool flag2 = num == source.Where(predicate).Count<XElement>() && count < LocalizedStrings.listLocalizedStrings.Count;
+            if (flag2)
+            {
+                success = true;
+            }
+            return success;
+        }
+
+        private static readonly List<LocalizedString> listLocalizedStrings = new List<LocalizedString>();
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using LANRITRO.IO.DataItems;
+using log4net;
+
+namespace LANRITRO.Devices.Plvc.Parameters
+{
+    /// <summary>
+    /// Debugger view reads the private list field by name.
+    /// </summary>
+    [DebuggerDisplay("Count = {list.Count}")]
+    public class DeviceCommands : ParameterBase
+    {
+        private readonly List<DeviceCommand> list;
+
+        public DeviceCommands()
+            : base()
+        { }
+
+        protected override bool IsValid(object o)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Builds a command from one key/value dictionary; a null result flows on to Add unchanged.
+        /// </summary>
+        protected override object GetInstance(Dictionary<string, object> dict)
+        {
+            DeviceCommand tmp = DeviceCommand.FromDictionary(dict);
+
+            return tmp;
+        }
+
+        protected override bool Add(object o)
+        {
+            // The as cast turns any non-DeviceCommand into null before the typed overload runs.
+            return Add(o as DeviceCommand);
+        }
+
+        protected override void Sort()
+        { }
+
+        public bool Add(DeviceCommand deviceCommand)
+        {
+            return true;
+        }
+
+        public bool Add(List<DeviceCommand> list)
+        {
+            return true;
+        }
+
+        public List<DeviceCommand> Get()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Looks up a single command by its identifier.
+        /// </summary>
+        public DeviceCommand Get(string identifier)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Named like the LINQ operators but defined on this collection, so calls on DeviceCommands
+        /// bind here, not to Enumerable.
+        /// </summary>
+        public DeviceCommand First(Func<DeviceCommand, bool> predicate)
+        {
+            return null;
+        }
+
+        public DeviceCommand FirstOrDefault(Func<DeviceCommand, bool> predicate)
+        {
+            return null;
+        }
+
+        public int Count(Func<DeviceCommand, bool> predicate)
+        {
+            return 0;
+        }
+
+        public IEnumerable<DeviceCommand> Where(Func<DeviceCommand, bool> predicate)
+        {
+            return null;
+        }
+    }
+}

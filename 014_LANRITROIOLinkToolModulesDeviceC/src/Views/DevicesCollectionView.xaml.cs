@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using LANRITRO.SoftwareDesign.Controls;
+
+namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.Views
+{
+    /// <summary>
+    /// Interaction logic for DevicesCollectionView.xaml
+    /// </summary>
+    public partial class DevicesCollectionView : UserControl
+    {
+        /// <summary>
+        /// Builds the toolbar region and side panel declared in the XAML; no view model is assigned
+        /// here.
+        /// </summary>
+        public DevicesCollectionView()
+        {
+            // Must run first so named elements like DeviceList exist before any use.
+            InitializeComponent();
+        }
+    }
+}

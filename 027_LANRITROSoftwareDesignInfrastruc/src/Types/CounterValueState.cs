@@ -1,0 +1,11 @@
+namespace LANRITRO.SoftwareDesign.Infrastructure.Types;
+
+/// <summary>
+/// Display state of a counter value.
+/// </summary>
+public enum CounterValueState
+{
+    Default,
+    TwoDigits,
+    Maximum
+}

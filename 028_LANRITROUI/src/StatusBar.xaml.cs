@@ -1,0 +1,41 @@
+namespace LANRITRO.UI {
+    using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Collections.Generic;
+    using LANRITRO.UI.Devices.Plvc.Base;
+    using LANRITRO.UI.Base;
+
+    public partial class StatusBar : System.Windows.Controls.Primitives.StatusBar {
+        public event EventHandler<RoutedEventArgs> TerminalButtonClicked;
+        
+        /// <summary>
+        /// Each key is a single bit (1, 2, 4, 8, 16), so a level combining bits, e.g. 0x03, has no
+        /// entry of its own.
+        /// </summary>
+        private readonly Dictionary<UInt64, string> accessLevelToRole = new Dictionary<UInt64, string>() {
+            { 0x01, "Operator" },
+            { 0x02, "Technician" },
+            { 0x04, "Commissioner" },
+            { 0x08, "Admin" },
+            { 0x10, "Customer" }
+        };
+
+        public StatusBar() {
+            InitializeComponent();
+        }
+
+        private void AccessLevel_AccessLevelChanged(object sender, EventArgs e) {
+        }
+
+        private void TerminalBtnClick(object sender, RoutedEventArgs e) {
+            // The sender is the status bar, not the inner button. The original routed args pass
+            // through unchanged.
+            TerminalButtonClicked?.Invoke(this, e);
+        }
+
+        private void StatusBar_Unloaded(object sender, RoutedEventArgs e) {
+        }
+    }
+}

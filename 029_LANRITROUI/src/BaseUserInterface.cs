@@ -1,0 +1,627 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using LANRITRO.Base;
+using LANRITRO.Base.Interfaces;
+using LANRITRO.Configuration;
+using LANRITRO.PlugIn.Base;
+using LANRITRO.UI.Interfaces;
+
+namespace LANRITRO.UI
+{
+    /// <summary>
+    /// BaseUserInterface, alle zusätzlichen UserInterfaces leiten sich aus dieser Klasse ab
+    /// </summary>
+    public class BaseUserInterface : BaseUserControl, IApplicationClosingEventPublisher, IEventPublisherNewStatusMessage,
+        IHasGetParameterForComparison, IIsActiveChangedEventPublisher,
+        IIsConnectedChangedEventPublisher, IInitializeable, IUpdateEventEventPublisher, IHasUserInterfaceType
+    {
+        /// <summary>
+        /// Cached type of this base class, stored once for all instances.
+        /// </summary>
+        private static readonly Type thisType = typeof(BaseUserInterface);
+
+        /// <summary>
+        /// UiManager
+        /// </summary>
+        public UiManager UiManager { get; set; }
+
+        bool isConnected;
+        /// <summary>
+        /// IsConnected
+        /// </summary>
+        public bool IsConnected
+        {
+            get { return isConnected; }
+            set
+            {
+                // Skips repeated writes of the same value, so IsConnectedChanged fires only on a
+                // real transition.
+                if (isConnected == value)
+                    return;
+
+                isConnected = value;
+                OnIsConnectedChanged();
+            }
+        }
+
+        DateTime isConnectedDateTimeUpdate;
+        /// <summary>
+        /// Default of 6000 ms, that is six seconds.
+        /// </summary>
+        int isConnectedTimeoutInMs = 6000;
+        /// <summary>
+        /// Timeout in msec, Default=6000msec
+        /// </summary>
+        public int IsConnectedTimeoutInMs
+        {
+            get { return isConnectedTimeoutInMs; }
+            set { isConnectedTimeoutInMs = value; }
+        }
+
+        bool isActive;
+        /// <summary>
+        /// IsActive
+        /// </summary>
+        public bool IsActive
+        {
+            get { return isActive; }
+            set
+            {
+                // The timestamp is refreshed before the equality check, so setting the same value
+                // again still counts as a fresh update; only a real change raises IsActiveChanged.
+                isActiveDateTimeUpdate = DateTime.Now;
+                if (isActive == value)
+                    return;
+
+                isActive = value;
+                OnIsActiveChanged();
+            }
+        }
+
+        DateTime isActiveDateTimeUpdate;
+        /// <summary>
+        /// Defaults to -1, while the connection timeout defaults to 6000 ms.
+        /// </summary>
+        int isActiveTimeoutInMs = -1;
+
+        /// <summary>
+        /// Timeout in msec, Default=-1
+        /// </summary>
+        public int IsActiveTimeoutInMs
+        {
+            get { return isActiveTimeoutInMs; }
+            set { isActiveTimeoutInMs = value; }
+        }
+
+
+        /// <summary>
+        /// Every command permission starts as false; only a subclass can grant it through the
+        /// protected setters.
+        /// </summary>
+        private bool canExecuteConnect = false;
+        public bool CanExecuteConnect
+        {
+            get { return canExecuteConnect; }
+            protected set { canExecuteConnect = value; }
+        }
+
+        private bool canExecuteDisconnect = false;
+        public bool CanExecuteDisconnect
+        {
+            get { return canExecuteDisconnect; }
+            protected set { canExecuteDisconnect = value; }
+        }
+
+        private bool canExecuteExport = false;
+        public bool CanExecuteExport
+        {
+            get { return canExecuteExport; }
+            protected set { canExecuteExport = value; }
+        }
+
+        private bool canExecuteReset = false;
+        public bool CanExecuteReset
+        {
+            get { return canExecuteReset; }
+            protected set { canExecuteReset = value; }
+        }
+
+        private bool canExecuteStart = false;
+        public bool CanExecuteStart
+        {
+            get { return canExecuteStart; }
+            protected set { canExecuteStart = value; }
+        }
+
+        private bool canExecuteStop = false;
+        public bool CanExecuteStop
+        {
+            get { return canExecuteStop; }
+            protected set { canExecuteStop = value; }
+        }
+
+        private string userInterfaceType;
+
+        public string UserInterfaceType
+        {
+            get { return userInterfaceType; }
+            protected set { userInterfaceType = value; }
+        }
+
+        /// <summary>
+        /// Starts at the Enabled flag of UserInterfaceAccessEnum, stored as ulong so it can hold a
+        /// bit set.
+        /// </summary>
+        private ulong uiaccessLevel = (ulong)UserInterfaceAccessEnum.Enabled;
+
+        public ulong  UiAccessLevel
+        {
+            get { return uiaccessLevel; }
+            set
+            {
+                // Equal values return early, so nothing is logged when the level does not change.
+                if (uiaccessLevel == value)
+                    return;
+
+                // Casting to long keeps the bits, so the hex text shows the full mask; for example
+                // ulong.MaxValue logs as ffffffffffffffff.
+                Log.Debug(Id + " UiAccessLevel from " + System.Convert.ToString((long)uiaccessLevel, 16) + " tp " +
+                          System.Convert.ToString((long)value, 16));
+
+                uiaccessLevel = value;
+
+
+            }
+        }
+
+        /// <summary>
+        /// Dict Command Action
+        /// </summary>
+        protected Dictionary<string, Action<EventArgs>> DictCommandAction;
+
+
+        /// <summary>
+        /// BaseUserInterface, Basis-UserInterface, alle anderen UserInterfaces leiten sich aus dieser Klasse ab
+        /// </summary>
+        public BaseUserInterface()
+        {
+        }
+
+        /// <summary>
+        /// Liefert einen Dictionary mit den Parametern und den verglichenen Werten zurück
+        /// </summary>
+        /// <returns></returns>
+        public virtual Dictionary<string, object> GetParameterForComparison()
+        {
+            // Callers must accept null, since the base interface reports no compared values.
+            return null;
+        }
+
+        #region IsConnectedChanged
+
+        /// <summary>
+        /// IsConnectedChanged
+        /// </summary>
+        public event EventHandler IsConnectedChanged;
+        /// <summary>
+        /// Semaphore(1, 1) lets one thread at a time handle this event. A kernel semaphore has no
+        /// owner, so another thread may release it.
+        /// </summary>
+        protected readonly Semaphore SemaphoreIsConnectedChanged = new Semaphore(1, 1);
+        /// <summary>
+        /// Holds the pending events for this kind; each event kind pairs its own queue with its own
+        /// semaphore.
+        /// </summary>
+        private readonly Queue<EventHandlerWrapper> queueIsConnectedChanged = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandler_IsConnectedChanged, IsConnectedChanged EventHandler, wird im UiManager aufgerufen
+        /// </summary>
+        private void EventHandler_IsConnectedChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnIsConnectedChanged
+        /// </summary>
+        protected void OnIsConnectedChanged()
+        {
+        }
+
+        /// <summary>
+        /// ProcessIsConnectedChanged, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessIsConnectedChanged(bool isconnected)
+        {
+        }
+
+        #endregion
+
+        #region IsActiveChanged
+
+        /// <summary>
+        /// IsActiveChanged
+        /// </summary>
+        public event EventHandler IsActiveChanged;
+        /// <summary>
+        /// Uses its own one-slot semaphore, so activity changes never wait on connection changes.
+        /// </summary>
+        protected readonly Semaphore SemaphoreIsActiveChanged = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueIsActiveChanged = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandler_IsActiveChanged, IsActiveChanged event handler, wird im UiManager aufgerufen
+        /// </summary>
+        private void EventHandler_IsActiveChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnIsActiveChanged
+        /// </summary>
+        protected void OnIsActiveChanged()
+        {
+        }
+
+        /// <summary>
+        /// ProcessIsActiveChanged, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessIsActiveChanged(bool isActive)
+        {
+        }
+
+        #endregion
+
+        #region ApplicationClosing
+
+        /// <summary>
+        /// ApplicationClosing
+        /// </summary>
+        public event EventHandler ApplicationClosing;
+        /// <summary>
+        /// Uses its own one-slot semaphore and queue for closing events, apart from the other event
+        /// kinds.
+        /// </summary>
+        protected readonly Semaphore SemaphoreApplicationClosing = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueApplicationClosing = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerApplicationClosing, ApplicationClosing Event handler, wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_ApplicationClosing(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnApplicationClosing
+        /// </summary>
+        protected void OnApplicationClosing()
+        {
+        }
+
+        /// <summary>
+        /// ProcessApplicationClosing, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessApplicationClosing()
+        {
+        }
+        /// <summary>
+        /// EventHandler_AccessLevelChanged, AccessLevelChanged Event handler
+        /// </summary>
+        private void EventHandler_AccessLevelChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// ProcessAccessLevelChanged, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessAccessLevelChanged(Dictionary<string, object> dict)
+        {
+        }
+
+        #endregion
+
+        #region MessageBox
+
+        /// <summary>
+        /// EventHandlerMessageBoxRequested, MessageBoxRequested Event handler, wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_MessageBoxRequested(object sender, EventArgs e)
+        {
+        }
+
+        protected readonly Semaphore SemaphoreMessageBoxRequested = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueMessageBoxRequested = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// OnMessageBoxRequested
+        /// </summary>
+        protected void OnMessageBoxRequested()
+        {
+        }
+
+        #endregion
+
+        #region SelectEvent
+
+        /// <summary>
+        /// Not readonly, unlike most of the other semaphores, so a subclass can replace it.
+        /// </summary>
+        protected Semaphore SemaphoreSelectEvent = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueSelectEvent = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerSelectEvent, SelectEvent EventHandler,wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_SelectEvent(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnSelectEvent
+        /// </summary>
+        protected void OnSelectEvent()
+        {
+        }
+
+        /// <summary>
+        /// ProcessSelectEvent, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessSelectEvent(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region UnSelectEvent
+
+        /// <summary>
+        /// Not readonly, so a subclass can replace it, as with the select semaphore.
+        /// </summary>
+        protected Semaphore SemaphoreUnSelectEvent = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueUnSelectEvent = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerUnSelectEvent, UnSelectEventEvent EventHandler,wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_UnSelectEvent(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnUnSelectEvent
+        /// </summary>
+        protected void OnUnSelectEvent()
+        {
+        }
+
+        /// <summary>
+        /// ProcessUnSelectEvent, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessUnSelectEvent(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region UpdateEvent
+
+        /// <summary>
+        /// UpdateEventEvent
+        /// </summary>
+        public event EventHandler UpdateEvent;
+        protected readonly Semaphore SemaphoreUpdateEvent = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueUpdateEvent = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerUpdateEvent, UpdateEventEvent EventHandler, wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandlerUpdateEvent(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnUpdateEvent
+        /// </summary>
+        protected void OnUpdateEvent()
+        {
+        }
+
+        /// <summary>
+        /// PublishUpdateEvent
+        /// </summary>
+        protected void PublishUpdateEvent(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region UserInterfaceCommand
+
+        protected readonly Semaphore SemaphoreCommandEvent = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueCommandEvent = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerCommandEvent, CommandEvent EventHandler, wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_CommandEvent(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnCommandEvent
+        /// </summary>
+        protected void OnCommandEvent()
+        {
+        }
+
+        /// <summary>
+        /// ProcessCommandEvent, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected void ProcessCommandEvent(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+
+        #region NewStatusMessage
+
+        /// <summary>
+        /// NewStatusMessage
+        /// </summary>
+        public event EventHandler NewStatusMessage;
+        protected readonly Semaphore SemaphoreNewStatusMessage = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueNewStatusMessage = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerNewStatusMessage, NewStatusMessage EventHandler, wird im UiManager aufgerufen
+        /// </summary>
+        protected void EventHandler_NewStatusMessage(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnNewStatusMessage
+        /// </summary>
+        protected void OnNewStatusMessage()
+        {
+        }
+
+        /// <summary>
+        /// PublishNewStatusMessage
+        /// </summary>
+        protected void PublishNewStatusMessage(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// PublishStatusMessageDebug
+        /// </summary>
+        protected void PublishStatusMessageDebug(string content, string id = null)
+        {
+        }
+
+        /// <summary>
+        /// PublishStatusMessageWarn
+        /// </summary>
+        protected void PublishStatusMessageWarn(string content, string id = null)
+        {
+        }
+
+        /// <summary>
+        /// PublishStatusMessageError
+        /// </summary>
+        protected void PublishStatusMessageError(string content, string id = null)
+        {
+        }
+
+        /// <summary>
+        /// PublishStatusMessage
+        /// </summary>
+        private void PublishStatusMessage(string id, string level, string content)
+        {
+        }
+
+        #endregion
+
+        #region UpdateConfiguration
+
+        protected readonly Semaphore SemaphoreUpdateConfiguration = new Semaphore(1, 1);
+        private readonly Queue<EventHandlerWrapper> queueUpdateConfiguration = new Queue<EventHandlerWrapper>();
+
+        /// <summary>
+        /// EventHandlerUpdateConfiguration, UpdateConfiguration EventHandler
+        /// </summary>
+        protected void EventHandler_UpdateConfiguration(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// OnUpdateConfiguration
+        /// </summary>
+        protected void OnUpdateConfiguration()
+        {
+        }
+
+        /// <summary>
+        /// ProcessUpdateConfiguration, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessUpdateConfiguration(object sender, EventArgs e)
+        {
+        }
+
+        #endregion
+
+        /// <summary>
+        /// InitDictCommandAction
+        /// </summary>
+        protected virtual void InitDictCommandAction()
+        {
+        }
+
+        /// <summary>
+        /// OnTimeout, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void OnTimeout()
+        {
+        }
+
+        /// <summary>
+        /// Open
+        /// </summary>
+        protected virtual void Open()
+        {
+        }
+
+        /// <summary>
+        /// Close
+        /// </summary>
+        protected virtual void Close()
+        {
+        }
+
+        /// <summary>
+        /// Init
+        /// </summary>
+        public virtual bool Init(object o)
+        {
+            // The base always reports a successful Init, whatever object is passed in.
+            return true;
+        }
+
+        /// <summary>
+        /// InitSettings
+        /// </summary>
+        protected virtual bool InitSettings()
+        {
+            // The base always reports success for InitSettings.
+            return true;
+        }
+
+        /// <summary>
+        /// Liefert einen Dictionary mit den Parametern und den Werten zurück
+        /// </summary>
+        /// <returns></returns>
+        public override Dictionary<string, object> GetParameter()
+        {
+            // Overrides the control version but still returns null, so callers must handle null
+            // here too.
+            return null;
+        }
+
+        /// <summary>
+        /// EventHandlerCultureChanged
+        /// </summary>
+        private void EventHandler_CultureChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// ProcessCultureChanged, wird bei diesem Event aufgerufen
+        /// </summary>
+        protected virtual void ProcessCultureChanged(System.Globalization.CultureInfo cultrureInfo)
+        {
+        }
+    }
+}

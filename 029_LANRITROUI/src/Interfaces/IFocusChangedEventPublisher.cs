@@ -1,0 +1,15 @@
+using System;
+
+namespace LANRITRO.UI.Interfaces
+{
+    public interface IFocusChangedEventPublisher
+    {
+
+        /// <summary>
+        /// A bare EventHandler: the new focus target is not part of the arguments.
+        /// </summary>
+        event EventHandler FocusChanged;
+    }
+
+
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Globalization;
+using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
+using System.Windows.Data;
+using LANRITRO.Base;
+
+namespace LANRITRO.UI.ValueConverter
+{
+    /// <summary>
+    /// Converter from a string to Visibility, keyed on whether the string is set. Both directions
+    /// currently return null for every input.
+    /// </summary>
+    public class StringNotNullVisibilityConverter : IValueConverter
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+    }
+}

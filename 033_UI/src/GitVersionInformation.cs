@@ -1,0 +1,51 @@
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+internal static class GitVersionInformation
+{
+    /// <summary>
+    /// Each version part is held as a string, so comparing versions here compares text rather than
+    /// numbers.
+    /// </summary>
+    public static string Major = "2";
+    public static string Minor = "8";
+    public static string Patch = "7";
+    public static string PreReleaseTag = "23";
+    public static string PreReleaseTagWithDash = "";
+    public static string PreReleaseLabel = "";
+    public static string PreReleaseLabelWithDash = "";
+    public static string PreReleaseNumber = "";
+    public static string WeightedPreReleaseNumber = "60000";
+    public static string BuildMetaData = "";
+    public static string BuildMetaDataPadded = "";
+    /// <summary>
+    /// The branch and commit here repeat BranchName and Sha; keep all three in step when the values
+    /// change.
+    /// </summary>
+    public static string FullBuildMetaData = "Branch.main.Sha.29635d5df5c5d2b229da8460a4b285fbd6eab656";
+    public static string MajorMinorPatch = "2.8.7";
+    public static string SemVer = "2.8.7";
+    public static string LegacySemVer = "2.8.7";
+    public static string LegacySemVerPadded = "2.8.7";
+    public static string AssemblySemVer = "2.8.7.0";
+    public static string AssemblySemFileVer = "2.8.7.0";
+    public static string FullSemVer = "2.8.7";
+    /// <summary>
+    /// The informational version is MajorMinorPatch, then "+", then FullBuildMetaData.
+    /// </summary>
+    public static string InformationalVersion = "2.8.7+Branch.main.Sha.29635d5df5c5d2b229da8460a4b285fbd6eab656";
+    public static string BranchName = "main";
+    public static string EscapedBranchName = "main";
+    public static string Sha = "29635d5df5c5d2b229da8460a4b285fbd6eab656";
+    public static string ShortSha = "29635d5";
+    public static string NuGetVersionV2 = "2.8.7";
+    public static string NuGetVersion = "2.8.7";
+    public static string NuGetPreReleaseTagV2 = "";
+    public static string NuGetPreReleaseTag = "";
+    public static string VersionSourceSha = "42fb515c8954bade766fe6ce1241b87e57596b60";
+    public static string CommitsSinceVersionSource = "23";
+    /// <summary>
+    /// This is CommitsSinceVersionSource padded to four digits, so "23" becomes "0023".
+    /// </summary>
+    public static string CommitsSinceVersionSourcePadded = "0023";
+    public static string UncommittedChanges = "0";
+    public static string CommitDate = "2023-10-12";
+}

@@ -1,0 +1,84 @@
+using log4net;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+#nullable disable
+namespace LANRITRO.UI.ProjectOverview.Connections;
+
+public partial class ConnectionBase : 
+  TreeViewItemBase,
+  IHasConnectionType,
+  IsProjectOverviewConnectionItem
+{
+  static ConnectionBase()
+  {
+    DictDeviceTypeTreeViewItemType = new Dictionary<string, Type>();
+  }
+
+  public string ConnectionType { get; set; }
+
+  public string DeviceType { get; set; }
+
+  public bool DeviceIsOkay { get; set; } = true;
+
+  /// <summary>
+  /// Each key registers only once. A duplicate key returns false and leaves the first type in
+  /// place.
+  /// </summary>
+  public static bool Init(string key, Type type)
+  {
+      if (DictDeviceTypeTreeViewItemType.ContainsKey(key))
+        return false;
+      DictDeviceTypeTreeViewItemType[key] = type;
+
+      logger.Debug((object) ("registered type: " + key + " [" + type.FullName + "]"));
+      return true;
+  }
+
+  protected override void PropertyChanged()
+  {
+      base.PropertyChanged();
+
+      SynchronizeParameterWithItem("DeviceType", TreeViewItemBase.ItemPropertyActionType.StringToParameter, "DeviceType");
+  }
+
+  protected virtual string GetHeader()
+  {
+    // With no "DeviceType" parameter the parentheses stay empty. For example, ConnectionType
+    // "Serial" gives "Serial ()".
+    return this.ConnectionType + " (" + (this.Parameter.ContainsKey("DeviceType") ? this.Parameter["DeviceType"].ToString() : "") + ")";
+  }
+
+  protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
+  {
+    base.ProcessUpdateConfiguration(sender, e);
+    // Rebuilt after the base update so the header shows the new configuration.
+    this.Header = this.GetHeader();
+  }
+
+  protected void AddType(
+    TreeViewItemBase parent,
+    string type,
+    Dictionary<string, object> dict,
+    Dictionary<string, Type> dictTypes)
+  {
+    // Unregistered types are skipped silently. A registered type needs a public parameterless
+    // constructor.
+    if (!dictTypes.ContainsKey(type))
+      return;
+    TreeViewItemBase instance = (TreeViewItemBase) Activator.CreateInstance(dictTypes[type]);
+    if (instance == null)
+      return;
+    instance.ParentItem = parent;
+    instance.Parameter = (Dictionary<string, object>) dict[type];
+    // The parent's first child must be a TreeViewItemBase, because matching parameters are added
+    // under it.
+    foreach (string str in ((IEnumerable<string>) instance.ParameterKeys).Where<string>((Func<string, bool>) (key => dict.ContainsKey(key))))
+      ((TreeViewItemBase) parent.Items[0]).Items.Add((object) new DeviceParameter()
+      {
+        ParentItem = (TreeViewItemBase) this,
+        Parameter = (Dictionary<string, object>) dict[str]
+      });
+  }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+
+#nullable disable
+namespace LANRITRO.UI.ProjectOverview.Connections;
+
+public partial class ConnectionPcanUsb : ConnectionBase
+{
+  /// <summary>
+  /// 255 means no channel is assigned, so the header leaves the channel out.
+  /// </summary>
+  public byte DeviceHandle { get; set; } = byte.MaxValue;
+
+  public string DeviceName { get; set; }
+
+  public string DeviceFirmwareVersion { get; set; }
+
+  public int? DeviceBaudRate { get; set; }
+
+  public string DeviceStatusText { get; set; }
+
+  public double PlvcScannerProgress { get; set; }
+
+  public object Busload { get; private set; }
+
+  public object BitsPerSecond { get; private set; }
+
+  public object BitsReceivedPerSecond { get; private set; }
+
+  public object BitsTransmittedPerSecond { get; private set; }
+
+  public object MessagesPerSecond { get; private set; }
+
+  public object MessagesReceivedPerSecond { get; private set; }
+
+  public object MessagesTransmittedPerSecond { get; private set; }
+
+  public object QueueFillRx { get; private set; }
+
+  public object QueueFillTx { get; private set; }
+
+  protected override string GetHeader()
+  {
+    string header = this.DeviceName ?? "PCAN";
+    if (this.DeviceBaudRate.HasValue)
+      header += $" {this.DeviceBaudRate / 1000}kbps";
+    if (this.DeviceFirmwareVersion != null)
+      header += $" [{this.DeviceFirmwareVersion}]";
+    if (this.DeviceHandle != (byte) 255)
+      header += $" (channel: 0x{this.DeviceHandle:X2})";
+    return header;
+  }
+
+  public ConnectionPcanUsb()
+  {
+      this.InitializeComponent();
+    if (base.Parameter.ContainsKey("DeviceHandle"))
+    {
+        byte deviceHandle;
+        // If parsing fails, deviceHandle is 0, so the channel shows as 0x00 instead of 255.
+        byte.TryParse(base.Parameter["DeviceHandle"].ToString(), out deviceHandle);
+        this.DeviceHandle = deviceHandle;
+    }
+    // This calls the base handler directly, so the override below does not run during
+    // construction.
+    base.EventHandler_ConnectionDeviceStatusChanged((object) null, EventArgs.Empty);
+  }
+
+    public override Dictionary<string, object> GetParameter()
+    {
+        Dictionary<string, object> parameter = base.GetParameter();
+        // Stored as a byte. The constructor reads it back through ToString and byte.TryParse.
+        parameter["DeviceHandle"] = (object)this.DeviceHandle;
+        return parameter;
+
+    }
+
+    protected override void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
+  {
+      base.EventHandler_ConnectionDeviceStatusChanged(sender, e);
+      this.EventHandler_DeviceStatusChanged(sender, e);
+  }
+
+  protected override void EventHandler_DeviceStatusChanged(object sender, EventArgs e)
+  {
+    base.EventHandler_DeviceStatusChanged(sender, e);
+  }
+}

@@ -1,0 +1,39 @@
+using LANRITRO.IO.Can;
+using LANRITRO.IO.Can.Peak.PcanUsb;
+using LANRITRO.Log;
+using LANRITRO.UI.ProjectOverview.TreeParentItems;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LANRITRO.UI.ProjectOverview.Connections
+{
+    public partial class ConnectionsNetwork : ConnectionBase
+    {
+        public ConnectionsNetwork()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The base handler runs first, so the newly added device is expected to be the last entry
+        /// in Devices.
+        /// </summary>
+        protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
+        {
+            base.EventHandler_NewDeviceAdded(sender, e);
+            var device = Devices.Last();
+
+            // The number of items for this device type decides the path: zero creates a new tree
+            // item, otherwise the device goes to an existing one.
+            int index = CanNetworkTreeViewItems.Count(p => p.DeviceType == device.GetType());
+            if (index == 0)
+            {
+                CanNetworkTreeViewItems.Add(new TreeViewItemCanNetwork(device) { DeviceType = device.GetType() });
+                return;
+            }
+            CanNetworkTreeViewItems[index - 1].AddDevice(device);
+        }
+    }
+}

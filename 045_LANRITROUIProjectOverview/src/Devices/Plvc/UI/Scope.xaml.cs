@@ -1,0 +1,249 @@
+using LANRITRO.UI.ProjectOverview.Devices;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Xml.Linq;
+using System.Collections.Generic;
+using LANRITRO.Base;
+using LANRITRO.Devices.Plvc;
+using LANRITRO.Devices.Plvc.HL;
+using LANRITRO.Devices.Plvc.SL;
+using LANRITRO.Base.Logging;
+using LANRITRO.Devices.Plvc.Logging;
+using System.Collections.Concurrent;
+using LANRITRO.ConfigurationData;
+using LANRITRO.UI.ProjectOverview.Devices.Profibus.UI;
+using LANRITRO.Devices.Plvc.Parameters;
+
+namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
+{
+  /// <summary>
+  /// Layout für Scope
+  /// </summary>
+  public partial class Scope : DeviceBase,
+    IHasUserInterfaceType
+  {
+    private readonly object lockObject = new object();
+
+    public Scope()
+    {
+      InitializeComponent();
+    }
+
+    /// <summary>
+    /// Always reports no interface type, and assignments are ignored.
+    /// </summary>
+    string IHasUserInterfaceType.UserInterfaceType
+    {
+      get { return null; }
+      set { }
+    }
+
+    public override bool Init(object o)
+    {
+      var result = base.Init(o);
+
+      return result;
+    }
+
+    protected override void OnBaseDeviceChangedHandler()
+    {
+      // Later IDs overwrite earlier ones in the dictionary, so a duplicate ID keeps its last
+      // value.
+      var a = this.items.GetConfigurationItems;
+      var list = a.ToList();
+      var dict = new Dictionary<string, object>();
+      list.ForEach(item => dict[item.ID] = item.Value);            
+
+      LanguageManager mng = LanguageManager.GetLanguageManager();
+      this.RefreshParameters();
+      // A missing key leaves the value null, and that part's display text is then null without any
+      // lookup.
+      dict.TryGetValue("base_device", out object o);
+      dict.TryGetValue("extension1", out object o1);
+      dict.TryGetValue("extension2", out object o2);
+      dict.TryGetValue("extension3", out object o3);
+      // FirstOrDefault takes the first matching item, which can differ from the last duplicate the
+      // dictionary keeps.
+      string basedevice = o == null
+          ? null
+          : (string)mng.CurrentItem.MessageItemParameter.GetValue(
+              list
+              .Where(p => p.ID == "base_device")
+              .FirstOrDefault()
+              .Value);
+
+      string extension1 = o1 == null
+        ? null
+        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
+            list
+            .Where(p => p.ID == "extension1")
+            .FirstOrDefault()
+            .Value);
+      string extension2 = o2 == null
+        ? null
+        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
+            list
+            .Where(p => p.ID == "extension2")
+            .FirstOrDefault()
+            .Value);
+      string extension3 = o3 == null
+        ? null
+        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
+            list
+            .Where(p => p.ID == "extension3")
+            .FirstOrDefault()
+            .Value);
+
+      // The result is discarded; the method only reports whether a non-blank base device is set.
+      bool b = ProcessDeviceParts(basedevice, extension1, extension2, extension3);
+    }
+
+    protected override void OnExtension1ChangedHandler()
+    {
+    }
+
+    protected override void OnExtension2ChangedHandler()
+    {
+    }
+
+    protected override void OnExtension3ChangedHandler()
+    {
+    }
+
+    protected override string GetHeader()
+    {
+      return "Scope";
+    }
+
+    private bool ProcessDeviceParts(
+      string basedevice,
+      string extension1,
+      string extension2,
+      string extension3)
+    {
+      // Null, empty or whitespace-only base device yields false; extensions are not checked.
+      if (basedevice == null || basedevice.Trim().Length == 0)
+        return false;
+
+      return true;
+    }
+
+    public override void OnSelectEvent(object sender, EventArgs e)
+    {
+
+    }
+
+    public override void OnUnSelectEvent(object sender, EventArgs e)
+    {
+
+    }
+
+    protected override void PropertyChanged()
+    {
+      RefreshParameters();
+      
+    }
+
+    private void ProcessDevice(
+      LANRITRO.Devices.Plvc.Parameters.Devices devices,
+      Scope container,
+      string deviceName,
+      EventHandler eventHandlerSelectEvent,
+      EventHandler eventHandlerUnSelectEvent)
+    {
+    }
+
+    protected override void ProcessUpdateEvent(
+      object sender,
+      EventArgs e)
+    {
+    }
+
+    public override XElement ToXElement(int index, XElement element)
+    {
+      // Only the expanded state is written, as lowercase "true" or "false"; index and element are
+      // ignored.
+      XElement xElement = new XElement("item");
+      xElement.SetAttributeValue("expanded", this.IsExpanded
+          .ToString().ToLower());
+
+      return xElement;
+    }
+
+    /// <summary>
+    /// Walks from the container at index up through its visual parents, numbering each Grid met as
+    /// a column.
+    /// </summary>
+    private void GetSelectedItems(
+      ItemsControl itemscontrol,
+      List<XElement> list,
+      ref int index)
+    {
+      int numb = 0;
+      var currentitemsource = itemscontrol.ItemContainerGenerator.ContainerFromIndex(index) as UIElement;
+      
+      for (var currentdepobj = currentitemsource;
+        currentdepobj != null;
+        currentdepobj = VisualTreeHelper.GetParent(currentdepobj) as UIElement)
+      {
+        var grid = currentdepobj as Grid;
+
+        if (grid != null)
+        {
+          // An index past the item count is reset to 0 and that Grid is skipped without advancing
+          // the column number.
+          if (index >= itemscontrol.Items.Count)
+          {
+            index = 0;
+            continue;
+          }
+
+          var item = grid.DataContext as ColumnModel;
+
+          if (item == null)
+            continue;
+
+          if (item.IsChecked ?? false)
+          {
+            var element =
+              new XElement(
+                "item",
+                new XAttribute(
+                  "column",
+                  numb.ToString()));
+
+            // Matches on the first attribute, which must be the column number; SingleOrDefault
+            // throws if two entries share a column.
+            var child = list.Where(p => p.FirstAttribute.Value == numb.ToString())
+              .SingleOrDefault();
+
+            if (child != null)
+            {
+              // An existing entry for this column is removed here, so a checked column already in
+              // the list is dropped rather than updated.
+              element = child;
+              list.Remove(element);
+            }
+
+            else
+              list.Add(element);
+
+            // index vom datagrid
+            element.SetAttributeValue("index", index++);
+          }
+
+          // Counts every Grid with a ColumnModel context, checked or not, so column numbers track
+          // position.
+          numb++;
+        }
+      }
+    }
+
+    private void RefreshParameters()
+    {
+    }
+  }
+}

@@ -1,0 +1,23 @@
+using LANRITRO.UI.ProjectOverview.Devices;
+
+namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
+{
+  /// <summary>
+  /// Layout für Watch
+  /// </summary>
+  public partial class Watch : DeviceBase
+  {
+    public Watch()
+    {
+      InitializeComponent();
+    }
+
+    /// <summary>
+    /// Header text for this panel; the XAML adds no content.
+    /// </summary>
+    protected override string GetHeader()
+    {
+      return "Watch";
+    }
+  }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.IO;
+using System.Xml.Linq;
+using System.Xml.Schema;
+using System.Xml.XPath;
+using Microsoft.Win32;
+using LANRITRO.Base;
+using LANRITRO.Base.Extentions.Linq;
+using LANRITRO.Base.Logging;
+using LANRITRO.UI.ProjectOverview;
+
+namespace LANRITRO.UI.ProjectOverview.Project
+{
+	/// <summary>
+	/// Interaction logic for TreeViewItemProject.xaml
+	/// </summary>
+	public class TreeViewItemProject : TreeViewItemBase
+	{
+		public string ProjectFormat
+		{
+			get;
+			set;
+		}
+
+		public string ProjectCreatedAt
+		{
+			get;
+			set;
+		}
+
+		public string ProjectCreatedBy
+		{
+			get;
+			set;
+		}
+
+		public string ProjectModifiedAt
+		{
+			get;
+			set;
+		}
+
+		public string ProjectModifiedBy
+		{
+			get;
+			set;
+		}
+
+		public string ProjectSoftwareVersion
+		{
+			get;
+			set;
+		}
+
+		public TreeViewItemProject()
+		{
+			InitializeComponent();
+		}
+
+		public override Dictionary<string, object> GetParameter()
+		{
+			return null;
+		}
+
+		public override XElement ToXElement()
+		{
+			return null;
+		}
+
+		protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
+		{
+		}
+
+		protected override void PropertyChanged()
+		{
+		}
+
+		protected override void ProcessCommandEvent(object sender, EventArgs e)
+		{
+			if (e is EventArgsCommand eventArgsCommand)
+			{
+				ushort commandId = eventArgsCommand.Command.CommandId;
+				if (commandId == Resource.Nx6w7)
+				{
+					ProcessCommandProjectsSave();
+				}
+			}
+		}
+
+		private void ProcessCommandProjectsSave()
+		{
+			if (OverviewWindow.IsOnline())
+			{
+				MessageBoxResult messageBoxResult = OverviewWindow.ShowMessageBox(Resource.ywW2D, Resource.F0Gdw, MessageBoxButton.YesNo);
+				MessageBoxResult messageBoxResult2 = messageBoxResult;
+				if (messageBoxResult2 == MessageBoxResult.No)
+				{
+					return;
+				}
+			}
+			string filename = GetFilename(Resource.vJhgx);
+			if (!string.IsNullOrEmpty(filename) && base.LanritroProject != null)
+			{
+				try
+				{
+					XElement xElement = base.LanritroProject.ToXElement();
+					if (xElement != null)
+					{
+						XDocument xDocument = new XDocument(new XDeclaration("1.0", "utf-8", null));
+						xDocument.Add(xElement);
+						xDocument.Save(filename);
+						base.ConfigurationChangeKeeper.isDirty = false;
+						OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
+					}
+				}
+				catch (Exception value)
+				{
+					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
+					Logger.LogTypeSource(Logger.Type.ERROR, base.TreeView.SubSystemName, base.TreeView.Context, ref value);
+				}
+			}
+		}
+
+		private static string GetFilename(string defaultextension)
+		{
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
+			saveFileDialog.DefaultExt = defaultextension;
+			saveFileDialog.Filter = "XML|*.xml.project;*.xml;*.project";
+			saveFileDialog.ValidateNames = true;
+			saveFileDialog.CreatePrompt = false;
+			saveFileDialog.OverwritePrompt = false;
+			saveFileDialog.FileName = OverviewWindow.Configuration.Filename;
+			saveFileDialog.InitialDirectory = ((!string.IsNullOrEmpty(saveFileDialog.FileName)) ? Path.GetDirectoryName(saveFileDialog.FileName) : Environment.CurrentDirectory);
+			SaveFileDialog saveFileDialog2 = saveFileDialog;
+			string result = null;
+			if (saveFileDialog2.ShowDialog() == true)
+			{
+				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
+				result = OverviewWindow.Configuration.Filename;
+				Logger.Log(Logger.Type.INFO, "root project \"" + result + "\" selected");
+			}
+			else
+			{
+				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
+				Logger.LogErrno(Logger.Type.WARN, "could not access root project \"" + saveFileDialog2.FileName + "\" !");
+			}
+			return result;
+		}
+
+		[GeneratedCode("PresentationBuildTasks", "6.0.2.0")]
+		[DebuggerNonUserCode]
+		public void InitializeComponent()
+		{
+			LoadXamlComponent();
+		}
+
+		private void LoadXamlComponent()
+		{
+			Application.LoadComponent(this, new Uri("/LANRITRO.UI.ProjectOverview.Projects;component/project/treeviewitemproject.xaml", UriKind.Relative));
+		}
+	}
+}

@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Xml.Linq;
+using System.Xml.Schema;
+using System.Xml.XPath;
+using Microsoft.Win32;
+using LANRITRO.Base;
+using LANRITRO.Base.Collections;
+using LANRITRO.Base.Extentions;
+using LANRITRO.Base.Logging;
+using LANRITRO.Configuration;
+using LANRITRO.Configuration.UI;
+using LANRITRO.Projects;
+using LANRITRO.Projects.Functions;
+using LANRITRO.UI.ProjectOverview;
+using LANRITRO.UI.ProjectOverview.Devices;
+
+namespace LANRITRO.UI.ProjectOverview.Project
+{
+	using Devices = LANRITRO.Projects.Devices;
+	using Project = LANRITRO.Projects.Project;
+
+	/// <summary>
+	/// Interaction logic for TreeViewItemProjects.xaml
+	/// </summary>
+	public class TreeViewItemProjects : TreeViewItemBase
+	{
+		private static Dictionary<string, Type> dictDeviceTypeTreeViewItemType = new Dictionary<string, Type>();
+
+		public string ProjectsFilename
+		{
+			get;
+			private set;
+		}
+
+		public TreeViewItemProjects()
+		{
+			InitializeComponent();
+		}
+
+		public static bool Init(string key, Type type)
+		{
+			return true;
+		}
+
+		public override Dictionary<string, object> GetParameter()
+		{
+			return null;
+		}
+
+		protected override void ProcessUpdateEvent(object sender, EventArgs e)
+		{
+			if (!(e is EventArgsUpdate eventArgsUpdate))
+			{
+				return;
+			}
+			object obj = eventArgsUpdate.Value;
+			if (obj == null)
+			{
+				obj = eventArgsUpdate.Item;
+			}
+			if (!(sender is string path) || !(path == Resource.BBBrp))
+			{
+				return;
+			}
+			Type type = obj.GetType();
+			if (!typeof(IList<Project>).IsAssignableFrom(type))
+			{
+				if (typeof(Devices).IsAssignableFrom(type))
+				{
+					ProcessUpdateEvent_Devices(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemProject).FullName) as TreeViewItemProject, obj as Devices);
+				}
+				else if (typeof(Device).IsAssignableFrom(type))
+				{
+					ProcessUpdateEvent_Device(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) as TreeViewItemDevices, obj as Device);
+				}
+			}
+			else if (OverviewWindow.Configuration.GetAdapterItem(GetType().FullName) is TreeViewItemProjects treeViewItemProjects)
+			{
+				ProcessUpdateEvent_Projects(treeViewItemProjects, obj as IList<Project>);
+				if (eventArgsUpdate.Queue == UpdateQueue.REVERSE)
+				{
+					MouseButtonEventArgs e2 = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
+					treeViewItemProjects.TreeView.DispatcherInvoke(DispatcherPriority.Send, delegate
+					{
+						Root_MouseDown(treeViewItemProjects, e2);
+					});
+				}
+			}
+		}
+
+		private void ProcessUpdateEvent_Projects(TreeViewItemProjects treeViewItemProjects, IList<Project> projects)
+		{
+			treeViewItemProjects.Root.Items.Clear();
+			if (projects == null)
+			{
+				return;
+			}
+			TreeView.DispatcherInvokeAsync(DispatcherPriority.Send, delegate
+			{
+				int num = 0;
+				while (num < projects.Count)
+				{
+					ProcessUpdateEvent_Project(treeViewItemProjects, projects[num]);
+					num++;
+				}
+			});
+		}
+
+		private void ProcessUpdateEvent_Project(TreeViewItemProjects treeViewItemProjects, Project project)
+		{
+			if (project != null)
+			{
+				TreeViewItemProject treeViewItemProject = new TreeViewItemProject();
+				treeViewItemProject.Init(base.SubSystemName, base.Context);
+				treeViewItemProject.Root.Header = project.Name;
+				treeViewItemProject.Root.Tag = project;
+				treeViewItemProject.ProjectFormat = project.Version.Format;
+				treeViewItemProject.ProjectCreatedAt = project.Created.Timestamp;
+				treeViewItemProject.ProjectCreatedBy = project.Created.User;
+				treeViewItemProject.ProjectModifiedAt = project.Modified.Timestamp;
+				treeViewItemProject.ProjectModifiedBy = project.Modified.User;
+				treeViewItemProject.ProjectSoftwareVersion = project.Version.SW;
+				treeViewItemProject.Root.Header = treeViewItemProject;
+				treeViewItemProjects.Root.Items.Add(treeViewItemProject.Root);
+				if (project.ProjectFilename.Equals(Resource.vyxat))
+				{
+					foreach (Project project2 in project.Projects)
+					{
+						ProcessUpdateEvent_Project(treeViewItemProjects, project2);
+					}
+					ProcessUpdateEvent_Devices(treeViewItemProject, project.Devices);
+				}
+			}
+		}
+
+		private void ProcessUpdateEvent_Devices(TreeViewItemProject treeViewItemProject, Devices devices)
+		{
+			if (devices != null && treeViewItemProject != null && treeViewItemProject.Root.Header is TreeViewItemProject treeViewItemProject2 && OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) is TreeViewItemDevices treeViewItemDevices)
+			{
+				treeViewItemProject2.Devices = devices;
+				foreach (Device item in devices.List)
+				{
+					ProcessUpdateEvent_Device(treeViewItemDevices, item);
+				}
+			}
+		}
+
+		private void ProcessUpdateEvent_Device(TreeViewItemDevices devices, Device device)
+		{
+			if (device != null)
+			{
+				string text = Resource.Ha45V + device.Revision + Resource.vJ9IK + device.Firmware + "]";
+				TreeViewItemDevice treeViewItemDevice = new TreeViewItemDevice();
+				treeViewItemDevice.Init(base.SubSystemName, base.Context);
+				treeViewItemDevice.Root.Header = device.Name + Resource.hz9LG + device.Bus + Resource.ufPue + device.Node + Resource.D34wQ + device.Product + text;
+				treeViewItemDevice.Root.Tag = device;
+				treeViewItemDevice.Root.Header = treeViewItemDevice;
+				treeViewItemDevice.Parameter.DevicesDevice = device;
+				devices.Root.Items.Add(treeViewItemDevice.Root);
+				treeViewItemDevice.Parameter.DevicesDevices = devices.DevicesDevices;
+			}
+		}
+
+		protected override void ProcessCommandEvent(object sender, EventArgs e)
+		{
+			if (e is EventArgsCommand eventArgsCommand)
+			{
+				ushort commandId = eventArgsCommand.Command.CommandId;
+				if (commandId == Resource.Nx6w7)
+				{
+					ProcessCommandProjectsSave();
+				}
+			}
+		}
+
+		private void ProcessCommandProjectsSave()
+		{
+			if (OverviewWindow.IsOnline())
+			{
+				MessageBoxResult messageBoxResult = OverviewWindow.ShowMessageBox(Resource.ywW2D, Resource.F0Gdw, MessageBoxButton.YesNo);
+				MessageBoxResult messageBoxResult2 = messageBoxResult;
+				if (messageBoxResult2 == MessageBoxResult.No)
+				{
+					return;
+				}
+			}
+			string filename = GetFilename(Resource.vJhgx);
+			if (!string.IsNullOrEmpty(filename) && base.Root.Header is TreeViewItemProject treeViewItemProject && treeViewItemProject.LanritroProject != null)
+			{
+				try
+				{
+					XElement xElement = treeViewItemProject.LanritroProject.ToXElement();
+					if (xElement != null)
+					{
+						XDocument xDocument = new XDocument(new XDeclaration("1.0", "utf-8", null));
+						xDocument.Add(xElement);
+						xDocument.Save(filename);
+						treeViewItemProject.ConfigurationChangeKeeper.isDirty = false;
+						OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
+					}
+				}
+				catch (Exception value)
+				{
+					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
+					Logger.LogTypeSource(Logger.Type.ERROR, base.TreeView.SubSystemName, base.TreeView.Context, ref value);
+				}
+			}
+		}
+
+		protected override void ProcessCultureChanged(CultureInfo cultureInfo)
+		{
+		}
+
+		private static string GetFilename(string defaultextension)
+		{
+			SaveFileDialog saveFileDialog = new SaveFileDialog();
+			saveFileDialog.DefaultExt = defaultextension;
+			saveFileDialog.Filter = "XML|*.xml.project;*.xml;*.project";
+			saveFileDialog.ValidateNames = true;
+			saveFileDialog.CreatePrompt = false;
+			saveFileDialog.OverwritePrompt = false;
+			saveFileDialog.FileName = OverviewWindow.Configuration.Filename;
+			saveFileDialog.InitialDirectory = ((!string.IsNullOrEmpty(saveFileDialog.FileName)) ? Path.GetDirectoryName(saveFileDialog.FileName) : Environment.CurrentDirectory);
+			SaveFileDialog saveFileDialog2 = saveFileDialog;
+			string result = null;
+			if (saveFileDialog2.ShowDialog() == true)
+			{
+				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
+				result = OverviewWindow.Configuration.Filename;
+				Logger.Log(Logger.Type.INFO, "root project \"" + result + "\" selected");
+			}
+			else
+			{
+				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
+				Logger.LogErrno(Logger.Type.WARN, "could not access root project \"" + saveFileDialog2.FileName + "\" !");
+			}
+			return result;
+		}
+
+		public override XElement ToXElement()
+		{
+			return null;
+		}
+
+		private object GetHeader()
+		{
+			StackPanel stackPanel = new StackPanel();
+			stackPanel.Orientation = Orientation.Horizontal;
+			Image element = new Image
+			{
+				Source = new BitmapImage(new Uri(Resource.YGyVA, UriKind.Relative)),
+				Height = 11.0,
+				Margin = new Thickness(0.0, 0.0, 0.0, 0.0),
+				Stretch = Stretch.Fill,
+				StretchDirection = StretchDirection.UpOnly,
+				VerticalAlignment = VerticalAlignment.Center,
+				HorizontalAlignment = HorizontalAlignment.Left
+			};
+			stackPanel.Children.Add(element);
+			return stackPanel;
+		}
+
+		[GeneratedCode("PresentationBuildTasks", "6.0.2.0")]
+		[DebuggerNonUserCode]
+		public void InitializeComponent()
+		{
+			Application.LoadComponent(this, new Uri("/LANRITRO.UI.ProjectOverview.Projects;component/project/treeviewitemprojects.xaml", UriKind.Relative));
+		}
+
+		private void Root_MouseDown(object sender, MouseButtonEventArgs e)
+		{
+		}
+	}
+}

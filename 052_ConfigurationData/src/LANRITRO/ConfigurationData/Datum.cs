@@ -1,0 +1,68 @@
+using LANRITRO.Base.Interfaces;
+using System;
+using System.Xml.Linq;
+using log4net;
+
+namespace LANRITRO.ConfigurationData
+{
+    [System.Diagnostics.DebuggerDisplay("{Id} - {Type} - {Value}")]
+    public partial class Datum : IToXElement
+    {
+
+        string type;
+        string id;
+        string value;
+
+        public string Type
+        {
+            get { return this.type; }
+            set { this.type = value; }
+        }
+
+
+        public string Id
+        {
+            get { return this.id; }
+            set { this.id = value; }
+        }
+
+        public string Value
+        {
+            get { return this.value; }
+            set { this.value = value; }
+        }
+
+        /// <summary>
+        /// Delegates with index 0; the index is accepted but never written into the element.
+        /// </summary>
+        public XElement ToXElement()
+        {
+            return ToXElement(0);
+        }
+
+        public XElement ToXElement(int index)
+        {
+            XElement element = new XElement("Datum");
+            return ToXElement(index, element);
+        }
+
+        /// <summary>
+        /// Fills the given element in place and returns it, so a caller may pass its own element.
+        /// SetAttributeValue with a null value removes that attribute instead of writing it.
+        /// </summary>
+        public XElement ToXElement(int index, XElement element)
+        {
+            element.SetAttributeValue("Type", this.Type);
+            element.SetAttributeValue("Id", this.Id);
+            element.SetAttributeValue("Value", this.Value);
+            return element;
+        }
+
+        public override string ToString()
+        {
+            return $"{Id} {Type} {Value}";
+        }
+
+    }
+
+}

@@ -1,0 +1,443 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using LANRITRO.Base;
+using LANRITRO.IO.Interfaces;
+using LANRITRO.IO.Serial;
+
+namespace LANRITRO.IO
+{
+    public class IoManager : BaseObjectImplementation, IDataInEventPublisher, IDataOutEventPublisher
+    {     
+        #region References
+
+        /// <summary>
+        /// Keeps the last reported status per device id and ages it out, so a device that stops
+        /// reporting reads as unknown rather than keeping a stale value.
+        /// </summary>
+        public class References
+        {
+            #region Element
+
+            public class Element
+            {
+                #region Variables/Properties
+
+                /// <summary>
+                /// Shared by every Element: a status older than this many milliseconds is treated
+                /// as expired. With 1000, a status set at t=0 is still valid at t=1000 ms and gone
+                /// at t=1001 ms.
+                /// </summary>
+                public static int TimeOut = 1000;
+
+                private readonly string deviceId;
+                private DateTime dateTime = DateTime.Now;
+                private int status = -1;
+
+                public string DeviceId
+                {
+                    get { return deviceId; }
+                }
+
+                public DateTime DateTime
+                {
+                    get { return dateTime; }
+                    private set { dateTime = value; }
+                }
+                public int Status
+                {
+                    get
+                    {
+                        // Returns -1 once expired, so callers can see an expired status even
+                        // before RemoveInvalid drops the element.
+                        return IsValid ? status : -1;
+                    }
+                    set
+                    {
+                        status = value;
+                        // Writing a status also refreshes its timestamp, so each Set restarts the
+                        // validity window.
+                        DateTime = DateTime.Now;
+                    }
+                }
+
+                public bool IsValid
+                {
+                    get
+                    {
+                        return ((DateTime.Now - DateTime).TotalMilliseconds <= TimeOut);
+                    }
+                }
+
+                #endregion
+
+                #region Constructor
+
+                public Element(string deviceId)
+                {
+                    this.deviceId = deviceId;
+                }
+
+                #endregion
+            }
+
+            #endregion
+
+            #region Variables/Properties
+
+            private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(References));
+            private readonly List<Element> list = new List<Element>();
+
+            #endregion
+
+            #region Methods
+
+            /// <summary>
+            /// Reuses the existing element for the id so there is at most one entry per device;
+            /// returns false only if an exception was logged.
+            /// </summary>
+            public bool Set(string deviceId, int status)
+            {
+                try
+                {
+                    var element = list.Find(p => p.DeviceId == deviceId);
+                    if (element == null)
+                    {
+                        element = new Element(deviceId);
+                        list.Add(element);
+                    }
+                    element.Status = status;
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Set", ex);
+                    return false;
+                }
+            }
+
+            /// <summary>
+            /// Expired entries are purged first, so a device whose status has expired yields null
+            /// instead of -1.
+            /// </summary>
+            public int? Get(string deviceId)
+            {
+                try
+                {
+                    RemoveInvalid();
+                    var element = list.Find(p => p.DeviceId == deviceId);
+                    return element?.Status;
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Get", ex);
+                    return null;
+                }
+            }
+
+            /// <summary>
+            /// Returns how many entries were removed; expired ones are purged before the count and
+            /// are not included in it.
+            /// </summary>
+            public int Remove(string deviceId)
+            {
+                try
+                {
+                    RemoveInvalid();
+                    return list.RemoveAll(p => p.DeviceId == deviceId);
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Remove", ex);
+                    return 0;
+                }
+            }
+
+            public void Clear()
+            {
+                try
+                {
+                    list.Clear();
+                }
+                catch (Exception ex)
+                {
+                    log.Error("Clear", ex);
+                }
+            }
+
+            public void RemoveInvalid()
+            {
+                try
+                {
+                    // The list is not locked here; IoManager.GetStatus locks on the References
+                    // instance, and other callers have to take the same lock to stay consistent.
+                    list.RemoveAll(p => p.IsValid == false);
+                }
+                catch (Exception ex)
+                {
+                    log.Error("RemoveInvalid", ex);
+                }
+            }
+
+            #endregion
+        }
+
+        #endregion
+
+        #region Manager Methods
+
+        private List<IIoManager> listManager;
+        private References references = new References();
+
+        /// <summary>
+        /// When the request cannot be queued, the callback still runs once with empty args, so the
+        /// caller is never left waiting.
+        /// </summary>
+        public void Get(string sender, IConfiguration configuration, EventHandler eventHandler)
+        {
+            if (!PutMessage(EventHandler_GetRequested, new object[] { sender, configuration, eventHandler }))
+                eventHandler?.Invoke(this, new EventArgs());
+        }
+
+        public void Start(string idsender, string deviceid)
+        {
+            // On a failed enqueue this passes a null handler, and CallEventHandler returns
+            // straight away when the handler is null.
+            if (!PutMessage(EventHandler_StartRequested, new object[] { idsender, deviceid }))
+                CallEventHandler(idsender, deviceid, null);
+        }
+
+
+        public void Stop(string idsender, string deviceid)
+        {
+            if (!PutMessage(EventHandler_StopRequested, new object[] { idsender, deviceid }))
+                CallEventHandler(idsender, deviceid, null);
+        }
+
+        public void UpdateConfiguration(string sender, string deviceid, IConfiguration configuration, EventHandler eventHandler)
+        {
+            // The enqueue result is ignored, so a rejected configuration update gives no callback.
+            PutMessage(EventHandler_UpdateConfiguration, new object[] { sender, deviceid, configuration, eventHandler });
+        }
+
+        public int? GetStatus(string deviceid)
+        {
+            // Locks the same References object that the status readers share, so a lookup does not
+            // run while the list is being changed under that lock.
+            lock (references)
+                return references.Get(deviceid);
+        }
+
+        #endregion
+
+        #region Thread Methods
+
+        protected override void Process()
+        {
+        }
+
+        private IIoManager GetManager(ICollection<IIoManager> managers, Type type)
+        {
+            // A null type matches the first manager of any kind; a null collection, before Started
+            // or after Stopped, gives null.
+            return managers?.FirstOrDefault(p => type == null || p.GetType() == type);
+        }
+
+        private string GetDeviceId(IConfiguration configuration)
+        {
+            // Managers are matched by their exact runtime type against the configuration's type,
+            // and the result is null when no manager of that type is present.
+            var manager = GetManager(listManager, configuration.GetType());
+            return manager?.Get(configuration);
+        }
+
+        protected override void Open()
+        {
+        }
+
+        protected override void Close()
+        {
+            references.Clear();
+        }
+
+        protected override void ProcessTimeout()
+        {
+            references.RemoveInvalid();
+        }
+
+        protected override void ProcessStatus(object sender, EventArgs e)
+        {
+            // Managers exist only between Started and Stopped; after Stopped, listManager is null
+            // and every lookup yields null.
+            if (status.Message == StatusBase.Started)
+            {
+                listManager = new List<IIoManager> { new DeviceManagerSerial() };
+                listManager.ForEach(p => p.Start());
+            }
+            else if (status.Message == StatusBase.Stopped)
+            {
+                listManager?.ForEach(p => p.Stop());
+                listManager = null;
+            }
+        }
+
+        private void CallEventHandler(string idsender, string deviceid, EventHandler eventHandler)
+        {
+            if (eventHandler == null)
+                return;
+            // The callback is raised only while the device has an unexpired status; if not, the
+            // caller hears nothing.
+            var status = GetStatus(deviceid);
+            if (status != null)
+            {
+                var args = new EventArgsDataInOut(null, status.Value);
+                eventHandler(idsender, args);
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        public event EventHandler DataCounterRxChanged;
+
+        /// <summary>
+        /// A queued wrapper takes precedence over the direct raise. WaitOne(0) takes the slot back
+        /// without blocking, keeping the semaphore count in step with the queue length.
+        /// </summary>
+        protected void EventHandler_DataCounterRxChanged(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw = null;
+            lock (queueDataCounterRxChanged)
+                if (queueDataCounterRxChanged.Count > 0)
+                {
+                    ehw = queueDataCounterRxChanged.Dequeue();
+                    semaphoreDataCounterRxChanged.WaitOne(0);
+                }
+
+            if (ehw != null)
+            {
+                ehw.Invoke();
+                return;
+            }
+            OnDataCounterRxChanged();
+        }
+
+        private void OnDataCounterRxChanged()
+        {
+            DataCounterRxChanged?.Invoke(this, new EventArgsDataInOut(this));
+        }
+
+
+        public event EventHandler DataCounterTxChanged;
+
+        protected void EventHandler_DataCounterTxChanged(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw = null;
+            lock (queueDataCounterTxChanged)
+                if (queueDataCounterTxChanged.Count > 0)
+                {
+                    ehw = queueDataCounterTxChanged.Dequeue();
+                    semaphoreDataCounterTxChanged.WaitOne(0);
+                }
+
+            if (ehw != null)
+            {
+                ehw.Invoke();
+                return;
+            }
+            OnDataCounterTxChanged();
+        }
+
+        private void OnDataCounterTxChanged()
+        {
+            DataCounterTxChanged?.Invoke(this, new EventArgsDataInOut(this));
+        }
+
+
+        /// <summary>
+        /// Each semaphore caps how many wrappers its queue may hold: 20 for most queues, 50 for Get
+        /// requests.
+        /// </summary>
+        private readonly Semaphore semaphoreDataCounterRxChanged = new Semaphore(20, 20);
+        private readonly Queue<EventHandlerWrapper> queueDataCounterRxChanged = new Queue<EventHandlerWrapper>();
+        private readonly Semaphore semaphoreDataCounterTxChanged = new Semaphore(20, 20);
+        private readonly Queue<EventHandlerWrapper> queueDataCounterTxChanged = new Queue<EventHandlerWrapper>();
+
+
+        protected readonly Semaphore SemaphoreGetRequested = new Semaphore(50, 50);
+        protected readonly Queue<EventHandlerWrapper> QueueGetRequested = new Queue<EventHandlerWrapper>();
+        protected virtual void EventHandler_GetRequested(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw;
+            lock (QueueGetRequested)
+            {
+                // Dequeue assumes exactly one wrapper was queued for each raise; an extra raise on
+                // an empty queue throws InvalidOperationException.
+                ehw = QueueGetRequested.Dequeue();
+                SemaphoreGetRequested.WaitOne(0);
+            }
+            ehw.Invoke();
+        }
+
+        protected virtual void OnGetRequested()
+        {
+        }
+
+        protected readonly Semaphore SemaphoreStartRequested = new Semaphore(20, 20);
+        protected readonly Queue<EventHandlerWrapper> QueueStartRequested = new Queue<EventHandlerWrapper>();
+        protected virtual void EventHandler_StartRequested(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw;
+            lock (QueueStartRequested)
+            {
+                ehw = QueueStartRequested.Dequeue();
+                SemaphoreStartRequested.WaitOne(0);
+            }
+            ehw.Invoke();
+        }
+
+        protected virtual void OnStartRequested()
+        {
+        }
+
+        protected readonly Semaphore SemaphoreStopRequested = new Semaphore(20, 20);
+        protected readonly Queue<EventHandlerWrapper> QueueStopRequested = new Queue<EventHandlerWrapper>();
+        protected virtual void EventHandler_StopRequested(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw;
+            lock (QueueStopRequested)
+            {
+                ehw = QueueStopRequested.Dequeue();
+                SemaphoreStopRequested.WaitOne(0);
+            }
+            ehw.Invoke();
+        }
+
+        protected virtual void OnStopRequested()
+        {
+        }
+
+
+        protected readonly Semaphore SemaphoreUpdateConfiguration = new Semaphore(20, 20);
+        protected readonly Queue<EventHandlerWrapper> QueueUpdateConfiguration = new Queue<EventHandlerWrapper>();
+        protected void EventHandler_UpdateConfiguration(object sender, EventArgs e)
+        {
+            EventHandlerWrapper ehw;
+            lock (QueueUpdateConfiguration)
+            {
+                ehw = QueueUpdateConfiguration.Dequeue();
+                SemaphoreUpdateConfiguration.WaitOne(0);
+            }
+            ehw.Invoke();
+        }
+
+        protected void OnUpdateConfiguration()
+        {
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using LANRITRO.Base;
+using log4net;
+
+namespace LANRITRO.IO.Protocols.AJ71
+{
+    public sealed class FrameReadPeriodicAnswer : IFrame
+    {
+        private static readonly ILog log = LogManager.GetLogger(typeof(FrameReadPeriodicAnswer));
+
+        /// <summary>
+        /// Values start at this offset; Get parses from byte 8.
+        /// </summary>
+        public static int FrameLengthMin = 8;
+
+        public static int SpeedByteIndex = 4;
+
+        private readonly List<short> data;
+
+        private List<byte> bytes;
+
+        public List<short> Data => data;
+
+        public List<byte> Bytes
+        {
+            get
+            {
+                return bytes;
+            }
+            internal set
+            {
+                bytes = value;
+            }
+        }
+
+        public byte Speed
+        {
+            get
+            {
+                checked
+                {
+                    return bytes[4];
+                }
+            }
+        }
+
+        /// <summary>
+        /// The speed argument is not stored, and Bytes stays null, so Speed throws for frames built
+        /// this way.
+        /// </summary>
+        private FrameReadPeriodicAnswer(byte speed, List<short> data)
+        {
+            this.data = data;
+        }
+
+        private FrameReadPeriodicAnswer(List<byte> bytes)
+        {
+            this.bytes = bytes;
+            data = new List<short>();
+        }
+
+        public static FrameReadPeriodicAnswer Get(List<byte> bytes)
+        {
+            FrameReadPeriodicAnswer frameReadPeriodicAnswer = new FrameReadPeriodicAnswer(bytes);
+            // Any non-hex group makes Value throw, unlike FrameAnswer which clears its data.
+            for (int i = 8; i + 4 <= bytes.Count; i += 4)
+            {
+                List<byte> bytes2 = frameReadPeriodicAnswer.bytes.GetRange(i, 4);
+                frameReadPeriodicAnswer.data.Add(FrameBase.ParseShort(bytes2[0], bytes2[1], bytes2[2], bytes2[3]).Value);
+            }
+            return frameReadPeriodicAnswer;
+        }
+
+        public static bool Check(List<byte> bytes)
+        {
+            return true;
+        }
+
+        public static FrameReadPeriodicAnswer Get(byte speed, List<short> data)
+        {
+            return new FrameReadPeriodicAnswer(speed, data);
+        }
+
+        public override string ToString()
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append("data: ");
+            checked
+            {
+                for (int i = 0; i < data.Count; i++)
+                {
+                    short item = data[i];
+                    stringBuilder.Append(item.ToHexString());
+                    if (i < data.Count - 1)
+                    {
+                        stringBuilder.Append(" ");
+                    }
+                }
+                return stringBuilder.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,284 @@
+using LANRITRO.Base;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using System.Text.RegularExpressions;
+using LANRITRO.IO.Interfaces;
+
+namespace LANRITRO.IO.Protocols.VT100
+{
+    /// <summary>
+    /// Tracks the current active level from terminal output; a lower nonzero level means higher
+    /// priority and blocks triggers of higher levels.
+    /// </summary>
+    public class Vt100TriggerMonitor : BaseObjectImplementation, IDataInEventPublisher
+    {
+        private Trigger trigger;
+
+        private List<Trigger> triggers;
+
+        private int timeoutInMsNoDataReceivedCausesScreenClear;
+
+        private DateTime dateTimeDataReceived;
+
+        private int lastLevel;
+
+        private readonly object locker = new object();
+
+        /// <summary>
+        /// Zero or negative disables both the receive timestamp and the simulated screen clear in
+        /// ProcessTimeout.
+        /// </summary>
+        public int TimeoutInMsNoDataReceivedCausesScreenClear
+        {
+            get
+            {
+                return timeoutInMsNoDataReceivedCausesScreenClear;
+            }
+            set
+            {
+                timeoutInMsNoDataReceivedCausesScreenClear = value;
+            }
+        }
+
+        public bool Init(XElement element)
+        {
+            TimeoutInMsNoDataReceivedCausesScreenClear = element.GetDefaultChildValue("TimeoutInMsNoDataReceivedCausesScreenClear", 0);
+            triggers = GetTriggers(element);
+            return true;
+        }
+
+        /// <summary>
+        /// Each non-comment child becomes a trigger only if an Id is found; children without one
+        /// are logged and skipped.
+        /// </summary>
+        private List<Trigger> GetTriggers(XElement element)
+        {
+            List<Trigger> list = new List<Trigger>();
+            foreach (XElement item in element.Elements())
+            {
+                if (!item.IsComment())
+                {
+                    string defaultAttributeValue = item.Elements().GetDefaultAttributeValue("Id", (string)item.Attribute("Id"));
+                    if (defaultAttributeValue != null)
+                    {
+                        Trigger trigger = new Trigger()
+                        {
+                            Level = item.Elements().GetDefaultAttributeValue("Level", 0),
+                            Location = item.Elements().GetDefaultAttributeValue("Location", 0),
+                            Text = item.Elements().GetDefaultAttributeValue("Text", (string)null),
+                            Id = defaultAttributeValue,
+                            DateTimeMin = item.Elements().GetDefaultAttributeValue("DateTimeMin", DateTime.MinValue),
+                            DateTimeMax = item.Elements().GetDefaultAttributeValue("DateTimeMax", DateTime.MinValue)
+                        };
+                        LogInfo($"Trigger {trigger} added");
+                        list.Add(trigger);
+                        continue;
+                    }
+                    LogWarn("Trigger Id not defined: " + item.ToString());
+                }
+            }
+            return list;
+        }
+
+        public void SetTrigger(string id, int location, string text, DateTime dateTimeMin, DateTime dateTimeMax)
+        {
+            // Counts how many items FirstOrDefault inspected, so after a hit it holds the
+            // zero-based index of the match.
+            int? index = -1;
+            Trigger trigger = triggers.FirstOrDefault(delegate (Trigger p)
+            {
+                index++;
+                return p.Id == id;
+            });
+            // Unknown ids are ignored with a warning; the trigger list is never extended here.
+            if (trigger == null)
+            {
+                LogWarn("Trigger with id " + id + " not found");
+                return;
+            }
+            lock (locker)
+            {
+                LogInfo($"Trigger at index {index}: {triggers[index.Value]}");
+                // The entry is replaced rather than mutated, keeping the configured Level while
+                // taking the new location, text and window.
+                triggers[index.Value] = new Trigger
+                {
+                    Id = id,
+                    Level = trigger.Level,
+                    Location = location,
+                    Text = text,
+                    DateTimeMin = dateTimeMin,
+                    DateTimeMax = dateTimeMax
+                };
+                LogInfo($"Trigger set to {triggers[index.Value]}");
+            }
+        }
+
+        protected override void ProcessDataOut(object sender, EventArgs e)
+        {
+            string text = ((IDataProvider)sender).Output.GetText();
+            // The timestamp is only refreshed when the timeout is enabled, so with a zero timeout
+            // it stays at its default.
+            if (TimeoutInMsNoDataReceivedCausesScreenClear > 0)
+            {
+                dateTimeDataReceived = DateTime.Now;
+            }
+            // A clear-screen escape sequence resets the level and ends processing of this chunk,
+            // so no trigger is evaluated against it.
+            if (new Regex("\u001b\\[2J").IsMatch(text))
+            {
+                LogInfo("Screen clear detected");
+                lastLevel = 0;
+                return;
+            }
+            foreach (Trigger trigger in triggers)
+            {
+                // This result is only logged; activation below is decided by re-matching each
+                // candidate trigger.
+                MatchCollection matchCollection = Regex.Matches(text, trigger.Text, RegexOptions.Multiline);
+                LogInfo($"Trigger matching at line {trigger.Location}: Found {matchCollection.Count} matches");
+                int timeoutInMsNoDataReceivedCausesScreenClear = TimeoutInMsNoDataReceivedCausesScreenClear;
+                DateTime now = DateTime.Now;
+                DateTime dateTime = dateTimeDataReceived;
+
+                double totalMilliseconds = timeoutInMsNoDataReceivedCausesScreenClear;
+                DateTime dateTime2 = now;
+                DateTime t = dateTime;
+
+                // When data has been silent longer than the timeout, a nonzero trigger with a
+                // lower level than the current one pulls the level down. With a zero timeout any
+                // positive gap counts as silent.
+                if (!(dateTime2.Subtract(t).TotalMilliseconds <= totalMilliseconds) && trigger.Level != 0 && trigger.Level < lastLevel)
+                {
+                    LogInfo($"Timeout, resetting level {lastLevel} to {trigger.Level}");
+                    lastLevel = trigger.Level;
+                }
+                // Skip this trigger if any trigger of strictly lower level, inside its time
+                // window, matches below its line threshold.
+                if (trigger.Level != 0 && (from p in triggers
+                                           where p.Level < trigger.Level
+                                           select p).Any(delegate (Trigger p)
+                                           {
+                                               bool flag2 = false;
+                                               LogInfo($"Checking trigger {p}, dateTimeMin = {p.DateTimeMin}, dateTimeMax = {p.DateTimeMax}");
+                                               if (p.DateTimeMin != DateTime.MinValue && DateTime.Now < p.DateTimeMin)
+                                               {
+                                                   LogInfo("Trigger not active because of invalid DateTimeMin");
+                                               }
+                                               else if (p.DateTimeMax != DateTime.MinValue && DateTime.Now > p.DateTimeMax)
+                                               {
+                                                   LogInfo("Trigger not active because of invalid DateTimeMax");
+                                               }
+                                               else
+                                               {
+                                                   MatchCollection matchCollection3 = Regex.Matches(text, p.Text, RegexOptions.Multiline);
+                                                   LogInfo($"Trigger matching at line {p.Location}: Found {matchCollection3.Count} matches");
+                                                   MatchCollection matchCollection4 = matchCollection3;
+                                                   checked
+                                                   {
+                                                       for (int j = 0; j < matchCollection4.Count; j++)
+                                                       {
+                                                           Match match2 = matchCollection4[j];
+                                                           // Location 0 or less means a match anywhere counts;
+                                                           // otherwise the match must lie on a line greater
+                                                           // than Location, e.g. Location 3 accepts line 4 but
+                                                           // not line 3.
+                                                           if (p.Location <= 0)
+                                                           {
+                                                               LogInfo($"Match found -> Trigger active, match index = {match2.Index}");
+                                                               flag2 = true;
+                                                           }
+                                                           else if (p.Location < match2.GetLineNumber())
+                                                           {
+                                                               LogInfo($"Match found in line {match2.GetLineNumber()} -> Trigger active, match index = {match2.Index}");
+                                                               flag2 = true;
+                                                           }
+                                                           else
+                                                           {
+                                                               LogInfo($"Match found in line {match2.GetLineNumber()} -> Trigger not active, match index = {match2.Index}");
+                                                           }
+                                                           if (flag2)
+                                                           {
+                                                               break;
+                                                           }
+                                                       }
+                                                       return flag2;
+                                                   }
+                                               }
+                                               return false;
+                                           }))
+                {
+                    LogDebug($"Trigger {trigger} not active because of higher priority conditions");
+                    continue;
+                }
+                // The trigger becomes the level if any trigger of equal or higher level, itself
+                // included, is in its window and matches; otherwise the level is left unchanged.
+                if ((from p in triggers
+                      where p.Level >= trigger.Level
+                      select p).Any(delegate (Trigger p)
+                      {
+                          if (p.DateTimeMin != DateTime.MinValue && DateTime.Now < p.DateTimeMin)
+                          {
+                              return false;
+                          }
+                          if (p.DateTimeMax != DateTime.MinValue && DateTime.Now > p.DateTimeMax)
+                          {
+                              return false;
+                          }
+                          MatchCollection matchCollection5 = Regex.Matches(text, p.Text, RegexOptions.Multiline);
+                          LogDebug($"Trigger matching at line {p.Location}: Found {matchCollection5.Count} matches");
+                          MatchCollection matchCollection6 = matchCollection5;
+                          checked
+                          {
+                              for (int k = 0; k < matchCollection6.Count; k++)
+                              {
+                                  Match match3 = matchCollection6[k];
+                                  if (p.Location <= 0)
+                                  {
+                                      LogInfo($"Match found -> Trigger active, match index = {match3.Index}");
+                                      return true;
+                                  }
+                                  if (p.Location < match3.GetLineNumber())
+                                  {
+                                      LogDebug($"Match found in line {match3.GetLineNumber()} -> Trigger active, match index = {match3.Index}");
+                                      return true;
+                                  }
+                                  LogInfo($"Match found in line {match3.GetLineNumber()} -> Trigger not active, match index = {match3.Index}");
+                              }
+                              return false;
+                          }
+                      }))
+                {
+                    if (lastLevel != trigger.Level)
+                    {
+                        LogInfo($"Level change from {lastLevel} to {trigger.Level}");
+                    }
+                    lastLevel = trigger.Level;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Simulates a screen clear when no data arrived within the timeout; resetting the
+        /// timestamp to MinValue makes this fire only once per silence.
+        /// </summary>
+        protected override void ProcessTimeout()
+        {
+            if (dateTimeDataReceived == DateTime.MinValue || TimeoutInMsNoDataReceivedCausesScreenClear <= 0)
+            {
+                return;
+            }
+            checked
+            {
+                if (DateTime.Now.Subtract(dateTimeDataReceived) >= TimeSpan.FromMilliseconds(TimeoutInMsNoDataReceivedCausesScreenClear))
+                {
+                    LogInfo($"Screen clear simulated, Timeout {TimeoutInMsNoDataReceivedCausesScreenClear} elapsed");
+                    lastLevel = 0;
+                    dateTimeDataReceived = DateTime.MinValue;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Runtime.CompilerServices;
+
+
+namespace LANRITRO.IO.Protocols.XModem {
+    /// <summary>
+    /// Common base for XModem frames: the raw bytes and the response type they carry.
+    /// </summary>
+    public abstract class FrameBase {
+        #region data members
+        byte[] bytes = null;
+        /// <summary>
+        /// Zero is the default ResponseType value for a frame that has not been classified.
+        /// </summary>
+        ResponseType responseType = 0;
+        #endregion
+        #region properties
+        /// <summary>
+        /// The setter is protected so that only derived frames define their content.
+        /// </summary>
+        public byte[] Bytes {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return bytes; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set { }
+        }
+        public ResponseType ResponseType {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return responseType; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            protected set { }
+        }
+        #endregion
+        #region methods
+        #region overrides
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString() {
+            return null;
+        }
+        #endregion
+        #endregion
+    }
+}

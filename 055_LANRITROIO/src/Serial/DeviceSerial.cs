@@ -1,0 +1,321 @@
+using System;
+using System.Diagnostics;
+using System.IO.Ports;
+using System.Reflection;
+using System.Text;
+using LANRITRO.Base;
+using LANRITRO.IO.Interfaces;
+
+// ReSharper disable once CheckNamespace
+namespace LANRITRO.IO.Serial
+{
+    public class DeviceSerial : IoDeviceOutputInputBase
+    {
+        private SerialPort serialPort;
+
+        /// <summary>
+        /// Started when the device is constructed, so the first reopen attempt can happen as soon
+        /// as ReOpenInterval has passed.
+        /// </summary>
+        private readonly Stopwatch stopwatchReopen = Stopwatch.StartNew();
+
+        #region Model Specific Variables/Properties
+
+        private IConfigurationSerial configuration;
+        public IConfigurationSerial Configuration
+        {
+            get { return configuration; }
+            set
+            {
+                if (configuration != value)
+                {
+                    configuration = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+        public string ConnectionType
+        {
+            get { return "Serial"; }
+        }
+
+        public string PortName
+        {
+            get { return Configuration?.PortName; }
+        }
+
+        private int reOpenInterval;
+        public int ReOpenInterval
+        {
+            get { return reOpenInterval; }
+            set
+            {
+                if (reOpenInterval != value)
+                {
+                    reOpenInterval = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+
+        private DateTime dataCounterRxDateTime;
+        private long dataCounterRx;
+        private long dataCounterRxMessages;
+        private DateTime dataCounterTxDateTime;
+        private long dataCounterTx;
+        private long dataCounterTxMessages;
+
+        #endregion
+
+        #region Constructor
+
+        public DeviceSerial(IConfigurationSerial configuration) : base(configuration)
+        {
+            Configuration = configuration;
+        }
+
+        #endregion
+        #region Thread Methods
+
+        protected override void Open()
+        {
+            if (Configuration == null)
+                return;
+
+            // Without a port name, no port is opened and serialPort stays null; ProcessTimeout
+            // then keeps retrying every ReOpenInterval.
+            if (string.IsNullOrEmpty(Configuration.PortName))
+                return;
+            
+            serialPort = new SerialPort
+            {
+                PortName = Configuration.PortName,
+                BaudRate = Configuration.BaudRate,
+                Parity = Configuration.Parity,
+                Handshake = Configuration.Handshake,
+                StopBits = Configuration.StopBits,
+                DataBits = Configuration.DataBits
+            };
+
+            // Any exception thrown by Open propagates to the caller, and serialPort keeps the
+            // unopened instance.
+            serialPort.Open();
+        }
+
+        protected override void Close()
+        {
+            if ((serialPort != null) && (serialPort.IsOpen))
+                serialPort.Close();
+            serialPort = null;
+        }
+
+
+        protected override void ProcessDataOut(object sender, EventArgs e)
+        {
+            var eventArgsDataInOut = e as EventArgsDataInOut;
+            if (eventArgsDataInOut?.Data == null)
+                return;
+
+            // Data sent while the port is closed is dropped and is not counted in Tx.
+            if ((serialPort == null) || (!serialPort.IsOpen))
+                return;
+
+            try
+            {
+                serialPort.Write(eventArgsDataInOut.Data, 0, eventArgsDataInOut.Data.Length);
+                
+                dataCounterTx += eventArgsDataInOut.Data.Length;
+                dataCounterTxMessages++;
+            }
+            catch (Exception ex)
+            {
+                log.Error(Name, ex);
+            }
+        }
+
+        protected override void OnDataIn()
+        {
+            if ((serialPort == null) || (!serialPort.IsOpen))
+                return;
+            try
+            {
+                var size = serialPort.BytesToRead;
+                var data = new byte[size];
+                // Read may return fewer bytes than BytesToRead reported, so the buffer is trimmed
+                // to the real count before it is passed on.
+                var size2 = serialPort.Read(data, 0, data.Length);
+                if (size2 != data.Length)       // может такого-то и не будет
+                    Array.Resize(ref data, size2);
+
+                dataCounterRx += size2;
+                dataCounterRxMessages++;
+
+                OnDataIn(data, size2);
+            }
+            catch (Exception ex)
+            {
+                log.Error(Name, ex);
+            }
+        }
+
+        protected override void ProcessTimeout()
+        {
+            ProcessDataCounterRx();
+            ProcessDataCounterTx();
+            ProcessStatus();
+
+            // A reopen is tried only while the port is closed and at most once per ReOpenInterval
+            // ms. With 5000, a lost port is retried every 5 s.
+            if ((stopwatchReopen.ElapsedMilliseconds >= ReOpenInterval) &&
+                ((serialPort == null) || (!serialPort.IsOpen)))
+            {
+                stopwatchReopen.Restart();
+                Close();
+                Open();
+            }
+        }
+
+        protected override string StatusToString()
+        {
+            return $"{Name} {PortName}";
+        }
+
+
+        private void ProcessDataCounterRx()
+        {
+            var time = DateTime.Now;
+            // Counters are reset only after more than 1000 ms, so the per-second figure covers a
+            // window a little longer than a second.
+            if ((time - dataCounterRxDateTime).TotalMilliseconds <= 1000)       // один раз в секунду
+                return;
+
+            PropertyInfo property = null;
+            lock (this)                 // чтобы один раз в секунду да за конец
+            {
+                // The check is repeated under the lock, so that if two callers pass the first
+                // check, only one reports and resets the counters.
+                if ((time - dataCounterRxDateTime).TotalMilliseconds > 1000)
+                {
+                    var sb = new StringBuilder();
+                    sb.Append(GetNumberPerSecond(dataCounterRx));
+                    sb.Append(" (");
+                    sb.Append(GetReadableSize(dataCounterRx));
+                    sb.Append("Bps),   ");
+                    sb.Append(GetNumberPerSecond(dataCounterRxMessages));
+                    sb.Append(" (");
+                    // Message count in thousands, rounded. For example, 1499 messages gives 1 and
+                    // 1500 gives 2, because Math.Round rounds to even.
+                    var counterMsg = Math.Round(dataCounterRxMessages / 1000.0, 0);
+                    sb.Append(counterMsg);
+                    sb.Append("K m/s)");
+
+                    property = typeof(DeviceSerial).GetProperty("DataCounterRx");
+                    OnPropertyChanged(property, property.GetValue(this) as string, sb.ToString());
+
+                    dataCounterRxDateTime = time;
+                    dataCounterRx = 0;
+                    dataCounterRxMessages = 0;
+                }
+            }
+        }
+
+        private void ProcessDataCounterTx()
+        {
+            var time = DateTime.Now;
+            if ((time - dataCounterTxDateTime).TotalMilliseconds <= 1000)       // один раз в секунду
+                return;
+
+            PropertyInfo property = null;
+            lock (this)                 // чтобы один раз в секунду да за конец
+            {
+                if ((time - dataCounterTxDateTime).TotalMilliseconds > 1000)
+                {
+                    var sb = new StringBuilder();
+                    sb.Append(GetNumberPerSecond(dataCounterTx));
+                    sb.Append(" (");
+                    sb.Append(GetReadableSize(dataCounterTx));
+                    sb.Append("Bps),   ");
+                    sb.Append(GetNumberPerSecond(dataCounterTxMessages));
+                    sb.Append(" (");
+                    var counterMsg = Math.Round(dataCounterTxMessages / 1000.0, 0);
+                    sb.Append(counterMsg);
+                    sb.Append("K m/s)");
+
+                    property = typeof(DeviceSerial).GetProperty("DataCounterTx");
+                    OnPropertyChanged(property, property.GetValue(this) as string, sb.ToString());
+
+                    dataCounterTxDateTime = time;
+                    dataCounterTx = 0;
+                    dataCounterTxMessages = 0;
+                } 
+            }
+        }
+        
+        protected void ProcessStatus()
+        {
+            var status = (string)Status.Message;
+            if (status == Running)
+            {
+                // Running is reported as Ready while the port is closed, so the status shows that
+                // no data can be moved.
+                if ((serialPort == null) || (!serialPort.IsOpen))
+                    status = Ready;
+            }
+
+            OnStatusChanged(status);
+        }
+
+        #endregion
+
+        protected override void ProcessUpdateConfiguration(IConfiguration configuration, EventHandler eventHandler)
+        {
+            // A null configuration means a reset: the port name is cleared and the file is
+            // updated, so the Open that follows returns without opening a port.
+            if (configuration == null)      // сбросить
+            {
+                Close();
+
+                var currentSerial = Configuration as IConfigurationSerial;
+                if (currentSerial != null)
+                    currentSerial.PortName = null;
+
+                var file = new FileConfiguration(ManagerConfiguration);
+                file.UpdateData(eventHandler);
+                
+                Open();
+                return;
+            }
+
+            var c = configuration as IConfigurationSerial;
+            if (c == null)          // не может быть, но перепроверимся
+                return;
+
+            var portChanged = false;
+            var configurationSerial = Configuration as IConfigurationSerial;
+            if (configurationSerial != null)
+            {
+                // Only a change of port forces a close, copy and reopen; other changes go to the
+                // base implementation.
+                if (configurationSerial.PortName != c.PortName)         // если com-порт не тот, то открываем на нем
+                    portChanged = true;
+            }
+
+            if (!portChanged)
+                base.ProcessUpdateConfiguration(configuration, eventHandler);
+            else
+            {
+                Close();
+
+                // Settings are copied into the existing Configuration object before Open, so Open
+                // reads the new port and line settings.
+                c.CopyTo(Configuration);
+                var file = new FileConfiguration(ManagerConfiguration);
+                file.UpdateData(eventHandler);
+
+                Open();
+            }
+        }
+    }
+}

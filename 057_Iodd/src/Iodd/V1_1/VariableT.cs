@@ -1,0 +1,27 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Iodd.V1_1;
+
+[Serializable]
+[GeneratedCode("System.Xml", "4.7.3062.0")]
+[DebuggerStepThrough]
+[DesignerCategory("code")]
+[XmlType(Namespace = "http://www.io-link.com/IODD/2010/10")]
+[DataContract(Name = "VariableT", Namespace = "http://www.io-link.com/IODD/2010/10")]
+public class VariableT : AbstractVariableT
+{
+    private ushort _index;
+
+    [XmlAttribute]
+    [DataMember]
+    public ushort index
+    {
+        get => _index;
+        set => _index = value;
+    }
+}
