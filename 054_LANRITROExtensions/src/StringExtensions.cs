@@ -1459,7 +1459,8 @@ namespace LANRITRO.Extensions
             Square,     // Square brackets []
             Curly,      // Braces          {}
             Angle,      // Angle Brackets  <>
-            ASCII_Arrow // Arrow           -><-
+            ASCII_Arrow, // Arrow           -><-
+            Normal = Round // Parentheses ()
         }
     }
 }
