@@ -7,12 +7,16 @@ namespace LicenseCommon
         public string CLRVersion { get; set; }
 
         /// <summary>
-        /// Returns the shared utility's machine object; Name, OSVersion and CLRVersion here are for
-        /// deserialized copies.
+        /// Returns the machine running this call: its name, operating system and runtime version.
         /// </summary>
         public static LicenseCommonInterfaces.IMachine GetMachine()
         {
-            return LANRITRO_CommonLib.Utilities.Machine.GetMachine();
+            return new Machine()
+            {
+                Name = System.Environment.MachineName,
+                OSVersion = System.Environment.OSVersion.VersionString,
+                CLRVersion = System.Environment.Version.ToString(),
+            };
         }
     }
 }

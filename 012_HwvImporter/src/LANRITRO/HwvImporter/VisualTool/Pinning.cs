@@ -23,9 +23,21 @@ namespace LANRITRO.HwvImporter.VisualTool
         /// </summary>
         public bool HasValues => true;
 
+        /// <summary>
+        /// The same seven keys that FromDictionary reads.
+        /// </summary>
         public Dictionary<string, object> ToDictionary()
         {
-            return default;
+            return new Dictionary<string, object>
+            {
+                { "Connector", Connector },
+                { "Default", IsDefault },
+                { "Name", Name },
+                { "Pin", Pin },
+                { "PLVC", PLVC },
+                { "Remark", Remark },
+                { "VarName", VarName },
+            };
         }
 
         /// <summary>
