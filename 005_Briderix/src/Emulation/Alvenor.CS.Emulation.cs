@@ -44,6 +44,7 @@ namespace Briderix.Emulation
 
 		public Telnet(IContainer container)
 		{
+			Encryption.LicenseHelper.CheckLicense(typeof(Telnet));
 			if (container != null)
 			{
 				container.Add(this);
@@ -410,17 +411,17 @@ namespace Briderix.Emulation
 
 		public byte[] SendSubOption(OptionCode code, byte[] subOption)
 		{
-			return this.telnetStream.ep(code, subOption);
+			return this.telnetStream.SendCommand(code, subOption);
 		}
 
 		public byte[] SendOption(Command command, OptionCode code)
 		{
-			return this.telnetStream.ep(command, code);
+			return this.telnetStream.SendCommand(command, code);
 		}
 
 		public byte[] SendCommand(Command command)
 		{
-			return this.telnetStream.ep(command);
+			return this.telnetStream.SendCommand(command);
 		}
 
 		public void Refresh()
@@ -471,15 +472,15 @@ namespace Briderix.Emulation
 		/// </summary>
 		public void Start(WaitCallback worker, object state)
 		{
-			ThreadPool.QueueUserWorkItem(new WaitCallback(this.bg), new ComponentBase.AsyncWorkItem(worker, new object[]
+			ThreadPool.QueueUserWorkItem(new WaitCallback(this.InvokeSafely), new ComponentBase.PendingCall(worker, new object[]
 			{
 				state
 			}));
 		}
 
-		internal override void bg(ComponentBase.AsyncWorkItem item)
+		internal override void InvokeCall(ComponentBase.PendingCall item)
 		{
-            (item.bi as WaitCallback)(item.bh[0]);
+            (item.Target as WaitCallback)(item.Arguments[0]);
 		}
 	}
 

@@ -36,13 +36,14 @@ namespace Briderix.Emulation
 
 		public Rlogin(IContainer container)
 		{
+			Encryption.LicenseHelper.CheckLicense(typeof(Rlogin));
 			if (container != null)
 			{
 				container.Add(this);
 			}
 			// This local endpoint setting is repeated in Connect(string), which also sets it on
 			// its own TcpSession.
-			base.SocketOption.ce = new IPEndPoint(System.Net.IPAddress.Any, 512, 511);
+			base.SocketOption.LocalEndPoint = new IPEndPoint(System.Net.IPAddress.Any, 512, 511);
 		}
 
 		[DefaultValue(typeof(Size), "72,24"), Description("Number of columns and rows that will be sent to the host during login."), Category("Rlogin")]
@@ -168,15 +169,15 @@ namespace Briderix.Emulation
 
 		public void Start(WaitCallback worker, object state)
 		{
-			ThreadPool.QueueUserWorkItem(new WaitCallback(this.bg), new ComponentBase.AsyncWorkItem(worker, new object[]
+			ThreadPool.QueueUserWorkItem(new WaitCallback(this.InvokeSafely), new ComponentBase.PendingCall(worker, new object[]
 			{
 				state
 			}));
 		}
 
-		internal override void bg(ComponentBase.AsyncWorkItem item)
+		internal override void InvokeCall(ComponentBase.PendingCall item)
 		{
-            (item.bi as WaitCallback)(item.bh[0]);
+            (item.Target as WaitCallback)(item.Arguments[0]);
 		}
 	}
 }

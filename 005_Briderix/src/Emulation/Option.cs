@@ -21,7 +21,7 @@ namespace Briderix.Emulation
 		public Option()
 		{
 			this.optionCode  = OptionCode.None;
-			this.originalOptionState = this.currentState = OptionState.None;
+			this.originalOptionState = this.currentState = OptionState.Off;
 		}
 
 		public Option( OptionCode code )

@@ -19,6 +19,7 @@ namespace Briderix.Emulation
 
 		public Rexec(IContainer container)
 		{
+			Encryption.LicenseHelper.CheckLicense(typeof(Rexec));
 			if (container!=null)
 			{
 				container.Add(this);

@@ -36,6 +36,7 @@ namespace Briderix.Emulation
 		/// <param name="container">The container component</param>
 		public Rsh( System.ComponentModel.IContainer container )
 		{
+			Encryption.LicenseHelper.CheckLicense( typeof( Rsh ) );
 			if( container != null )
 			{
 				container.Add( this );
@@ -108,18 +109,18 @@ namespace Briderix.Emulation
 		/// <param name="state">Object state to support the worker</param>
 		public void Start( WaitCallback worker,object state )
 		{
-			// The state is wrapped in an array so QueueObjectCallback can pass Params[0] to the
+			// The state is wrapped in an array so InvokeCall can pass Arguments[0] to the
 			// worker.
-			ThreadPool.QueueUserWorkItem( new WaitCallback( QueueObjectCallback ),new ComponentBase.AsyncWorkItem( worker,new object[] { state } ) );
+			ThreadPool.QueueUserWorkItem( new WaitCallback( InvokeSafely ),new ComponentBase.PendingCall( worker,new object[] { state } ) );
 		} // End Start
 
 		/// <summary>
 		/// Callback to effect thread-start from Start
 		/// </summary>
 		/// <param name="stateObject"></param>
-		internal override void QueueObjectCallback( ComponentBase.AsyncWorkItem stateObject )
+		internal override void InvokeCall( ComponentBase.PendingCall stateObject )
 		{
-			( stateObject.Worker as WaitCallback ).Invoke( stateObject.Params[0] );
-		} // End QueueObjectCallback
+			( stateObject.Target as WaitCallback ).Invoke( stateObject.Arguments[0] );
+		} // End InvokeCall
 	}
 } // End of namesspace

@@ -55,6 +55,19 @@ namespace Briderix.Emulation
 			}
 		}
 
+		[Description("Local IPEndPoint to bind to; a Briderix IPEndPoint with a Range tries each port up to Port + Range.")]
+		public System.Net.IPEndPoint LocalEndPoint
+		{
+			get
+			{
+				return localEndPoint;
+			}
+			set
+			{
+				localEndPoint=value;
+			}
+		}
+
 		[Description("When set to true, forbids multiple socket bindings to the same address.")]
 		[DefaultValue(false)]
 		public bool ExclusiveAddressUse

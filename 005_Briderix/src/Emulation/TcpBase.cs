@@ -147,7 +147,7 @@ namespace Briderix.Emulation
 		{
 			this.sslStream = new SslStream(this.bufferstream, true, security.ValidationCallback, security.SelectionCallback);
 			this.sslStream.AuthenticateAsClient(security.TargetHost, security.Certificates, security.Protocols, security.CheckCertificateRevocation);
-			this.logstream.Stream = this.sslStream;
+			this.logstream.baseStream = this.sslStream;
 			NotifyStateChanged(this.State);
 		}
 
@@ -155,7 +155,7 @@ namespace Briderix.Emulation
 		{
 			this.sslStream = new SslStream(this.bufferstream, true, security.ValidationCallback);
 			this.sslStream.AuthenticateAsServer(security.Certificate, security.RequireClientCertificate, security.Protocols, security.CheckCertificateRevocation);
-			this.logstream.Stream = this.sslStream;
+			this.logstream.baseStream = this.sslStream;
 			NotifyStateChanged(this.State);
 		}
 
@@ -222,7 +222,7 @@ namespace Briderix.Emulation
 		{
 			this.sslStream.Close();
 			this.sslStream=null;
-			this.logstream.Stream = this.networkStream;
+			this.logstream.baseStream = this.networkStream;
 			NotifyStateChanged(this.State);
 		}
 
@@ -286,7 +286,7 @@ namespace Briderix.Emulation
 						break;
 					}
 				}
-				switchboard.Connect(this.GetStream(), session.RemoteEndPoint, this.Encoding);
+				switchboard.Connect(this.logstream, session.RemoteEndPoint, this.Encoding);
 			}
 			this.NotifyStateChanged(this.State);
 		}

@@ -40,9 +40,9 @@ namespace Briderix.Emulation
 			set
 			{
 				this.keepAliveTimeMilli = value;
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					this.SetKeepAliveValues( ComponentBase.Socket );
+					this.SetKeepAliveValues( owner.Socket );
 				}
 			}
 		} // End KeepAliveTime
@@ -61,9 +61,9 @@ namespace Briderix.Emulation
 			set
 			{
 				this.keepAliveIntervalMilli = value;
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					this.SetKeepAliveValues( ComponentBase.Socket );
+					this.SetKeepAliveValues( owner.Socket );
 				}
 			}
 		} // End KeepAliveInterval
@@ -110,7 +110,7 @@ namespace Briderix.Emulation
 			NoDelay = noDelay;
 			OutOfBandInline = this.outOfBandInline;
 
-			LoadReceiveTimeout();
+			base.ApplyOptions();
 
 			if( e != null )
 			{
@@ -127,9 +127,9 @@ namespace Briderix.Emulation
 		{
 			get
 			{
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					return( Convert.ToBoolean( ComponentBase.Socket.GetSocketOption( SocketOptionLevel.Tcp,SocketOptionName.Debug ) ) );
+					return( Convert.ToBoolean( owner.Socket.GetSocketOption( SocketOptionLevel.Tcp,SocketOptionName.Debug ) ) );
 				}
 				else
 				{
@@ -139,9 +139,9 @@ namespace Briderix.Emulation
 			set
 			{
 				this.noDelay = value;
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					ComponentBase.Socket.SetSocketOption( SocketOptionLevel.Tcp,SocketOptionName.Debug,Convert.ToByte( this.noDelay ) );
+					owner.Socket.SetSocketOption( SocketOptionLevel.Tcp,SocketOptionName.Debug,Convert.ToByte( this.noDelay ) );
 				}
 			}
 		} // End of NoDelay
@@ -155,9 +155,9 @@ namespace Briderix.Emulation
 		{
 			get
 			{
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					return( Convert.ToBoolean( ComponentBase.Socket.GetSocketOption( SocketOptionLevel.Socket, SocketOptionName.OutOfBandInline ) ) );
+					return( Convert.ToBoolean( owner.Socket.GetSocketOption( SocketOptionLevel.Socket, SocketOptionName.OutOfBandInline ) ) );
 				}
 				else
 				{
@@ -167,9 +167,9 @@ namespace Briderix.Emulation
 			set
 			{
 				this.outOfBandInline = value;
-				if( ComponentBase.Socket != null )
+				if( owner.Socket != null )
 				{
-					ComponentBase.Socket.SetSocketOption( SocketOptionLevel.Socket, SocketOptionName.OutOfBandInline,Convert.ToByte( this.outOfBandInline ) );
+					owner.Socket.SetSocketOption( SocketOptionLevel.Socket, SocketOptionName.OutOfBandInline,Convert.ToByte( this.outOfBandInline ) );
 				}
 			}
 		}
@@ -189,9 +189,9 @@ namespace Briderix.Emulation
 			{
 				this.receiveTimeout = value;
 				// Zero or a negative value means no timeout, written as -1 on the stream.
-				if( ( (TcpBase) ComponentBase ).NetworkStream != null )
+				if( ( (TcpBase) owner ).NetworkStream != null )
 				{
-					( (TcpBase) ComponentBase ).NetworkStream.ReadTimeout = ( this.receiveTimeout <= 0 ? -1 : receiveTimeout );
+					( (TcpBase) owner ).NetworkStream.ReadTimeout = ( this.receiveTimeout <= 0 ? -1 : receiveTimeout );
 				}
 			}
 		} // End ReceiveTimeout

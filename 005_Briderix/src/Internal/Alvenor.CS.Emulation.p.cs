@@ -136,7 +136,7 @@ namespace Briderix.Internal
 		/// </summary>
 		public char MapChar(Briderix.Emulation.NationalCharSet charSet, char original)
 		{
-			if (charSet == Briderix.Emulation.NationalCharSet.None)
+			if (charSet == Briderix.Emulation.NationalCharSet.Ascii)
 			{
 				return original;
 			}

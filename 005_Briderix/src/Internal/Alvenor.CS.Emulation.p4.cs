@@ -6,11 +6,11 @@ namespace Briderix.Internal
 	internal abstract class LicenseExceptionBase : BriderixLicenseException
 	{
 		/// <summary>
-		/// Prefixes the message with the value of LicenseProduct.nh() followed by ": ".
+		/// Prefixes the message with the product name and version followed by ": ".
 		/// </summary>
 		internal LicenseExceptionBase(string message) : base(string.Concat(new string[]
 		{
-			LicenseProduct.nh(),
+			LicenseHelper.GetProductVersionName(),
 			": ",
 			message
 		}))

@@ -33,7 +33,7 @@ namespace Briderix.Internal
 				dataRead = baseStream.Read( buffer,offset,count );
 				if( dataRead > 0 )
 				{
-					TcpBase.OnReadWrite( new Briderix.Emulation.Data( buffer,offset,dataRead,TcpBase.Encoding,null,Briderix.Emulation.DataDirection.In ),true );
+					TcpBase.NotifyLog( new Briderix.Emulation.Data( buffer,offset,dataRead,TcpBase.Encoding,null,Briderix.Emulation.DataDirection.In ),true );
 				}
 				if( dataRead == 0 )
 				{
@@ -78,7 +78,7 @@ namespace Briderix.Internal
 		public override void Write( byte[] buffer,int offset,int count )
 		{
 			// Listeners are told about the data before it is sent.
-			TcpBase.OnReadWrite( new Briderix.Emulation.Data( buffer,offset,count,TcpBase.Encoding,null,Briderix.Emulation.DataDirection.Out ),true );
+			TcpBase.NotifyLog( new Briderix.Emulation.Data( buffer,offset,count,TcpBase.Encoding,null,Briderix.Emulation.DataDirection.Out ),true );
 			baseStream.Write( buffer,offset,count );
 		} // End Write
 

@@ -196,7 +196,7 @@ namespace Briderix.Internal
 							index = -1;
 
 							// A handler may have closed the connection, so the read stops.
-							if( m_telnet.m_tcpClient == null )
+							if( m_telnet.Socket == null )
 							{
 								return 0;
 							}

@@ -96,7 +96,7 @@ namespace Briderix.Internal
 					// it.
 					if( io == 0x1b )
 					{
-						DisplayEvent( this, new DisplayEventArgs( new char[] { '\\', 'e' }, 3 ) );
+						DisplayEvent( this, new DisplayEventArgs( new char[] { '\\', 'e' }, 2 ) );
 					}
 				}
 				catch( Exception )
@@ -250,7 +250,7 @@ namespace Briderix.Internal
 				// In seven-bit mode with ASCII, the 8-bit CSI byte 155 is read as ESC (27) so both
 				// forms reach the parser the same way.
 				if( b == 155 &&
-					ControlBits == Briderix.Emulation.ControlBits.SevenBits &&
+					ControlBits == Briderix.Emulation.ControlBits.SevenBit &&
 					Encoding.CodePage == Encoding.ASCII.CodePage )
 				{
 					b = 27;

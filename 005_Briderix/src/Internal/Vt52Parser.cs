@@ -119,7 +119,7 @@ namespace Briderix.Internal
 							KeyPad = KeyPad.Numeric;
 
 							if (SystemEvent != null)
-								SystemEvent(this, new SystemEventArgs(SysEvent.KeypadApplication));
+								SystemEvent(this, new SystemEventArgs(SysEvent.KeypadNumeric));
 
 							break;
 						// Handing off to VT100 returns -1 at once, so bytes after this command are
