@@ -33,9 +33,8 @@ namespace Briderix.Internal
 			switch( final ) 
 			{
 				case '~':
-					// Only the first parameter is tested, and it is compared as a character, '0'
-					// to '2'.
-					c = (char)parameter[0];
+					// Only the first parameter is tested, as its digit '0' to '2'.
+					c = (char)('0' + parameter[0]);
 			
 					// Unlisted values keep this default, so they still raise StatusBarOff.
 					SysEvent e = SysEvent.StatusBarOff;
@@ -57,7 +56,7 @@ namespace Briderix.Internal
 						SystemEvent(this, new SystemEventArgs(e));
 					return true;
 				case '}':
-					c = (char)parameter[0];
+					c = (char)('0' + parameter[0]);
 
 					e = SysEvent.DisplayActive;
 			
