@@ -38,6 +38,15 @@ namespace LANRITRO.Configuration
             public string ToValue { get; set; }
 
             /// <summary>
+            /// Module data of the mapped device: its connection type (e.g. "ETHERNET"), its name
+            /// and the addresses of its connectors X1 (A1) and X2 (A2); null when absent.
+            /// </summary>
+            public string Connection { get; set; }
+            public string Name { get; set; }
+            public string A1 { get; set; }
+            public string A2 { get; set; }
+
+            /// <summary>
             /// Throws InvalidCastException if a present key holds a non-string value.
             /// </summary>
             public static Mapping.Element FromDictionary(Dictionary<string, object> dict)
@@ -61,6 +70,22 @@ namespace LANRITRO.Configuration
         private static readonly object locker = new object();
 
         private static List<Element> elements = new List<Element>();
+
+        /// <summary>
+        /// The instance that project import uses; it reads the same static table.
+        /// </summary>
+        public static Mapping instance = new Mapping();
+
+        public List<Element> Elements => Mapping.elements;
+
+        /// <summary>
+        /// The name a device name maps to (FromValue to ToValue), or the name itself when no
+        /// element maps it.
+        /// </summary>
+        public string GetPlcmDeviceName(string deviceName)
+        {
+            return Mapping.TryGetFirstToValue(p => p.FromValue == deviceName) ?? deviceName;
+        }
 
         /// <summary>
         /// Returns a new list; an empty list when nothing matches, never null.
@@ -176,6 +201,10 @@ namespace LANRITRO.Configuration
                 element.FromValue = (string)dict["ProjectTypeLanritroVisualToolPre2012"];
                 element.ToType = "ProjectTypeLanritroVisualToolPost2012";
                 element.ToValue = (string)dict["ProjectTypeLanritroVisualToolPost2012"];
+                element.Connection = dict.ContainsKey("Connection") ? (string)dict["Connection"] : null;
+                element.Name = dict.ContainsKey("Name") ? (string)dict["Name"] : null;
+                element.A1 = dict.ContainsKey("A1") ? (string)dict["A1"] : null;
+                element.A2 = dict.ContainsKey("A2") ? (string)dict["A2"] : null;
                 Mapping.elements.Add(element);
             }
         }

@@ -92,3 +92,14 @@ namespace LANRITRO.Devices
 		void StopTerminal();
 	}
 }
+
+namespace LANRITRO.Devices.Interfaces.Plvc
+{
+	/// <summary>
+	/// The converter contract under the name the PLVC converters use; every such converter is
+	/// also a LANRITRO.Devices.IValueConverter, which DeviceDatum holds.
+	/// </summary>
+	public interface IValueConverter : LANRITRO.Devices.IValueConverter
+	{
+	}
+}
