@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using LANRITRO.Base;
+using log4net;
 
 namespace LANRITRO.Devices.Plvc
 {
@@ -13,9 +15,63 @@ namespace LANRITRO.Devices.Plvc
     /// </summary>
     public class DeviceData : ObservableCollection<DeviceDatum>
     {
+        private static readonly ILog Log = LogManager.GetLogger(typeof(DeviceData));
+
         public event EventHandler ValueChanged;
 
         protected void OnValueChanged(object sender, EventArgs e) => ValueChanged?.Invoke(sender, e);
+
+        /// <summary>
+        /// Every datum's ValueChanged is passed on as ValueChanged of the store, with the datum as
+        /// sender.
+        /// </summary>
+        protected override void InsertItem(int index, DeviceDatum item)
+        {
+            base.InsertItem(index, item);
+            item.ValueChanged += OnValueChanged;
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            this[index].ValueChanged -= OnValueChanged;
+            base.RemoveItem(index);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (var item in Items)
+                item.ValueChanged -= OnValueChanged;
+            base.ClearItems();
+        }
+
+        /// <summary>
+        /// The device the data come from, as the screens show it once the device is identified.
+        /// </summary>
+        public string IdPlvc { get; set; }
+        public byte? DeviceHandle { get; set; }
+        public byte? DeviceIndex { get; set; }
+        public int? BaudRate { get; set; }
+        public string IpAddress { get; set; }
+        public string ConnectionType { get; set; }
+        public string ProjectId { get; set; }
+
+        /// <summary>
+        /// The catalogue device names the data belong to (base device and extensions).
+        /// </summary>
+        public string[] DeviceNames { get; set; } = new string[0];
+
+        public ulong? AccessLevel { get; set; }
+        public string LocalCode { get; set; } = "en-US";
+        public CultureInfo CultureInfo => new CultureInfo(LocalCode);
+        public IEnumerable<DeviceDatum> PlvcData => Items;
+
+        /// <summary>
+        /// The distinct pin assignments of the data of these devices.
+        /// </summary>
+        public string[] GetDistinctPinAssignments(string[] deviceNames)
+        {
+            return Items.Where(p => deviceNames.Contains(p.DeviceName) && p.PinAssignment != null).Select(p => p.PinAssignment).Distinct().ToArray();
+        }
 
         /// <summary>
         /// Returns null when no entry has this name.

@@ -31,6 +31,7 @@ namespace LANRITRO.Devices.Plvc
 
         private void NotifyPropertyChanged(String info)
         {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(info));
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -103,7 +104,7 @@ namespace LANRITRO.Devices.Plvc
         {
             [DebuggerStepThrough]
             get { return address; }
-            private set { address = value; }
+            set { address = value; }
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -157,7 +158,7 @@ namespace LANRITRO.Devices.Plvc
 
                 // Local clock time. Unlike the ValueComputed setter, this path leaves
                 // TimeInMsToPreviousUpdate unchanged.
-                this.DateTimeUpdated = DateTime.Now;
+                this.DateTimeUpdated = System.DateTime.Now;
 
                 // ValueChanged subscribers run before handlers added through AddEventHandler; an
                 // exception in one stops the rest, with value and timestamp already updated.
@@ -186,7 +187,7 @@ namespace LANRITRO.Devices.Plvc
                 if (this.valueComputed != value)
                 {
                     this.valueComputed = value;
-                    DateTime now = DateTime.Now;
+                    DateTime now = System.DateTime.Now;
                     // Interval since the previous stamp, e.g. last update at 10:00:00.000 and now
                     // 10:00:02.500 gives 2500. With no earlier stamp the field is
                     // DateTime.MinValue, so the first interval is huge.
@@ -208,6 +209,61 @@ namespace LANRITRO.Devices.Plvc
             protected set { dateTimeUpdated = value; }
         }
         public double? TimeInMsToPreviousUpdate { get; protected set; }
+
+        /// <summary>
+        /// The update time as the data store reads and sets it; null while the datum was never
+        /// updated.
+        /// </summary>
+        public DateTime? DateTime
+        {
+            get { return dateTimeUpdated == default(DateTime) ? (DateTime?)null : dateTimeUpdated; }
+            set { dateTimeUpdated = value ?? default(DateTime); }
+        }
+
+        /// <summary>
+        /// Who set the value (0: the device itself), and whether a PLC program set it; entries the
+        /// device set are kept when removed by name.
+        /// </summary>
+        public int SourceId { get; set; }
+
+        public bool IsProgram { get; set; }
+
+        /// <summary>
+        /// The senders that want updates even while the value is invalid.
+        /// </summary>
+        public List<string> UpdateOnInvalidFlags
+        {
+            get { return referencesUpdateOnInvalid; }
+            set
+            {
+                referencesUpdateOnInvalid.Clear();
+                if (value != null)
+                    referencesUpdateOnInvalid.AddRange(value);
+            }
+        }
+
+        /// <summary>
+        /// The device (catalogue name) the datum belongs to, and the names and text forms the
+        /// screens read.
+        /// </summary>
+        public string DeviceName { get; set; }
+
+        public string Name => ParamName;
+
+        public string ParamValue => Value?.ToString();
+
+        public string ParamDataType => Value?.GetType().FullName;
+
+        /// <summary>
+        /// Tells the subscribers that the datum changed in place (value, validity or settings).
+        /// </summary>
+        public void Change(bool isChanged)
+        {
+            if (!isChanged)
+                return;
+            ValueChanged?.Invoke(this, EventArgs.Empty);
+            NotifyPropertyChanged(nameof(Value));
+        }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

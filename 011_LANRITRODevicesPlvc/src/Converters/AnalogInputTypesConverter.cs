@@ -9,16 +9,18 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Maps a device input type to its display name; yields null for every input.
+        /// Maps a device input type to its name in the analog input type table; null for an
+        /// unknown type.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null ? null : GetDeviceAnalogInputTypeName(raw.Value);
         }
 
         private string GetDeviceAnalogInputTypeName(int value)
         {
-            return null;
+            return PlvcBase.DeviceAnalogInputTypes?.GetByValue(value)?.Name;
         }
 
         /// <summary>
@@ -26,12 +28,13 @@ namespace LANRITRO.Devices.Plvc.Converters
         /// </summary>
         private int? GetDeviceAnalogInputTypeValue(string name)
         {
-            return null;
+            return PlvcBase.DeviceAnalogInputTypes?.GetByName(name)?.Value;
         }
 
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = value == null ? null : GetDeviceAnalogInputTypeValue(value.ToString());
+            return raw == null ? null : (object)(short)raw.Value;
         }
         #endregion
 

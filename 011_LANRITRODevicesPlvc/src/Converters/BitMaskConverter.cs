@@ -8,19 +8,24 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// True when any bit of the mask given as parameter is set in the raw value.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            int? mask = ToInt(parameter);
+            if (raw == null || mask == null)
+                return null;
+            return (raw.Value & mask.Value) != 0;
         }
 
         /// <summary>
-        /// Takes the original device value as well as the edited one; yields null here.
+        /// Sets (true) or clears (false) the mask bits in the original raw value, leaving the other
+        /// bits as read.
         /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            return SetBits(ToBool(value), valueOriginal, parameter);
         }
         #endregion
 

@@ -9,11 +9,13 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for every value; there is no ConvertBack override, so the base one applies.
+        /// The texts of the CAN bus errors flagged in the raw value; there is no ConvertBack
+        /// override, so the base one applies.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null ? null : GetDeviceCanBusError(unchecked((ushort)raw.Value));
         }
         #endregion
 
@@ -22,7 +24,7 @@ namespace LANRITRO.Devices.Plvc.Converters
         /// </summary>
         private string GetDeviceCanBusError(ushort value)
         {
-            return null;
+            return PlvcBase.DeviceCanBusErrors?.GetByFlags(value);
         }
     }
 }

@@ -10,20 +10,23 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// The dither amplitude in percent from the raw value in tenths of a percent (parameter: the
+        /// factor, 0.1 by default).
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            double? raw = ToDouble(GetRaw(value));
+            return raw == null ? null : (object)(raw.Value * (ToDouble(parameter) ?? 0.1));
         }
 
 
         /// <summary>
-        /// Receives the original device value alongside the edited one; yields null here.
+        /// Percent back to the raw value, rounded; null when it does not fit a short.
         /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            double? computed = ToDouble(value, culture);
+            return computed == null ? null : ToShort(Math.Round(computed.Value / (ToDouble(parameter) ?? 0.1)));
         }
         #endregion
 

@@ -8,19 +8,20 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// The low byte of the raw word, e.g. 0x1234 gives 0x34.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null ? null : (object)(raw.Value & 0xFF);
         }
 
         /// <summary>
-        /// Receives the original word in valueOriginal; yields null here.
+        /// Puts the byte (0 to 255) into the low byte of the original word; null outside that range.
         /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            return SetByte(value, valueOriginal, 0);
         }
         #endregion
 

@@ -10,20 +10,22 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// The PWM ratio in percent held in the high byte of the raw word.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null ? null : (object)((raw.Value >> 8) & 0xFF);
         }
 
 
         /// <summary>
-        /// Receives the original device value alongside the edited one; yields null here.
+        /// A ratio 0 to 100 into the high byte of the original word; null outside that range.
         /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? ratio = ToInt(value);
+            return ratio == null || ratio < 0 || ratio > 100 ? null : SetByte(ratio.Value, valueOriginal, 8);
         }
         #endregion
 

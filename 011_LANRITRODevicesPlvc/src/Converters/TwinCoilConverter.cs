@@ -8,19 +8,21 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// True for a valve driven by two coils (raw value not 0).
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null ? null : (object)(raw.Value != 0);
         }
 
         /// <summary>
-        /// Receives the original device value alongside the edited one; yields null here.
+        /// True gives 1, false 0.
         /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            bool? b = ToBool(value);
+            return b == null ? null : (object)(short)(b.Value ? 1 : 0);
         }
         #endregion
 

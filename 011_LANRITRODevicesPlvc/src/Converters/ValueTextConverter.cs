@@ -10,25 +10,45 @@ namespace LANRITRO.Devices.Plvc.Converters
         #region IMultiValueConverter Members
 
         /// <summary>
-        /// Yields null for any value and parameter.
+        /// The text for the raw value in the value-text table named by the parameter; null when the
+        /// table has no such value.
         /// </summary>
         public override object Convert(object value, object parameter, CultureInfo culture = null)
         {
-            return null;
+            int? raw = ToInt(GetRaw(value));
+            return raw == null || parameter == null ? null : GetText(parameter.ToString(), raw.Value);
         }
 
 
+        /// <summary>
+        /// The raw value for a text of the table; null for an unknown text.
+        /// </summary>
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            return null;
+            if (value == null || parameter == null)
+                return null;
+            int? raw = GetValue(IO.AllValueTexts.GetKey(parameter.ToString(), value.ToString()), value.ToString());
+            return raw == null ? null : (object)(short)raw.Value;
         }
         #endregion
 
         /// <summary>
-        /// Yields null for any key and value.
+        /// The translated text of the table entry with this value.
         /// </summary>
         private string GetText(string valueTextKey, int value)
         {
+            foreach (ValueText vt in IO.AllValueTexts.Get(valueTextKey))
+            {
+                if (vt.Value != value)
+                    continue;
+                foreach (string name in vt.Names)
+                {
+                    ObjectId? id = Translation.GetResourceId(name);
+                    if (id.HasValue && Translation.TryGetString(id.Value, out vt.NativeName) && !string.IsNullOrEmpty(vt.NativeName))
+                        return vt.NativeName;
+                }
+                return vt.Names.Count > 0 ? vt.Names[0] : null;
+            }
             return null;
         }
 

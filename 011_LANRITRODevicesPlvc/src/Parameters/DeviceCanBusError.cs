@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using LANRITRO.Reflection;
 
 #nullable disable
 namespace LANRITRO.Devices.Plvc.Parameters

@@ -1,6 +1,6 @@
-using LANRITRO.IO.DataItems;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 
 namespace LANRITRO.Devices.Plvc.Parameters
@@ -16,7 +16,9 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public DeviceCanBusErrors()
             : base()
-        { }
+        {
+            list = new List<DeviceCanBusError>();
+        }
 
         /// <summary>
         /// Every object passes validation here, so Add receives whatever the base hands over.
@@ -28,7 +30,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         protected override object GetInstance(Dictionary<string, object> dict)
         {
-            return null;
+            return DeviceCanBusError.FromDictionary(dict);
         }
 
         protected override bool Add(object o)
@@ -39,30 +41,37 @@ namespace LANRITRO.Devices.Plvc.Parameters
         }
 
         protected override void Sort()
-        { }
+        {
+            list.Sort(new DeviceCanBusErrorComparer());
+        }
 
         public bool Add(DeviceCanBusError deviceCanBusError)
         {
+            if (deviceCanBusError == null)
+                return false;
+            list.Add(deviceCanBusError);
             return true;
         }
 
         public bool Add(List<DeviceCanBusError> list)
         {
-            return true;
+            return list != null && list.All(Add);
         }
 
         public List<DeviceCanBusError> Get()
         {
-            return null;
+            return new List<DeviceCanBusError>(list);
         }
 
         /// <summary>
-        /// Looks up an error message by a 16-bit bus flag value; returns null when nothing is
+        /// The texts of all errors whose flag bits are set in value, in flag order and joined by
+        /// ", "; e.g. 0x0005 with errors 1 and 4 gives both texts. Returns null when nothing is
         /// found.
         /// </summary>
         public string GetByFlags(ushort value)
         {
-            return null;
+            var texts = list.Where(p => p.Value != 0 && (value & p.Value) == p.Value).Select(p => p.DisplayNameEnUs).ToList();
+            return texts.Count > 0 ? string.Join(", ", texts) : null;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using LANRITRO.Base;
 using log4net;
 
@@ -26,29 +27,41 @@ namespace LANRITRO.Devices.Plvc.Parameters
         private int? timeout; 
         public string Identifier 
         { 
-            get { return null; }
-            set {  }
+            get { return identifier; }
+            set { identifier = value; }
         }
         public short[] Values { 
-            get { return null; }
-            set {  }
+            get { return values; }
+            set { values = value; }
         }
         public string ParamName { 
-            get { return null; }
-            set {  }
+            get { return paramName; }
+            set { paramName = value; }
         } 
         public int? Timeout {
-            get { return null; }
-            set {  }
+            get { return timeout; }
+            set { timeout = value; }
         } 
         /// <summary>
         /// Private so instances come only from FromDictionary.
         /// </summary>
         private DeviceCommand()
         { }
+        /// <summary>
+        /// Values are given as one text, e.g. "1;0;2" with the default separator.
+        /// </summary>
         public static DeviceCommand FromDictionary(Dictionary<string, object> dict)
         {
-            return null;
+            string values = dict.Get(Key.Command.Values)?.ToString();
+            return new DeviceCommand
+            {
+                Identifier = dict.Get(Key.Command.Identifier) as string,
+                ParamName = dict.Get(Key.Command.ParamName) as string,
+                Timeout = dict.Get(Key.Command.Timeout) as int?,
+                Values = string.IsNullOrEmpty(values)
+                    ? new short[0]
+                    : values.Split(ValuesSeparator).Select(v => short.Parse(v.Trim())).ToArray(),
+            };
         }
         /// <summary>
         /// Runs before first use of the type, so the separator defaults to a semicolon until

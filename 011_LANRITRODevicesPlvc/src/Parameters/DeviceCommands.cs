@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using LANRITRO.IO.DataItems;
+using System.Linq;
 using log4net;
 
 namespace LANRITRO.Devices.Plvc.Parameters
@@ -16,7 +16,9 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public DeviceCommands()
             : base()
-        { }
+        {
+            list = new List<DeviceCommand>();
+        }
 
         protected override bool IsValid(object o)
         {
@@ -44,25 +46,28 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public bool Add(DeviceCommand deviceCommand)
         {
+            if (deviceCommand == null)
+                return false;
+            list.Add(deviceCommand);
             return true;
         }
 
         public bool Add(List<DeviceCommand> list)
         {
-            return true;
+            return list != null && list.All(Add);
         }
 
         public List<DeviceCommand> Get()
         {
-            return null;
+            return new List<DeviceCommand>(list);
         }
 
         /// <summary>
-        /// Looks up a single command by its identifier.
+        /// Looks up a single command by its identifier; null when unknown.
         /// </summary>
         public DeviceCommand Get(string identifier)
         {
-            return null;
+            return list.FirstOrDefault(p => p.Identifier == identifier);
         }
 
         /// <summary>
@@ -71,22 +76,22 @@ namespace LANRITRO.Devices.Plvc.Parameters
         /// </summary>
         public DeviceCommand First(Func<DeviceCommand, bool> predicate)
         {
-            return null;
+            return list.First(predicate);
         }
 
         public DeviceCommand FirstOrDefault(Func<DeviceCommand, bool> predicate)
         {
-            return null;
+            return list.FirstOrDefault(predicate);
         }
 
         public int Count(Func<DeviceCommand, bool> predicate)
         {
-            return 0;
+            return list.Count(predicate);
         }
 
         public IEnumerable<DeviceCommand> Where(Func<DeviceCommand, bool> predicate)
         {
-            return null;
+            return list.Where(predicate);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using LANRITRO.Base;
 
 using Keys = System.Collections.Generic.List<string>;
 using Values = System.Collections.Generic.Dictionary<string, object>;
@@ -17,22 +18,22 @@ namespace LANRITRO.Devices.Plvc.Parameters
         private string typeName;
         public string Name 
         { 
-            get { return null; }
-            set {  }
+            get { return name; }
+            set { name = value; }
         }
         public string AssemblyName 
         { 
-            get { return null; }
-            set {  }
+            get { return assemblyName; }
+            set { assemblyName = value; }
         }
         public string TypeName 
         { 
-            get { return null; }
-            set {  }
+            get { return typeName; }
+            set { typeName = value; }
         } 
         public override string ToString()
         {
-            return null;
+            return Name + " " + TypeName + ", " + AssemblyName;
         }
 
         /// <summary>
@@ -45,7 +46,12 @@ namespace LANRITRO.Devices.Plvc.Parameters
         /// </summary>
         public static DeviceConverter FromDictionary(Dictionary<string, object> dict)
         {
-            return null;
+            return new DeviceConverter
+            {
+                Name = dict.Get(Key.Name) as string,
+                AssemblyName = dict.Get(Key.AssemblyName) as string,
+                TypeName = dict.Get(Key.TypeName) as string,
+            };
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
     protected override object GetInstance(Dictionary<string, object> dict)
     {
-      return (object) null;
+      return DeviceConverter.FromDictionary(dict);
     }
 
     /// <summary>
@@ -73,6 +73,21 @@ namespace LANRITRO.Devices.Plvc.Parameters
     {
       // When names repeat, the first added wins.
       return this.list.FirstOrDefault(p => p.Name == name);
+    }
+
+    /// <summary>
+    /// The converter catalogue loaded by PlvcBase.Init, with the parameter catalogue whose
+    /// entries name the converters.
+    /// </summary>
+    public static DeviceConverters Instance { get; set; }
+
+    public DeviceParameters DeviceParameters { get; set; }
+
+    public static DeviceConverters GetDeviceConverters(List<DeviceConverter> deviceConverters)
+    {
+      var instance = new DeviceConverters();
+      instance.Add(deviceConverters);
+      return instance;
     }
 
     /// <summary>Get first matching converter.</summary>

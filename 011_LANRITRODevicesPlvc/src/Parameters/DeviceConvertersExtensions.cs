@@ -1,3 +1,4 @@
+using System;
 using LANRITRO.Devices.Interfaces.Plvc;
 using log4net;
 
@@ -14,7 +15,21 @@ namespace LANRITRO.Devices.Plvc.Parameters
         public static IValueConverter TryGetValueConverter(this DeviceConverters deviceConverters,
             string converterName)
         {
-            return null;
+            // The converter is created from the type named in its catalogue entry; an unknown name
+            // or a type that cannot be loaded gives null.
+            try
+            {
+                DeviceConverter deviceConverter = deviceConverters?.GetByName(converterName);
+                if (deviceConverter == null)
+                    return null;
+                Type type = Type.GetType(deviceConverter.TypeName + ", " + deviceConverter.AssemblyName, true);
+                return (IValueConverter)Activator.CreateInstance(type);
+            }
+            catch (Exception ex)
+            {
+                log.Warn($"Converter '{converterName}' not created", ex);
+                return null;
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-using LANRITRO.Base.Base;
+using LANRITRO.Base;
 using System.Collections.Generic;
 
 
@@ -40,9 +40,25 @@ namespace LANRITRO.Devices.Plvc.Parameters
         /// </summary>
         public bool? AutoSaveEE { get; set; } = null;
 
+        /// <summary>
+        /// The channel of the pin, where the table gives one.
+        /// </summary>
+        public int? Channel { get; set; } = null;
+
+        /// <summary>
+        /// The names the device model uses for Name and PinAssignment.
+        /// </summary>
+        public string DeviceName => Name;
+        public string PinAssignmentName => PinAssignment;
+
+        /// <summary>
+        /// Outputs carry an IEC output address (%Q...), inputs any other.
+        /// </summary>
+        public bool IsOutput => PLC_Address != null && PLC_Address.TrimStart().StartsWith("%Q");
+
         public override string ToString()
         {
-            return null;
+            return Name + " " + PinAssignment + " " + TerminalStrip + ":" + Pin;
         }
         /// <summary>
         /// Private, so code outside this class gets instances only through FromDictionary.
@@ -53,7 +69,22 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public static DeviceDescription FromDictionary(Dictionary<string, object> dict)
         {
-            return null;
+            return new DeviceDescription
+            {
+                Name = dict.Get(Key.Device) as string,
+                PinAssignment = dict.Get(Key.PinAssignment) as string,
+                TerminalStrip = dict.Get(Key.TerminalStrip) as string,
+                TerminalStripOld = dict.Get(Key.TerminalStripOld) as string,
+                Pin = dict.Get(Key.TerminalPin)?.ToString(),
+                DisplayNameEnUs = dict.Get(Key.DisplayNameEnUs) as string,
+                DisplayNameDeDe = dict.Get(Key.DisplayNameDeDe) as string,
+                PLC_Address = dict.Get(Key.PLC_Address) as string,
+                PLC_Address_Optional = dict.Get(Key.PLC_Address_Optional) as string,
+                CommentEnUs = dict.Get(Key.CommentEnUs) as string,
+                ConnectionDataEnUs = dict.Get(Key.ConnectionDataEnUs) as string,
+                AutoSaveEE = dict.Get(Key.AutoSaveEE) as bool?,
+                Channel = dict.Get(Key.Channel) as int?,
+            };
         }
 
         /// <summary>
@@ -85,6 +116,8 @@ namespace LANRITRO.Devices.Plvc.Parameters
             public static string TerminalStrip = "TerminalStrip";
             
             public static string TerminalStripOld = "TerminalStripOld";
+
+            public static string Channel = "Channel";
         }
     }
 }

@@ -1,11 +1,9 @@
-using LANRITRO.Base.Base;
-using LANRITRO.Configuration.Extensions.ParameterListExtension;
 using LANRITRO.Devices.Interfaces.Plvc;
-using LANRITRO.IO.Interfaces.Plvc;
 using log4net;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 namespace LANRITRO.Devices.Plvc.Parameters
 {
@@ -40,26 +38,51 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         protected override bool Add(object o)
         {
-            return true;
+            return Add(o as DeviceDescription);
         }
 
         protected override void Sort()
         {
+            list.Sort(new DeviceDescriptionComparer());
         }
 
         public bool Add(DeviceDescription deviceDescription)
         {
+            if (deviceDescription == null)
+                return false;
+            list.Add(deviceDescription);
             return true;
         }
 
         public bool Add(List<DeviceDescription> list)
         {
-            return true;
+            return list != null && list.All(Add);
         }
 
         public List<DeviceDescription> Get()
         {
-            return null;
+            return new List<DeviceDescription>(list);
+        }
+
+        /// <summary>
+        /// Input and output pins by pin assignment; the first description of a pin wins.
+        /// </summary>
+        public Dictionary<string, DeviceDescription> InputPackageList => GetByPinAssignment(false);
+        public Dictionary<string, DeviceDescription> OutputPackageList => GetByPinAssignment(true);
+
+        private Dictionary<string, DeviceDescription> GetByPinAssignment(bool isOutput)
+        {
+            var dict = new Dictionary<string, DeviceDescription>();
+            foreach (var description in list.Where(p => p.IsOutput == isOutput && p.PinAssignment != null))
+                dict.TryAdd(description.PinAssignment, description);
+            return dict;
+        }
+
+        public static DeviceDescriptions GetDeviceDescriptions(List<DeviceDescription> deviceDescriptions)
+        {
+            var instance = new DeviceDescriptions();
+            instance.Add(deviceDescriptions);
+            return instance;
         }
 
         public DeviceDescription GetByPinAssignmentIfUnique(string pinAssignment)
@@ -76,32 +99,33 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 return null;
             }
 
-            return null;
+            var found = list.FindAll(p => p.PinAssignment == pinAssignment);
+            return found.Count == 1 ? found[0] : null;
         }
         public List<string> GetDistinctPinAssignments()
         {
-            return null;
+            return list.Select(p => p.PinAssignment).Distinct().ToList();
         }
 
 
         public DeviceDescription First(Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            return list.First(predicate);
         }
 
         public DeviceDescription FirstOrDefault(Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            return list.FirstOrDefault(predicate);
         }
 
         public int Count(Func<DeviceDescription, bool> predicate)
         {
-            return 0;
+            return list.Count(predicate);
         }
 
         public IEnumerable<DeviceDescription> Where(Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            return list.Where(predicate);
         }
     }
 
@@ -109,17 +133,42 @@ namespace LANRITRO.Devices.Plvc.Parameters
     {
         public static List<DeviceDescription> TryWhere(this DeviceDescriptions value, Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            try
+            {
+                return value.Where(predicate).ToList();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         public static DeviceDescription TryFirstOrDefault(this DeviceDescriptions value, Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            try
+            {
+                return value.FirstOrDefault(predicate);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
+        /// <summary>
+        /// The only description that matches; null for none, several, or a failure.
+        /// </summary>
         public static DeviceDescription TryGetUnique(this DeviceDescriptions value, Func<DeviceDescription, bool> predicate)
         {
-            return null;
+            try
+            {
+                var found = value.Where(predicate).Take(2).ToList();
+                return found.Count == 1 ? found[0] : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
     }
 }

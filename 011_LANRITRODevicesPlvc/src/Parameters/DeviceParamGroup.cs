@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using LANRITRO.Base;
 
 namespace LANRITRO.Devices.Plvc.Parameters
 {
@@ -18,10 +19,11 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		{
 			get
 			{
-				return null;
+				return name;
 			}
 			set
 			{
+				name = value;
 			}
 		}
 		
@@ -29,11 +31,12 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		{
 			get
 			{
-				return null;
+				return displayNameEnUs;
 			}
 
 			set
 			{
+				displayNameEnUs = value;
 			}
 		}
 
@@ -41,11 +44,12 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		{
 			get
 			{
-				return null;
+				return displayNameDeDe;
 			}
 
 			set
 			{
+				displayNameDeDe = value;
 			}
 		}
 
@@ -54,15 +58,17 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		/// </summary>
 		private DeviceParamGroup(string name, string displayNameEnUs = null, string displayNameDeDe = null)
 		{
+			this.name = name;
+			this.displayNameEnUs = displayNameEnUs;
+			this.displayNameDeDe = displayNameDeDe;
 		}
 
 		/// <summary>
-		/// Reads the group name and both display names using the keys in Key; the result here is
-		/// always null.
+		/// Reads the group name and both display names using the keys in Key.
 		/// </summary>
 		public static DeviceParamGroup FromDictionary(Dictionary<string, object> dict)
 		{
-			return null;
+			return new DeviceParamGroup(dict.Get(Key.ParamGroup) as string, dict.Get(Key.EN_US) as string, dict.Get(Key.DE_DE) as string);
 		}
 		/// <summary>
 		/// Dictionary key names; these must match the configuration source exactly.

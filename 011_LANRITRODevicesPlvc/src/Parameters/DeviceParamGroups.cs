@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.Configuration;
 
@@ -15,6 +16,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
 		public DeviceParamGroups()
 		{
+			list = new List<DeviceParamGroup>();
 		}
 
 		/// <summary>
@@ -27,12 +29,12 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
 		protected override object GetInstance(Dictionary<string, object> dict)
 		{
-			return null;
+			return DeviceParamGroup.FromDictionary(dict);
 		}
 
 		protected override bool Add(object o)
 		{
-			return true;
+			return Add(o as DeviceParamGroup);
 		}
 
 		protected override void Sort()
@@ -41,29 +43,36 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
 		public bool Add(DeviceParamGroup deviceParamGroup)
 		{
+			if (deviceParamGroup == null)
+				return false;
+			list.Add(deviceParamGroup);
 			return true;
 		}
 		public bool Add(List<DeviceParamGroup> list)
 		{
-			return true;
+			return list != null && list.All(Add);
 		}
 		/// <summary>
-		/// Returns null for any name, so callers must handle a missing group.
+		/// Returns null for an unknown name, so callers must handle a missing group.
 		/// </summary>
 		public DeviceParamGroup GetByName(string name)
 		{
-			return null;
+			return list.FirstOrDefault(p => p.Name == name);
 		}
-		/// <summary>
-		/// Null is returned, not an empty list.
-		/// </summary>
 		public List<string> GetDistinctNames()
 		{
-			return null;
+			return list.Select(p => p.Name).Distinct().ToList();
 		}
 		public List<DeviceParamGroup> Get()
 		{
-			return null;
+			return new List<DeviceParamGroup>(list);
+		}
+
+		public static DeviceParamGroups GetDeviceParamGroups(List<DeviceParamGroup> deviceParamGroups)
+		{
+			var instance = new DeviceParamGroups();
+			instance.Add(deviceParamGroups);
+			return instance;
 		}
 	}
 }

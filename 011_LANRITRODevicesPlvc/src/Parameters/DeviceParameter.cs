@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using LANRITRO.Base.Extensions;
-using LANRITRO.Devices.Plvc.Reals;
 
 namespace LANRITRO.Devices.Plvc.Parameters
 {
@@ -65,6 +64,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
             public static string Tooltip_de_DE = "TooltipDeDe";
             public static string Tooltip_en_US = "TooltipEnUs";
             public static string Unit = "Unit";
+            public static string DeviceName = "Device";
         }
 
         private int? _aj71IndexCanIo;
@@ -447,6 +447,60 @@ namespace LANRITRO.Devices.Plvc.Parameters
         }
 
         /// <summary>
+        /// The device (catalogue name, e.g. "Plvc 4") this parameter belongs to.
+        /// </summary>
+        public string DeviceName { get; set; }
+
+        /// <summary>
+        /// The names the device model and the screens use for ParamName, PinAssignment, Min, Max
+        /// and the English display name.
+        /// </summary>
+        public string Name => ParamName;
+        public string PinAssignmentName => PinAssignment;
+        public int? ParamMinValue => Min;
+        public int? ParamMaxValue => Max;
+        public string FriendlyName => DisplayNameEnUs ?? ParamName;
+
+        /// <summary>
+        /// Lowest access level (role index 0 Observer to 3 Engineer) that may read, write or
+        /// record the parameter; null when no role flag is given, which leaves it unrestricted,
+        /// and ulong.MaxValue when every given flag refuses.
+        /// </summary>
+        public ulong? GetAccess => GetLowestLevel(IsReadableObserver, IsReadableOperator, IsReadableMaintanance, IsReadableEngineer);
+        public ulong? SetAccess => GetLowestLevel(IsWriteableObserver, IsWriteableOperator, IsWriteableMaintanance, IsWriteableEngineer);
+        public bool Scopeable => IsScopeableObserver == true || IsScopeableOperator == true || IsScopeableMaintenance == true || IsScopeableEngineer == true;
+
+        /// <summary>
+        /// Hidden when no role may see it.
+        /// </summary>
+        public bool Hidden => !(IsVisibleObserver == true || IsVisibleOperator == true || IsVisibleMaintanance == true || IsVisibleEngineer == true);
+
+        /// <summary>
+        /// The "value=text" entries of the value-text table a ValueTextConverter parameter names;
+        /// null for other parameters.
+        /// </summary>
+        public List<string> ParamValueList =>
+            Converter == Plvc.Key.Converter.ValueTextConverter && ConverterParameter != null
+                ? IO.AllValueTexts.Get(ConverterParameter.ToString()).Select(vt => vt.Value + "=" + vt.Names.FirstOrDefault()).ToList()
+                : null;
+
+        /// <summary>
+        /// The properties a DeviceDatum takes over from its parameter by name.
+        /// </summary>
+        public IEnumerable<System.Reflection.PropertyInfo> Info =>
+            typeof(DeviceParameter).GetProperties().Where(pi =>
+                typeof(DeviceDatum).GetProperty(pi.Name) is System.Reflection.PropertyInfo target &&
+                target.CanWrite && target.PropertyType.IsAssignableFrom(pi.PropertyType));
+
+        private static ulong? GetLowestLevel(params bool?[] flagsByLevel)
+        {
+            if (flagsByLevel.All(f => f == null))
+                return null;
+            int level = Array.FindIndex(flagsByLevel, f => f == true);
+            return level < 0 ? ulong.MaxValue : (ulong)level;
+        }
+
+        /// <summary>
         /// Übersetzt aus der DB (kompakte Datenstruktur).
         /// </summary>
         /// <param name="dict"></param>
@@ -507,7 +561,8 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 Timeout = (int?) dict[Key.Timeout],
                 TooltipDeDe = (string) dict[Key.Tooltip_de_DE],
                 TooltipEnUs = (string) dict[Key.Tooltip_en_US],
-                Unit = (string) dict[Key.Unit]
+                Unit = (string) dict[Key.Unit],
+                DeviceName = (string) dict[Key.DeviceName]
             };
             return parameter;
         }
@@ -566,7 +621,8 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 {Key.Timeout, Timeout},
                 {Key.Tooltip_de_DE, TooltipDeDe},
                 {Key.Tooltip_en_US, TooltipEnUs},
-                {Key.Unit, Unit}
+                {Key.Unit, Unit},
+                {Key.DeviceName, DeviceName}
             };
 
             return dict;

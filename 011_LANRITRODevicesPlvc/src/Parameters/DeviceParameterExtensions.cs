@@ -11,7 +11,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		/// </summary>
 		public static int? TryGetAj71Index(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.AJ71_Index;
 		}
 		/// <summary>
 		/// Null means no channel; callers such as channel grouping must skip it rather than assume
@@ -19,54 +19,54 @@ namespace LANRITRO.Devices.Plvc.Parameters
 		/// </summary>
 		public static int? TryGetChannel(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Channel;
 		}
 		public static string TryGetParamName(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.ParamName;
 		}
 		public static string TryGetParamGroup(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.ParamGroup;
 		}
 
 		public static string TryGetParamType(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.ParamType;
 		}
 		public static string TryGetPinAssignment(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.PinAssignment;
 		}
 		public static int? TryGetTimeout(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Timeout;
 		}
 		public static string TryGetConverter(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Converter;
 		}
 		public static object TryGetConverterParameter(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.ConverterParameter;
 		}
 		/// <summary>
 		/// Typed as object, so callers cast the unit themselves.
 		/// </summary>
 		public static object TryGetUnit(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Unit;
 		}
 		/// <summary>
 		/// The limits are nullable, so a missing bound is null and not zero.
 		/// </summary>
 		public static int? TryGetMinValue(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Min;
 		}
 		public static int? TryGetMaxValue(this DeviceParameter deviceParameter)
 		{
-			return null;
+			return deviceParameter?.Max;
 		}
 	}
 }

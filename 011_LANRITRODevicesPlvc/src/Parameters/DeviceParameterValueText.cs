@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using LANRITRO.Base;
 
 namespace LANRITRO.Devices.Plvc.Parameters
 {
@@ -22,7 +23,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public override string ToString()
         {
-            return null;
+            return Value + " " + Text;
         }
         private DeviceParameterValueText()
         {
@@ -30,7 +31,12 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public static DeviceParameterValueText FromDictionary(Dictionary<string, object> dict)
         {
-            return null;
+            return new DeviceParameterValueText
+            {
+                Index = Convert.ToInt32(dict.Get(Key.Index) ?? 0),
+                Value = Convert.ToInt32(dict.Get(Key.Value)),
+                Text = dict.Get(Key.Text) as string ?? "",
+            };
         }
         private static class Key
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.Configuration;
 using LANRITRO.Devices.Interfaces.Plvc;
@@ -18,6 +19,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
         public DeviceParameters()
         {
+            list = new List<DeviceParameter>();
         }
 
         /// <summary>
@@ -29,16 +31,16 @@ namespace LANRITRO.Devices.Plvc.Parameters
         }
 
         /// <summary>
-        /// Builds a parameter from one configuration dictionary; the result here is always null.
+        /// Builds a parameter from one configuration dictionary.
         /// </summary>
         protected override object GetInstance(Dictionary<string, object> dict)
         {
-            return null;
+            return DeviceParameter.FromDictionary(dict);
         }
 
         protected override bool Add(object o)
         {
-            return true;
+            return Add(o as DeviceParameter);
         }
 
         protected override void Sort()
@@ -46,43 +48,64 @@ namespace LANRITRO.Devices.Plvc.Parameters
         }
 
         /// <summary>
-        /// The typed Add methods report true regardless of their input.
+        /// A null parameter is refused.
         /// </summary>
         public bool Add(DeviceParameter deviceParameter)
         {
+            if (deviceParameter == null)
+                return false;
+            list.Add(deviceParameter);
             return true;
         }
         public bool Add(List<DeviceParameter> list)
         {
-            return true;
-        }
-        public List<DeviceParameter> Get()
-        {
-            return null;
+            return list != null && list.All(Add);
         }
         /// <summary>
-        /// First and FirstOrDefault both return null here, so a miss cannot be told apart from a
-        /// match.
+        /// A copy of the list; the parameters are shared.
+        /// </summary>
+        public List<DeviceParameter> Get()
+        {
+            return new List<DeviceParameter>(list);
+        }
+        /// <summary>
+        /// First throws when nothing matches; FirstOrDefault gives null.
         /// </summary>
         public DeviceParameter First(Func<DeviceParameter, bool> predicate)
         {
-            return null;
+            return list.First(predicate);
         }
 
         public DeviceParameter FirstOrDefault(Func<DeviceParameter, bool> predicate)
         {
-            return null;
+            return list.FirstOrDefault(predicate);
         }
-        /// <summary>
-        /// Returns 0 for any predicate, including one that matches everything.
-        /// </summary>
         public int Count(Func<DeviceParameter, bool> predicate)
         {
-            return 0;
+            return list.Count(predicate);
         }
         public DeviceParameter[] Where(Func<DeviceParameter, bool> predicate)
         {
-            return null;
+            return list.Where(predicate).ToArray();
+        }
+
+        /// <summary>
+        /// Parameters only read from the device (inputs) and those a role may write (outputs), as
+        /// a device keeps them.
+        /// </summary>
+        public List<DeviceParameter> InputParameterList => list.FindAll(p => !IsOutput(p));
+        public List<DeviceParameter> OutputParameterList => list.FindAll(IsOutput);
+
+        private static bool IsOutput(DeviceParameter p)
+        {
+            return p.IsWriteableObserver == true || p.IsWriteableOperator == true || p.IsWriteableMaintanance == true || p.IsWriteableEngineer == true;
+        }
+
+        public static DeviceParameters GetDeviceParameters(List<DeviceParameter> deviceParameters)
+        {
+            var instance = new DeviceParameters();
+            instance.Add(deviceParameters);
+            return instance;
         }
     }
 }

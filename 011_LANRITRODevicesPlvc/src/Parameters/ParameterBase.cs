@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Xml.Linq;
 using LANRITRO.Base;
 using log4net;
 
@@ -18,34 +20,58 @@ namespace LANRITRO.Devices.Plvc.Parameters
         }
 
         /// <summary>
-        /// Always reports success; the filename is not read here.
+        /// Loads the table file.
         /// </summary>
         public bool Init(string filename)
         {
-            return true;
+            return Parse(System.IO.File.ReadAllText(filename));
         }
 
         /// <summary>
-        /// Always reports success; the content is not inspected here.
+        /// Loads a table given as XML text.
         /// </summary>
         public bool Parse(string content)
         {
-            return true;
+            return Init(XElement.Parse(content));
         }
 
         public bool Init(System.Xml.Linq.XElement xElement)
         {
-            return true;
+            return Add(ParameterHelper.Parse(xElement));
         }
 
+        /// <summary>
+        /// Builds one entry per row and adds them all, then sorts.
+        /// </summary>
         public bool Add(System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> listDict)
         {
-            return true;
+            var list = new ArrayList();
+            foreach (var dict in listDict)
+                list.Add(GetInstance(dict));
+            return Add(list: list);
         }
 
         public bool Add(System.Collections.Generic.Dictionary<string, object> dict)
         {
-            return true;
+            return Add(list: new ArrayList { GetInstance(dict) });
+        }
+
+        /// <summary>
+        /// Adds every valid entry; an invalid one is logged and skipped, and the result is then
+        /// false. Sorts once at the end.
+        /// </summary>
+        protected bool Add(IList list)
+        {
+            bool result = true;
+            foreach (object o in list)
+            {
+                if (IsValid(o) && Add(o))
+                    continue;
+                Log.Warn($"Entry not added: {o}");
+                result = false;
+            }
+            Sort();
+            return result;
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Xml.Linq;
 using LANRITRO.Base;
 using log4net;
@@ -15,11 +17,25 @@ namespace LANRITRO.Devices.Plvc.Parameters
         #region static
 
         /// <summary>
-        /// Returns null for every element, so callers must handle a null list.
+        /// Reads a table written as DataSet XML with its schema inline: one dictionary per row,
+        /// column name to typed value, an absent value as null.
         /// </summary>
         public static List<Dictionary<string, object>> Parse(XElement xElement)
         {
-            return null;
+            var dataSet = new DataSet();
+            using (var reader = xElement.CreateReader())
+                dataSet.ReadXml(reader, XmlReadMode.ReadSchema);
+
+            var list = new List<Dictionary<string, object>>();
+            foreach (DataTable table in dataSet.Tables)
+                foreach (DataRow row in table.Rows)
+                {
+                    var dict = new Dictionary<string, object>();
+                    foreach (DataColumn column in table.Columns)
+                        dict.Add(column.ColumnName, row[column] is DBNull ? null : row[column]);
+                    list.Add(dict);
+                }
+            return list;
         }
         #endregion
 

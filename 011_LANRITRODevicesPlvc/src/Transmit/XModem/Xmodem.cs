@@ -33,7 +33,7 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
         private Nullable<DateTime> _dateTimeDataOut;
         private int retries = 0;
 
-        private readonly Dictionary<ResponseType, Action<EventArgs>> reactions;
+        private readonly Dictionary<ResponseType, Action<EventArgs>> reactions = new Dictionary<ResponseType, Action<EventArgs>>();
 
         private int maxretries;
         private int timeoutinms;
@@ -139,6 +139,11 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 
         }
 
+        /// <summary>
+        /// The datum name for each key of a transfer dictionary.
+        /// </summary>
+        public static DatumNames Datums { get; } = new DatumNames();
+
         [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         public override string ToString()
         {
@@ -184,6 +189,23 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
             return sb.ToString();
         }
 
+    }
+
+    /// <summary>
+    /// Names the entries of a transfer dictionary: "DataAppToDevice" (bytes to send),
+    /// "DataDeviceToApp" (bytes received) and "Command". Keys are matched ignoring case; any
+    /// other key names itself.
+    /// </summary>
+    public sealed class DatumNames
+    {
+        private static readonly Dictionary<string, string> names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "DataAppToDevice", "data-app-to-device" },
+            { "DataDeviceToApp", "data-device-to-app" },
+            { "Command", "command" },
+        };
+
+        public string this[string index] => index != null && names.TryGetValue(index, out string name) ? name : index;
     }
 
     /// <summary>
