@@ -43,6 +43,17 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 
 		#endregion
 
+		#region Public
+
+		/// <summary>
+		/// Checks the data the model holds; the base holds none.
+		/// </summary>
+		public virtual void Check()
+		{
+		}
+
+		#endregion
+
 		#region Fields
 
 		string name;

@@ -60,6 +60,22 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 
  		#endregion
 
+		#region Public
+
+		/// <summary>
+		/// A value not updated within its timeout is dropped, so the display shows no stale value.
+		/// </summary>
+		public override void Check()
+		{
+			if (TimeOutInMs != null && DateTimeUpdated != null && (DateTime.Now - DateTimeUpdated.Value).TotalMilliseconds > TimeOutInMs)
+			{
+				Value = null;
+				ValueComputed = null;
+			}
+		}
+
+		#endregion
+
 		#region Fields
 
 		DateTime? dateTimeUpdated;

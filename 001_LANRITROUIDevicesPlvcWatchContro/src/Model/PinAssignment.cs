@@ -27,6 +27,15 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 
 		#endregion
 
+		#region Public
+
+		public override void Check()
+		{
+			Parameters?.ForEach(p => p.Check());
+		}
+
+		#endregion
+
 		#region Fields
 
 		List<Parameter> parameters;
