@@ -4,6 +4,22 @@ using System.Collections.Generic;
 namespace LANRITRO.Devices
 {
 	/// <summary>
+	/// The last error a device met.
+	/// </summary>
+	public enum DeviceError
+	{
+		NoError,
+		/// <summary> No answer within the time allowed. </summary>
+		Timeout,
+		/// <summary> The device refused or the answer did not fit the request. </summary>
+		Communication,
+		/// <summary> A value to write lies outside the parameter's limits. </summary>
+		Range,
+		/// <summary> The device type could not be told. </summary>
+		Identification,
+	}
+
+	/// <summary>
 	/// Contract for one hydraulic valve controller; extends IDevice with traffic counters, incoming
 	/// data, status changes and device commands.
 	/// </summary>
@@ -90,6 +106,20 @@ namespace LANRITRO.Devices
 		void SetDeviceDatumValueComputed(string paramName, object value);
 
 		void StopTerminal();
+
+		/// <summary>
+		/// Ready once protocol, data processor and end point run.
+		/// </summary>
+		bool Ready
+		{
+			get;
+		}
+
+		DeviceError Error
+		{
+			get;
+			set;
+		}
 	}
 }
 

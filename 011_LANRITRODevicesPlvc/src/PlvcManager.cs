@@ -233,7 +233,7 @@ namespace LANRITRO.Devices.Plvc
         about_to_lock_clear_data = false;
         list.ForEach(delegate (IDevicePlvc deviceDescription)
         {
-          deviceDescription.ClearData();
+          deviceDescription.DeviceDataClear();
           deviceDescription.Error = DeviceError.NoError;
         });
         // This release is skipped if a device throws while clearing. The mutex then stays held by
@@ -397,7 +397,7 @@ namespace LANRITRO.Devices.Plvc
       }
       array[2] = new Tuple<string, object>("speed", num);
       ((IFunctionLoggingConsoleInformation)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleInformation("ReadPeriodicStart called", array);
-      OnReadPeriodicStart();
+      OnReadPeriodicStart(paramnames, speed);
     }
     /// <summary>
     /// Indicates read periodic stop requested
@@ -441,6 +441,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.SendRawData(tuples));
       OnSendRawData();
     }
     public event EventHandler DeviceIdentified;
@@ -528,7 +529,7 @@ namespace LANRITRO.Devices.Plvc
       ((IFunctionLoggingConsoleDebug)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleDebug("OnDeviceDatumSetUpdateOnInvalidEvent", null);
     }
     /// <summary>
-    /// The datum setters below only log. None of their arguments is applied to a device.
+    /// The datum setters below pass their arguments on to the devices.
     /// </summary>
     public void SetDeviceDatumUpdateOnInvalid(string sender, string deviceid, string paramname, bool updateoninvalid)
     {
@@ -536,6 +537,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.SetDeviceDatumUpdateOnInvalid(sender, paramname, updateoninvalid));
       OnDeviceDatumSetUpdateOnInvalidEvent();
     }
     private void EventHandler_DeviceDatumSetTimeoutInMsEvent(object sender, EventArgs e)
@@ -552,6 +554,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.SetDeviceDatumTimeoutInMs(paramname, timeout));
       OnDeviceDatumSetTimeoutInMsEvent();
     }
     private void EventHandler_DeviceDatumSetValueEvent(object sender, EventArgs e)
@@ -568,6 +571,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.SetDeviceDatumValue(paramname, value));
       OnDeviceDatumSetValueEvent();
     }
     private void EventHandler_DeviceDatumSetValueComputedEvent(object sender, EventArgs e)
@@ -584,6 +588,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.SetDeviceDatumValueComputed(paramname, value));
       OnDeviceDatumSetValueComputedEvent();
     }
 
@@ -593,6 +598,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.Identify(sender));
       OnIdentifyEvent();
     }
 
@@ -602,6 +608,7 @@ namespace LANRITRO.Devices.Plvc
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
+      DeviceCall(d => d.IdentifyStop(sender));
       OnIdentifyStopEvent();
     }
     #endregion
@@ -731,6 +738,35 @@ namespace LANRITRO.Devices.Plvc
     {
       base.ProcessStatus(sender, e);
     }
+    /// <summary>
+    /// The manager passes on the events of its device implementations as its own.
+    /// </summary>
+    protected override void ProcessDeviceImplementationCreated(IDevicePlvc device)
+    {
+      device.DataCounterRxChanged += EventHandler_DataCounterRxChanged;
+      device.DataCounterTxChanged += EventHandler_DataCounterTxChanged;
+      device.MessageCounterRxChanged += EventHandler_MessageCounterRxChanged;
+      device.MessageCounterTxChanged += EventHandler_MessageCounterTxChanged;
+      if (device is PlvcBase plvc)
+      {
+        plvc.DeviceDataChanged += EventHandler_DeviceDataChanged;
+        plvc.DeviceDatumValueChanged += EventHandler_DeviceDatumValueChanged;
+        plvc.DeviceIdentified += EventHandler_DeviceIdentified;
+      }
+    }
+    protected override void ProcessDeviceImplementationDestroyed(IDevicePlvc device)
+    {
+      device.DataCounterRxChanged -= EventHandler_DataCounterRxChanged;
+      device.DataCounterTxChanged -= EventHandler_DataCounterTxChanged;
+      device.MessageCounterRxChanged -= EventHandler_MessageCounterRxChanged;
+      device.MessageCounterTxChanged -= EventHandler_MessageCounterTxChanged;
+      if (device is PlvcBase plvc)
+      {
+        plvc.DeviceDataChanged -= EventHandler_DeviceDataChanged;
+        plvc.DeviceDatumValueChanged -= EventHandler_DeviceDatumValueChanged;
+        plvc.DeviceIdentified -= EventHandler_DeviceIdentified;
+      }
+    }
     #endregion
 
     #region Private members
@@ -828,10 +864,10 @@ namespace LANRITRO.Devices.Plvc
     /// The device is switched to repeated data queries. ReadPeriodicStop switches it back to
     /// query-once mode rather than stopping queries entirely.
     /// </summary>
-    private void OnReadPeriodicStart()
+    private void OnReadPeriodicStart(List<string> paramnames, int? speed)
     {
       ((IFunctionLoggingConsoleDebug)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleDebug("OnReadPeriodicStart", null);
-      Write(PlcProcessingPipelineData.Create(IOProtocol).CreateRequestDataQueryRepeat());
+      Write(PlcProcessingPipelineData.Create(IOProtocol).CreateRequestDataQueryRepeat(paramnames, speed));
     }
     private void OnReadPeriodicStop()
     {
