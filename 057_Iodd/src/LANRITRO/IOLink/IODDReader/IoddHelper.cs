@@ -82,7 +82,7 @@ namespace LANRITRO.IOLink.IODDReader
             {
                 // Only the first entry is checked, so a range listed after an enumerated value is
                 // ignored and the full type range is used instead.
-                var item = (variable?.Item as IntegerT)?.Items?.First();
+                var item = (variable?.Item as IntegerT)?.Items?.FirstOrDefault();
 
                 if (item is IntegerValueRangeT)
                 {
@@ -95,7 +95,7 @@ namespace LANRITRO.IOLink.IODDReader
             if (variable?.Item is UIntegerT)
             {
                 var ui = variable?.Item as UIntegerT;
-                var item = ui?.Items?.First();
+                var item = ui?.Items?.FirstOrDefault();
 
                 if (item is UIntegerValueRangeT)
                 {
@@ -114,7 +114,7 @@ namespace LANRITRO.IOLink.IODDReader
                 return null;
             if (variable?.Item is IntegerT)
             {
-                var item = (variable?.Item as IntegerT)?.Items?.First();
+                var item = (variable?.Item as IntegerT)?.Items?.FirstOrDefault();
 
                 if (item is IntegerValueRangeT)
                 {
@@ -125,7 +125,7 @@ namespace LANRITRO.IOLink.IODDReader
             if (variable?.Item is UIntegerT)
             {
                 var ui = variable?.Item as UIntegerT;
-                var item = ui?.Items?.First();
+                var item = ui?.Items?.FirstOrDefault();
 
                 if (item is UIntegerValueRangeT)
                 {
