@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading.Tasks;
 using log4net;
 
 namespace LANRITRO.Base
@@ -58,16 +59,23 @@ namespace LANRITRO.Base
 		}
 
 		/// <summary>
-		/// This generic overload has an empty body and raises nothing.
+		/// Each handler of the generic event is started on its own, as in the overloads below.
 		/// </summary>
 		public static void Publish<T>(EventHandler<T> eventhandler, object sender, T e) where T : EventArgs
 		{
+			EventHandler handlers = null;
+
+			if (eventhandler != null)
+				foreach (EventHandler<T> eh in eventhandler.GetInvocationList())
+					handlers += (s, a) => eh(s, (T)a);
+
+			Publish(handlers, sender, e);
 		}
 
 		[DebuggerStepThrough]
 		public static void Publish(EventHandler eventhandler, object sender, object data)
 		{
-			Publish(eventhandler, new EventHandlerWrapper(sender, new OwnEventArgs(data)));
+			Publish(eventhandler, new EventHandlerWrapper(sender, new ObjectEventArgs(data)));
 		}
 
 		[DebuggerStepThrough]
@@ -87,10 +95,9 @@ namespace LANRITRO.Base
 
 					EventHandler eh = dl as EventHandler;
 
-					// Each handler is started asynchronously through BeginInvoke and is not
-					// awaited. No EndInvoke is called, so a handler's exception never reaches the
-					// caller.
-					eh.BeginInvoke(ew.Sender, ew.EventArgs, null, null);
+					// Each handler is started asynchronously on the thread pool and is not
+					// awaited, so a handler's exception never reaches the caller.
+					Task.Run(() => eh(ew.Sender, ew.EventArgs));
 				}
 			}
 		}
@@ -108,6 +115,20 @@ namespace LANRITRO.Base
 	{
 		public object Sender { get; set; }
 		public EventArgs EventArgs { get; set; }
+
+		/// <summary>
+		/// The handler a queued entry stands for, when it was made from one.
+		/// </summary>
+		public EventHandler Update { get; set; }
+
+		public EventHandlerWrapper()
+		{
+		}
+
+		public EventHandlerWrapper(EventHandler update)
+		{
+			this.Update = update;
+		}
 
 		public EventHandlerWrapper(object sender, EventArgs e)
 		{

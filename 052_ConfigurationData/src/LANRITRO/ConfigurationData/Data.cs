@@ -63,6 +63,16 @@ namespace LANRITRO.ConfigurationData
         }
 
         /// <summary>
+        /// Sets the value as the overload above does, then gives every matching entry this meta.
+        /// </summary>
+        public bool Set(string type, string id, string value, string meta)
+        {
+            if (!this.Set(type, id, value)) return false;
+            this.FindAll(p => p.Type == type && p.Id == id).ForEach(p => p.Meta = meta);
+            return true;
+        }
+
+        /// <summary>
         /// Returns how many entries were removed; an empty type or id removes nothing and returns
         /// 0.
         /// </summary>

@@ -12,6 +12,27 @@ namespace LANRITRO.ConfigurationData
         string type;
         string id;
         string value;
+        string meta;
+
+        public Datum()
+        {
+        }
+
+        /// <summary>
+        /// Reads the attributes Type, Id, Value and Meta; a missing attribute leaves its field null.
+        /// </summary>
+        public Datum(XElement element)
+            : this(element.Attribute("Type")?.Value, element.Attribute("Id")?.Value, element.Attribute("Value")?.Value, element.Attribute("Meta")?.Value)
+        {
+        }
+
+        public Datum(string type, string id, string value, string meta = null)
+        {
+            this.type = type;
+            this.id = id;
+            this.value = value;
+            this.meta = meta;
+        }
 
         public string Type
         {
@@ -30,6 +51,15 @@ namespace LANRITRO.ConfigurationData
         {
             get { return this.value; }
             set { this.value = value; }
+        }
+
+        /// <summary>
+        /// Flags joined with "|", such as "read|write".
+        /// </summary>
+        public string Meta
+        {
+            get { return this.meta; }
+            set { this.meta = value; }
         }
 
         /// <summary>
@@ -55,6 +85,7 @@ namespace LANRITRO.ConfigurationData
             element.SetAttributeValue("Type", this.Type);
             element.SetAttributeValue("Id", this.Id);
             element.SetAttributeValue("Value", this.Value);
+            element.SetAttributeValue("Meta", this.Meta);
             return element;
         }
 

@@ -70,7 +70,7 @@ namespace LANRITRO.Base.ExtensionMethods
             if (string.IsNullOrEmpty(a.Location))
                 return DateTime.Now;
             else
-                return File.GetLastWriteTime(a.Location);
+                return System.IO.File.GetLastWriteTime(a.Location);
         }
 
 
@@ -511,7 +511,7 @@ namespace LANRITRO.Base.ExtensionMethods
 
         //event args
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Dictionary<string, object> GetDictionary(this EventArgs e) => (Dictionary<string, object>)e;
+        public static Dictionary<string, object> GetDictionary(this EventArgs e) => (Dictionary<string, object>)((ObjectEventArgs)e)?.Object;
 
 
         //Queue<EventHandlerWrapper>
@@ -540,7 +540,7 @@ namespace LANRITRO.Base.ExtensionMethods
             try
             {
                 // A null EventArgs casts fine, so it counts as a dictionary here.
-                var x = (Dictionary<string, object>)o.EventArgs;
+                var x = o.EventArgs.GetDictionary();
                 return true;
             }
             catch (Exception) { return false; }
@@ -551,7 +551,7 @@ namespace LANRITRO.Base.ExtensionMethods
         {
             try
             {
-                return (Dictionary<string, object>)o.EventArgs;
+                return o.EventArgs.GetDictionary();
             }
             catch (Exception) { }
             return null;
