@@ -13,6 +13,7 @@ using Xunit;
 namespace LANRITRO.Tests.Configuration
 {
     // One class: the tables are static, so these tests must not run side by side.
+    [Collection("Configuration tables")]
     public class ConfigurationTests
     {
         private static readonly CultureInfo en = new CultureInfo("en-US");

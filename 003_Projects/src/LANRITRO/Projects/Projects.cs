@@ -6,7 +6,6 @@ using System.IO;
 using System.Xml.Linq;
 using LANRITRO.Devices.Xml;
 using LANRITRO.HwvImporter;
-using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.ConfigurationData;
 using log4net;
 
