@@ -97,6 +97,15 @@ namespace LANRITRO.Devices.Plvc
                 public static string BinaryTransferPlcStop = "BinaryTransferPlcStop";
                 public static string BinaryTransferUserParameterStart = "BinaryTransferUserParameterStart";
                 public static string BinaryTransferUserParameterStop = "BinaryTransferUserParameterStop";
+
+                /// <summary>
+                /// Commands of the controller itself: save the parameters, restart the CPU, stop and
+                /// run the PLC program.
+                /// </summary>
+                public static string SaveToEeprom = "SaveToEeprom";
+                public static string ResetHard = "ResetHard";
+                public static string PlcProgramDisable = "PlcProgramDisable";
+                public static string PlcProgramEnable = "PlcProgramEnable";
             }
         }
 

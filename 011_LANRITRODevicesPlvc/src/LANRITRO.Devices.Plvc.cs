@@ -533,6 +533,17 @@ namespace LANRITRO.Devices.Plvc
         }
 
         /// <summary>
+        /// Takes the id and the end point (serial, network or CAN) of the configuration.
+        /// </summary>
+        protected void SetConfiguration(Configuration.ConfigurationPlvc configuration)
+        {
+            id = configuration.Id;
+            ConfigurationIoEndPoint = (IConfiguration)(configuration as Configuration.ConfigurationPlvcSerial)?.ConfigurationSerial
+                ?? (IConfiguration)(configuration as Configuration.ConfigurationPlvcNetwork)?.ConfigurationNetwork
+                ?? (configuration as Configuration.ConfigurationPlvcCanPeak)?.ConfigurationPcanUsb;
+        }
+
+        /// <summary>
         /// Sends bytes towards the device through the protocol, data processor and end point.
         /// </summary>
         protected void Send(byte[] bytes)

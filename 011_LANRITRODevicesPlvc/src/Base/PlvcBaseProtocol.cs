@@ -1,23 +1,49 @@
 namespace LANRITRO.Devices.Plvc.Base
 {
+    using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Runtime.CompilerServices;
+    using System.Text;
 
-    using LANRITRO.Base.Interfaces.Logging;
     using LANRITRO.Configuration;
-    using LANRITRO.Devices.Exceptions.Can;
-    using LANRITRO.Devices.Exceptions.Serial;
     using LANRITRO.Devices.Plvc.Configuration;
+    using LANRITRO.IO;
+    using LANRITRO.IO.Protocols;
 
-    using IO.CanPeak;
-    using IO.Serial;
-
+    /// <summary>
+    /// The controller's terminal: text and bytes go out as they are, and what the controller
+    /// writes goes to the subscribers (the terminal screen).
+    /// </summary>
     public abstract class PlvcBaseProtocol : PlvcBase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected PlvcBaseProtocol() : base()
         {
+            Type = Key.ProtocolType.BaseProtocol;
+            Protocol = new ProtocolBase();
+        }
 
+        /// <summary>
+        /// Each value goes out as it is: bytes, or text in ASCII.
+        /// </summary>
+        protected override void SetData(Dictionary<string, object> dict)
+        {
+            foreach (object value in dict.Values)
+            {
+                if (value is byte[] bytes)
+                    Send(bytes);
+                else if (value != null)
+                    Send(Encoding.ASCII.GetBytes(value.ToString()));
+            }
+        }
+
+        protected override void ProcessDataIn(object sender, EventArgs e)
+        {
+            if ((e as EventArgsDataInOut)?.Data == null)
+                return;
+            OnMessageCounterRxChanged();
+            Publish(this, e);
         }
     }
 
@@ -27,12 +53,18 @@ namespace LANRITRO.Devices.Plvc.Base
     public class PlvcBaseProtocolCanPeak : PlvcBaseProtocol, IDevicePlvcCanPeak
     {
         /// <summary>
-        /// The configuration is accepted but not stored, so the properties below do not reflect it.
+        /// The properties below reflect the adapter and baud rate of the configuration.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PlvcBaseProtocolCanPeak(ConfigurationPlvcCanPeak configuration)
         {
+            SetConfiguration(configuration);
+            deviceHandle = configuration.DeviceHandle;
+            baudRate = configuration.BaudRate;
         }
+
+        private readonly byte deviceHandle;
+        private readonly int baudRate;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void ProcessStopTerminal()
@@ -40,15 +72,8 @@ namespace LANRITRO.Devices.Plvc.Base
 
         }
 
-        /// <summary>
-        /// This returns the default value 0 and ignores the configuration passed to the
-        /// constructor.
-        /// </summary>
-        public byte DeviceHandle { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(byte); } }
-        /// <summary>
-        /// This always returns 0, whatever baud rate was configured.
-        /// </summary>
-        public int BaudRate { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(int); } }
+        public byte DeviceHandle { [MethodImpl(MethodImplOptions.NoInlining)] get { return deviceHandle; } }
+        public int BaudRate { [MethodImpl(MethodImplOptions.NoInlining)] get { return baudRate; } }
     }
 
     public class PlvcBaseProtocolSerial : PlvcBaseProtocol, IDevicePlvcSerial
@@ -56,17 +81,16 @@ namespace LANRITRO.Devices.Plvc.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PlvcBaseProtocolSerial(ConfigurationPlvcSerial configuration)
         {
-
+            SetConfiguration(configuration);
+            portName = configuration.PortName;
+            baudRate = configuration.BaudRate;
         }
 
-        /// <summary>
-        /// This returns null, so callers that format or open the port must handle null.
-        /// </summary>
-        public string PortName { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(string); } }
-        /// <summary>
-        /// This always returns 0, whatever baud rate was configured.
-        /// </summary>
-        public int BaudRate { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(int); } }
+        private readonly string portName;
+        private readonly int baudRate;
+
+        public string PortName { [MethodImpl(MethodImplOptions.NoInlining)] get { return portName; } }
+        public int BaudRate { [MethodImpl(MethodImplOptions.NoInlining)] get { return baudRate; } }
     }
 
     public class PlvcBaseProtocolNetwork : PlvcBaseProtocol, IDevicePlvcNetwork
@@ -74,17 +98,16 @@ namespace LANRITRO.Devices.Plvc.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PlvcBaseProtocolNetwork(ConfigurationPlvcNetwork configuration)
         {
-
+            SetConfiguration(configuration);
+            ipAddress = configuration.IpAddress;
+            port = configuration.Port;
         }
 
-        /// <summary>
-        /// This returns null instead of the configured address.
-        /// </summary>
-        public string IpAddress { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(string); } }
+        private readonly string ipAddress;
+        private readonly ushort port;
 
-        /// <summary>
-        /// This always returns 0, whatever port was configured.
-        /// </summary>
-        public ushort Port { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(ushort); } }
+        public string IpAddress { [MethodImpl(MethodImplOptions.NoInlining)] get { return ipAddress; } }
+
+        public ushort Port { [MethodImpl(MethodImplOptions.NoInlining)] get { return port; } }
     }
 }

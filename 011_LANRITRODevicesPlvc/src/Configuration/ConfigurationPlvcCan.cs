@@ -10,26 +10,37 @@ namespace LANRITRO.Devices.Plvc.Configuration
         private byte plvcIndex;
         private List<uint> receiveIndices;
 
+        /// <summary>
+        /// The index of the controller on the bus (its reply id is 0x7E9 plus the index).
+        /// </summary>
         public byte PlvcIndex
         {
-            // Always reads 0 and ignores assignments.
-            get { return 0; }
-            set { }
-        }
-
-        public List<uint> ReceiveIndices
-        {
-            // Always reads null and ignores assignments, so callers must handle a null list.
-            get { return null; }
-            set { }
+            get { return plvcIndex; }
+            set { plvcIndex = value; }
         }
 
         /// <summary>
-        /// Yields null, so string concatenation or formatting shows nothing for this configuration.
+        /// The CAN ids the link takes replies from.
         /// </summary>
+        public List<uint> ReceiveIndices
+        {
+            get { return receiveIndices; }
+            set { receiveIndices = value; }
+        }
+
+        /// <summary>
+        /// CAN FD, and the standard and extended acceptance filters, as the configuration text
+        /// shows them.
+        /// </summary>
+        public bool FdEnabled { get; set; }
+
+        public string FilterStandard { get; set; }
+
+        public string FilterExtended { get; set; }
+
         public override string ToString()
         {
-            return null;
+            return "plvc index:" + PlvcIndex;
         }
     }
 }

@@ -18,6 +18,13 @@ namespace LANRITRO.Devices.Plvc.Configuration
             set { configurationPcanUsb = value; }
         }
 
+        /// <summary>
+        /// The adapter and baud rate of the CAN link.
+        /// </summary>
+        public byte DeviceHandle => ConfigurationPcanUsb?.DeviceHandle ?? 0;
+
+        public int BaudRate => ConfigurationPcanUsb?.BaudRate ?? 0;
+
         public override string ToString()
         {
             var ip = ConfigurationPcanUsb;
@@ -55,6 +62,13 @@ namespace LANRITRO.Devices.Plvc.Configuration
             get { return configurationNetwork; }
             set { configurationNetwork = value; }
         }
+
+        /// <summary>
+        /// The address and port of the network link.
+        /// </summary>
+        public string IpAddress => ConfigurationNetwork?.IPAddress;
+
+        public ushort Port => ConfigurationNetwork?.Port ?? 0;
     }
 
     public class ConfigurationPlvcSerial : ConfigurationPlvc
@@ -67,6 +81,13 @@ namespace LANRITRO.Devices.Plvc.Configuration
             set { configurationSerial = value; }
         }
 
+        /// <summary>
+        /// The port and baud rate of the serial link.
+        /// </summary>
+        public string PortName => ConfigurationSerial?.PortName;
+
+        public int BaudRate => ConfigurationSerial?.BaudRate ?? 0;
+
         public override string ToString()
         {
             var ip = ConfigurationSerial;
@@ -78,10 +99,10 @@ namespace LANRITRO.Devices.Plvc.Configuration
             {
                 try
                 {
-                    device = ip.DeviceName;
+                    device = ip.PortName;
                     // Read inside the same try, so if the read fails after the device name is
                     // taken, the name is kept and the baud rate stays -1.
-                    baudrate = ip.Baudrate;
+                    baudrate = ip.BaudRate;
                 }
                 catch (ObjectDisposedException)
                 { }

@@ -14,6 +14,9 @@ public class PlvcAj71RequestPeriodicNetwork
 
 
 	public PlvcAj71RequestPeriodicNetwork(ConfigurationPlvcNetwork configuration)
+		: base(configuration)
 	{
+		IpAddress = configuration.IpAddress;
+		Port = configuration.Port;
 	}
 }

@@ -7,23 +7,14 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
     /// <summary>
     /// Zpracování požadavků AJ71 PLC na bázi periodických požadavků a odpovědí s využitím sériového komunikační rozhraní
     /// </summary>
-    public class PlvcAj71RequestPeriodicSerial : PlvcAj71RequestPeriodicBase, IDevicePlvcSerial
+    public partial class PlvcAj71RequestPeriodicSerial : PlvcAj71RequestPeriodicBase, IDevicePlvcSerial
     {
-        /// <summary>
-        /// Název COM portu
-        /// </summary>
-        public string PortName { get; }
-
-        /// <summary>
-        /// Přenosová rychlost COM portu
-        /// </summary>
-        public int BaudRate { get; }
-
         /// <summary>
         /// Inicializace parametrů objektu
         /// </summary>
         /// <param name="configuration">Parametry objektu nastavené z konfigurace</param>
         public PlvcAj71RequestPeriodicSerial(ConfigurationPlvcSerial configuration)
+            : base(configuration)
         {
             // Uložit parametry objektu nastavené z konfigurace
             BaudRate = configuration.BaudRate;

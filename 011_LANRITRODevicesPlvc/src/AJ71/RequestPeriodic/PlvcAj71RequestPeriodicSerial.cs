@@ -6,14 +6,9 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic;
 /// Reaches the controller through a serial port and baud rate, and shares its base class with the
 /// network variant.
 /// </summary>
-public class PlvcAj71RequestPeriodicSerial
+public partial class PlvcAj71RequestPeriodicSerial
 	: PlvcAj71RequestPeriodicBase, IDevicePlvcSerial
 {
 	public string PortName { get; }
 	public int BaudRate { get; }
-
-
-	public PlvcAj71RequestPeriodicSerial(ConfigurationPlvcSerial configuration)
-	{
-	}
 }

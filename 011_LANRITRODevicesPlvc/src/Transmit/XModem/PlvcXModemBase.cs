@@ -1,14 +1,15 @@
 using log4net;
 using LANRITRO.Base;
-using LANRITRO.Devices.Can;
 using LANRITRO.Devices.Plvc.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using LANRITRO.IO.Network;
-using LANRITRO.IO.Serial;
+using LANRITRO.IO;
+using LANRITRO.IO.Protocols;
+using LANRITRO.IO.Protocols.XModem;
+using static LANRITRO.Devices.Plvc.Transmit.XModem.Datum;
 
 namespace LANRITRO.Devices.Plvc.Transmit.XModem
 {
@@ -31,6 +32,24 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		/// </summary>
 		private static readonly DateTime DataAppToPlvcTimestampRelativeDateTime = new DateTime(1970, 1, 1, 0, 0, 0).ToUniversalTime();
 
+		/// <summary>
+		/// Data blocks carry this many bytes; a shorter last block is filled with SUB (0x1A).
+		/// </summary>
+		private static readonly int BlockLength = FrameBlock.TransferSizeStd;
+
+		private static readonly byte Fill = 0x1A;
+
+		private static readonly ILog log = LogManager.GetLogger(typeof(PlvcXModemBase));
+
+		/// <summary>
+		/// The frames still to send, and the one sent last, waiting for its answer.
+		/// </summary>
+		private Queue<Datum> queueDatum = new Queue<Datum>();
+
+		private Datum datumCurrent;
+
+		private int transferDataAppToDeviceTotalLength;
+
 		#endregion
 
 		#region Properties
@@ -47,21 +66,90 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected PlvcXModemBase(ConfigurationPlvc configuration)
 		{
+			Configuration = configuration;
+			SetConfiguration(configuration);
+			Type = Key.ProtocolType.XModem;
+			Protocol = new ProtocolBase();
 		}
 
 		#endregion
 
 		#region Event handling
 
+		/// <summary>
+		/// Each byte from the controller answers the frame sent last: ACK, NAK, CAN, EOT or STX
+		/// run that frame's reaction; anything else is data.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ProcessDataIn(object sender, EventArgs e)
 		{
+			byte[] bytes = (e as EventArgsDataInOut)?.Data;
+			if (bytes == null)
+				return;
+			OnMessageCounterRxChanged();
+			foreach (byte b in bytes)
+			{
+				ResponseType responseType = GetResponseType(b);
+				Datum datum = datumCurrent;
+				if (datum != null && datum.Reactions.TryGetValue(responseType, out Action<EventArgs> reaction))
+					reaction(e);
+				else if (responseType == ResponseType.Data)
+					ActionDataReceived(new ObjectEventArgs(new[] { b }));
+				else
+					ActionIgnore(e);
+			}
 		}
 
+		private static ResponseType GetResponseType(byte b)
+		{
+			switch ((Command)b)
+			{
+				case Command.PLVC_WRITE_DONE_ACK: return ResponseType.Acknowledged;
+				case Command.PLVC_WRITE_DONE_NAK: return ResponseType.NotAcknowledged;
+				case Command.PLVC_WRITE_DONE_CAN: return ResponseType.Canceled;
+				case Command.EOT: return ResponseType.EndOfTransmission;
+				case Command.STX: return ResponseType.StartOfTransmission;
+				default: return ResponseType.Data;
+			}
+		}
 
+		/// <summary>
+		/// Bytes given to the device by its subscribers go out as they are.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ProcessDataOut(object sender, EventArgs e)
 		{
+			byte[] bytes = (e as EventArgsDataInOut)?.Data;
+			if (bytes != null)
+				Send(bytes);
+		}
+
+		/// <summary>
+		/// Starts the transfer of the bytes under "DataAppToDevice" (e.g. a user parameter binary):
+		/// stamped with the time at DataAppToPlvcTimestampOffset, sent in blocks after the write
+		/// initializer and ended by EOT. A "Command" of PLVC_WRITE_DONE_CAN cancels a running
+		/// transfer.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void SetData(Dictionary<string, object> dict)
+		{
+			if (dict.TryGetValue("Command", out object command) && command is Command c && c == Command.PLVC_WRITE_DONE_CAN)
+			{
+				ActionCanceled(EventArgs.Empty);
+				return;
+			}
+			byte[] bytes = dict.Where(i => Datums[index: i.Key].ToString().ToLowerInvariant() == "data-app-to-device").Select(i => i.Value as byte[]).FirstOrDefault(b => b != null);
+			if (bytes == null || !Transmit.HwfPlcParser.IsValidPlcData(bytes, 1, null, null))
+			{
+				log.Warn($"{Id}: no data to transfer");
+				return;
+			}
+			transferDataAppToDeviceTotalLength = GetTransferDataAppToDeviceTotalLength(dict);
+			byte[] data = GetDataWithTimestamp(bytes, DataAppToPlvcTimestampOffset, DateTime.UtcNow, DataAppToPlvcTimestampRelativeDateTime);
+			queueDatum = GetSendFileDatums(data, BlockLength, new List<int> { BlockLength }, ActionProcessNext, ActionProcessCurrent, ActionCanceled, ActionFinished);
+			datumCurrent = null;
+			Error = DeviceError.NoError;
+			ActionProcessNext();
 		}
 
 
@@ -74,13 +162,22 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static byte[] GetDataWithTimestamp(byte[] bytes, uint offset, DateTime dateTimeUtcNow, DateTime dateTimeUtcForComparison)
 		{
-			return null;
+			// The seconds since the comparison instant, four bytes low byte first; data too short
+			// to hold them are sent unstamped.
+			byte[] data = (byte[])bytes.Clone();
+			if (data.Length < offset + 4)
+				return data;
+			uint seconds = (uint)(dateTimeUtcNow - dateTimeUtcForComparison).TotalSeconds;
+			for (int i = 0; i < 4; i++)
+				data[offset + i] = (byte)(seconds >> (8 * i));
+			return data;
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReportCommandWriteQueueSendDataLength(int length)
 		{
+			log.Debug($"{Id}: {transferDataAppToDeviceTotalLength - length} of {transferDataAppToDeviceTotalLength} bytes sent");
 		}
 
 
@@ -90,9 +187,25 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 
 		#region Command handling
 
+		/// <summary>
+		/// A frame without answer within its time is sent again, until its retries are used up.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ProcessTimeout()
 		{
+			base.ProcessTimeout();
+			Datum datum = datumCurrent;
+			if (datum?.DateTimeDataOut != null && (DateTime.Now - datum.DateTimeDataOut.Value).TotalMilliseconds > datum.TimeoutInMs)
+			{
+				if (datum.Retries + 1 >= datum.MaxRetries)
+				{
+					log.Warn($"{Id}: {datum} not answered");
+					Error = DeviceError.Timeout;
+					ActionCanceled(EventArgs.Empty);
+					return;
+				}
+				ActionProcessCurrent();
+			}
 		}
 
 
@@ -103,7 +216,28 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Queue<Datum> GetSendFileDatums(byte[] bytes, int blocklength, List<int> validblocklengths, Action<EventArgs> actionprocessnext, Action<EventArgs> actionprocesscurrent, Action<EventArgs> actioncanceled, Action<EventArgs> actionfinished)
 		{
-			 return null;
+			// Write initializer, one frame per block (counter from 1, wrapping after 255), then
+			// EOT: an ACK goes on, a NAK repeats the frame, CAN gives up; the ACK of EOT ends it.
+			var queue = new Queue<Datum>();
+			void Add(Datum datum, Action<EventArgs> acknowledged)
+			{
+				datum.Reactions[ResponseType.Acknowledged] = acknowledged;
+				datum.Reactions[ResponseType.NotAcknowledged] = actionprocesscurrent;
+				datum.Reactions[ResponseType.Canceled] = actioncanceled;
+				queue.Enqueue(datum);
+			}
+			Add(new DatumWriteInitializer(), actionprocessnext);
+			int counter = 0;
+			for (int index = 0; index < bytes.Length; index += blocklength)
+			{
+				byte[] block = bytes.Skip(index).Take(blocklength).ToArray();
+				if (!validblocklengths.Contains(block.Length))
+					block = block.Concat(Enumerable.Repeat(Fill, validblocklengths.First(l => l >= block.Length) - block.Length)).ToArray();
+				counter = (counter + 1) % 256;
+				Add(new DatumWriteFrame(counter, block), actionprocessnext);
+			}
+			Add(new DatumEndOfTransmission(counter), actionfinished);
+			return queue;
 		}
 
 
@@ -114,6 +248,7 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionIgnore(EventArgs e)
 		{
+			log.Debug($"{Id}: answer ignored");
 		}
 
 
@@ -124,6 +259,15 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionProcessNext(EventArgs e = null)
 		{
+			if (queueDatum.Count == 0)
+			{
+				ActionFinished(e);
+				return;
+			}
+			datumCurrent = queueDatum.Dequeue();
+			datumCurrent.Retries = 0;
+			ReportCommandWriteQueueSendDataLength(GetTransferDataAppToDeviceTotalLengthToDo(queueDatum));
+			SendDatum(datumCurrent);
 		}
 
 
@@ -134,12 +278,33 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionProcessCurrent(EventArgs e = null)
 		{
+			Datum datum = datumCurrent;
+			if (datum == null)
+				return;
+			datum.Retries++;
+			if (datum.Retries >= datum.MaxRetries)
+			{
+				log.Warn($"{Id}: {datum} refused {datum.Retries} times");
+				Error = DeviceError.Communication;
+				ActionCanceled(e);
+				return;
+			}
+			SendDatum(datum);
 		}
 
 
+		/// <summary>
+		/// Gives up the transfer: the controller gets CAN, the subscribers learn of it.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionCanceled(EventArgs e)
 		{
+			queueDatum.Clear();
+			datumCurrent = null;
+			ActionSendCancel(e);
+			if (Error == DeviceError.NoError)
+				Error = DeviceError.Communication;
+			Publish(new Dictionary<string, object> { { "Command", Command.PLVC_WRITE_DONE_CAN } });
 		}
 
 
@@ -148,24 +313,34 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionFinished(EventArgs e = null)
 		{
+			queueDatum.Clear();
+			datumCurrent = null;
+			Publish(new Dictionary<string, object> { { "Command", Command.EOT }, { "DataAppToDevice", transferDataAppToDeviceTotalLength } });
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionSendCancel(EventArgs e = null)
 		{
+			SendDatum(new DatumCancel());
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionSendNegativeAcknowledgement(EventArgs e = null)
 		{
+			SendDatum(new DatumNegativeAcknowledgement());
 		}
 
 
+		/// <summary>
+		/// Data the controller sends of its own go to the subscribers.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionDataReceived(EventArgs e)
 		{
+			if ((e as ObjectEventArgs)?.Object is byte[] bytes)
+				StoreInProtocolDataIn(new Dictionary<string, object> { { "DataDeviceToApp", bytes } });
 		}
 
 
@@ -189,26 +364,48 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int GetTransferDataAppToDeviceTotalLengthToDo(Queue<Datum> queueDatum)
 		{
-			return 0;
+			return queueDatum.Where(d => d.Command == Command.WRITE_FRAME).Sum(d => d.Data.Length);
 		}
 
 
+		/// <summary>
+		/// Sends a frame: one command byte, or for WRITE_FRAME the XModem block.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SuppressMessage("ReSharper", "UnusedMember.Local")]
 		private void StoreInProtocolDataOut(Dictionary<string, object> dict)
 		{
+			if (dict.Get("Command") is Datum datum)
+			{
+				byte[] bytes = datum.Command == Command.WRITE_FRAME
+					? FrameBlock.Get((byte)datum.Counter, datum.Data).Bytes
+					: new[] { (byte)datum.Command };
+				Send(bytes);
+			}
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void StoreInProtocolDataIn(Dictionary<string, object> dict)
 		{
+			Publish(dict);
 		}
 
 
+		/// <summary>
+		/// Tells the subscribers of the transfer, e.g. its end ("Command" EOT) or cancel.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Publish(Dictionary<string, object> dict)
 		{
+			Publish(this, new ObjectEventArgs(dict));
+		}
+
+		private void SendDatum(Datum datum)
+		{
+			log.Debug($"{Id}: {datum}");
+			datum.DateTimeDataOut = DateTime.Now;
+			StoreInProtocolDataOut(new Dictionary<string, object> { { "Command", datum } });
 		}
 
 

@@ -26,6 +26,8 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		public PlvcXModemCanPeak(ConfigurationPlvc configuration)
 			: base(configuration)
 		{
+			DeviceHandle = (configuration as ConfigurationPlvcCanPeak)?.DeviceHandle ?? 0;
+			BaudRate = (configuration as ConfigurationPlvcCanPeak)?.BaudRate ?? 0;
 		}
 	}
 }

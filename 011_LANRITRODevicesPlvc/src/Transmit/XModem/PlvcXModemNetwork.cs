@@ -27,6 +27,8 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		public PlvcXModemNetwork(ConfigurationPlvc configuration)
 			: base(configuration)
 		{
+			IpAddress = (configuration as ConfigurationPlvcNetwork)?.IpAddress;
+			Port = (configuration as ConfigurationPlvcNetwork)?.Port ?? 0;
 		}
 	}
 }

@@ -27,6 +27,8 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		public PlvcXModemSerial(ConfigurationPlvc configuration)
 			: base(configuration)
 		{
+			PortName = (configuration as ConfigurationPlvcSerial)?.PortName;
+			BaudRate = (configuration as ConfigurationPlvcSerial)?.BaudRate ?? 0;
 		}
 	}
 }
