@@ -937,7 +937,7 @@ namespace LANRITRO.Devices.Plvc
         private void EventHandler_DeviceDataChanged(object sender, EventArgs e)
         {
             // Adds and removes while the data are rebuilt are told once, when the rebuild ends.
-            if (Monitor.IsEntered(DeviceData))
+            if (System.Threading.Monitor.IsEntered(DeviceData))
                 return;
             OnDeviceDataChanged();
         }

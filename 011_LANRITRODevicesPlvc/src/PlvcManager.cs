@@ -1,5 +1,4 @@
 using LANRITRO.Base.Interfaces;
-using LANRITRO.Configuration.Plvc;
 using LANRITRO.Devices.Interfaces;
 using LANRITRO.Devices.Interfaces.Plvc;
 using LANRITRO.Devices.Plvc.Configuration;

@@ -150,6 +150,8 @@ namespace PlvcController
             byte first = buffer[0];
             if (first == ENQ)
                 return TakeAj71();
+            if (first == 0x50)
+                return TakeAj71Periodic();
             if (first == SOH)
                 return TakeBlock();
             buffer.RemoveAt(0);
@@ -208,11 +210,148 @@ namespace PlvcController
         }
 
         /// <summary>
-        /// An AJ71 request: ENQ, the frame, its check sum.
+        /// An AJ71 request in ASCII: ENQ, the frame, the low byte of the frame's byte sum as two
+        /// hex digits. The frame starts with its code and the header counter (two hex digits):
+        /// read "0600" (byte count at 20, address at 22), read-multi "0B00" (addresses from 26, six
+        /// digits each), write "1400" (value count at 13, decimal; address at 15; values from 19).
+        /// A read of an address not held is not answered.
         /// </summary>
         private bool TakeAj71()
         {
+            if (buffer.Count < 5)
+                return false;
+            string code = Encoding.ASCII.GetString(buffer.GetRange(1, 4).ToArray());
+            int length;
+            switch (code)
+            {
+                case "0600":
+                    length = 26;
+                    break;
+                case "1400":
+                    if (buffer.Count < 16)
+                        return false;
+                    length = 19 + 4 * int.Parse(Encoding.ASCII.GetString(buffer.GetRange(14, 2).ToArray()));
+                    break;
+                case "0B00":
+                    length = 26 + 6 * ((buffer[5] - 6) / 6);
+                    break;
+                default:
+                    buffer.RemoveAt(0);
+                    return true;
+            }
+            if (buffer.Count < 1 + length + 2)
+                return false;
+            byte[] frame = buffer.GetRange(1, length).ToArray();
+            string checkSum = Encoding.ASCII.GetString(buffer.GetRange(1 + length, 2).ToArray());
+            buffer.RemoveRange(0, 1 + length + 2);
+            if (checkSum != GetCheckSum(frame))
+            {
+                Requests.Add("check sum wrong");
+                return true;
+            }
+            string text = Encoding.ASCII.GetString(frame);
+            if (!byte.TryParse(text.Substring(4, 2), System.Globalization.NumberStyles.HexNumber, null, out byte headerCounter))
+            {
+                Requests.Add($"{code}: no header counter");
+                return true;
+            }
+            switch (code)
+            {
+                case "0600":
+                    {
+                        ushort address = Hex(text, 22);
+                        int count = Math.Max(1, Hex(text, 20) / 2);
+                        var addresses = Enumerable.Range(address, count).Select(a => (ushort)a).ToList();
+                        Requests.Add("read " + string.Join(" ", addresses.Select(a => a.ToString("X4"))));
+                        Answer('A', headerCounter, new byte[0], addresses);
+                        break;
+                    }
+                case "0B00":
+                    {
+                        var addresses = Enumerable.Range(0, (length - 26) / 6).Select(i => Hex(text, 28 + 6 * i)).ToList();
+                        Requests.Add("read multi " + string.Join(" ", addresses.Select(a => a.ToString("X4"))));
+                        Answer('A', headerCounter, new byte[0], addresses);
+                        break;
+                    }
+                case "1400":
+                    {
+                        ushort address = Hex(text, 15);
+                        int count = (length - 19) / 4;
+                        for (int i = 0; i < count; i++)
+                        {
+                            short value = unchecked((short)Hex(text, 19 + 4 * i));
+                            Values[(ushort)(address + i)] = value;
+                            Requests.Add($"write {address + i:X4}={value}");
+                        }
+                        Write(new byte[] { ACK, 0, 0, headerCounter, 0 });
+                        break;
+                    }
+            }
             return true;
+        }
+
+        /// <summary>
+        /// The binary periodic requests: start (0x50 0 1, header counter, speed in 10 ms, then after
+        /// 17 bytes a zero byte and the address, low byte first, per address) and stop (17 fixed
+        /// bytes but the header counter). Both are acknowledged; while started, the values are
+        /// sent at the speed.
+        /// </summary>
+        private bool TakeAj71Periodic()
+        {
+            if (buffer.Count < 17)
+                return false;
+            byte headerCounter = buffer[3];
+            if (buffer[12] == 6)
+            {
+                buffer.RemoveRange(0, 17);
+                periodic?.Dispose();
+                periodic = null;
+                Requests.Add("periodic stop");
+                Write(new byte[] { ACK, 0, 0, headerCounter, 0 });
+                return true;
+            }
+            int count = (buffer[14] - 6) / 6;
+            if (buffer.Count < 17 + 3 * count)
+                return false;
+            byte speed = buffer[4];
+            var addresses = Enumerable.Range(0, count).Select(i => (ushort)(buffer[18 + 3 * i] | buffer[19 + 3 * i] << 8)).ToList();
+            buffer.RemoveRange(0, 17 + 3 * count);
+            Requests.Add("periodic start " + string.Join(" ", addresses.Select(a => a.ToString("X4"))));
+            Write(new byte[] { ACK, 0, 0, headerCounter, 0 });
+            periodic?.Dispose();
+            int interval = Math.Max(1, speed * 10);
+            periodic = new Timer(_ => Answer('P', headerCounter, new[] { speed }, addresses), null, interval, interval);
+            return true;
+        }
+
+        private static ushort Hex(string text, int index)
+        {
+            return ushort.Parse(text.Substring(index, 4), System.Globalization.NumberStyles.HexNumber);
+        }
+
+        private static string GetCheckSum(IEnumerable<byte> bytes)
+        {
+            return (bytes.Sum(b => b) & 0xFF).ToString("X2");
+        }
+
+        /// <summary>
+        /// An answer: STX, the kind ('A' answer, 'P' periodic answer), '0', the header counter,
+        /// the kind's header bytes and "000", the values as four hex digits each, ETX, and the check
+        /// sum of the bytes from the kind up to ETX.
+        /// </summary>
+        private void Answer(char kind, byte headerCounter, byte[] header, List<ushort> addresses)
+        {
+            var values = new List<short>();
+            foreach (ushort address in addresses)
+            {
+                if (!Values.TryGetValue(address, out short value))
+                    return;
+                values.Add(value);
+            }
+            var frame = new List<byte> { (byte)kind, (byte)'0', headerCounter };
+            frame.AddRange(header);
+            frame.AddRange(Encoding.ASCII.GetBytes("000" + string.Concat(values.Select(v => v.ToString("X4")))));
+            Write(new[] { STX }.Concat(frame).Concat(new[] { ETX }).Concat(Encoding.ASCII.GetBytes(GetCheckSum(frame))).ToArray());
         }
     }
 

@@ -1,7 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using LANRITRO.Base;
+using LANRITRO.IO;
+using LANRITRO.IO.Can.Peak.PcanUsb;
+using LANRITRO.IO.DataProcessor;
+using LANRITRO.IO.Protocols.AJ71;
 
 // ReSharper disable StringLiteralTypo
 
@@ -33,6 +39,20 @@ namespace LANRITRO.Devices.Plvc.Monitor
         }
 
         /// <summary>
+        /// How long the replies to a scan request are collected.
+        /// </summary>
+        public int ScanTimeInMs { get; set; } = 1000;
+
+        private static readonly string KeyDeviceHandle = "DeviceHandle";
+        private static readonly string KeyBaudRate = "BaudRate";
+
+        private IoManager ioManager;
+        private string idIoEndPoint;
+        private byte scanDeviceHandle;
+        private DateTime? dateTimeScanStarted;
+        private readonly Dictionary<uint, uint> messageCounts = new Dictionary<uint, uint>();
+
+        /// <summary>
         /// This always reads true and ignores any value that is set.
         /// </summary>
         public bool IsEnabledCheckForUnInitializedPlvc { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
@@ -58,39 +78,98 @@ namespace LANRITRO.Devices.Plvc.Monitor
         /// </summary>
         public byte DeviceIndexUnInitialized { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0xFE; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
+        /// <summary>
+        /// Looks for controllers on the adapter (the first when none is given) at the baud rate
+        /// (the adapter's default when none is given): a read of the base device goes out on
+        /// CanIdPlvc, and the ids that reply within ScanTimeInMs tell the controllers. The list
+        /// of (adapter, controller index) pairs then goes to the subscribers of DataInEvent.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Scan(byte? devicehandle, int? baudrate)
         {
+            RequestScan(new Dictionary<string, object> { { KeyDeviceHandle, devicehandle ?? Helper.GetHardwareHandles().FirstOrDefault() }, { KeyBaudRate, baudrate } });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void ProcessScanRequested(Dictionary<string, object> dict)
         {
+            scanDeviceHandle = (byte)dict[KeyDeviceHandle];
+            int? baudRate = (int?)dict[KeyBaudRate];
+            lock (messageCounts)
+                messageCounts.Clear();
+            ioManager = ioManager ?? IoManager.Default;
+            ioManager.DataInEvent -= DevicePcanUsb_DataIn;
+            ioManager.DataInEvent += DevicePcanUsb_DataIn;
+            var configuration = new ConfigurationPcanUsb
+            {
+                Id = Id + "-" + scanDeviceHandle,
+                ClientName = Id,
+                DeviceHandle = scanDeviceHandle,
+                BaudRate = Helper.GetBaudRatePeak(baudRate),
+            };
+            ioManager.Get(Id, configuration, (sender, e) => RequestConnectionDeviceStatusChanged(((ObjectEventArgs)e).Object as Dictionary<string, object>));
         }
 
+        /// <summary>
+        /// The end point of the scan is there: it starts, and the request goes out.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void ProcessConnectionDeviceStatusChanged(Dictionary<string, object> dict)
         {
+            if (dict == null || !(dict.Get(LANRITRO.Base.Key.Result) is bool result) || !result)
+            {
+                log.LogConsoleWarning("Scan: no PCAN-USB end point", null);
+                return;
+            }
+            idIoEndPoint = (string)dict.Get(LANRITRO.Base.Key.Device);
+            ioManager.Start(Id, idIoEndPoint);
+            dateTimeScanStarted = DateTime.Now;
+            var processor = new DataProcessorCanPlvc(null) { CanIdPlvc = CanIdPlvc, DeviceIndexUnInitialized = DeviceIndexUnInitialized };
+            processor.DataOutEvent += (sender, e) => ioManager.DataOut(this, new DataPublisherEventArgs(((DataPublisherEventArgs)e).Id, ((DataPublisherEventArgs)e).Data, ((DataPublisherEventArgs)e).MessageType) { DeviceId = idIoEndPoint });
+            processor.Start();
+            processor.DataOut(this, new DataPublisherEventArgs(CanIdPlvc, ProtocolAj71.GetBytesToSend(FrameRead.Get(ProtocolAj71.HeaderCounterMin, 0, 1)), (byte)1));
+            processor.Stop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void QueueData(Dictionary<string, object> dict)
         {
+            uint id = (uint)dict["Id"];
+            lock (messageCounts)
+                messageCounts[id] = (messageCounts.TryGetValue(id, out uint count) ? count : 0) + 1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void ProcessTimeout()
         {
+            ProcessTimeout_scan();
         }
 
+        /// <summary>
+        /// Once the scan time is over the controllers found are told and the end point stops.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ProcessTimeout_scan()
         {
+            if (dateTimeScanStarted == null || (DateTime.Now - dateTimeScanStarted.Value).TotalMilliseconds < ScanTimeInMs)
+                return;
+            dateTimeScanStarted = null;
+            List<Device> devices;
+            lock (messageCounts)
+                devices = Get(scanDeviceHandle, new Dictionary<uint, uint>(messageCounts), IsEnabledCheckForUnInitializedPlvc, CanIdPlvcResponseMin, CanIdPlvcResponseMax, CanIdPlvcResponseUnInitialized, DeviceIndexUnInitialized);
+            ioManager.DataInEvent -= DevicePcanUsb_DataIn;
+            ioManager.Stop(Id, idIoEndPoint);
+            PublishDataInEvent(this, new ObjectEventArgs(devices.Select(d => Tuple.Create(d.DeviceHandle, d.DeviceIndex)).ToList()));
         }
 
+        /// <summary>
+        /// Replies of the scan's end point are counted by CAN id.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DevicePcanUsb_DataIn(object sender, EventArgs e)
         {
+            if (e is DataPublisherEventArgs args && args.DeviceId == idIoEndPoint && dateTimeScanStarted != null)
+                QueueData(new Dictionary<string, object> { { "Id", args.Id } });
         }
 
         /// <summary>
@@ -101,8 +180,14 @@ namespace LANRITRO.Devices.Plvc.Monitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<Device> Get(byte deviceHandle, Dictionary<uint, uint> dict, bool isEnabledCheckForUnInitializedPlvc, uint canIdPlvcResponseMin, uint canIdPlvcResponseMax, uint canIdPlvcResponseUnInitialized, byte deviceIndexUnInitialized)
         {
-            // This always returns null, so callers must handle a null list.
-            return null;
+            // A reply on an id of the range is the controller of that index (0x7E9 is index 0); a
+            // reply on the uninitialised id, if looked for, is a controller without index.
+            var devices = dict.Where(p => p.Key >= canIdPlvcResponseMin && p.Key <= canIdPlvcResponseMax).OrderBy(p => p.Key)
+                .Select(p => new Device { DeviceHandle = deviceHandle, DeviceIndex = (byte)(p.Key - canIdPlvcResponseMin), MessageCount = p.Value })
+                .ToList();
+            if (isEnabledCheckForUnInitializedPlvc && dict.TryGetValue(canIdPlvcResponseUnInitialized, out uint count))
+                devices.Add(new Device { DeviceHandle = deviceHandle, DeviceIndex = deviceIndexUnInitialized, MessageCount = count });
+            return devices;
         }
     }
 #pragma warning restore S1133 // Deprecated code should be removed

@@ -50,10 +50,16 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
             Protocol = new ProtocolAj71();
         }
 
+        /// <summary>
+        /// Header counters run from ProtocolAj71.HeaderCounterMin to HeaderCounterMax and start
+        /// again.
+        /// </summary>
         private byte NextHeaderCounter()
         {
             lock (requests)
-                return headerCounter = (byte)(headerCounter + 1);
+                return headerCounter = headerCounter < ProtocolAj71.HeaderCounterMin || headerCounter >= ProtocolAj71.HeaderCounterMax
+                    ? ProtocolAj71.HeaderCounterMin
+                    : (byte)(headerCounter + 1);
         }
 
         private void Send(IFrame frame, Request request, byte counter)
@@ -92,24 +98,31 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
         }
 
         /// <summary>
-        /// Reads the named parameters: one address with a read, several with a read-multi.
+        /// Reads the named parameters, one read per run of consecutive addresses. (A read-multi
+        /// would carry them in one request, but FrameReadMulti writes its length over the header
+        /// counter, so its answer could not be told apart.)
         /// </summary>
         protected override void GetData(Dictionary<string, object> dict)
         {
-            List<DeviceDatum> datums = GetDatums(dict.Keys.Where(k => k != "Sender"));
-            if (datums.Count == 0)
-                return;
-            byte counter = NextHeaderCounter();
-            var request = new Request
+            List<DeviceDatum> datums = GetDatums(dict.Keys.Where(k => k != "Sender")).OrderBy(d => d.Address).ToList();
+            bool isIdentification = datums.Any(d => d.ParamName == Key.ParamNames.BaseDevice);
+            while (datums.Count > 0)
             {
-                Datums = datums,
-                TimeoutInMs = datums.Max(d => d.TimeoutInMs) > 0 ? datums.Max(d => d.TimeoutInMs) : AnswerTimeoutInMs,
-                IsIdentification = datums.Any(d => d.ParamName == Key.ParamNames.BaseDevice),
-            };
-            IFrame frame = datums.Count == 1
-                ? (IFrame)FrameRead.Get(counter, (ushort)datums[0].Address, 1)
-                : FrameReadMulti.Get(counter, datums.Select(d => (ushort)d.Address).ToList());
-            Send(frame, request, counter);
+                int count = 1;
+                while (count < datums.Count && count < 127 && datums[count].Address == datums[0].Address + count)
+                    count++;
+                List<DeviceDatum> run = datums.GetRange(0, count);
+                datums.RemoveRange(0, count);
+                byte counter = NextHeaderCounter();
+                var request = new Request
+                {
+                    Datums = run,
+                    TimeoutInMs = run.Max(d => d.TimeoutInMs) > 0 ? run.Max(d => d.TimeoutInMs) : AnswerTimeoutInMs,
+                    // The identification is done once its last read is answered.
+                    IsIdentification = isIdentification && datums.Count == 0,
+                };
+                Send(FrameRead.Get(counter, (ushort)run[0].Address, (byte)count), request, counter);
+            }
         }
 
         /// <summary>
