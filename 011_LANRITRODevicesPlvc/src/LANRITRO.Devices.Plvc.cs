@@ -7,7 +7,9 @@ using LANRITRO.Base;
 using LANRITRO.Devices.Plvc.Converters;
 using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.IO;
+using LANRITRO.IO.DataProcessor;
 using LANRITRO.IO.Interfaces;
+using LANRITRO.IO.Protocols.AJ71;
 using log4net;
 
 namespace LANRITRO.Devices.Plvc
@@ -509,6 +511,7 @@ namespace LANRITRO.Devices.Plvc
 
         protected override void Close()
         {
+            DisconnectIoEndPoint();
             IoManager.StatusChanged -= EventHandler_IoManager_StatusChanged;
             IoManager.DataCounterRxChanged -= EventHandler_IoManager_DataCounterRxChanged;
             IoManager.DataCounterTxChanged -= EventHandler_IoManager_DataCounterTxChanged;
@@ -541,15 +544,89 @@ namespace LANRITRO.Devices.Plvc
             ConfigurationIoEndPoint = (IConfiguration)(configuration as Configuration.ConfigurationPlvcSerial)?.ConfigurationSerial
                 ?? (IConfiguration)(configuration as Configuration.ConfigurationPlvcNetwork)?.ConfigurationNetwork
                 ?? (configuration as Configuration.ConfigurationPlvcCanPeak)?.ConfigurationPcanUsb;
+            // On CAN the controller takes its data in six-byte pieces on 0x7E1 and replies on
+            // 0x7E9 plus its index.
+            if (configuration is Configuration.ConfigurationPlvcCanPeak can)
+            {
+                DeviceIndex = can.PlvcIndex;
+                DataProcessor = new DataProcessorCanPlvc(can.ReceiveIndices ?? new List<uint> { (uint)(0x7E9 + can.PlvcIndex) }) { CanIdPlvc = 0x7E1, DeviceIndex = can.PlvcIndex };
+            }
+            else
+            {
+                DataProcessor = new DataProcessorBase();
+            }
         }
 
         /// <summary>
-        /// Sends bytes towards the device through the protocol, data processor and end point.
+        /// Joins the device to its end point: what the device sends goes (on CAN through the data
+        /// processor) to the IO manager for the end point; what the end point reads comes
+        /// (through the data processor on CAN, through the AJ71 protocol) to DataIn.
+        /// </summary>
+        private void ConnectIoEndPoint()
+        {
+            IoManager.DataInEvent += EventHandler_IoManager_DataIn;
+            if (DataProcessor is DataProcessorCan)
+            {
+                DataProcessor.SetEventPublisher((IDataOutEventPublisher)this);
+                DataProcessor.DataOutEvent += EventHandler_DataProcessor_DataOut;
+                DataProcessor.DataInEvent += Protocol is ProtocolAj71 ? (EventHandler)Protocol.DataIn : DataIn;
+                DataProcessor.Start();
+            }
+            else
+            {
+                IoManager.SetEventPublisher((IDataOutEventPublisher)this);
+            }
+            Protocol.DataInEvent += DataIn;
+            Protocol.StatusChanged += EventHandler_Protocol_StatusChanged;
+            DataProcessor.StatusChanged += EventHandler_DataProcessor_StatusChanged;
+            Protocol.Start();
+        }
+
+        private void DisconnectIoEndPoint()
+        {
+            IoManager.DataInEvent -= EventHandler_IoManager_DataIn;
+            IoManager.RemoveEventPublisher((IDataOutEventPublisher)this);
+            DataProcessor.DataOutEvent -= EventHandler_DataProcessor_DataOut;
+            Protocol.DataInEvent -= DataIn;
+            Protocol.StatusChanged -= EventHandler_Protocol_StatusChanged;
+            DataProcessor.StatusChanged -= EventHandler_DataProcessor_StatusChanged;
+            Protocol.Stop();
+            DataProcessor.Stop();
+        }
+
+        private void EventHandler_IoManager_DataIn(object sender, EventArgs e)
+        {
+            if ((e as EventArgsDataInOut)?.DeviceId != IdIoEndPoint || IdIoEndPoint == null)
+                return;
+            ProcessDataCounterRx();
+            if (DataProcessor is DataProcessorCan)
+                DataProcessor.DataIn(sender, e);
+            else if (Protocol is ProtocolAj71)
+                Protocol.DataIn(sender, e);
+            else
+                DataIn(sender, e);
+        }
+
+        /// <summary>
+        /// The CAN messages of the data processor go to the end point of the device.
+        /// </summary>
+        private void EventHandler_DataProcessor_DataOut(object sender, EventArgs e)
+        {
+            if (e is DataPublisherEventArgs message)
+                IoManager.DataOut(this, new DataPublisherEventArgs(message.Id, message.Data, message.MessageType) { DeviceId = IdIoEndPoint });
+        }
+
+        /// <summary>
+        /// Sends bytes towards the device through the data processor and end point.
         /// </summary>
         protected void Send(byte[] bytes)
         {
             OnMessageCounterTxChanged();
-            PublishDataOutEvent(this, new EventArgsDataInOut(this, bytes) { DeviceId = IdIoEndPoint });
+            ProcessDataCounterTx();
+            if (DataProcessor is DataProcessorCan)
+                PublishDataOutEvent(this, new DataPublisherEventArgs(0, bytes, (byte)1) { DeviceId = IdIoEndPoint });
+            else
+                PublishDataOutEvent(this, new EventArgsDataInOut(this, bytes) { DeviceId = IdIoEndPoint });
         }
 
         /// <summary>
@@ -811,6 +888,7 @@ namespace LANRITRO.Devices.Plvc
                 return;
             }
             IdIoEndPoint = (string)dict.Get(LANRITRO.Base.Key.Device);
+            ConnectIoEndPoint();
             IoManager.Start(Id, IdIoEndPoint);
             IsConnected = true;
             ProcessStatus();
