@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using LANRITRO.IO.Interfaces;
 namespace LANRITRO.IO
 {
@@ -5,7 +7,7 @@ namespace LANRITRO.IO
 	/// The constructor is protected, so a configuration can only be created through a derived
 	/// class.
 	/// </summary>
-	public class Configuration : IConfiguration
+	public class Configuration : IConfiguration, INotifyPropertyChanged
 	{
 		private string id;
 
@@ -13,15 +15,27 @@ namespace LANRITRO.IO
 		{
 			get
 			{
-				return "";
+				return id;
 			}
 			set
 			{
+				if (id != value)
+				{
+					id = value;
+					OnPropertyChanged();
+				}
 			}
 		}
 
 		protected Configuration()
 		{
+		}
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using LANRITRO.Base;
 using LANRITRO.IO.Interfaces;
@@ -37,6 +38,8 @@ namespace LANRITRO.IO
 		/// </summary>
 		private int intervalReferenceCheck = 5000;
 
+		int IIoManager.Status => status.Value;
+
 		protected override void Process()
 		{
 		}
@@ -45,10 +48,11 @@ namespace LANRITRO.IO
 		{
 			get
 			{
-				return DateTime.Now;
+				return dateTimeReferencesChecked;
 			}
 			private set
 			{
+				dateTimeReferencesChecked = value;
 			}
 		}
 
@@ -56,22 +60,83 @@ namespace LANRITRO.IO
 		{
 			get
 			{
-				return 0;
+				return intervalReferenceCheck;
 			}
 			set
 			{
+				intervalReferenceCheck = value;
 			}
 		}
 
 		/// <summary>
-		/// idsender names the requester and deviceid the target device.
+		/// idsender names the requester and deviceid the target device. The requester gets a
+		/// reference to the device, and the device runs.
 		/// </summary>
 		public void Start(string idsender, string deviceid)
 		{
+			var device = GetDevice(deviceid);
+			if (device == null)
+				return;
+			lock (deviceReferencesLocker)
+				deviceReferences.Set(deviceid, idsender);
+			device.Start();
 		}
 
+		/// <summary>
+		/// Drops the requester's reference; a device no one refers to any more is stopped at the
+		/// next reference check.
+		/// </summary>
 		public void Stop(string idsender, string deviceid)
 		{
+			lock (deviceReferencesLocker)
+				deviceReferences.Remove(deviceid, idsender);
+		}
+
+		/// <summary>
+		/// Number of requesters that refer to the device.
+		/// </summary>
+		public int? GetReferenceCount(string deviceid)
+		{
+			lock (deviceReferencesLocker)
+				return deviceReferences.GetCount(deviceid);
+		}
+
+		/// <summary>
+		/// Makes a device for a configuration of this manager's kind and takes it into the list;
+		/// null for a configuration of another kind.
+		/// </summary>
+		public string Add(IConfiguration configuration)
+		{
+			var device = CreateDevice(configuration);
+			if (device == null)
+				return null;
+			device.DataInEvent += DataIn;
+			device.StatusChanged += EventHandler_StatusChanged;
+			device.DataCounterRxChanged += EventHandler_DataCounterRxChanged;
+			device.DataCounterTxChanged += EventHandler_DataCounterTxChanged;
+			lock (ListDevicesLocker)
+				ListDevices.Add(device);
+			return device.Id;
+		}
+
+		/// <summary>
+		/// The device for the configuration, or null when it is not of this manager's kind.
+		/// </summary>
+		protected abstract IIoDeviceOutputInput CreateDevice(IConfiguration configuration);
+
+		/// <summary>
+		/// Id of the first device that matches, or null.
+		/// </summary>
+		protected string SearchId(Func<IoDeviceOutputInputBase, bool> predicate)
+		{
+			lock (ListDevicesLocker)
+				return ListDevices.OfType<IoDeviceOutputInputBase>().FirstOrDefault(predicate)?.Id;
+		}
+
+		public IIoDeviceOutputInput GetDevice(string deviceid)
+		{
+			lock (ListDevicesLocker)
+				return ListDevices.FirstOrDefault(p => p.Id == deviceid);
 		}
 
 		/// <summary>
@@ -84,18 +149,47 @@ namespace LANRITRO.IO
 		/// </summary>
 		public void UpdateConfiguration(string deviceid, IConfiguration configuration, EventHandler eventHandler)
 		{
+			GetDevice(deviceid)?.UpdateConfiguration(configuration, eventHandler);
 		}
 
 		protected override void Open()
 		{
 		}
 
+		/// <summary>
+		/// Stops every device; the references go with them.
+		/// </summary>
 		protected override void Close()
 		{
+			lock (ListDevicesLocker)
+				ListDevices.ForEach(p => p.Stop());
+			lock (deviceReferencesLocker)
+				deviceReferences.Clear();
 		}
 
+		/// <summary>
+		/// Data to write goes to the device its DeviceId names.
+		/// </summary>
 		protected override void ProcessDataOut(object sender, EventArgs e)
 		{
+			GetDevice((e as EventArgsDataInOut)?.DeviceId)?.DataOut(sender, e);
+		}
+
+		/// <summary>
+		/// Data read by a device goes on to the subscribers, with the device as sender.
+		/// </summary>
+		protected override void ProcessDataIn(object sender, EventArgs e)
+		{
+			PublishDataInEvent(sender, e);
+		}
+
+		/// <summary>
+		/// The status of a device goes on to the subscribers.
+		/// </summary>
+		protected override void ProcessStatus(object sender, EventArgs e)
+		{
+			if (sender != this)
+				PublishStatusEvent(sender, e);
 		}
 
 		private void CallEventHandler(string idsender, string deviceid, EventHandler eventHandler)
@@ -116,18 +210,22 @@ namespace LANRITRO.IO
 		{
 			add
 			{
+				dataCounterRxChanged += value;
 			}
 			remove
 			{
+				dataCounterRxChanged -= value;
 			}
 		}
 
 		protected void EventHandler_DataCounterRxChanged(object sender, EventArgs e)
 		{
+			OnDataCounterRxChanged();
 		}
 
 		private void OnDataCounterRxChanged()
 		{
+			dataCounterRxChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		private EventHandler dataCounterTxChanged;
@@ -140,18 +238,22 @@ namespace LANRITRO.IO
 		{
 			add
 			{
+				dataCounterTxChanged += value;
 			}
 			remove
 			{
+				dataCounterTxChanged -= value;
 			}
 		}
 
 		protected void EventHandler_DataCounterTxChanged(object sender, EventArgs e)
 		{
+			OnDataCounterTxChanged();
 		}
 
 		private void OnDataCounterTxChanged()
 		{
+			dataCounterTxChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -194,12 +296,28 @@ namespace LANRITRO.IO
 		{
 		}
 
+		/// <summary>
+		/// Every IntervalReferenceCheck ms, the devices that no requester refers to any more are
+		/// stopped.
+		/// </summary>
 		protected override void ProcessTimeout()
 		{
+			if ((DateTime.Now - DateTimeReferencesChecked).TotalMilliseconds < IntervalReferenceCheck)
+				return;
+			DateTimeReferencesChecked = DateTime.Now;
+			string[] deviceids;
+			lock (deviceReferencesLocker)
+				deviceids = deviceReferences.GetElementIdsWithCountZero();
+			foreach (var deviceid in deviceids)
+				GetDevice(deviceid)?.Stop();
 		}
 
 		protected DeviceManagerBase()
 		{
+			ListDevicesLocker = new object();
+			ListDevices = new List<IIoDeviceOutputInput>();
+			deviceReferences = new DeviceReferences();
+			deviceReferencesLocker = new object();
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
 using System.Threading;
 using LANRITRO.Base;
 using LANRITRO.IO.Interfaces;
@@ -90,16 +93,16 @@ namespace LANRITRO.IO
         protected void EventHandler_DataCounterRxChanged(object sender, EventArgs e) => OnDataCounterRxChanged();
 
         /// <summary>
-        /// Enqueues at most one pending EventHandler_UpdateConfiguration entry; when the predicate
+        /// Enqueues at most one pending call of the Rx counter subscribers; when the predicate
         /// finds one already waiting, the method returns without adding a second.
         /// </summary>
         private void OnDataCounterRxChanged()
         {
             var queue = queueDataCounterRxChanged;
             var semaphore = semaphoreDataCounterRxChanged;
-            // The delegate is built from the same method every time, so the == comparison in the
-            // predicate matches any earlier wrapper for it.
-            EventHandler update = EventHandler_UpdateConfiguration;
+            // Delegates with the same subscribers compare equal, so the == comparison in the
+            // predicate matches any earlier wrapper for them.
+            EventHandler update = eventHandlerDataCounterRxChanged;
             var condition = new AsyncPredicateSemaphore<EventHandlerWrapper>(p => p.Update == update, semaphore);
             lock (queue)
             {
@@ -110,7 +113,7 @@ namespace LANRITRO.IO
                 if (condition.Exists)
                     return;
 
-                queue.Enqueue(new EventHandlerWrapper(update));
+                queue.Enqueue(new EventHandlerWrapper(update) { Sender = this, EventArgs = EventArgs.Empty });
 
                 Release(queue, semaphore);
 
@@ -148,7 +151,7 @@ namespace LANRITRO.IO
         {
             var queue = queueDataCounterTxChanged;
             var semaphore = semaphoreDataCounterTxChanged;
-            EventHandler update = EventHandler_UpdateConfiguration;
+            EventHandler update = eventHandlerDataCounterTxChanged;
             var condition = new AsyncPredicateSemaphore<EventHandlerWrapper>(p => p.Update == update, semaphore, $"OnDataCounterTxChanged() => new AsyncPredicateSemaphore");
             lock (queue)
             {
@@ -157,7 +160,7 @@ namespace LANRITRO.IO
                 if (condition.Exists)
                     return;
 
-                queue.Enqueue(new EventHandlerWrapper(update));
+                queue.Enqueue(new EventHandlerWrapper(update) { Sender = this, EventArgs = EventArgs.Empty });
 
                 Release(queue, semaphore);
 
@@ -207,7 +210,7 @@ namespace LANRITRO.IO
                 if (condition.Exists)
                     return;
 
-                queue.Enqueue(new EventHandlerWrapper(update));
+                queue.Enqueue(new EventHandlerWrapper(update) { Sender = this, EventArgs = EventArgs.Empty });
 
                 Release(queue, semaphore);
 
@@ -223,18 +226,111 @@ namespace LANRITRO.IO
 
         /// <summary>
         /// Each semaphore starts with one free slot and a maximum of one, so it acts as a binary
-        /// gate; its system name includes MemberwiseId so that instances do not share it.
+        /// gate; each instance has its own (unnamed: named semaphores do not exist on every
+        /// platform).
         /// </summary>
         public IoDeviceOutputInputBase()
         {
-            semaphoreDataCounterRxChanged = new Semaphore(1, 1, $"{MemberwiseId}.semaphoreDataCounterRxChanged");
+            semaphoreDataCounterRxChanged = new Semaphore(1, 1);
             queueDataCounterRxChanged = new Queue<EventHandlerWrapper>();
 
-            semaphoreDataCounterTxChanged = new Semaphore(1, 1, $"{MemberwiseId}.semaphoreDataCounterTxChanged");
+            semaphoreDataCounterTxChanged = new Semaphore(1, 1);
             queueDataCounterTxChanged = new Queue<EventHandlerWrapper>();
 
-            semaphoreUpdateConfiguration = new Semaphore(1, 1, $"{MemberwiseId}.semaphoreUpdateConfiguration");
+            semaphoreUpdateConfiguration = new Semaphore(1, 1);
             queueUpdateConfiguration = new Queue<EventHandlerWrapper>();
+        }
+
+        public IoDeviceOutputInputBase(IConfiguration configuration) : this()
+        {
+            Configuration = configuration;
+        }
+
+        /// <summary>
+        /// The settings the device was made with; its manager finds the device by them.
+        /// </summary>
+        public IConfiguration Configuration { get; }
+
+        /// <summary>
+        /// The configuration as the manager holds it, handed back to who asked for an update.
+        /// </summary>
+        protected IConfiguration ManagerConfiguration => Configuration;
+
+        /// <summary>
+        /// Received and sent traffic per second, as text; a change raises DataCounterRxChanged or
+        /// DataCounterTxChanged.
+        /// </summary>
+        public string DataCounterRx { get; protected set; }
+
+        public string DataCounterTx { get; protected set; }
+
+        protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(DataCounterRx))
+                EventHandler_DataCounterRxChanged(this, EventArgs.Empty);
+            else if (propertyName == nameof(DataCounterTx))
+                EventHandler_DataCounterTxChanged(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Once a second, the bytes and messages counted become the text of the property named
+        /// (DataCounterRx or DataCounterTx), and the counters start again from 0.
+        /// </summary>
+        protected void ProcessDataCounter(string propertyName, ref DateTime dateTime, ref long counter, ref long counterMessages)
+        {
+            var time = DateTime.Now;
+            // Counters are reset only after more than 1000 ms, so the per-second figure covers a
+            // window a little longer than a second.
+            if ((time - dateTime).TotalMilliseconds <= 1000)       // один раз в секунду
+                return;
+
+            PropertyInfo property = null;
+            lock (this)                 // чтобы один раз в секунду да за конец
+            {
+                // The check is repeated under the lock, so that if two callers pass the first
+                // check, only one reports and resets the counters.
+                if ((time - dateTime).TotalMilliseconds > 1000)
+                {
+                    var sb = new StringBuilder();
+                    sb.Append(GetNumberPerSecond(counter));
+                    sb.Append(" (");
+                    sb.Append(GetReadableSize(counter));
+                    sb.Append("Bps),   ");
+                    sb.Append(GetNumberPerSecond(counterMessages));
+                    sb.Append(" (");
+                    // Message count in thousands, rounded. For example, 1499 messages gives 1 and
+                    // 1500 gives 2, because Math.Round rounds to even.
+                    var counterMsg = Math.Round(counterMessages / 1000.0, 0);
+                    sb.Append(counterMsg);
+                    sb.Append("K m/s)");
+
+                    property = GetType().GetProperty(propertyName);
+                    OnPropertyChanged(property, property.GetValue(this) as string, sb.ToString());
+
+                    dateTime = time;
+                    counter = 0;
+                    counterMessages = 0;
+                }
+            }
+        }
+
+        protected static string GetNumberPerSecond(long number)
+        {
+            return $"{number}/s";
+        }
+
+        /// <summary>
+        /// The size with a K, M or G prefix, e.g. 1536 gives "1.5 K".
+        /// </summary>
+        protected static string GetReadableSize(long size)
+        {
+            var units = new[] { "", "K", "M", "G" };
+            double value = size;
+            var unit = 0;
+            for (; value >= 1024 && unit < units.Length - 1; unit++)
+                value /= 1024;
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.#} {1}", value, units[unit]);
         }
     }
 }

@@ -13,6 +13,7 @@ namespace LANRITRO.IO
         public static int Running = 0x0002;
         public static int Ready = 0x0004;
         public static int Stopped = 0x0008;
+        public static int Closed = 0x0010;
 
         public static string ToString(int i)
         {
@@ -24,6 +25,8 @@ namespace LANRITRO.IO
                 return nameof(Ready);
             if (i == Stopped)
                 return nameof(Stopped);
+            if (i == Closed)
+                return nameof(Closed);
             return "Unknown";
         }
     }

@@ -15,7 +15,7 @@ namespace LANRITRO.IO.Interfaces
 
     Parity Parity { get; }
 
-    string PortName { get; }
+    string PortName { get; set; }
 
     StopBits StopBits { get; }
   }

@@ -9,7 +9,7 @@ namespace LANRITRO.IO.DataProcessor
     /// Queues incoming bytes and the whole frame, then hands off to ProcessDataIn while holding
     /// both locks.
     /// </summary>
-    public class DataProcessorBase : LANRITRO.Base.BaseObjectImplementation, IDataProcessor
+    public class DataProcessorBase : BaseObjectImplementation, IDataProcessor
     {
         public string IdIoDeviceOutputInput { get; set; }
 

@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Management;
+using LANRITRO.Base;
 
 namespace LANRITRO.IO.Environment
 {
     /// <summary>
     /// Watches system management events for one scope and query and passes them on to one handler.
     /// </summary>
-    public class EventWatcher : Base.BaseObjectImplementation
+    public class EventWatcher : BaseObjectImplementation
     {
         /// <summary>
         /// Not readonly, so it can be assigned outside the constructor, for example in Open.
@@ -27,16 +29,37 @@ namespace LANRITRO.IO.Environment
             this.eventHandler = eventHandler;
         }
 
+        public EventWatcher(string scope, string query) : this(scope, query, null)
+        {
+        }
+
+        /// <summary>
+        /// Raised for each event, with the event's properties in an ObjectEventArgs.
+        /// </summary>
+        public event EventHandler EventArrived;
+
         protected override void Open()
         {
+            managementEventWatcher = new ManagementEventWatcher(new ManagementScope(scope), new WqlEventQuery(query));
+            managementEventWatcher.EventArrived += EventHandler_EventArrived;
+            managementEventWatcher.Start();
         }
 
         protected override void Close()
         {
+            if (managementEventWatcher == null)
+                return;
+            managementEventWatcher.Stop();
+            managementEventWatcher.EventArrived -= EventHandler_EventArrived;
+            managementEventWatcher.Dispose();
+            managementEventWatcher = null;
         }
 
         private void EventHandler_EventArrived(object sender, EventArrivedEventArgs e)
         {
+            var args = new ObjectEventArgs(GetNewEventProperties(e));
+            eventHandler?.Invoke(this, args);
+            EventArrived?.Invoke(this, args);
         }
 
         /// <summary>
@@ -44,7 +67,7 @@ namespace LANRITRO.IO.Environment
         /// </summary>
         private Dictionary<string, object> GetNewEventProperties(EventArrivedEventArgs e)
         {
-            return null;
+            return e.NewEvent.Properties.Cast<PropertyData>().ToDictionary(p => p.Name, p => p.Value);
         }
     }
 }

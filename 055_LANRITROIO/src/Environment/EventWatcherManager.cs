@@ -20,12 +20,34 @@ namespace LANRITRO.IO.Environment
 
         List<Element> listElement;
 
+        private const string QueryInstanceOperationWin32_PnpEntity = "SELECT * FROM __InstanceOperationEvent WITHIN 2 WHERE TargetInstance ISA 'Win32_PnPEntity'";
+
+        /// <summary>
+        /// The one manager of the program, started on first use.
+        /// </summary>
+        public static EventWatcherManager Default
+        {
+            get
+            {
+                var manager = Singleton<EventWatcherManager>.Instance;
+                manager.Start();
+                return manager;
+            }
+        }
+
+        /// <summary>
+        /// A plug-and-play device was added, changed or removed; the event's properties come in an
+        /// ObjectEventArgs.
+        /// </summary>
+        public event EventHandler InstanceOperationEvent_Win32_PnpEntity;
+
         protected override void Open()
         {
             listElement = new List<Element>();
 
             listElement.Add(new Element { Scope = @"root\cimv2", Query = "SELECT * FROM Win32_DeviceChangeEvent" });
             listElement.Add(new Element { Scope = @"root\cimv2", Query = "SELECT * FROM Win32_VolumeChangeEvent" });
+            listElement.Add(new Element { Scope = @"root\cimv2", Query = QueryInstanceOperationWin32_PnpEntity });
 
             foreach (var e in listElement)
             {
@@ -35,6 +57,8 @@ namespace LANRITRO.IO.Environment
                 {
                     string message = String.Format("{0} has fired at {1}", e.Query, DateTime.Now);
                     Log(message);
+                    if (e.Query == QueryInstanceOperationWin32_PnpEntity)
+                        InstanceOperationEvent_Win32_PnpEntity?.Invoke(this, a);
                 };
 
                 // Close assumes every element has a watcher, so a failure here leaves later

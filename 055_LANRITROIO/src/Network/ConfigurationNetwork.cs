@@ -26,11 +26,12 @@ namespace LANRITRO.IO.Network
             // can be stored.
             get
             {
-                return default(ushort);
+                return port;
             }
 
             set
             {
+                port = value;
             }
         }
 
@@ -42,11 +43,12 @@ namespace LANRITRO.IO.Network
             // Kept as a plain string; nothing in this class parses or checks the address format.
             get
             {
-                return default(string);
+                return ipAddress;
             }
 
             set
             {
+                ipAddress = value;
             }
         }
     }

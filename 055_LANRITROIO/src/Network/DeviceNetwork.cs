@@ -1,7 +1,9 @@
 namespace LANRITRO.IO.Network
 {
     using System;
+    using System.Collections.Generic;
     using System.Diagnostics;
+    using System.Linq;
     using System.Net.Sockets;
     using System.Xml.Serialization;
 
@@ -79,11 +81,12 @@ namespace LANRITRO.IO.Network
         {
             get
             {
-                return default(ConfigurationNetwork);
+                return configuration;
             }
 
             set
             {
+                configuration = value;
             }
         }
 
@@ -94,11 +97,12 @@ namespace LANRITRO.IO.Network
         {
             get
             {
-                return default(TcpClient);
+                return client;
             }
 
             set
             {
+                client = value;
             }
         }
 
@@ -111,7 +115,7 @@ namespace LANRITRO.IO.Network
             // constructor has finished.
             get
             {
-                return default(byte);
+                return clientHandle;
             }
         }
 
@@ -123,11 +127,12 @@ namespace LANRITRO.IO.Network
             // Interval before the link is opened again, timed by the readonly reopen stopwatch.
             get
             {
-                return default(int);
+                return reOpenInterval;
             }
 
             set
             {
+                reOpenInterval = value;
             }
         }
 
@@ -142,13 +147,27 @@ namespace LANRITRO.IO.Network
         public DeviceNetwork(ConfigurationNetwork config)
           : base(config)
         {
+            if (config == null)
+                throw new Exception("config == null");
+            configuration = config;
+            stopwatchReopen = Stopwatch.StartNew();
+            // The socket is read when the interval comes round, so the interval is short.
+            ProcessInterval = 10;
         }
+
+        /// <summary>
+        /// Bytes received that do not yet make a whole message.
+        /// </summary>
+        private readonly List<byte> received = new List<byte>();
 
         /// <summary>
         /// The open.
         /// </summary>
         protected override void Open()
         {
+            if (Configuration == null)
+                return;
+            Connect(Configuration.IPAddress, Configuration.Port);
         }
 
         /// <summary>
@@ -167,7 +186,19 @@ namespace LANRITRO.IO.Network
         {
             // Returns a bool so Open can react to a failed connection instead of getting an
             // exception from it.
-            return true;
+            try
+            {
+                client = new TcpClient();
+                client.Connect(iPAddress, port);
+                received.Clear();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                log.Warn($"{Name}: no connection to {iPAddress}:{port}", ex);
+                Close();
+                return false;
+            }
         }
 
         /// <summary>
@@ -175,13 +206,31 @@ namespace LANRITRO.IO.Network
         /// </summary>
         protected override void Close()
         {
+            client?.Close();
+            client = null;
         }
 
         /// <summary>
-        /// The on read ready.
+        /// Reads what the socket holds and publishes each whole message in it, its data led by
+        /// the two bytes of the receive time in ms, as the PCAN-USB device does.
         /// </summary>
         protected override void OnDataIn()
         {
+            if (client?.Connected != true || client.Available == 0)
+                return;
+            var data = new byte[client.Available];
+            var size = client.GetStream().Read(data, 0, data.Length);
+            dateTimeLastDataIn = DateTime.Now;
+            dataCounterRx += size;
+            received.AddRange(data.Take(size));
+            for (Message message; (message = ByteArrayToMessage(received.ToArray())) != null;)
+            {
+                received.RemoveRange(0, MessageToByteArray(message).Length);
+                dataCounterRxMessages++;
+                var timestamp = (ushort)Environment.TickCount;
+                var bytes = BitConverter.GetBytes(timestamp).Concat(message.Data).ToArray();
+                PublishDataInEvent(this, new DataPublisherEventArgs(message.Id, bytes, timestamp) { DeviceId = Id });
+            }
         }
 
         /// <summary>
@@ -191,6 +240,18 @@ namespace LANRITRO.IO.Network
         /// <param name="e">The <see cref="EventArgs" /> instance containing the event data.</param>
         protected override void ProcessDataOut(object sender, EventArgs e)
         {
+            // A CAN message goes in the message layout; other data as it is.
+            var args = e as EventArgsDataInOut;
+            if (args?.Data == null)
+                return;
+            var bytes = args is DataPublisherEventArgs can
+                ? MessageToByteArray(new Message(can.Id, can.Data, can.MessageType))
+                : args.Data;
+            if (SendMessage(bytes))
+            {
+                dataCounterTx += bytes.Length;
+                dataCounterTxMessages++;
+            }
         }
 
         /// <summary>
@@ -198,6 +259,17 @@ namespace LANRITRO.IO.Network
         /// </summary>
         protected override void ProcessTimeout()
         {
+            OnDataIn();
+            ProcessDataCounterRx();
+            ProcessDataCounterTx();
+            ProcessStatus();
+
+            if ((stopwatchReopen.ElapsedMilliseconds >= ReOpenInterval) && (client?.Connected != true))
+            {
+                stopwatchReopen.Restart();
+                Close();
+                Open();
+            }
         }
 
         /// <summary>
@@ -205,6 +277,7 @@ namespace LANRITRO.IO.Network
         /// </summary>
         private void ProcessDataCounterRx()
         {
+            ProcessDataCounter(nameof(DataCounterRx), ref dataCounterRxDateTime, ref dataCounterRx, ref dataCounterRxMessages);
         }
 
         /// <summary>
@@ -212,13 +285,18 @@ namespace LANRITRO.IO.Network
         /// </summary>
         private void ProcessDataCounterTx()
         {
+            ProcessDataCounter(nameof(DataCounterTx), ref dataCounterTxDateTime, ref dataCounterTx, ref dataCounterTxMessages);
         }
 
         /// <summary>
-        /// Process the port status.
+        /// Process the port status: Running is reported as Ready while there is no connection.
         /// </summary>
         protected void ProcessStatus()
         {
+            var status = (string)Status.Message;
+            if (status == Running && client?.Connected != true)
+                status = Ready;
+            OnStatusChanged(status);
         }
 
         /// <summary>
@@ -233,7 +311,19 @@ namespace LANRITRO.IO.Network
         private bool SendMessage(byte[] message)
         {
             // Returns a bool so callers can tell whether the message was sent.
-            return true;
+            if (client?.Connected != true)
+                return false;
+            try
+            {
+                client.GetStream().Write(message, 0, message.Length);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                log.Warn($"{Name}: send failed", ex);
+                Close();
+                return false;
+            }
         }
 
         /// <summary>
@@ -248,8 +338,14 @@ namespace LANRITRO.IO.Network
         private static byte[] MessageToByteArray(Message obj)
         {
             // Converts a Message into the bytes that go on the wire; ByteArrayToMessage goes the
-            // other way, so the two must keep the same layout.
-            return default(byte[]);
+            // other way, so the two must keep the same layout: the count of the bytes that
+            // follow, the id (4 bytes, least significant first), the message type, the data.
+            var data = obj.Data ?? new byte[0];
+            return new[] { (byte)(5 + data.Length) }
+                .Concat(BitConverter.GetBytes(obj.Id))
+                .Concat(new[] { obj.MessageType })
+                .Concat(data)
+                .ToArray();
         }
 
         /// <summary>
@@ -264,8 +360,10 @@ namespace LANRITRO.IO.Network
         private static Message ByteArrayToMessage(byte[] data)
         {
             // Rebuilds a Message from received bytes and has to match the layout that
-            // MessageToByteArray writes.
-            return default(Message);
+            // MessageToByteArray writes. Null while the bytes do not yet hold a whole message.
+            if (data.Length < 6 || data.Length < 1 + data[0])
+                return null;
+            return new Message(BitConverter.ToUInt32(data, 1), data.Skip(6).Take(data[0] - 5).ToArray(), data[5]);
         }
     }
 }

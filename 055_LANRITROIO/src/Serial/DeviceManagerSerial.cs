@@ -20,5 +20,11 @@ namespace LANRITRO.IO.Serial
                                  p.Configuration is IConfigurationSerial &&
                                  ((IConfigurationSerial)p.Configuration).PortName == config.PortName);
         }
+
+        protected override IIoDeviceOutputInput CreateDevice(IConfiguration configuration)
+        {
+            var config = configuration as IConfigurationSerial;
+            return config == null ? null : new DeviceSerial(config);
+        }
     }
 }

@@ -99,6 +99,9 @@ namespace LANRITRO.IO.Serial
                 DataBits = Configuration.DataBits
             };
 
+            // The worker reads the port (OnDataIn) when the port tells that data came in.
+            serialPort.DataReceived += (sender, e) => SemaphoreDataIn.Release();
+
             // Any exception thrown by Open propagates to the caller, and serialPort keeps the
             // unopened instance.
             serialPort.Open();
@@ -185,72 +188,12 @@ namespace LANRITRO.IO.Serial
 
         private void ProcessDataCounterRx()
         {
-            var time = DateTime.Now;
-            // Counters are reset only after more than 1000 ms, so the per-second figure covers a
-            // window a little longer than a second.
-            if ((time - dataCounterRxDateTime).TotalMilliseconds <= 1000)       // один раз в секунду
-                return;
-
-            PropertyInfo property = null;
-            lock (this)                 // чтобы один раз в секунду да за конец
-            {
-                // The check is repeated under the lock, so that if two callers pass the first
-                // check, only one reports and resets the counters.
-                if ((time - dataCounterRxDateTime).TotalMilliseconds > 1000)
-                {
-                    var sb = new StringBuilder();
-                    sb.Append(GetNumberPerSecond(dataCounterRx));
-                    sb.Append(" (");
-                    sb.Append(GetReadableSize(dataCounterRx));
-                    sb.Append("Bps),   ");
-                    sb.Append(GetNumberPerSecond(dataCounterRxMessages));
-                    sb.Append(" (");
-                    // Message count in thousands, rounded. For example, 1499 messages gives 1 and
-                    // 1500 gives 2, because Math.Round rounds to even.
-                    var counterMsg = Math.Round(dataCounterRxMessages / 1000.0, 0);
-                    sb.Append(counterMsg);
-                    sb.Append("K m/s)");
-
-                    property = typeof(DeviceSerial).GetProperty("DataCounterRx");
-                    OnPropertyChanged(property, property.GetValue(this) as string, sb.ToString());
-
-                    dataCounterRxDateTime = time;
-                    dataCounterRx = 0;
-                    dataCounterRxMessages = 0;
-                }
-            }
+            ProcessDataCounter(nameof(DataCounterRx), ref dataCounterRxDateTime, ref dataCounterRx, ref dataCounterRxMessages);
         }
 
         private void ProcessDataCounterTx()
         {
-            var time = DateTime.Now;
-            if ((time - dataCounterTxDateTime).TotalMilliseconds <= 1000)       // один раз в секунду
-                return;
-
-            PropertyInfo property = null;
-            lock (this)                 // чтобы один раз в секунду да за конец
-            {
-                if ((time - dataCounterTxDateTime).TotalMilliseconds > 1000)
-                {
-                    var sb = new StringBuilder();
-                    sb.Append(GetNumberPerSecond(dataCounterTx));
-                    sb.Append(" (");
-                    sb.Append(GetReadableSize(dataCounterTx));
-                    sb.Append("Bps),   ");
-                    sb.Append(GetNumberPerSecond(dataCounterTxMessages));
-                    sb.Append(" (");
-                    var counterMsg = Math.Round(dataCounterTxMessages / 1000.0, 0);
-                    sb.Append(counterMsg);
-                    sb.Append("K m/s)");
-
-                    property = typeof(DeviceSerial).GetProperty("DataCounterTx");
-                    OnPropertyChanged(property, property.GetValue(this) as string, sb.ToString());
-
-                    dataCounterTxDateTime = time;
-                    dataCounterTx = 0;
-                    dataCounterTxMessages = 0;
-                } 
-            }
+            ProcessDataCounter(nameof(DataCounterTx), ref dataCounterTxDateTime, ref dataCounterTx, ref dataCounterTxMessages);
         }
         
         protected void ProcessStatus()

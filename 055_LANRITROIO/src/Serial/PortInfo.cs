@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using LANRITRO.Base;
 
 namespace LANRITRO.IO.Serial {
     using Interfaces.Serial;
@@ -23,18 +25,15 @@ namespace LANRITRO.IO.Serial {
         Nullable<bool> isOpen;
         public Nullable<bool> IsOpen { [MethodImpl(MethodImplOptions.NoInlining)] get { return isOpen; } [MethodImpl(MethodImplOptions.NoInlining)] set { isOpen = value; } }
         string portname;
-        /// <summary>
-        /// The setter discards the value, so Portname stays null after construction.
-        /// </summary>
-        public string Portname { [MethodImpl(MethodImplOptions.NoInlining)] get { return portname; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string Portname { [MethodImpl(MethodImplOptions.NoInlining)] get { return portname; } [MethodImpl(MethodImplOptions.NoInlining)] set { portname = value; } }
         string friendlyName;
-        /// <summary>
-        /// As with Portname, assignments are discarded.
-        /// </summary>
-        public string FriendlyName { [MethodImpl(MethodImplOptions.NoInlining)] get { return friendlyName; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string FriendlyName { [MethodImpl(MethodImplOptions.NoInlining)] get { return friendlyName; } [MethodImpl(MethodImplOptions.NoInlining)] set { friendlyName = value; } }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override string ToString() { return null; }
-		public string DisplayName { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        public override string ToString() { return $"{DisplayName}, open: {IsOpen?.ToString() ?? "?"}, configuration okay: {ConfigurationIsOkay?.ToString() ?? "?"}"; }
+		/// <summary>
+		/// The display name when one is known, else the port name.
+		/// </summary>
+		public string DisplayName { [MethodImpl(MethodImplOptions.NoInlining)] get { return string.IsNullOrEmpty(FriendlyName) ? Portname : FriendlyName; } }
 		#endregion
 	}
 	#endregion
@@ -75,45 +74,111 @@ namespace LANRITRO.IO.Serial {
 		#region new
 		public string DeviceType { get { return deviceType; } }
 		public string ConnectionType { get { return connectionType; } }
-		public DateTime DateTimeLastCheck { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheck; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-		/// <summary>
-		/// The getter returns 0 and the setter ignores the value, so the field value of 1000 is not
-		/// what callers see; the two interval properties below behave the same way.
-		/// </summary>
-		public uint Interval { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-		public DateTime DateTimeLastCheckFriendlyNames { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheckFriendlyNames; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-		public uint IntervalFriendlyNameCheck { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-		public DateTime DateTimeLastCheckConfiguration { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheckConfiguration; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
-		public uint IntervalCheckConfiguration { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+		public DateTime DateTimeLastCheck { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheck; } [MethodImpl(MethodImplOptions.NoInlining)] set { dateTimeLastCheck = value; } }
+		public uint Interval { [MethodImpl(MethodImplOptions.NoInlining)] get { return interval; } [MethodImpl(MethodImplOptions.NoInlining)] set { interval = value; } }
+		public DateTime DateTimeLastCheckFriendlyNames { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheckFriendlyNames; } [MethodImpl(MethodImplOptions.NoInlining)] set { dateTimeLastCheckFriendlyNames = value; } }
+		public uint IntervalFriendlyNameCheck { [MethodImpl(MethodImplOptions.NoInlining)] get { return intervalFriendlyNameCheck; } [MethodImpl(MethodImplOptions.NoInlining)] set { intervalFriendlyNameCheck = value; } }
+		public DateTime DateTimeLastCheckConfiguration { [MethodImpl(MethodImplOptions.NoInlining)] get { return dateTimeLastCheckConfiguration; } [MethodImpl(MethodImplOptions.NoInlining)] set { dateTimeLastCheckConfiguration = value; } }
+		public uint IntervalCheckConfiguration { [MethodImpl(MethodImplOptions.NoInlining)] get { return intervalCheckConfiguration; } [MethodImpl(MethodImplOptions.NoInlining)] set { intervalCheckConfiguration = value; } }
 		#endregion
 		#endregion
 		#region methods
 		#region override
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override void ProcessTimeout() { }
+		protected override void ProcessTimeout() {
+			var now = DateTime.Now;
+			if ((now - DateTimeLastCheck).TotalMilliseconds >= Interval) {
+				DateTimeLastCheck = now;
+				CheckPorts();
+			}
+			if ((now - DateTimeLastCheckFriendlyNames).TotalMilliseconds >= IntervalFriendlyNameCheck) {
+				DateTimeLastCheckFriendlyNames = now;
+				CheckFriendlyNames();
+			}
+			if ((now - DateTimeLastCheckConfiguration).TotalMilliseconds >= IntervalCheckConfiguration) {
+				DateTimeLastCheckConfiguration = now;
+				CheckConfiguration();
+			}
+		}
 		#endregion
 		#region new
+		/// <summary>
+		/// The ports are scanned, and published, at the next interval tick.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void RequestScan() { }
+		public void RequestScan() {
+			scanRequested = true;
+			DateTimeLastCheck = default(DateTime);
+		}
+		/// <summary>
+		/// Withdraws a scan that has not run yet.
+		/// </summary>
+		public void CancelScan() {
+			scanRequested = false;
+		}
 		#region private
+		volatile bool scanRequested;
+		readonly System.Collections.Generic.List<PortInfo> portInfos = new System.Collections.Generic.List<PortInfo>();
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		System.Collections.Generic.Dictionary<string, object> GetParameter() {
-			return null;
+			return new System.Collections.Generic.Dictionary<string, object> {
+				{ nameof(Interval), Interval },
+				{ nameof(IntervalFriendlyNameCheck), IntervalFriendlyNameCheck },
+				{ nameof(IntervalCheckConfiguration), IntervalCheckConfiguration },
+			};
+		}
+		/// <summary>
+		/// Publishes the ports found as a list of PortInfo, in an ObjectEventArgs.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void PublishPortNames(System.Collections.Generic.IEnumerable<string> portNames) {
+			System.Collections.Generic.List<PortInfo> list;
+			lock (portInfos)
+				list = portNames.Select(p => portInfos.FirstOrDefault(i => i.Portname == p) ?? new PortInfo { Portname = p }).ToList();
+			PublishDataInEvent(this, new ObjectEventArgs(list));
+		}
+		/// <summary>
+		/// A port list that changed, or a requested scan, is published.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void CheckPorts() {
+			OnStatusChanged(States.ToString(States.WorkInProgress));
+			var portNames = Helper.GetPortNames();
+			var changed = !portNames.SequenceEqual(portNamesFound);
+			lock (portInfos) {
+				portInfos.RemoveAll(p => !portNames.Contains(p.Portname));
+				foreach (var portname in portNames.Where(p => portInfos.All(i => i.Portname != p)))
+					portInfos.Add(new PortInfo { Portname = portname, FriendlyName = Helper.GetFriendlyName(portname, true) });
+				foreach (var portInfo in portInfos)
+					portInfo.IsOpen = Helper.IsOpen(portInfo.Portname);
+			}
+			portNamesFound.Clear();
+			portNamesFound.AddRange(portNames);
+			if (changed || scanRequested) {
+				scanRequested = false;
+				PublishPortNames(portNames);
+			}
+			OnStatusChanged(Running);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PublishPortNames(System.Collections.Generic.IEnumerable<string> portNames) { }
+		void CheckConfiguration() {
+			var isOkay = Helper.CheckConfiguration();
+			lock (portInfos)
+				foreach (var portInfo in portInfos)
+					portInfo.ConfigurationIsOkay = isOkay;
+		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		void CheckPorts() { }
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		void CheckConfiguration() { }
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		void CheckFriendlyNames() { }
+		void CheckFriendlyNames() {
+			lock (portInfos)
+				foreach (var portInfo in portInfos)
+					portInfo.FriendlyName = Helper.GetFriendlyName(portInfo.Portname, true);
+		}
 		#endregion
 		#endregion
 		#endregion
 		#region Status to string conversion
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected override string StatusToString() { return null; }
+		protected override string StatusToString() { return $"{status.Message}: {portNamesFound.Count} ports; " + string.Join(", ", GetParameter().Select(p => $"{p.Key} {p.Value} ms")); }
 		#region static class States
 		public class States : LANRITRO.IO.Serial.States {
 			/// <summary>
@@ -121,7 +186,7 @@ namespace LANRITRO.IO.Serial {
 			/// </summary>
 			public static int WorkInProgress = 512;
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public new static string ToString(int i) { return null; }
+			public new static string ToString(int i) { return i == WorkInProgress ? nameof(WorkInProgress) : LANRITRO.IO.Serial.States.ToString(i); }
 		}
 		#endregion
 		#endregion
@@ -130,8 +195,20 @@ namespace LANRITRO.IO.Serial {
 	/// Comparer for port names, for use with the Sort helpers.
 	/// </summary>
 	public class PortNamesComparer : System.Collections.Generic.IComparer<string> {
+		/// <summary>
+		/// By the name before the number, then by the number: COM2 before COM10.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public int Compare(string x, string y) { return 0; }
+		public int Compare(string x, string y) {
+			var result = string.Compare(x?.TrimEnd("0123456789".ToCharArray()), y?.TrimEnd("0123456789".ToCharArray()), StringComparison.OrdinalIgnoreCase);
+			if (result != 0)
+				return result;
+			return Number(x).CompareTo(Number(y));
+		}
+		static long Number(string name) {
+			var digits = new string((name ?? "").Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+			return digits.Length > 0 && long.TryParse(digits, out long number) ? number : -1;
+		}
 	}
     #endregion
 }

@@ -9,7 +9,7 @@ namespace LANRITRO.IO.Serial {
         public static readonly int ConnectionEstablished = Ready;
         [MethodImpl(MethodImplOptions.NoInlining)]
         public new static string ToString(int i) { 
-            return null; 
+            return i == ConnectionEstablished ? nameof(ConnectionEstablished) : IO.States.ToString(i); 
         }
     }
 }

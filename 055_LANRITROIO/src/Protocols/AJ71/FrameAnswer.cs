@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 
 namespace LANRITRO.IO.Protocols.AJ71
 {

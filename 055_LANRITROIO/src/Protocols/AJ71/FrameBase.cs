@@ -1,4 +1,5 @@
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 using log4net;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,12 +37,12 @@ namespace LANRITRO.IO.Protocols.AJ71
             ASCII.D,
             ASCII.E,
             ASCII.F,
-            ASCII.a,
-            ASCII.b,
-            ASCII.c,
-            ASCII.d,
-            ASCII.e,
-            ASCII.f
+            ASCII.LowerA,
+            ASCII.LowerB,
+            ASCII.LowerC,
+            ASCII.LowerD,
+            ASCII.LowerE,
+            ASCII.LowerF
         };
 
         private List<byte> bytes;

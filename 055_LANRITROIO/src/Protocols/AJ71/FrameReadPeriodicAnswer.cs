@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 using log4net;
 
 namespace LANRITRO.IO.Protocols.AJ71

@@ -14,17 +14,24 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
             // Configurations of any other kind never match and yield null.
             if (configuration is IConfigurationPcanUsb config)
             {
-                // A device matches only when the client handle and the hardware handle are both
-                // equal. The ?. makes a device with no Configuration fail the match instead of
-                // throwing.
-                IIoDeviceOutputInput device = listIoDeviceOutputInput.FirstOrDefault(p => p is DevicePcanUsb p2
-                    && p2.ClientHandle == config.ClientHandle
-                    && p2.Configuration?.HardwareHandle == config.HardwareHandle);
+                // A device matches only when the client name and the hardware (device) handle
+                // are both equal. The ?. makes a device with no Configuration fail the match
+                // instead of throwing.
+                IIoDeviceOutputInput device;
+                lock (ListDevicesLocker)
+                    device = ListDevices.FirstOrDefault(p => p is DevicePcanUsb p2
+                        && p2.Configuration?.ClientName == config.ClientName
+                        && p2.Configuration?.DeviceHandle == config.DeviceHandle);
                 return device != null
-                    ? device.Key
+                    ? device.Id
                     : null;
             }            
             return null;
+        }
+
+        protected override IIoDeviceOutputInput CreateDevice(IConfiguration configuration)
+        {
+            return configuration is IConfigurationPcanUsb config ? new DevicePcanUsb(config) : null;
         }
     }
 }

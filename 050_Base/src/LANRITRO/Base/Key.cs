@@ -1,0 +1,21 @@
+namespace LANRITRO.Base
+{
+    /// <summary>
+    /// Keys of the dictionaries that travel in ObjectEventArgs (see GetDictionary). Partial, so
+    /// each part of the program can add the keys it publishes.
+    /// </summary>
+    public static partial class Key
+    {
+        /// <summary>
+        /// Id of the one the answer is for.
+        /// </summary>
+        public static readonly string Target = nameof(Target);
+
+        public static readonly string Result = nameof(Result);
+
+        /// <summary>
+        /// Id of the device the answer names.
+        /// </summary>
+        public static readonly string Device = nameof(Device);
+    }
+}
