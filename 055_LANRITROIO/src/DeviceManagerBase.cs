@@ -133,6 +133,18 @@ namespace LANRITRO.IO
 				return ListDevices.OfType<IoDeviceOutputInputBase>().FirstOrDefault(predicate)?.Id;
 		}
 
+		/// <summary>
+		/// Whether one of the devices runs with its port open.
+		/// </summary>
+		public bool DevicesRunning
+		{
+			get
+			{
+				lock (ListDevicesLocker)
+					return ListDevices.OfType<BaseObjectImplementation>().Any(p => (string)p.Status.Message == Running);
+			}
+		}
+
 		public IIoDeviceOutputInput GetDevice(string deviceid)
 		{
 			lock (ListDevicesLocker)

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using LANRITRO.Base;
+using LANRITRO.IO.Can.Peak.PcanUsb;
 using LANRITRO.IO.Interfaces;
+using LANRITRO.IO.Network;
 using LANRITRO.IO.Serial;
 
 namespace LANRITRO.IO
@@ -189,6 +191,39 @@ namespace LANRITRO.IO
 
         private List<IIoManager> listManager;
         private References references = new References();
+        private PortMonitor portMonitor;
+
+        /// <summary>
+        /// The one manager of the program (the same as Singleton&lt;IoManager&gt;.Instance).
+        /// </summary>
+        public static IoManager Default => Singleton<IoManager>.Instance;
+
+        /// <summary>
+        /// A manager runs from its creation on, so that its callers can ask for devices at once.
+        /// </summary>
+        public IoManager()
+        {
+            Start();
+        }
+
+        /// <summary>
+        /// Whether any device of the managers runs.
+        /// </summary>
+        public bool EndPointIsRunning => listManager?.OfType<DeviceManagerBase>().Any(p => p.DevicesRunning) == true;
+
+        /// <summary>
+        /// Has the serial ports scanned; the ports found come with DataInEvent, as a list of
+        /// PortInfo in an ObjectEventArgs.
+        /// </summary>
+        public void ScanForIoEndpointsSerial_Execute()
+        {
+            portMonitor?.RequestScan();
+        }
+
+        public void ScanForIoEndpointsSerial_Cancel()
+        {
+            portMonitor?.CancelScan();
+        }
 
         /// <summary>
         /// When the request cannot be queued, the callback still runs once with empty args, so the
@@ -246,10 +281,12 @@ namespace LANRITRO.IO
 
         private string GetDeviceId(IConfiguration configuration)
         {
-            // Managers are matched by their exact runtime type against the configuration's type,
-            // and the result is null when no manager of that type is present.
-            var manager = GetManager(listManager, configuration.GetType());
-            return manager?.Get(configuration);
+            // Each manager answers only for configurations of its own kind: the device one of them
+            // knows, else a new one from the first manager that can make it. Null when no manager
+            // takes the configuration, or before Started and after Stopped.
+            var managers = listManager?.OfType<DeviceManagerBase>().ToList();
+            return managers?.Select(p => p.Get(configuration)).FirstOrDefault(p => p != null)
+                ?? managers?.Select(p => p.Add(configuration)).FirstOrDefault(p => p != null);
         }
 
         protected override void Open()
@@ -268,18 +305,57 @@ namespace LANRITRO.IO
 
         protected override void ProcessStatus(object sender, EventArgs e)
         {
+            // The status of a device: it is kept for GetStatus and goes on to the subscribers.
+            if (sender != this)
+            {
+                var args = e as EventArgsDataInOut;
+                if (args?.DeviceId != null && args.Status.HasValue)
+                    lock (references)
+                        references.Set(args.DeviceId, args.Status.Value);
+                PublishStatusEvent(sender, e);
+                return;
+            }
             // Managers exist only between Started and Stopped; after Stopped, listManager is null
             // and every lookup yields null.
             if (status.Message == StatusBase.Started)
             {
-                listManager = new List<IIoManager> { new DeviceManagerSerial() };
-                listManager.ForEach(p => p.Start());
+                listManager = new List<IIoManager> { new DeviceManagerSerial(), new DeviceManagerPcanUsb(), new DeviceManagerNetwork() };
+                listManager.ForEach(p =>
+                {
+                    p.DataInEvent += DataIn;
+                    p.StatusChanged += EventHandler_StatusChanged;
+                    p.DataCounterRxChanged += EventHandler_DataCounterRxChanged;
+                    p.DataCounterTxChanged += EventHandler_DataCounterTxChanged;
+                    p.SetEventPublisher(this);
+                    p.Start();
+                });
+                portMonitor = new PortMonitor();
+                portMonitor.DataInEvent += DataIn;
+                portMonitor.Start();
             }
             else if (status.Message == StatusBase.Stopped)
             {
                 listManager?.ForEach(p => p.Stop());
                 listManager = null;
+                portMonitor?.Stop();
+                portMonitor = null;
             }
+        }
+
+        /// <summary>
+        /// What the devices read goes on to the subscribers.
+        /// </summary>
+        protected override void ProcessDataIn(object sender, EventArgs e)
+        {
+            PublishDataInEvent(sender, e);
+        }
+
+        /// <summary>
+        /// Data to write goes to the managers, which hand it to the device named in it.
+        /// </summary>
+        protected override void ProcessDataOut(object sender, EventArgs e)
+        {
+            PublishDataOutEvent(sender, e);
         }
 
         private void CallEventHandler(string idsender, string deviceid, EventHandler eventHandler)
@@ -368,17 +444,21 @@ namespace LANRITRO.IO
 
         protected readonly Semaphore SemaphoreGetRequested = new Semaphore(50, 50);
         protected readonly Queue<EventHandlerWrapper> QueueGetRequested = new Queue<EventHandlerWrapper>();
+        /// <summary>
+        /// Runs on the worker with the arguments of Get: the callback learns, in a dictionary in
+        /// an ObjectEventArgs, for whom (Key.Target), whether (Key.Result) and which device
+        /// (Key.Device).
+        /// </summary>
         protected virtual void EventHandler_GetRequested(object sender, EventArgs e)
         {
-            EventHandlerWrapper ehw;
-            lock (QueueGetRequested)
+            var args = (object[])((ObjectEventArgs)e).Object;
+            var deviceid = GetDeviceId((IConfiguration)args[1]);
+            ((EventHandler)args[2])?.Invoke(this, new ObjectEventArgs(new Dictionary<string, object>
             {
-                // Dequeue assumes exactly one wrapper was queued for each raise; an extra raise on
-                // an empty queue throws InvalidOperationException.
-                ehw = QueueGetRequested.Dequeue();
-                SemaphoreGetRequested.WaitOne(0);
-            }
-            ehw.Invoke();
+                [Key.Target] = args[0],
+                [Key.Result] = deviceid != null,
+                [Key.Device] = deviceid,
+            }));
         }
 
         protected virtual void OnGetRequested()
@@ -387,15 +467,13 @@ namespace LANRITRO.IO
 
         protected readonly Semaphore SemaphoreStartRequested = new Semaphore(20, 20);
         protected readonly Queue<EventHandlerWrapper> QueueStartRequested = new Queue<EventHandlerWrapper>();
+        /// <summary>
+        /// Runs on the worker with the arguments of Start; the manager of the device starts it.
+        /// </summary>
         protected virtual void EventHandler_StartRequested(object sender, EventArgs e)
         {
-            EventHandlerWrapper ehw;
-            lock (QueueStartRequested)
-            {
-                ehw = QueueStartRequested.Dequeue();
-                SemaphoreStartRequested.WaitOne(0);
-            }
-            ehw.Invoke();
+            var args = (object[])((ObjectEventArgs)e).Object;
+            listManager?.ForEach(p => p.Start((string)args[0], (string)args[1]));
         }
 
         protected virtual void OnStartRequested()
@@ -406,13 +484,8 @@ namespace LANRITRO.IO
         protected readonly Queue<EventHandlerWrapper> QueueStopRequested = new Queue<EventHandlerWrapper>();
         protected virtual void EventHandler_StopRequested(object sender, EventArgs e)
         {
-            EventHandlerWrapper ehw;
-            lock (QueueStopRequested)
-            {
-                ehw = QueueStopRequested.Dequeue();
-                SemaphoreStopRequested.WaitOne(0);
-            }
-            ehw.Invoke();
+            var args = (object[])((ObjectEventArgs)e).Object;
+            listManager?.ForEach(p => p.Stop((string)args[0], (string)args[1]));
         }
 
         protected virtual void OnStopRequested()
@@ -424,13 +497,8 @@ namespace LANRITRO.IO
         protected readonly Queue<EventHandlerWrapper> QueueUpdateConfiguration = new Queue<EventHandlerWrapper>();
         protected void EventHandler_UpdateConfiguration(object sender, EventArgs e)
         {
-            EventHandlerWrapper ehw;
-            lock (QueueUpdateConfiguration)
-            {
-                ehw = QueueUpdateConfiguration.Dequeue();
-                SemaphoreUpdateConfiguration.WaitOne(0);
-            }
-            ehw.Invoke();
+            var args = (object[])((ObjectEventArgs)e).Object;
+            listManager?.ForEach(p => p.UpdateConfiguration((string)args[1], (IConfiguration)args[2], (EventHandler)args[3]));
         }
 
         protected void OnUpdateConfiguration()

@@ -26,8 +26,10 @@ namespace LANRITRO.IO.DataProcessor
                 return;
             }
 
-                // Takes exactly one frame per call, matching the single enqueue in DataIn.
+                // Takes exactly one frame per call, matching the single enqueue in DataIn, and its
+                // bytes, which DataIn waits for to be taken.
                 var ef = rxFrames.Dequeue();
+                rxBytes.Clear();
                 uint? id = ef.Id;
                 if (ReceiveIndices.Exists(p => p == id))
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using LANRITRO.Base.Interfaces;
 
 namespace LANRITRO.IO.Protocols {
     /// <summary>
@@ -11,19 +12,25 @@ namespace LANRITRO.IO.Protocols {
         #endregion
         #region properties
         /// <summary>
-        /// Identifies the data processor this protocol feeds; the setter discards the value.
+        /// Identifies the data processor this protocol takes its data from.
         /// </summary>
         public string IdDataProcessor {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return idDataProcessor; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { idDataProcessor = value; }
         }
         #endregion
         #region methods
         #region overrides
+        /// <summary>
+        /// With IdDataProcessor set, only the data of that data processor is taken.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void DataIn(object sender, EventArgs e) { }
+        public override void DataIn(object sender, EventArgs e) {
+            if (IdDataProcessor == null || (sender as IIdentifiable)?.Id == IdDataProcessor)
+                base.DataIn(sender, e);
+        }
         #endregion
         #endregion
     }

@@ -145,16 +145,17 @@ namespace LANRITRO.IO.Serial {
 			OnStatusChanged(States.ToString(States.WorkInProgress));
 			var portNames = Helper.GetPortNames();
 			var changed = !portNames.SequenceEqual(portNamesFound);
-			lock (portInfos) {
-				portInfos.RemoveAll(p => !portNames.Contains(p.Portname));
-				foreach (var portname in portNames.Where(p => portInfos.All(i => i.Portname != p)))
-					portInfos.Add(new PortInfo { Portname = portname, FriendlyName = Helper.GetFriendlyName(portname, true) });
-				foreach (var portInfo in portInfos)
-					portInfo.IsOpen = Helper.IsOpen(portInfo.Portname);
-			}
-			portNamesFound.Clear();
-			portNamesFound.AddRange(portNames);
 			if (changed || scanRequested) {
+				// Whether a port is open is tried by opening it, so only when the ports are published.
+				lock (portInfos) {
+					portInfos.RemoveAll(p => !portNames.Contains(p.Portname));
+					foreach (var portname in portNames.Where(p => portInfos.All(i => i.Portname != p)))
+						portInfos.Add(new PortInfo { Portname = portname, FriendlyName = Helper.GetFriendlyName(portname, true) });
+					foreach (var portInfo in portInfos)
+						portInfo.IsOpen = Helper.IsOpen(portInfo.Portname);
+				}
+				portNamesFound.Clear();
+				portNamesFound.AddRange(portNames);
 				scanRequested = false;
 				PublishPortNames(portNames);
 			}

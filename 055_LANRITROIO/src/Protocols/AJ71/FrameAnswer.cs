@@ -50,9 +50,12 @@ namespace LANRITRO.IO.Protocols.AJ71
             return new FrameAnswer(bytes);
         }
 
+        /// <summary>
+        /// Long enough for the header; values that are not hex leave Data empty.
+        /// </summary>
         public static bool Check(List<byte> bytes)
         {
-            return true;
+            return bytes.Count >= FrameLengthMin;
         }
 
         public override string ToString()

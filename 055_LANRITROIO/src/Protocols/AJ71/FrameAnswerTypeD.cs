@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LANRITRO.IO.Protocols.AJ71
 {
@@ -34,9 +35,12 @@ namespace LANRITRO.IO.Protocols.AJ71
             return new FrameAnswerTypeD(bytes);
         }
 
+        /// <summary>
+        /// After the 6 header bytes, pairs of decimal digits only.
+        /// </summary>
         public static bool Check(List<byte> bytes)
         {
-            return true;
+            return bytes.Count >= 6 && (bytes.Count - 6) % 2 == 0 && bytes.Skip(6).All(p => p >= '0' && p <= '9');
         }
 
         public override string ToString()

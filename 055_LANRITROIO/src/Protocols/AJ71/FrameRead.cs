@@ -8,7 +8,7 @@ namespace LANRITRO.IO.Protocols.AJ71
     {
         public static readonly int MaxLength = 50;
 
-        public static readonly int FrameLength = 17;
+        public static readonly int FrameLength = 26;
 
         private int length;
 
@@ -31,12 +31,9 @@ namespace LANRITRO.IO.Protocols.AJ71
                 // Length is kept in hex characters: four per requested value, e.g. 5 values give
                 // 20.
                 this.length = length * 4;
-                Encoding aSCII = Encoding.ASCII;
-                // The length argument is not written into the frame bytes; only counter and
-                // address vary.
-                string s = 1536.ToString("X4") + headerCounter.ToString("X2") + "0101FB0300000004" + address.ToString("X4");
-                byte[] bytes = aSCII.GetBytes(s.ToUpper());
-                base.Bytes = new List<byte>(bytes);
+                base.Address = address;
+                // Counter, byte count and address vary.
+                base.Bytes = GetBytes(1536, headerCounter, address, length);
             }
         }
 
@@ -47,13 +44,9 @@ namespace LANRITRO.IO.Protocols.AJ71
 
         public static FrameRead Get(List<byte> bytes)
         {
-            byte? num = ParseByte(bytes[9], bytes[10]);
-            // The parsed count is halved unless it is 1, e.g. 8 gives 4; the wire count appears to
-            // be in bytes rather than words.
-            byte byteLength = ((num.Value != 1) ? ((byte)(num.Value >> 1)) : (byte)1);
-            byte? num2 = ParseByte(bytes[3], bytes[4]);
-            ushort? num3 = ParseUShort(bytes[11], bytes[12], bytes[13], bytes[14]);
-            return new FrameRead(num2.Value, num3.Value, byteLength);
+            // Counter, count and address are read where GetBytes writes them.
+            Parse(bytes, out byte headerCounter, out ushort address, out byte byteLength);
+            return new FrameRead(headerCounter, address, byteLength);
         }
 
         public override string ToString()

@@ -74,9 +74,12 @@ namespace LANRITRO.IO.Protocols.AJ71
             return frameReadPeriodicAnswer;
         }
 
+        /// <summary>
+        /// After the 8 header bytes, groups of four hex digits only.
+        /// </summary>
         public static bool Check(List<byte> bytes)
         {
-            return true;
+            return bytes.Count >= FrameLengthMin && (bytes.Count - FrameLengthMin) % 4 == 0 && bytes.Skip(FrameLengthMin).All(p => FrameBase.ValidBytesForParseShort.Contains(p));
         }
 
         public static FrameReadPeriodicAnswer Get(byte speed, List<short> data)

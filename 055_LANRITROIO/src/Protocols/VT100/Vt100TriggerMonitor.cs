@@ -116,8 +116,13 @@ namespace LANRITRO.IO.Protocols.VT100
             }
         }
 
+        /// <summary>
+        /// The level after each screen text: published, in an ObjectEventArgs, when it changes
+        /// and at each screen clear.
+        /// </summary>
         protected override void ProcessDataOut(object sender, EventArgs e)
         {
+            int levelBefore = lastLevel;
             string text = ((IDataProvider)sender).Output.GetText();
             // The timestamp is only refreshed when the timeout is enabled, so with a zero timeout
             // it stays at its default.
@@ -131,6 +136,7 @@ namespace LANRITRO.IO.Protocols.VT100
             {
                 LogInfo("Screen clear detected");
                 lastLevel = 0;
+                PublishLevel();
                 return;
             }
             foreach (Trigger trigger in triggers)
@@ -258,6 +264,13 @@ namespace LANRITRO.IO.Protocols.VT100
                     lastLevel = trigger.Level;
                 }
             }
+            if (lastLevel != levelBefore)
+                PublishLevel();
+        }
+
+        private void PublishLevel()
+        {
+            PublishDataInEvent(this, new ObjectEventArgs(lastLevel));
         }
 
         /// <summary>
@@ -277,6 +290,7 @@ namespace LANRITRO.IO.Protocols.VT100
                     LogInfo($"Screen clear simulated, Timeout {TimeoutInMsNoDataReceivedCausesScreenClear} elapsed");
                     lastLevel = 0;
                     dateTimeDataReceived = DateTime.MinValue;
+                    PublishLevel();
                 }
             }
         }
