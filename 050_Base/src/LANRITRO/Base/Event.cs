@@ -136,6 +136,14 @@ namespace LANRITRO.Base
 			this.EventArgs = e;
 		}
 
+		/// <summary>
+		/// Calls the handler the entry stands for with its sender and arguments.
+		/// </summary>
+		public void Invoke()
+		{
+			Update?.Invoke(Sender, EventArgs);
+		}
+
 		public override string ToString()
 		{
 			return $"{nameof(Sender)}='{this.Sender?.GetType().Name}', {nameof(EventArgs)}='{this.EventArgs?.GetType().Name}'";
