@@ -47,13 +47,20 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
         public override string ToString()
         {
-            return null;
+            return $"ReceiveOwnTransmittedMessages: {ReceiveOwnTransmittedMessages}, ErrorFramesActivated: {ErrorFramesActivated}, ExactFilteringOf11BitMessages: {ExactFilteringOf11BitMessages}, SdoStatusWillBeReceived: {SdoStatusWillBeReceived}, DualFilterMode: {DualFilterMode}";
         }
 
+        /// <summary>
+        /// Equal when every switch is.
+        /// </summary>
         public static bool operator ==(ConfigurationPcanUsbClientParameter o1, ConfigurationPcanUsbClientParameter o2)
         {
-            return true;
+            return ReferenceEquals(o1, o2) || (o1 is object && o2 is object && o1.ToString() == o2.ToString());
         }
+
+        public override bool Equals(object obj) => obj is ConfigurationPcanUsbClientParameter other && this == other;
+
+        public override int GetHashCode() => ToString().GetHashCode();
 
         public static bool operator !=(ConfigurationPcanUsbClientParameter o1, ConfigurationPcanUsbClientParameter o2)
         {

@@ -59,13 +59,20 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
         public override string ToString()
         {
-            return null;
+            return $"Ids: {ReceiveMessagesFromId:X}..{ReceiveMessagesToId:X}, Standard: {ReceiveMessageTypeStandard}, RemoteTransmitRequest: {ReceiveMessageTypeRemoteTransmitRequest}, Extended: {ReceiveMessageTypeExtended}, ErrorFrame: {ReceiveMessageTypeErrorFrame}, Status: {ReceiveMessageTypeStatus}";
         }
 
+        /// <summary>
+        /// Equal when the id range and every switch are.
+        /// </summary>
         public static bool operator ==(ConfigurationPcanUsbReceiveParameter o1, ConfigurationPcanUsbReceiveParameter o2)
         {
-            return true;
+            return ReferenceEquals(o1, o2) || (o1 is object && o2 is object && o1.ToString() == o2.ToString());
         }
+
+        public override bool Equals(object obj) => obj is ConfigurationPcanUsbReceiveParameter other && this == other;
+
+        public override int GetHashCode() => ToString().GetHashCode();
 
         public static bool operator !=(ConfigurationPcanUsbReceiveParameter o1, ConfigurationPcanUsbReceiveParameter o2)
         {
