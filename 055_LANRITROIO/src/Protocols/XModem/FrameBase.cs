@@ -21,20 +21,20 @@ namespace LANRITRO.IO.Protocols.XModem {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return bytes; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set { }
+            protected set { bytes = value; }
         }
         public ResponseType ResponseType {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return responseType; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected set { }
+            protected set { responseType = value; }
         }
         #endregion
         #region methods
         #region overrides
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString() {
-            return null;
+            return $"{ResponseType}: {(bytes == null ? "" : System.BitConverter.ToString(bytes))}";
         }
         #endregion
         #endregion
