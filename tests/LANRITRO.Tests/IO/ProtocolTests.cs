@@ -120,8 +120,12 @@ namespace LANRITRO.Tests.IO
             var messages = new List<DataPublisherEventArgs>();
             processor.DataInEvent += (s, e) => messages.Add((DataPublisherEventArgs)e);
 
-            processor.DataIn(this, new DataPublisherEventArgs(0x123, new byte[] { 0x10, 0x00, 1, 2 }, (ushort)0x10));
-            processor.DataIn(this, new DataPublisherEventArgs(0x7E9, new byte[] { 0x20, 0x00, 3, 4 }, (ushort)0x20));
+            // DataIn waits until the bytes of the message before are taken.
+            Assert.True(System.Threading.Tasks.Task.Run(() =>
+            {
+                processor.DataIn(this, new DataPublisherEventArgs(0x123, new byte[] { 0x10, 0x00, 1, 2 }, (ushort)0x10));
+                processor.DataIn(this, new DataPublisherEventArgs(0x7E9, new byte[] { 0x20, 0x00, 3, 4 }, (ushort)0x20));
+            }).Wait(5000));
 
             var message = Assert.Single(messages);
             Assert.Equal(0x7E9u, message.Id);
