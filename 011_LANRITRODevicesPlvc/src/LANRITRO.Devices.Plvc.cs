@@ -544,9 +544,9 @@ namespace LANRITRO.Devices.Plvc
             ConfigurationIoEndPoint = (IConfiguration)(configuration as Configuration.ConfigurationPlvcSerial)?.ConfigurationSerial
                 ?? (IConfiguration)(configuration as Configuration.ConfigurationPlvcNetwork)?.ConfigurationNetwork
                 ?? (configuration as Configuration.ConfigurationPlvcCanPeak)?.ConfigurationPcanUsb;
-            // On CAN the controller takes its data in six-byte pieces on 0x7E1 and replies on
-            // 0x7E9 plus its index.
-            if (configuration is Configuration.ConfigurationPlvcCanPeak can)
+            // On CAN (through a PCAN adapter or a network gateway) the controller takes its data
+            // in six-byte pieces on 0x7E1 and replies on 0x7E9 plus its index.
+            if (configuration is Configuration.ConfigurationPlvcCan can)
             {
                 DeviceIndex = can.PlvcIndex;
                 DataProcessor = new DataProcessorCanPlvc(can.ReceiveIndices ?? new List<uint> { (uint)(0x7E9 + can.PlvcIndex) }) { CanIdPlvc = 0x7E1, DeviceIndex = can.PlvcIndex };
@@ -569,7 +569,7 @@ namespace LANRITRO.Devices.Plvc
             {
                 DataProcessor.SetEventPublisher((IDataOutEventPublisher)this);
                 DataProcessor.DataOutEvent += EventHandler_DataProcessor_DataOut;
-                DataProcessor.DataInEvent += Protocol is ProtocolAj71 ? (EventHandler)Protocol.DataIn : DataIn;
+                DataProcessor.DataInEvent += Protocol is ProtocolAj71 protocolAj71 ? protocolAj71.DataIn : DataIn;
                 DataProcessor.Start();
             }
             else
@@ -599,10 +599,10 @@ namespace LANRITRO.Devices.Plvc
             if ((e as EventArgsDataInOut)?.DeviceId != IdIoEndPoint || IdIoEndPoint == null)
                 return;
             ProcessDataCounterRx();
-            if (DataProcessor is DataProcessorCan)
-                DataProcessor.DataIn(sender, e);
-            else if (Protocol is ProtocolAj71)
-                Protocol.DataIn(sender, e);
+            if (DataProcessor is DataProcessorCan dataProcessorCan)
+                dataProcessorCan.DataIn(sender, e);
+            else if (Protocol is ProtocolAj71 protocolAj71)
+                protocolAj71.DataIn(sender, e);
             else
                 DataIn(sender, e);
         }
@@ -646,6 +646,8 @@ namespace LANRITRO.Devices.Plvc
         {
             lock (DeviceData)
             {
+                // Values already read stay with their parameters.
+                List<DeviceDatum> old = DeviceData.ToList();
                 DeviceData.RemoveAll();
                 foreach (DeviceParameter p in deviceParameters)
                 {
@@ -675,6 +677,12 @@ namespace LANRITRO.Devices.Plvc
                     {
                         datum.MinValueComputed = datum.MinValue;
                         datum.MaxValueComputed = datum.MaxValue;
+                    }
+                    DeviceDatum read = old.FirstOrDefault(d => d.ParamName == datum.ParamName && d.Value != null);
+                    if (read != null)
+                    {
+                        datum.SetValue(read.Value, read.DateTimeUpdated);
+                        datum.IsValid = read.IsValid;
                     }
                     DeviceData.Add(datum);
                 }

@@ -212,6 +212,13 @@ namespace LANRITRO.IO
         public bool EndPointIsRunning => listManager?.OfType<DeviceManagerBase>().Any(p => p.DevicesRunning) == true;
 
         /// <summary>
+        /// Whether the end points can be written to and read from: they run.
+        /// </summary>
+        public bool ChannelWriteStreamIsRunning => EndPointIsRunning;
+
+        public bool ChannelReadStreamIsRunning => EndPointIsRunning;
+
+        /// <summary>
         /// Has the serial ports scanned; the ports found come with DataInEvent, as a list of
         /// PortInfo in an ObjectEventArgs.
         /// </summary>

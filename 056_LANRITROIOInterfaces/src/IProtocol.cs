@@ -9,6 +9,18 @@ namespace LANRITRO.IO.Interfaces
   {  
     string IdDataProcessor { get; set; }     
 
+    /// <summary>
+    /// Ready to take and give data.
+    /// </summary>
+    bool ProtocolIsStateReady { get; }
+
+    /// <summary>
+    /// Data taken in and given out.
+    /// </summary>
+    long MessageCounterRx { get; }
+
+    long MessageCounterTx { get; }
+
     void SetEventPublisher(IDataInEventPublisher publisher);
 
     void RemoveEventPublisher(IDataInEventPublisher publisher);

@@ -132,12 +132,19 @@ namespace PlvcController
 
         private void Write(byte[] bytes)
         {
-            if (Mute)
+            if (Mute || stopped)
                 return;
             lock (writeLocker)
             {
-                stream.Write(bytes, 0, bytes.Length);
-                stream.Flush();
+                try
+                {
+                    stream.Write(bytes, 0, bytes.Length);
+                    stream.Flush();
+                }
+                catch (Exception) when (stopped)
+                {
+                    // The line went away with the controller.
+                }
             }
         }
 
@@ -260,7 +267,7 @@ namespace PlvcController
                 case "0600":
                     {
                         ushort address = Hex(text, 22);
-                        int count = Math.Max(1, Hex(text, 20) / 2);
+                        int count = Math.Max(1, Convert.ToInt32(text.Substring(20, 2), 16) / 2);
                         var addresses = Enumerable.Range(address, count).Select(a => (ushort)a).ToList();
                         Requests.Add("read " + string.Join(" ", addresses.Select(a => a.ToString("X4"))));
                         Answer('A', headerCounter, new byte[0], addresses);

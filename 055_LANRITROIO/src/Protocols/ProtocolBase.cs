@@ -20,6 +20,17 @@ namespace LANRITRO.IO.Protocols {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { idDataProcessor = value; }
         }
+        /// <summary>
+        /// Ready while the worker runs.
+        /// </summary>
+        public bool ProtocolIsStateReady => IsRunning;
+
+        public long MessageCounterRx => messageCounterRx;
+
+        public long MessageCounterTx => messageCounterTx;
+
+        private long messageCounterRx;
+        private long messageCounterTx;
         #endregion
         #region methods
         #region overrides
@@ -28,8 +39,16 @@ namespace LANRITRO.IO.Protocols {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DataIn(object sender, EventArgs e) {
-            if (IdDataProcessor == null || (sender as IIdentifiable)?.Id == IdDataProcessor)
+            if (IdDataProcessor == null || (sender as IIdentifiable)?.Id == IdDataProcessor) {
+                System.Threading.Interlocked.Increment(ref messageCounterRx);
                 base.DataIn(sender, e);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void DataOut(object sender, EventArgs e) {
+            System.Threading.Interlocked.Increment(ref messageCounterTx);
+            base.DataOut(sender, e);
         }
         #endregion
         #endregion
