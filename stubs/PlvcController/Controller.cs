@@ -41,6 +41,11 @@ namespace PlvcController
         public int NakBlocks { get; set; }
 
         /// <summary>
+        /// Whether bytes of no request are echoed, as a terminal does.
+        /// </summary>
+        public bool Echo { get; set; } = true;
+
+        /// <summary>
         /// The data of the last download completed by EOT, fill included.
         /// </summary>
         public byte[] Download { get; private set; }
@@ -88,6 +93,16 @@ namespace PlvcController
             portUsed = ((IPEndPoint)listener.LocalEndpoint).Port;
             var stream = new TcpStream(listener);
             return new Controller(stream, () => true);
+        }
+
+        /// <summary>
+        /// A controller on the CAN bus of a PCAN adapter (the CanApi2 stand-in's loopback): it
+        /// takes its requests on 0x7E1 and replies on 0x7E9 plus its index, or on 0x7EF while it
+        /// has none (index null).
+        /// </summary>
+        public static Controller OnCan(byte hardwareHandle, int baudRate, byte? index)
+        {
+            return new Controller(new CanStream(hardwareHandle, baudRate, index), () => true) { Echo = false };
         }
 
         public void Dispose()
@@ -183,7 +198,7 @@ namespace PlvcController
             {
                 Requests.Add("terminal stop");
             }
-            else
+            else if (Echo)
             {
                 // Terminal: what is typed is echoed.
                 Write(new[] { first });

@@ -50,6 +50,7 @@ namespace LANRITRO.Devices.Plvc.Monitor
         private string idIoEndPoint;
         private byte scanDeviceHandle;
         private DateTime? dateTimeScanStarted;
+        private bool isScanRequestDue;
         private readonly Dictionary<uint, uint> messageCounts = new Dictionary<uint, uint>();
 
         /// <summary>
@@ -123,6 +124,16 @@ namespace LANRITRO.Devices.Plvc.Monitor
             }
             idIoEndPoint = (string)dict.Get(LANRITRO.Base.Key.Device);
             ioManager.Start(Id, idIoEndPoint);
+            isScanRequestDue = true;
+        }
+
+        /// <summary>
+        /// The request goes out on CanIdPlvc once the end point runs, in the pieces the
+        /// controllers take.
+        /// </summary>
+        private void SendScanRequest()
+        {
+            isScanRequestDue = false;
             dateTimeScanStarted = DateTime.Now;
             var processor = new DataProcessorCanPlvc(null) { CanIdPlvc = CanIdPlvc, DeviceIndexUnInitialized = DeviceIndexUnInitialized };
             processor.DataOutEvent += (sender, e) => ioManager.DataOut(this, new DataPublisherEventArgs(((DataPublisherEventArgs)e).Id, ((DataPublisherEventArgs)e).Data, ((DataPublisherEventArgs)e).MessageType) { DeviceId = idIoEndPoint });
@@ -151,6 +162,8 @@ namespace LANRITRO.Devices.Plvc.Monitor
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ProcessTimeout_scan()
         {
+            if (isScanRequestDue && ioManager.GetStatus(idIoEndPoint) == LANRITRO.IO.States.Running)
+                SendScanRequest();
             if (dateTimeScanStarted == null || (DateTime.Now - dateTimeScanStarted.Value).TotalMilliseconds < ScanTimeInMs)
                 return;
             dateTimeScanStarted = null;
