@@ -84,15 +84,15 @@ namespace PlvcController
         }
 
         /// <summary>
-        /// A controller that waits on 127.0.0.1:port for one connection.
+        /// A controller behind a CAN gateway that waits on 127.0.0.1:port (0: any free port) for
+        /// one connection; the CAN messages go as the network link sends them.
         /// </summary>
-        public static Controller OnTcp(int port, out int portUsed)
+        public static Controller OnTcp(int port, byte? index, out int portUsed)
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             portUsed = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var stream = new TcpStream(listener);
-            return new Controller(stream, () => true);
+            return new Controller(new GatewayStream(listener, index), () => true) { Echo = false };
         }
 
         /// <summary>
@@ -378,31 +378,10 @@ namespace PlvcController
     }
 
     /// <summary>
-    /// The stream of the first connection a listener accepts.
+    /// A line the controller reads and writes in order, without seeking.
     /// </summary>
-    internal sealed class TcpStream : Stream
+    internal abstract class LinkStream : Stream
     {
-        private readonly TcpListener listener;
-        private NetworkStream stream;
-
-        public TcpStream(TcpListener listener)
-        {
-            this.listener = listener;
-        }
-
-        private NetworkStream Stream => stream ?? (stream = listener.AcceptTcpClient().GetStream());
-
-        public override int Read(byte[] buffer, int offset, int count) => Stream.Read(buffer, offset, count);
-        public override void Write(byte[] buffer, int offset, int count) => Stream.Write(buffer, offset, count);
-        public override void Flush() => stream?.Flush();
-
-        protected override void Dispose(bool disposing)
-        {
-            stream?.Dispose();
-            listener.Stop();
-            base.Dispose(disposing);
-        }
-
         public override bool CanRead => true;
         public override bool CanSeek => false;
         public override bool CanWrite => true;

@@ -6,7 +6,8 @@ namespace PlvcController
 {
     /// <summary>
     /// PlvcController (--serial PORT [--baud N] | --tcp PORT) [ADDRESS=VALUE ...]: a controller
-    /// on the port holding the given values (hex address, decimal value), until it is ended.
+    /// on the serial port, or behind a CAN gateway on 127.0.0.1:PORT (index 0), holding the given
+    /// values (hex address, decimal value), until it is ended.
     /// </summary>
     public static class Program
     {
@@ -23,7 +24,7 @@ namespace PlvcController
                     controller = Controller.OnSerialPort(args[++i], baud);
                 else if (args[i] == "--tcp")
                 {
-                    controller = Controller.OnTcp(int.Parse(args[++i]), out int port);
+                    controller = Controller.OnTcp(int.Parse(args[++i]), 0, out int port);
                     Console.WriteLine($"listening on 127.0.0.1:{port}");
                 }
             }
