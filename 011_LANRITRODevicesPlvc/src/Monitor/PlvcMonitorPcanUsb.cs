@@ -52,6 +52,7 @@ namespace LANRITRO.Devices.Plvc.Monitor
         private DateTime? dateTimeScanStarted;
         private bool isScanRequestDue;
         private readonly Dictionary<uint, uint> messageCounts = new Dictionary<uint, uint>();
+        private DataProcessorCanPlvc processor;
 
         /// <summary>
         /// This always reads true and ignores any value that is set.
@@ -135,11 +136,12 @@ namespace LANRITRO.Devices.Plvc.Monitor
         {
             isScanRequestDue = false;
             dateTimeScanStarted = DateTime.Now;
-            var processor = new DataProcessorCanPlvc(null) { CanIdPlvc = CanIdPlvc, DeviceIndexUnInitialized = DeviceIndexUnInitialized };
+            // The processor cuts the request on its own thread; it stops when the scan time is
+            // over, so the request is out by then.
+            processor = new DataProcessorCanPlvc(null) { CanIdPlvc = CanIdPlvc, DeviceIndexUnInitialized = DeviceIndexUnInitialized };
             processor.DataOutEvent += (sender, e) => ioManager.DataOut(this, new DataPublisherEventArgs(((DataPublisherEventArgs)e).Id, ((DataPublisherEventArgs)e).Data, ((DataPublisherEventArgs)e).MessageType) { DeviceId = idIoEndPoint });
             processor.Start();
             processor.DataOut(this, new DataPublisherEventArgs(CanIdPlvc, ProtocolAj71.GetBytesToSend(FrameRead.Get(ProtocolAj71.HeaderCounterMin, 0, 1)), (byte)1));
-            processor.Stop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -167,6 +169,7 @@ namespace LANRITRO.Devices.Plvc.Monitor
             if (dateTimeScanStarted == null || (DateTime.Now - dateTimeScanStarted.Value).TotalMilliseconds < ScanTimeInMs)
                 return;
             dateTimeScanStarted = null;
+            processor.Stop();
             List<Device> devices;
             lock (messageCounts)
                 devices = Get(scanDeviceHandle, new Dictionary<uint, uint>(messageCounts), IsEnabledCheckForUnInitializedPlvc, CanIdPlvcResponseMin, CanIdPlvcResponseMax, CanIdPlvcResponseUnInitialized, DeviceIndexUnInitialized);
