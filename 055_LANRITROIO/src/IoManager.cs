@@ -192,6 +192,7 @@ namespace LANRITRO.IO
         private List<IIoManager> listManager;
         private References references = new References();
         private PortMonitor portMonitor;
+        private DevicePcanUsbMonitorManager devicePcanUsbMonitorManager;
 
         /// <summary>
         /// The one manager of the program (the same as Singleton&lt;IoManager&gt;.Instance).
@@ -339,6 +340,9 @@ namespace LANRITRO.IO
                 portMonitor = new PortMonitor();
                 portMonitor.DataInEvent += DataIn;
                 portMonitor.Start();
+                devicePcanUsbMonitorManager = new DevicePcanUsbMonitorManager();
+                devicePcanUsbMonitorManager.DataInEvent += DataIn;
+                devicePcanUsbMonitorManager.Start();
             }
             else if (status.Message == StatusBase.Stopped)
             {
@@ -346,6 +350,8 @@ namespace LANRITRO.IO
                 listManager = null;
                 portMonitor?.Stop();
                 portMonitor = null;
+                devicePcanUsbMonitorManager?.Stop();
+                devicePcanUsbMonitorManager = null;
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the PEAK CAN driver API (CanApi2) and the PCAN-USB adapter behind it. The adapter is
 // a device: this stand-in keeps a hardware list, the nets created on it and the clients registered
-// with the driver, and loops every message a client writes to the other clients on the same net.
+// with the driver, and loops every message a client writes to the other clients on the same net,
+// counting per hardware the messages and bits it carries.
 // Only the members LANRITRO.IO calls are here.
 using System;
 using System.Collections.Generic;
@@ -45,7 +46,18 @@ namespace CanApi2
         public const ushort FEAT_FLAGS_EX = 15;
         public const ushort HWP_JOYSTICKMODE = 16;
         public const ushort HWP_HARDWARETYPE = 17;
-        public const ushort HWP_MAXIMUM = 17;
+
+        /// <summary>
+        /// The hardware's counters since the driver started: messages and bits written by its
+        /// clients (transmitted), handed to its clients (received), and both (total).
+        /// </summary>
+        public const ushort HWP_MESSAGECOUNT = 18;
+        public const ushort HWP_MESSAGECOUNT_RECEIVED = 19;
+        public const ushort HWP_MESSAGECOUNT_TRANSMITTED = 20;
+        public const ushort HWP_BITCOUNT = 21;
+        public const ushort HWP_BITCOUNT_RECEIVED = 22;
+        public const ushort HWP_BITCOUNT_TRANSMITTED = 23;
+        public const ushort HWP_MAXIMUM = 23;
 
         public const ushort NETP_BAUDRATE = 1;
         public const ushort NETP_HARDWARE = 2;
@@ -65,6 +77,20 @@ namespace CanApi2
             public string Name;
             public byte DeviceNumber;
             public string FirmwareVersion;
+
+            /// <summary>
+            /// The counters by their parameter; one not there yet reads 0.
+            /// </summary>
+            public readonly Dictionary<ushort, int> Counts = new Dictionary<ushort, int>();
+
+            /// <summary>
+            /// Counts one message of the given bits under its direction's parameters and the totals.
+            /// </summary>
+            public void Count(ushort messageCount, ushort bitCount, int bits)
+            {
+                foreach (var (parameter, n) in new[] { (messageCount, 1), (HWP_MESSAGECOUNT, 1), (bitCount, bits), (HWP_BITCOUNT, bits) })
+                    Counts[parameter] = (Counts.TryGetValue(parameter, out int count) ? count : 0) + n;
+            }
         }
 
         private class Net
@@ -234,7 +260,9 @@ namespace CanApi2
         }
 
         /// <summary>
-        /// Puts the message on the client's net: every other client on it receives a copy.
+        /// Puts the message on the client's net: every other client on it receives a copy. The
+        /// hardware of the net counts the message as transmitted, and each copy as received, with
+        /// the bits of its frame: 47 (67 with an extended id) and 8 a data byte, stuff bits aside.
         /// </summary>
         public static TPCANStatus Write(byte clientHandle, TCANMsg msg, ref TCANTimestamp timestamp)
         {
@@ -245,8 +273,12 @@ namespace CanApi2
                 if (!sender.Net.HasValue)
                     return TPCANStatus.PCAN_ERROR_ILLNET;
                 timestamp = Now();
+                var hw = hardware.First(p => p.Handle == nets[sender.Net.Value].Hardware);
+                int bits = (msg.MsgType.HasFlag(TPCANMessageType.PCAN_MESSAGE_EXTENDED) ? 67 : 47) + 8 * msg.Len;
+                hw.Count(HWP_MESSAGECOUNT_TRANSMITTED, HWP_BITCOUNT_TRANSMITTED, bits);
                 foreach (var client in clients.Values.Where(p => p != sender && p.Net == sender.Net))
                 {
+                    hw.Count(HWP_MESSAGECOUNT_RECEIVED, HWP_BITCOUNT_RECEIVED, bits);
                     var copy = new TCANMsg { ID = msg.ID, MsgType = msg.MsgType, Len = msg.Len, Data = (byte[])msg.Data.Clone() };
                     client.Received.Enqueue(new TCANRcvMsg { Mdsi = sender.Net.Value, CANMsg = copy, Timestamp = timestamp });
                 }
@@ -365,6 +397,8 @@ namespace CanApi2
                             return hw.DeviceNumber;
                         if (parameter == HWP_DEVICEID || parameter == HWP_HARDWARETYPE)
                             return hw.Handle;
+                        if (hw.Counts.TryGetValue(parameter, out int count))
+                            return count;
                         return parameter > 0 && parameter <= HWP_MAXIMUM && parameter != HWP_FIRMWAREVERSION && parameter != DEVICENAME ? 0 : (int?)null;
                     case GETNETPARAMETER:
                         if (!nets.TryGetValue(handle, out Net net))

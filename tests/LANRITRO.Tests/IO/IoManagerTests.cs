@@ -66,6 +66,34 @@ namespace LANRITRO.Tests.IO
         }
 
         [Fact]
+        public void TheAdapterMonitorPublishesTheRatesOfTheLoopbackTraffic()
+        {
+            // A net of its own, so that other tests' messages reach neither client; the rates,
+            // counted for the whole adapter, may only be higher for them.
+            var baudRate = Helper.GetBaudRatePeak(125_000);
+            var node = Connect("counted", new ConfigurationPcanUsb { ClientName = "counted", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate });
+            Connect("counter", new ConfigurationPcanUsb { ClientName = "counter", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate });
+            var samples = new BlockingCollection<Dictionary<string, object>>();
+            io.DataInEvent += (s, e) =>
+            {
+                if (s is DevicePcanUsbMonitor && (e as ObjectEventArgs)?.Object is Dictionary<string, object> sample)
+                    samples.Add(sample);
+            };
+            var rates = new[] { "BitsPerSecond", "BitsReceivedPerSecond", "BitsTransmittedPerSecond", "MessagesPerSecond", "MessagesReceivedPerSecond", "MessagesTransmittedPerSecond" };
+
+            // The first reading of the counters gives no rate yet; the next ones grow with the
+            // messages sent meanwhile.
+            Dictionary<string, object> found = null;
+            Assert.True(WaitFor(() =>
+            {
+                io.DataOut(this, new DataPublisherEventArgs(0x123, new byte[] { 1, 2, 3, 4 }, (byte)1) { DeviceId = node });
+                return samples.TryTake(out found) && rates.All(p => found[p] is double rate && rate > 0);
+            }), "the monitor published no growing rates");
+            Assert.Equal(CanApi2.CanApiAPI.PCAN_USBBUS1, found[nameof(DevicePcanUsbMonitor.DeviceHandle)]);
+            Assert.Equal("PCAN-USB", found[nameof(DevicePcanUsbMonitor.DeviceType)]);
+        }
+
+        [Fact]
         public void NetworkDeviceExchangesCanMessagesWithATcpServer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

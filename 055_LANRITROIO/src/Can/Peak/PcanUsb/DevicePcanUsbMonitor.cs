@@ -1,6 +1,8 @@
 using CanApi2;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using LANRITRO.Base;
 
 namespace LANRITRO.IO.Can.Peak.PcanUsb
 {
@@ -16,7 +18,7 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
             public static string ToString(int i)
             {
-                return null;
+                return i == WorkInProgress ? nameof(WorkInProgress) : LANRITRO.IO.Can.Peak.PcanUsb.States.ToString(i);
             }
         }
 
@@ -24,13 +26,24 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
         public string ConnectionType => "PCAN-USB";
 
-        public string DeviceType => null;
+        /// <summary>
+        /// The adapter's model where its name tells one of the models below, else its name as the
+        /// driver lists it.
+        /// </summary>
+        public string DeviceType
+        {
+            get
+            {
+                var name = Helper.GetHardwareName(DeviceHandle);
+                return new[] { DeviceType_PEAK_USBMiniPro_FD, DeviceType_PEAK_USBMiniPro }.FirstOrDefault(name.Contains) ?? name;
+            }
+        }
 
         /// <summary>
         /// Device-type names used to tell adapter models apart.
         /// </summary>
-        private readonly string DeviceType_PEAK_USBMiniPro = null;
-        private readonly string DeviceType_PEAK_USBMiniPro_FD = null;
+        private readonly string DeviceType_PEAK_USBMiniPro = "PCAN-USB MiniPro";
+        private readonly string DeviceType_PEAK_USBMiniPro_FD = "PCAN-USB MiniPro FD";
 
         private byte deviceHandle = 0;
         public byte DeviceHandle
@@ -60,15 +73,38 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
         public DevicePcanUsbMonitor(byte deviceHandle)
         {
+            DeviceHandle = deviceHandle;
         }
 
+        /// <summary>
+        /// Every Interval the adapter's counters are read and their rates, per second, published
+        /// as a dictionary in an ObjectEventArgs, with the adapter's handle and type.
+        /// </summary>
         protected override void ProcessTimeout()
         {
+            var now = DateTime.UtcNow;
+            if ((now - DateTimeLastCheck).TotalMilliseconds < Interval)
+                return;
+            DateTimeLastCheck = now;
+            OnStatusChanged(States.ToString(States.WorkInProgress));
+            var data = new[]
+            {
+                GetData(DeviceHandle, CanApiAPI.HWP_BITCOUNT, "BitsPerSecond", ref bitCountHardware, ref bitCountHardwareDateTime),
+                GetData(DeviceHandle, CanApiAPI.HWP_BITCOUNT_RECEIVED, "BitsReceivedPerSecond", ref bitCountReceivedHardware, ref bitCountReceivedHardwareDateTime),
+                GetData(DeviceHandle, CanApiAPI.HWP_BITCOUNT_TRANSMITTED, "BitsTransmittedPerSecond", ref bitCountTransmittedHardware, ref bitCountTransmittedHardwareDateTime),
+                GetData(DeviceHandle, CanApiAPI.HWP_MESSAGECOUNT, "MessagesPerSecond", ref messageCountHardware, ref messageCountHardwareDateTime),
+                GetData(DeviceHandle, CanApiAPI.HWP_MESSAGECOUNT_RECEIVED, "MessagesReceivedPerSecond", ref messageReceivedCountHardware, ref messageReceivedCountHardwareDateTime),
+                GetData(DeviceHandle, CanApiAPI.HWP_MESSAGECOUNT_TRANSMITTED, "MessagesTransmittedPerSecond", ref messageTransmittedCountHardware, ref messageTransmittedCountHardwareDateTime),
+            }.Where(p => p != null).ToDictionary(p => p.Value.Key, p => p.Value.Value);
+            data[nameof(DeviceHandle)] = DeviceHandle;
+            data[nameof(DeviceType)] = DeviceType;
+            PublishDataInEvent(this, new ObjectEventArgs(data));
+            OnStatusChanged(Running);
         }
 
         protected override string StatusToString()
         {
-            return null;
+            return $"{status.Message}: {ConnectionType} {DeviceType} hardware {DeviceHandle}, {nameof(Interval)} {Interval} ms";
         }
 
         /// <summary>
@@ -94,7 +130,15 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
         /// </summary>
         private KeyValuePair<string, object>? GetData(byte handle, ushort parameter, string key, ref int lastCount, ref DateTime lastDateTime)
         {
-            return null;
+            var count = GetData(handle, parameter);
+            if (count == null)
+                return null;
+            var now = DateTime.UtcNow;
+            // The first reading has no earlier one to give a rate.
+            double? rate = lastDateTime == default(DateTime) ? null : (count.Value - lastCount) / (now - lastDateTime).TotalSeconds;
+            lastCount = count.Value;
+            lastDateTime = now;
+            return new KeyValuePair<string, object>(key, rate);
         }
 
         /// <summary>
@@ -102,7 +146,7 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
         /// </summary>
         private int? GetData(byte handle, ushort parameter)
         {
-            return null;
+            return CanApiAPI.ParametersGetValue(handle, parameter, out uint value) == TPCANStatus.PCAN_ERROR_OK ? (int)value : (int?)null;
         }
     }
 }

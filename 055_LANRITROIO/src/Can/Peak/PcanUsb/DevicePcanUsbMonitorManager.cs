@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CanApi2;
 
 namespace LANRITRO.IO.Can.Peak.PcanUsb
@@ -25,18 +26,46 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
     protected override void Open()
         {
+            listDevicePcanUsbMonitor = new List<DevicePcanUsbMonitor>();
         }
 
         protected override void Close()
     {
+        listDevicePcanUsbMonitor?.ForEach(p => p.Stop());
+        listDevicePcanUsbMonitor = null;
     }
 
+    /// <summary>
+    /// Every Interval: one started monitor for each adapter the driver lists, whose data goes on
+    /// to the subscribers of DataInEvent; the monitors of adapters gone are stopped.
+    /// </summary>
     protected override void ProcessTimeout()
     {
+        var now = System.DateTime.UtcNow;
+        if ((now - dateTimeLastCheck).TotalMilliseconds < Interval)
+            return;
+        dateTimeLastCheck = now;
+        var handles = Helper.GetHardwareHandles() ?? new List<byte>();
+        foreach (var monitor in listDevicePcanUsbMonitor.Where(p => !handles.Contains(p.DeviceHandle)).ToList())
+        {
+            monitor.Stop();
+            listDevicePcanUsbMonitor.Remove(monitor);
+        }
+        foreach (var handle in handles.Where(h => listDevicePcanUsbMonitor.All(p => p.DeviceHandle != h)))
+        {
+            var monitor = new DevicePcanUsbMonitor(handle);
+            monitor.DataInEvent += (sender, e) => PublishDataInEvent(sender, e);
+            listDevicePcanUsbMonitor.Add(monitor);
+        }
+        listDevicePcanUsbMonitor.ForEach(p => p.Start());
     }
 
+    /// <summary>
+    /// The adapters are looked at again at the next interval tick.
+    /// </summary>
     public void RequestScan()
     {
+        dateTimeLastCheck = default(System.DateTime);
     }    
 }
 }
