@@ -131,7 +131,7 @@ namespace Briderix.Internal
 		}
 
 		/// <summary>
-		/// Returns the character unchanged for None, and for any character that has no entry in the
+		/// Returns the character unchanged for Ascii, and for any character that has no entry in the
 		/// given set.
 		/// </summary>
 		public char MapChar(Briderix.Emulation.NationalCharSet charSet, char original)
