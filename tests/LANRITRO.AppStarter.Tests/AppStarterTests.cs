@@ -33,6 +33,7 @@ namespace LANRITRO.AppStarter.Tests
             for (int i = 0; i < 100 && !File.Exists(marker); i++)
                 Thread.Sleep(100);
             Assert.Equal("started", File.ReadAllText(marker));
+            Directory.Delete(dir, true);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace LANRITRO.Tests.Configuration
         {
             var xml = XElement.Parse(@"<Configuration>
   <Element><Type>Mapping</Type><ListOfKeyAndValues>
-    ProjectTypeLanritroVisualToolPre2012=PLVC 4711;ProjectTypeLanritroVisualToolPost2012=PLCM 4711;Connection=ETHERNET;Name=PLCM 4711;A1=127.0.0.1;A2=127.0.0.2
+    ProjectTypeLanritroVisualToolPre2012=PLVC 4711;ProjectTypeLanritroVisualToolPost2012=PLCM 4711;Connection=ETHERNET;Name=PLCM 4711;A1=127.0.0.1;A2=localhost
     ProjectTypeLanritroVisualToolPost2012=PLCM 4712;Connection=ETHERNET;Name=PLCM 4712
   </ListOfKeyAndValues></Element>
   <Element><Type>Other</Type><ListOfKeyAndValues>ProjectTypeLanritroVisualToolPre2012=PLVC 4713;ProjectTypeLanritroVisualToolPost2012=PLCM 4713</ListOfKeyAndValues></Element>
@@ -96,7 +96,7 @@ namespace LANRITRO.Tests.Configuration
             Assert.Equal("PLCM 4711", mapping.GetPlcmDeviceName("PLVC 4711"));
             Assert.Equal("PLVC 4713", mapping.GetPlcmDeviceName("PLVC 4713"));
             Mapping.Element module = Assert.Single(mapping.Elements, k => k.Connection == "ETHERNET" && k.Name == "PLCM 4711");
-            Assert.Equal("127.0.0.2", module.A2);
+            Assert.Equal("localhost", module.A2);
             // A row without the pre-2012 key is not stored.
             Assert.DoesNotContain(mapping.Elements, k => k.Name == "PLCM 4712");
         }

@@ -40,6 +40,7 @@ namespace LANRITRO.Tests.Projects
             Assert.Equal("LANRITRO", XElement.Load(path).Name.LocalName);
             Assert.Equal("2.1", reread.GetProject("P-1").ProjectSoftwareVersion);
             Assert.Equal(new[] { "P-1", "P-2" }, reread.GetProjectIds());
+            File.Delete(path);
 
             Assert.ThrowsAny<XmlException>(() => projects.Parse("<LANRITRO><Project>"));
         }
@@ -75,7 +76,7 @@ namespace LANRITRO.Tests.Projects
         public void Import_reads_the_plvc_file_and_takes_the_coupler_address_from_the_mapping()
         {
             Mapping.Init(XElement.Parse(@"<Configuration><Element><Type>Mapping</Type><ListOfKeyAndValues>
-ProjectTypeLanritroVisualToolPre2012=Coupler 7;ProjectTypeLanritroVisualToolPost2012=PLCM 7;Connection=ETHERNET;Name=PLCM 7;A1=127.0.0.1;A2=127.0.0.2
+ProjectTypeLanritroVisualToolPre2012=Coupler 7;ProjectTypeLanritroVisualToolPost2012=PLCM 7;Connection=ETHERNET;Name=PLCM 7;A1=127.0.0.1;A2=localhost
 </ListOfKeyAndValues></Element></Configuration>"));
             string folder = Directory.CreateTempSubdirectory().FullName;
             File.WriteAllText(Path.Combine(folder, "project.hwvx"), @"<Devices><Device><Interface>
@@ -88,7 +89,7 @@ ProjectTypeLanritroVisualToolPre2012=Coupler 7;ProjectTypeLanritroVisualToolPost
     <Modified_at>2023-02-03</Modified_at><Modified_by>ben</Modified_by><Software><Mainversion Value='3.0' /></Software></Author></ProjectDescription>
   <Device Plvc_device_nr='12'><Name>Press</Name><Articlenumber><Set_value>A-1</Set_value></Articlenumber>
     <Connection_type><Display>LAN</Display><Serial_port><Portname Value='COM1' /><Baudrate Value='9600' /></Serial_port>
-      <Arcnet><Ip_address Value='10.0.0.1' /></Arcnet></Connection_type>
+      <Arcnet><Ip_address Value='127.0.0.1' /></Arcnet></Connection_type>
     <Address><Bmk Value='3' /><Hdl Value='4' /></Address></Device>
   <Cross_buscoupler_list>
     <Cross_buscoupler><Device_name><Target Value='Press' /></Device_name><Module_device_name><Target Value='Coupler 7' /></Module_device_name>
@@ -107,7 +108,7 @@ ProjectTypeLanritroVisualToolPre2012=Coupler 7;ProjectTypeLanritroVisualToolPost
             Device device = project.Devices.GetDevice("aks");
             Assert.Equal("Press", device.DeviceName);
             Assert.Equal((byte)3, device.DeviceIndex);
-            Assert.Equal("127.0.0.2", device.IpAddress);
+            Assert.Equal("localhost", device.IpAddress);
             Assert.Equal("ref|onchange", device.Data.Single(k => k.Type == "InputsData").Meta);
             Assert.Equal("format", device.Data.Single(k => k.Type == "OutputsData").Meta);
             Assert.DoesNotContain(device.Data, k => k.Type == "Other");
@@ -115,6 +116,7 @@ ProjectTypeLanritroVisualToolPre2012=Coupler 7;ProjectTypeLanritroVisualToolPost
             // A folder without a .plvc file cannot be imported.
             File.Delete(Path.Combine(folder, "project.plvc"));
             Assert.ThrowsAny<ArgumentException>(() => projects.Load(new LANRITRO.HwvImporter.VisualTool.HwvImporter(), new DeviceDescriptions(), folder));
+            Directory.Delete(folder, true);
         }
     }
 }

@@ -1,8 +1,8 @@
 namespace LANRITRO.Base
 {
     /// <summary>
-    /// Keys of the dictionaries that travel in ObjectEventArgs (see GetDictionary). Partial, so
-    /// each part of the program can add the keys it publishes.
+    /// Keys of the dictionaries that travel in ObjectEventArgs (see GetDictionary), shared by the
+    /// parts that publish them and the parts that read them.
     /// </summary>
     public static partial class Key
     {
