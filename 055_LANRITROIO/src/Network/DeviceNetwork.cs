@@ -289,13 +289,14 @@ namespace LANRITRO.IO.Network
         }
 
         /// <summary>
-        /// Process the port status: Running is reported as Ready while there is no connection.
+        /// Process the port status: Running is reported as Ready while there is no connection,
+        /// and as Running again once there is.
         /// </summary>
         protected void ProcessStatus()
         {
             var status = (string)Status.Message;
-            if (status == Running && client?.Connected != true)
-                status = Ready;
+            if (status == Running || status == Ready)
+                status = client?.Connected != true ? Ready : Running;
             OnStatusChanged(status);
         }
 

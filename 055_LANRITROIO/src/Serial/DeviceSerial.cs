@@ -199,12 +199,11 @@ namespace LANRITRO.IO.Serial
         protected void ProcessStatus()
         {
             var status = (string)Status.Message;
-            if (status == Running)
+            if (status == Running || status == Ready)
             {
                 // Running is reported as Ready while the port is closed, so the status shows that
-                // no data can be moved.
-                if ((serialPort == null) || (!serialPort.IsOpen))
-                    status = Ready;
+                // no data can be moved, and as Running again once the port is open.
+                status = ((serialPort == null) || (!serialPort.IsOpen)) ? Ready : Running;
             }
 
             OnStatusChanged(status);

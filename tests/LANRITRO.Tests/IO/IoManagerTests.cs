@@ -35,8 +35,13 @@ namespace LANRITRO.Tests.IO
         [Fact]
         public void SerialDeviceExchangesBytesOverAPtyPair()
         {
+            // The device starts before its port is there: Ready until it opens the port, then Running.
             using var pty = new PtyPair();
-            var deviceId = Connect("terminal", Serial(pty.PortA));
+            var deviceId = Get("terminal", Serial(pty.PortA));
+            io.Start("terminal", deviceId);
+            Assert.True(WaitFor(() => io.GetStatus(deviceId) == States.Ready), $"{deviceId} is not ready");
+            pty.Link();
+            Assert.True(WaitFor(() => io.GetStatus(deviceId) == States.Running), $"{deviceId} does not run");
             var received = Received();
             using var other = new SerialPort(pty.PortB, 9600) { ReadTimeout = 5000 };
             other.Open();
@@ -128,7 +133,7 @@ namespace LANRITRO.Tests.IO
         [Fact]
         public void APortInUseByADeviceIsNotOpenedASecondTime()
         {
-            using var pty = new PtyPair();
+            using var pty = new PtyPair().Link();
             var first = Connect("terminal", Serial(pty.PortA));
 
             var configuration = Serial(pty.PortA);
@@ -229,21 +234,25 @@ namespace LANRITRO.Tests.IO
         private sealed class PtyPair : IDisposable
         {
             private readonly string folder = Directory.CreateTempSubdirectory("io-pty").FullName;
-            private readonly Process socat;
+            private Process socat;
 
             public string PortA => Path.Combine(folder, "ttyA");
             public string PortB => Path.Combine(folder, "ttyB");
 
-            public PtyPair()
+            /// <summary>
+            /// Makes the two ports, which are not there before.
+            /// </summary>
+            public PtyPair Link()
             {
                 socat = Process.Start("socat", $"pty,raw,echo=0,link={PortA} pty,raw,echo=0,link={PortB}");
                 Assert.True(WaitFor(() => File.Exists(PortA) && File.Exists(PortB)), "socat made no pty pair");
+                return this;
             }
 
             public void Dispose()
             {
-                socat.Kill();
-                socat.WaitForExit();
+                socat?.Kill();
+                socat?.WaitForExit();
                 Directory.Delete(folder, true);
             }
         }

@@ -237,13 +237,14 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
         private long dataCounterTxMessages = 0;
 
         /// <summary>
-        /// Running is reported as Ready while the client is not connected.
+        /// Running is reported as Ready while the client is not connected, and as Running again
+        /// once it is.
         /// </summary>
         protected void ProcessStatus()
         {
             var status = (string)Status.Message;
-            if (status == Running && ClientHandle == 0)
-                status = Ready;
+            if (status == Running || status == Ready)
+                status = ClientHandle == 0 ? Ready : Running;
             OnStatusChanged(status);
         }
 
