@@ -130,7 +130,12 @@ namespace LANRITRO.IO
 			lock (AutoResetEventStop)
 			{
 				if (thread != null && thread.IsAlive)
-					return;
+				{
+					// A stop under way ends first, so that this start is not lost.
+					if (!stopRequested || thread == Thread.CurrentThread)
+						return;
+					thread.Join();
+				}
 				stopRequested = false;
 				AutoResetEventStop.Reset();
 				thread = new Thread(Run) { IsBackground = true, Name = Name };

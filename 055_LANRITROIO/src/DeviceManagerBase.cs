@@ -77,9 +77,13 @@ namespace LANRITRO.IO
 			var device = GetDevice(deviceid);
 			if (device == null)
 				return;
+			// Under the lock of the references, so that the reference check does not stop the
+			// device between the two.
 			lock (deviceReferencesLocker)
+			{
 				deviceReferences.Set(deviceid, idsender);
-			device.Start();
+				device.Start();
+			}
 		}
 
 		/// <summary>
@@ -317,11 +321,9 @@ namespace LANRITRO.IO
 			if ((DateTime.Now - DateTimeReferencesChecked).TotalMilliseconds < IntervalReferenceCheck)
 				return;
 			DateTimeReferencesChecked = DateTime.Now;
-			string[] deviceids;
 			lock (deviceReferencesLocker)
-				deviceids = deviceReferences.GetElementIdsWithCountZero();
-			foreach (var deviceid in deviceids)
-				GetDevice(deviceid)?.Stop();
+				foreach (var deviceid in deviceReferences.GetElementIdsWithCountZero())
+					GetDevice(deviceid)?.Stop();
 		}
 
 		protected DeviceManagerBase()
