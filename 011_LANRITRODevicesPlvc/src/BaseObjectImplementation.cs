@@ -321,6 +321,10 @@ namespace LANRITRO.Devices.Plvc
             }
         }
 
+        /// <summary>
+        /// Stops the link, forgets the end point and the device implementations, so that a
+        /// ConnectIoEndpoint and Start make them anew.
+        /// </summary>
         protected void DisconnectIoEndpoint()
         {
             Write(null, IOPipelineData.Create().CreateRequestStop("PLVC_MANAGER"));
@@ -333,6 +337,7 @@ namespace LANRITRO.Devices.Plvc
             {
                 addIoEndpointMutex.ReleaseMutex();
             }
+            DeviceImplementationDestroyed(d => d.Id == id);
         }
 
         protected void RemoveIoEndpoint()
@@ -360,6 +365,8 @@ namespace LANRITRO.Devices.Plvc
                 deviceInfos.Add(device);
             ProcessDeviceImplementationCreated(device);
             device.Start();
+            // A new device is identified again before it is updated.
+            readcfgOK = false;
             ProcessState = true;
             ClientTimeoutCounter = 0;
             if (!IsRunning)

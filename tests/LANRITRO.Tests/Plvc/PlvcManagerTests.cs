@@ -90,6 +90,21 @@ namespace LANRITRO.Tests.Plvc
         }
 
         [Fact]
+        public void AfterADisconnectTheDeviceIsConnectedAndIdentifiedAgain()
+        {
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic);
+            // The manager updates the device's data once it was identified.
+            Assert.True(PlvcLink.WaitFor(() => link.Manager.DeviceData.IdPlvc != null));
+
+            link.Manager.DisconnectFromIoEndpoint(PlvcLink.DeviceId);
+            Assert.Empty(link.Manager.DeviceData.DeviceNames);
+            link.Manager.ConnectToIoEndpoint(PlvcLink.DeviceId);
+            link.Manager.Start(PlvcLink.DeviceId, "test");
+
+            Assert.True(PlvcLink.WaitFor(() => link.Manager.DeviceData.DeviceNames.Length == 2), "device not identified again");
+        }
+
+        [Fact]
         public void AUserParameterBinaryIsDownloadedByXModem()
         {
             using var link = new PlvcLink(Key.ProtocolType.XModem);
