@@ -41,7 +41,7 @@ namespace LANRITRO.Devices.Plvc.Monitor
         /// <summary>
         /// How long the replies to a scan request are collected.
         /// </summary>
-        public int ScanTimeInMs { get; set; } = 1000;
+        private static readonly int ScanTimeInMs = 1000;
 
         private static readonly string KeyDeviceHandle = "DeviceHandle";
         private static readonly string KeyBaudRate = "BaudRate";

@@ -18,11 +18,11 @@ namespace LANRITRO.Devices.Plvc.Transmit
         public static readonly uint IndexTextEnd = 72;
         public static readonly uint IndexDateTimePlcCreation = 104;
 
-        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         /// <summary>
         /// True when the data fit the given length limits, their length is a multiple of divisor,
         /// and each given index holds its byte; a null limit is not checked.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         public static bool IsValidPlcData(byte[] bytes, Nullable<uint> minlength, Nullable<uint> maxlength, Nullable<uint> divisor, params Tuple<uint, byte>[] indexByteValues)
         {
             if (bytes == null)
@@ -48,10 +48,10 @@ namespace LANRITRO.Devices.Plvc.Transmit
             return GetText(bytes, IndexTextResource, IndexTextEnd);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         /// <summary>
         /// Null when the data are too short or hold no time (0).
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         public static Nullable<DateTime> GetDateTimePlcCreation(byte[] bytes)
         {
             byte[] time = GetBytes(bytes, IndexDateTimePlcCreation, IndexDateTimePlcCreation + 4);
@@ -61,10 +61,10 @@ namespace LANRITRO.Devices.Plvc.Transmit
             return seconds == 0 ? (DateTime?)null : new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(seconds);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         /// <summary>
         /// The ASCII text from indexstart up to indexend (excluded) or the first zero byte, trimmed.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         public static string GetText(byte[] bytes, uint indexstart, uint indexend)
         {
             byte[] part = GetBytes(bytes, indexstart, indexend);
@@ -74,11 +74,11 @@ namespace LANRITRO.Devices.Plvc.Transmit
             return Encoding.ASCII.GetString(part, 0, end < 0 ? part.Length : end).Trim();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         /// <summary>
         /// The bytes from indexstart up to indexend (excluded), cut at the end of the data; null
         /// when the data do not reach indexstart.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
         public static byte[] GetBytes(byte[] bytes, uint indexstart, uint indexend)
         {
             if (bytes == null || indexstart >= bytes.Length || indexend < indexstart)
