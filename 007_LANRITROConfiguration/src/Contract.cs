@@ -1,4 +1,4 @@
-using System;
+using LANRITRO.Extensions;
 
 namespace LANRITRO.Configuration
 {
@@ -9,14 +9,12 @@ namespace LANRITRO.Configuration
 	{
 		public static void IsNotNull(object value)
 		{
-			if (value == null)
-				throw new ArgumentNullException();
+			Generics.ThrowIfNull(value, null);
 		}
 
 		public static void IsNotNull(string name, object value)
 		{
-			if (value == null)
-				throw new ArgumentNullException(name);
+			Generics.ThrowIfNull(value, name);
 		}
 	}
 }
