@@ -5,6 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build LANRITRO.sln
 dotnet test tests/LANRITRO.Tests/LANRITRO.Tests.csproj --no-build
+dotnet test tests/LANRITRO.Wpf.Tests/LANRITRO.Wpf.Tests.csproj --no-build
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 for tests in tests/*/bin/Debug/net48/*.Tests.dll; do
     MONO_IOMAP=all xvfb-run -a mono "$runner" "$tests"
