@@ -75,9 +75,26 @@ namespace LANRITRO.Tests.Iodd
             Assert.Equal((ushort)16, iodd.GetVariableOrNullById("V_VendorName").index);
             Assert.Equal("V_Pressure", iodd.GetVariableOrNullByIndex(64).id);
             Assert.Equal("V_DeviceStatus", iodd.GetVariableOrNullByIndex(36).id);
-            Assert.Equal(new[] { "V_VendorName", "V_ProductName", "V_DeviceStatus", "V_Pressure", "V_Offset" },
+            Assert.Equal(new[] { "V_VendorName", "V_ProductName", "V_DeviceStatus", "V_DetailedDeviceStatus", "V_ProcessDataInput", "V_Pressure", "V_Offset" },
                 iodd.GetAllVariables().Select(v => v.id));
             Assert.Equal(new[] { "V_Pressure", "V_Offset" }, iodd.GetAllWriteableVariables().Select(v => v.id));
+        }
+
+        [Fact]
+        public void StandardVariableReferences_ResolveByIndexAndId_WithTypeRightsAndNames()
+        {
+            // Every reference resolves, so look-ups by index meet no null entry on their way to a
+            // device variable.
+            var iodd = Load("de");
+            Assert.Equal("V_Offset", iodd.GetVariableOrNullByIndex(65).id);
+
+            var input = new IoddVariableRecord();
+            Assert.True(input.InitializeWithIndexSubindex(iodd, 40, 0));
+            Assert.Equal(("V_ProcessDataInput", "OctetStringT", "ro", "Prozesseingangsdaten"),
+                (input.ParameterId, input.ParameterDataTypeName, input.ParameterRights, input.ParameterName));
+            var status = new IoddVariableRecord();
+            Assert.True(status.InitializeWithId(iodd, "V_DetailedDeviceStatus"));
+            Assert.Equal(((ushort)37, "ArrayT", "Detaillierter Gerätestatus"), (status.Index, status.ParameterDataTypeName, status.ParameterName));
         }
 
         [Fact]
