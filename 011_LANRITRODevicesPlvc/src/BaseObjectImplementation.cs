@@ -222,7 +222,7 @@ namespace LANRITRO.Devices.Plvc
 
         private static readonly Dictionary<string, Type[]> supportedDevices = new Dictionary<string, Type[]>
         {
-            { Key.ProtocolType.Aj71RequestPeriodic, new[] { typeof(PlvcAj71RequestPeriodicSerial), typeof(PlvcAj71RequestPeriodicNetwork) } },
+            { Key.ProtocolType.Aj71RequestPeriodic, new[] { typeof(PlvcAj71RequestPeriodicSerial), typeof(PlvcAj71RequestPeriodicNetwork), typeof(PlvcAj71RequestPeriodicCanPeak) } },
             { Key.ProtocolType.XModem, new[] { typeof(PlvcXModemSerial), typeof(PlvcXModemNetwork), typeof(PlvcXModemCanPeak) } },
             { Key.ProtocolType.BaseProtocol, new[] { typeof(PlvcBaseProtocolSerial), typeof(PlvcBaseProtocolNetwork), typeof(PlvcBaseProtocolCanPeak) } },
         };

@@ -9,16 +9,19 @@ using System.Threading;
 using LANRITRO.Base;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Configuration;
+using LANRITRO.IO.Can.Peak.PcanUsb;
 using LANRITRO.IO.Serial;
 using PlvcController;
 using Xunit;
 using File = System.IO.File;
+using Helper = LANRITRO.IO.Can.Peak.PcanUsb.Helper;
 
 namespace LANRITRO.Tests.Plvc
 {
     /// <summary>
-    /// A PLVC manager as the screens use it, joined over a socat pty pair to the controller
-    /// stand-in: GetId with the protocol, ConnectToIoEndpoint, Start.
+    /// A PLVC manager as the screens use it, joined over a socat pty pair, or over CAN on the
+    /// CanApi2 stand-in's bus, to the controller stand-in: GetId with the protocol,
+    /// ConnectToIoEndpoint, Start.
     /// </summary>
     public sealed class PlvcLink : IDisposable
     {
@@ -40,25 +43,33 @@ namespace LANRITRO.Tests.Plvc
 
         public Controller Controller { get; }
         public PlvcManager Manager { get; } = new PlvcManager();
-        public ConfigurationPlvcSerial Configuration { get; }
+        public ConfigurationPlvc Configuration { get; }
         public BlockingCollection<EventArgs> DataIn { get; } = new BlockingCollection<EventArgs>();
         private readonly ManualResetEventSlim identified = new ManualResetEventSlim();
 
-        public PlvcLink(string protocol, int clientTimeoutInMs = 60000)
+        public PlvcLink(string protocol, int clientTimeoutInMs = 60000, bool overCan = false)
         {
-            string portA = Path.Combine(folder, "ttyA"), portB = Path.Combine(folder, "ttyB");
-            socat = Process.Start("socat", $"pty,raw,echo=0,link={portA} pty,raw,echo=0,link={portB}");
-            Assert.True(WaitFor(() => File.Exists(portA) && File.Exists(portB)), "socat made no pty pair");
-            Controller = Controller.OnSerialPort(portB, 9600);
+            if (overCan)
+            {
+                ushort baudRate = Helper.GetBaudRatePeak(1_000_000);
+                Controller = Controller.OnCan(CanApi2.CanApiAPI.PCAN_USBBUS1, baudRate, 0);
+                Configuration = new ConfigurationPlvcCanPeak { ConfigurationPcanUsb = new ConfigurationPcanUsb { ClientName = DeviceId, DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate } };
+            }
+            else
+            {
+                string portA = Path.Combine(folder, "ttyA"), portB = Path.Combine(folder, "ttyB");
+                socat = Process.Start("socat", $"pty,raw,echo=0,link={portA} pty,raw,echo=0,link={portB}");
+                Assert.True(WaitFor(() => File.Exists(portA) && File.Exists(portB)), "socat made no pty pair");
+                Controller = Controller.OnSerialPort(portB, 9600);
+                Configuration = new ConfigurationPlvcSerial
+                {
+                    ConfigurationSerial = new ConfigurationSerial { PortName = portA, BaudRate = 9600, DataBits = 8, Parity = Parity.None, StopBits = StopBits.One, Handshake = Handshake.None },
+                };
+            }
             foreach (var value in Values)
                 Controller.Values[value.Key] = value.Value;
-
-            Configuration = new ConfigurationPlvcSerial
-            {
-                Id = DeviceId,
-                ClientTimeoutInMs = clientTimeoutInMs,
-                ConfigurationSerial = new ConfigurationSerial { PortName = portA, BaudRate = 9600, DataBits = 8, Parity = Parity.None, StopBits = StopBits.One, Handshake = Handshake.None },
-            };
+            Configuration.Id = DeviceId;
+            Configuration.ClientTimeoutInMs = clientTimeoutInMs;
             Manager.DeviceIdentified += (s, e) => identified.Set();
             Manager.DataInEvent += (s, e) => DataIn.Add(e);
             Manager.GetId("test", protocol, Configuration, null);
@@ -103,8 +114,8 @@ namespace LANRITRO.Tests.Plvc
             Manager.DisconnectFromIoEndpoint(DeviceId);
             Manager.Stop();
             Controller.Dispose();
-            socat.Kill();
-            socat.WaitForExit();
+            socat?.Kill();
+            socat?.WaitForExit();
             Directory.Delete(folder, true);
         }
 

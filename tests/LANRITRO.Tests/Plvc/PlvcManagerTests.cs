@@ -105,6 +105,22 @@ namespace LANRITRO.Tests.Plvc
         }
 
         [Fact]
+        public void OverThePcanUsbAdapterTheDeviceIsIdentifiedReadAndWritten()
+        {
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic, overCan: true);
+            link.WaitIdentified();
+            Assert.Equal(new[] { "Plvc 4", "PWM1" }, link.Manager.DeviceData.DeviceNames);
+
+            link.Manager.ReadPeriodicStart(PlvcLink.DeviceId, new List<string> { "Voltage1", "CAN_BAUD" }, 5);
+            Assert.True(PlvcLink.WaitFor(() => Equals(link.Datum("CAN_BAUD").ValueComputed, "250 kBit/s")));
+            Assert.Equal(12.34, (double)link.Datum("Voltage1").ValueComputed, 6);
+
+            link.Manager.SetDeviceDatumValueComputed(PlvcLink.DeviceId, "PWM_Curr", 12.5);
+            Assert.Equal("write 0030=125", link.Request(r => r.StartsWith("write")));
+            Assert.True(PlvcLink.WaitFor(() => Equals(link.Datum("PWM_Curr").Value, (short)125)));
+        }
+
+        [Fact]
         public void AUserParameterBinaryIsDownloadedByXModem()
         {
             using var link = new PlvcLink(Key.ProtocolType.XModem);
