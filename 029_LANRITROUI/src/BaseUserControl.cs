@@ -17,7 +17,7 @@ namespace LANRITRO.UI
     /// Basis-UserControl, alle UserControls leiten sich aus dieser Klasse ab
     /// </summary>
     public class BaseUserControl : UserControl, IComparable, IHasStatus, IIdentifiable, IStartable,
-        IEventPublisherStatusChanged, IStoppable, IHasGetParameter
+        IEventPublisherStatusChanged, IStoppable, IHasGetParameter, IUiId
     {
         /// <summary>
         /// Definition Logger
@@ -60,16 +60,22 @@ namespace LANRITRO.UI
         }
 
         /// <summary>
-        /// Readonly, so the identifier can only be set by a constructor and never changes
-        /// afterwards.
+        /// Given once by the UiManager that opens the control (IUiId), from the ID of the open
+        /// request or as a new "ID_&lt;guid&gt;"; other code only reads it.
         /// </summary>
-        readonly string id;
+        string id;
         /// <summary>
         /// Id
         /// </summary>
         public string Id
         {
             get { return id; }
+        }
+
+        string IUiId.Id
+        {
+            get { return id; }
+            set { id = value; }
         }
 
         /// <summary>
@@ -96,20 +102,62 @@ namespace LANRITRO.UI
         /// </summary>
         public BaseUserControl()
         {
+            Log = log4net.LogManager.GetLogger(GetType());
+            AutoResetEventStop = new AutoResetEvent(false);
         }
 
         /// <summary>
-        /// Start
+        /// Start: runs Process on a background thread, once and then every ProcessInterval msec
+        /// (once only while ProcessInterval is 0), until Stop. A second Start while running does
+        /// nothing.
         /// </summary>
-        public void Start()
+        public virtual void Start()
         {
+            if (thread != null && thread.IsAlive)
+                return;
+
+            StopRequested = false;
+            AutoResetEventStop.Reset();
+            SetStatus(Base.States.Started);
+
+            thread = new Thread(Run) { IsBackground = true, Name = GetType().Name + " " + Id };
+            thread.Start();
         }
 
         /// <summary>
-        /// Stop
+        /// Stop: asks the thread to end after its current Process; it does not wait for it.
         /// </summary>
-        public void Stop()
+        public virtual void Stop()
         {
+            StopRequested = true;
+            AutoResetEventStop.Set();
+        }
+
+        private void Run()
+        {
+            SetStatus(Base.States.Started | Base.States.Running);
+            try
+            {
+                do
+                {
+                    Process();
+                }
+                while (!StopRequested && !AutoResetEventStop.WaitOne(ProcessInterval > 0 ? ProcessInterval : Timeout.Infinite));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(Id + " Process", ex);
+            }
+            SetStatus(Base.States.Stopped);
+        }
+
+        private void SetStatus(int value)
+        {
+            if (Status == value)
+                return;
+
+            Status = value;
+            OnStatusChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -119,6 +167,7 @@ namespace LANRITRO.UI
         /// <param name="e"></param>
         protected void OnStatusChanged(object sender, EventArgs e)
         {
+            StatusChanged?.Invoke(sender, e);
         }
 
         /// <summary>

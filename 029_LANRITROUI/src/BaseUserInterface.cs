@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Timers;
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.Configuration;
 using LANRITRO.PlugIn.Base;
@@ -21,10 +25,24 @@ namespace LANRITRO.UI
         /// </summary>
         private static readonly Type thisType = typeof(BaseUserInterface);
 
+        private UiManager uiManager;
         /// <summary>
-        /// UiManager
+        /// UiManager: the screen hears the manager's events while it is set.
         /// </summary>
-        public UiManager UiManager { get; set; }
+        public UiManager UiManager
+        {
+            get { return uiManager; }
+            set
+            {
+                if (uiManager == value)
+                    return;
+                if (uiManager != null)
+                    Subscribe(uiManager, false);
+                uiManager = value;
+                if (uiManager != null)
+                    Subscribe(uiManager, true);
+            }
+        }
 
         bool isConnected;
         /// <summary>
@@ -186,6 +204,96 @@ namespace LANRITRO.UI
         /// </summary>
         public BaseUserInterface()
         {
+            DictCommandAction = new Dictionary<string, Action<EventArgs>>();
+            DictCommandAction[Key.Command.StartWork] = ProcessCommandStartWork;
+            DictCommandAction[Key.Command.StopWork] = ProcessCommandStopWork;
+            InitDictCommandAction();
+
+            timer = new System.Timers.Timer { AutoReset = true };
+            timer.Elapsed += (sender, e) =>
+            {
+                // A tick that comes while the last one still runs is dropped.
+                if (!Monitor.TryEnter(timer))
+                    return;
+                try
+                {
+                    EventHandler_Timer_Elapsed(sender, e);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(Id + " timer", ex);
+                }
+                finally
+                {
+                    Monitor.Exit(timer);
+                }
+            };
+        }
+
+        private void Subscribe(UiManager manager, bool add)
+        {
+            if (add)
+            {
+                manager.ApplicationClosing += EventHandler_ApplicationClosing;
+                manager.AccessLevelChanged += EventHandler_AccessLevelChanged;
+                manager.SelectEvent += EventHandler_SelectEvent;
+                manager.UnSelectEvent += EventHandler_UnSelectEvent;
+                manager.CommandEvent += EventHandler_CommandEvent;
+                manager.UpdateConfiguration += EventHandler_UpdateConfiguration;
+                manager.CultureChanged += EventHandler_CultureChanged;
+                manager.FocusChanged += EventHandler_UiManager_FocusChanged;
+                manager.ConnectionDeviceStatusChanged += EventHandler_UiManager_ConnectionDeviceStatusChanged;
+            }
+            else
+            {
+                manager.ApplicationClosing -= EventHandler_ApplicationClosing;
+                manager.AccessLevelChanged -= EventHandler_AccessLevelChanged;
+                manager.SelectEvent -= EventHandler_SelectEvent;
+                manager.UnSelectEvent -= EventHandler_UnSelectEvent;
+                manager.CommandEvent -= EventHandler_CommandEvent;
+                manager.UpdateConfiguration -= EventHandler_UpdateConfiguration;
+                manager.CultureChanged -= EventHandler_CultureChanged;
+                manager.FocusChanged -= EventHandler_UiManager_FocusChanged;
+                manager.ConnectionDeviceStatusChanged -= EventHandler_UiManager_ConnectionDeviceStatusChanged;
+            }
+        }
+
+        /// <summary>
+        /// Queues an event of one kind and hands it to a pool thread, which processes the queue of
+        /// that kind while it holds the kind's semaphore: one at a time and in the order received.
+        /// </summary>
+        private void Receive(Queue<EventHandlerWrapper> queue, object sender, EventArgs e, Action drain)
+        {
+            lock (queue)
+                queue.Enqueue(new EventHandlerWrapper(sender, e));
+            Task.Run(drain);
+        }
+
+        private void Drain(Queue<EventHandlerWrapper> queue, Semaphore semaphore, Action<EventHandlerWrapper> process)
+        {
+            semaphore.WaitOne();
+            try
+            {
+                while (true)
+                {
+                    EventHandlerWrapper wrapper;
+                    lock (queue)
+                    {
+                        if (queue.Count == 0)
+                            return;
+                        wrapper = queue.Dequeue();
+                    }
+                    process(wrapper);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Error(Id, ex);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
         }
 
         /// <summary>
@@ -220,13 +328,18 @@ namespace LANRITRO.UI
         /// </summary>
         private void EventHandler_IsConnectedChanged(object sender, EventArgs e)
         {
+            Receive(queueIsConnectedChanged, sender, e, () => Drain(queueIsConnectedChanged, SemaphoreIsConnectedChanged,
+                w => ProcessIsConnectedChanged(((IIsConnectedChangedEventPublisher)w.Sender).IsConnected)));
         }
 
         /// <summary>
-        /// OnIsConnectedChanged
+        /// OnIsConnectedChanged: tells the subscribers and this screen's ProcessIsConnectedChanged
+        /// the current state.
         /// </summary>
         protected void OnIsConnectedChanged()
         {
+            IsConnectedChanged?.Invoke(this, EventArgs.Empty);
+            EventHandler_IsConnectedChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -255,13 +368,18 @@ namespace LANRITRO.UI
         /// </summary>
         private void EventHandler_IsActiveChanged(object sender, EventArgs e)
         {
+            Receive(queueIsActiveChanged, sender, e, () => Drain(queueIsActiveChanged, SemaphoreIsActiveChanged,
+                w => ProcessIsActiveChanged(((IIsActiveChangedEventPublisher)w.Sender).IsActive)));
         }
 
         /// <summary>
-        /// OnIsActiveChanged
+        /// OnIsActiveChanged: tells the subscribers and this screen's ProcessIsActiveChanged the
+        /// current state.
         /// </summary>
         protected void OnIsActiveChanged()
         {
+            IsActiveChanged?.Invoke(this, EventArgs.Empty);
+            EventHandler_IsActiveChanged(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -291,13 +409,21 @@ namespace LANRITRO.UI
         /// </summary>
         protected void EventHandler_ApplicationClosing(object sender, EventArgs e)
         {
+            Receive(queueApplicationClosing, sender, e, OnApplicationClosing);
         }
 
         /// <summary>
-        /// OnApplicationClosing
+        /// OnApplicationClosing: lets the screen finish (ProcessApplicationClosing), stops it and
+        /// tells the subscribers.
         /// </summary>
         protected void OnApplicationClosing()
         {
+            Drain(queueApplicationClosing, SemaphoreApplicationClosing, w =>
+            {
+                ProcessApplicationClosing();
+                Stop();
+                ApplicationClosing?.Invoke(this, EventArgs.Empty);
+            });
         }
 
         /// <summary>
@@ -311,6 +437,9 @@ namespace LANRITRO.UI
         /// </summary>
         private void EventHandler_AccessLevelChanged(object sender, EventArgs e)
         {
+            Dictionary<string, object> dict = UiManager.DictionaryOf(e)
+                ?? new Dictionary<string, object> { { Constants.ACCESSLEVEL, AccessLevel.Get() } };
+            ProcessAccessLevelChanged(dict);
         }
 
         /// <summary>
@@ -356,6 +485,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void EventHandler_SelectEvent(object sender, EventArgs e)
         {
+            Receive(queueSelectEvent, sender, e, OnSelectEvent);
         }
 
         /// <summary>
@@ -363,6 +493,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void OnSelectEvent()
         {
+            Drain(queueSelectEvent, SemaphoreSelectEvent, w => ProcessSelectEvent(w.Sender, w.EventArgs));
         }
 
         /// <summary>
@@ -387,6 +518,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void EventHandler_UnSelectEvent(object sender, EventArgs e)
         {
+            Receive(queueUnSelectEvent, sender, e, OnUnSelectEvent);
         }
 
         /// <summary>
@@ -394,6 +526,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void OnUnSelectEvent()
         {
+            Drain(queueUnSelectEvent, SemaphoreUnSelectEvent, w => ProcessUnSelectEvent(w.Sender, w.EventArgs));
         }
 
         /// <summary>
@@ -433,6 +566,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void PublishUpdateEvent(object sender, EventArgs e)
         {
+            UpdateEvent?.Invoke(sender, e);
         }
 
         #endregion
@@ -447,6 +581,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void EventHandler_CommandEvent(object sender, EventArgs e)
         {
+            Receive(queueCommandEvent, sender, e, OnCommandEvent);
         }
 
         /// <summary>
@@ -454,12 +589,38 @@ namespace LANRITRO.UI
         /// </summary>
         protected void OnCommandEvent()
         {
+            Drain(queueCommandEvent, SemaphoreCommandEvent, w => ProcessCommandEvent(w.Sender, w.EventArgs));
         }
 
         /// <summary>
-        /// ProcessCommandEvent, wird bei diesem Event aufgerufen
+        /// ProcessCommandEvent, wird bei diesem Event aufgerufen: runs the action DictCommandAction
+        /// holds for the command (Key.Command) unless the command names another screen
+        /// (Key.Target).
         /// </summary>
         protected void ProcessCommandEvent(object sender, EventArgs e)
+        {
+            Dictionary<string, object> dict = UiManager.DictionaryOf(e);
+            string command = dict?.TryGetString(LANRITRO.Base.Key.Command);
+            string target = dict?.TryGetString(LANRITRO.Base.Key.Target);
+
+            if (command == null || (target != null && target != Id))
+                return;
+
+            if (DictCommandAction.TryGetValue(command, out Action<EventArgs> action))
+                action(e);
+        }
+
+        /// <summary>
+        /// ProcessCommandStartWork, the action of Key.Command.StartWork
+        /// </summary>
+        protected virtual void ProcessCommandStartWork(EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// ProcessCommandStopWork, the action of Key.Command.StopWork
+        /// </summary>
+        protected virtual void ProcessCommandStopWork(EventArgs e)
         {
         }
 
@@ -493,6 +654,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void PublishNewStatusMessage(object sender, EventArgs e)
         {
+            NewStatusMessage?.Invoke(sender, e);
         }
 
         /// <summary>
@@ -500,6 +662,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void PublishStatusMessageDebug(string content, string id = null)
         {
+            PublishStatusMessage(id, Constants.MDC_STATUSMESSAGE_INFO, content);
         }
 
         /// <summary>
@@ -507,6 +670,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void PublishStatusMessageWarn(string content, string id = null)
         {
+            PublishStatusMessage(id, Constants.MDC_STATUSMESSAGE_WARN, content);
         }
 
         /// <summary>
@@ -514,13 +678,15 @@ namespace LANRITRO.UI
         /// </summary>
         protected void PublishStatusMessageError(string content, string id = null)
         {
+            PublishStatusMessage(id, Constants.MDC_STATUSMESSAGE_ERROR, content);
         }
 
         /// <summary>
-        /// PublishStatusMessage
+        /// PublishStatusMessage: the source is this screen's type and the id given, else its own Id.
         /// </summary>
         private void PublishStatusMessage(string id, string level, string content)
         {
+            PublishNewStatusMessage(this, new EventArgsStatus(level, GetType().Name + " " + (id ?? Id), content));
         }
 
         #endregion
@@ -535,6 +701,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void EventHandler_UpdateConfiguration(object sender, EventArgs e)
         {
+            Receive(queueUpdateConfiguration, sender, e, OnUpdateConfiguration);
         }
 
         /// <summary>
@@ -542,6 +709,7 @@ namespace LANRITRO.UI
         /// </summary>
         protected void OnUpdateConfiguration()
         {
+            Drain(queueUpdateConfiguration, SemaphoreUpdateConfiguration, w => ProcessUpdateConfiguration(w.Sender, w.EventArgs));
         }
 
         /// <summary>
@@ -565,6 +733,97 @@ namespace LANRITRO.UI
         /// </summary>
         protected virtual void OnTimeout()
         {
+            // An active screen that hears nothing new for IsActiveTimeoutInMs becomes inactive; -1
+            // keeps it active.
+            if (IsActive && IsActiveTimeoutInMs >= 0 && (DateTime.Now - isActiveDateTimeUpdate).TotalMilliseconds > IsActiveTimeoutInMs)
+                IsActive = false;
+        }
+
+        private readonly System.Timers.Timer timer;
+
+        /// <summary>
+        /// Interval of the timer in msec (default 100); Start starts the timer with it.
+        /// </summary>
+        protected int TimerInterval { get; set; } = 100;
+
+        /// <summary>
+        /// When a timer tick was last handled; kept by the screens that check it.
+        /// </summary>
+        protected DateTime TimerLastCheck { get; set; }
+
+        /// <summary>
+        /// Starts the timer with the interval given in msec.
+        /// </summary>
+        protected void InitTimerStart(int intervalInMs)
+        {
+            TimerInterval = intervalInMs;
+            timer.Interval = intervalInMs;
+            timer.Start();
+        }
+
+        protected void TimerStop()
+        {
+            timer.Stop();
+        }
+
+        /// <summary>
+        /// Each timer tick; calls OnTimeout.
+        /// </summary>
+        protected virtual void EventHandler_Timer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            OnTimeout();
+        }
+
+        /// <summary>
+        /// Start: the worker thread, Open, then the timer.
+        /// </summary>
+        public override void Start()
+        {
+            base.Start();
+            Open();
+            InitTimerStart(TimerInterval);
+        }
+
+        /// <summary>
+        /// Stop: the timer, Close, then the worker thread.
+        /// </summary>
+        public override void Stop()
+        {
+            TimerStop();
+            Close();
+            base.Stop();
+        }
+
+        /// <summary>
+        /// The manager's FocusChanged: its sender is the screen that has the focus now.
+        /// </summary>
+        protected virtual void EventHandler_UiManager_FocusChanged(object sender, EventArgs e)
+        {
+            if (ReferenceEquals(sender, this))
+                ProcessGotFocus(UiManager.DictionaryOf(e));
+            else
+                ProcessLostFocus();
+        }
+
+        /// <summary>
+        /// ProcessGotFocus, this screen got the focus; dict is the request that asked for it, if any
+        /// </summary>
+        protected virtual void ProcessGotFocus(Dictionary<string, object> dict)
+        {
+        }
+
+        /// <summary>
+        /// ProcessLostFocus, another screen got the focus
+        /// </summary>
+        protected virtual void ProcessLostFocus()
+        {
+        }
+
+        /// <summary>
+        /// The manager's ConnectionDeviceStatusChanged
+        /// </summary>
+        protected virtual void EventHandler_UiManager_ConnectionDeviceStatusChanged(object sender, EventArgs e)
+        {
         }
 
         /// <summary>
@@ -586,8 +845,8 @@ namespace LANRITRO.UI
         /// </summary>
         public virtual bool Init(object o)
         {
-            // The base always reports a successful Init, whatever object is passed in.
-            return true;
+            // The base reads its settings; the object passed in is not used here.
+            return InitSettings();
         }
 
         /// <summary>
@@ -615,6 +874,7 @@ namespace LANRITRO.UI
         /// </summary>
         private void EventHandler_CultureChanged(object sender, EventArgs e)
         {
+            ProcessCultureChanged(CultureInfo.CurrentUICulture);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using LANRITRO.UI.Localization;
 using System.Collections.Generic;
 
 namespace LANRITRO.UI

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Threading;
 using log4net;
 using System.Windows;
 using System.Windows.Controls;
@@ -12,14 +14,19 @@ using LANRITRO.UI;
 using LANRITRO.Devices;
 using LANRITRO.Devices.Interfaces;
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.Configuration;
+using LANRITRO.IO;
 using LANRITRO.IO.Interfaces;
+using LANRITRO.UI.Base.Messages;
 
 namespace LANRITRO.UI
 {
     public class UiManager : UserControl,
-        
+        IUiOpenRequestedEventPublisher, IUiOpenedEventPublisher, IUiClosedEventPublisher, ICommandEventEventPublisher,
+        IEventPublisherNewStatusMessage, IEventPublisherAccessLevelChanged, IApplicationClosingEventPublisher,
+        IEventPublisherApplicationRestartRequested, INewDeviceAddedEventPublisher,
         LANRITRO.Base.Interfaces.IEventPublisherCultureChanged
     {
         private readonly static log4net.ILog log = log4net.LogManager.GetLogger(typeof(UiManager));
@@ -61,7 +68,140 @@ namespace LANRITRO.UI
 
         public UiManager()
         {
-            
+            AccessLevel.AccessLevelChanged += EventHandler_AccessLevelChanged;
+        }
+
+        /// <summary>
+        /// The one UiManager of the program (the same as Singleton&lt;UiManager&gt;.Instance).
+        /// </summary>
+        public static UiManager Default => Singleton<UiManager>.Instance;
+
+        public static UiManager GetInstance() => Default;
+
+        /// <summary>
+        /// The manager of the IO devices the screens work with.
+        /// </summary>
+        public IoManager Manager => IoManager.Default;
+
+        /// <summary>
+        /// Culture of the user interface: setting it sets the culture of this thread and of new
+        /// threads and raises CultureChanged.
+        /// </summary>
+        public CultureInfo Culture
+        {
+            get { return Thread.CurrentThread.CurrentUICulture; }
+            set
+            {
+                Thread.CurrentThread.CurrentCulture = value;
+                Thread.CurrentThread.CurrentUICulture = value;
+                CultureInfo.DefaultThreadCurrentCulture = value;
+                CultureInfo.DefaultThreadCurrentUICulture = value;
+                CultureChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Returns the first open screen, else the first publisher added, that implements the
+        /// interface of the name given; null when none does.
+        /// </summary>
+        public object GetImplementor(string interfaceName)
+        {
+            lock (publishers)
+                return (ListUIs?.Cast<object>() ?? Enumerable.Empty<object>()).Concat(publishers)
+                    .FirstOrDefault(p => p.GetType().GetInterface(interfaceName) != null);
+        }
+
+        private readonly List<object> publishers = new List<object>();
+
+        /// <summary>
+        /// The dictionary an event carries (ObjectEventArgs), else null.
+        /// </summary>
+        internal static Dictionary<string, object> DictionaryOf(EventArgs e)
+        {
+            return (e as ObjectEventArgs)?.Object as Dictionary<string, object>;
+        }
+
+        /// <summary>
+        /// Subscribes to every event the object publishes (one SetEventPublisher per publisher
+        /// interface it implements), so the manager hands them on to its own subscribers.
+        /// </summary>
+        public void AddEventPublishers(object o)
+        {
+            lock (publishers)
+                if (!publishers.Contains(o))
+                    publishers.Add(o);
+            if (o is IConnectionDeviceStatusChangedEventPublisher p1) SetEventPublisher(p1);
+            if (o is IDeviceIdentifiedEventPublisher p2) SetEventPublisher(p2);
+            if (o is IIsConnectedChangedEventPublisher p3) SetEventPublisher(p3);
+            if (o is IIsActiveChangedEventPublisher p4) SetEventPublisher(p4);
+            if (o is ICommandEventEventPublisher p5) SetEventPublisher(p5);
+            if (o is IUpdateEventEventPublisher p6) SetEventPublisher(p6);
+            if (o is IEventPublisherNewStatusMessage p7) SetEventPublisher(p7);
+            if (o is IEventPublisherAccessLevelChanged p8) SetEventPublisher(p8);
+            if (o is IApplicationCloseRequestedEventPublisher p9) SetEventPublisher(p9);
+            if (o is IEventPublisherApplicationRestartRequested p10) SetEventPublisher(p10);
+            if (o is LANRITRO.Base.Interfaces.IEventPublisherCultureChanged p11) SetEventPublisher(p11);
+            if (o is IEventPublisherAssemblyLoadRequested p12) SetEventPublisher(p12);
+            if (o is IDeviceStatusChangedEventPublisher p13) SetEventPublisher(p13);
+            if (o is IFocusRequestedEventPublisher p14) SetEventPublisher(p14);
+            if (o is INewDeviceRequestedEventPublisher p15) SetEventPublisher(p15);
+            if (o is IUiCloseRequestedEventPublisher p16) SetEventPublisher(p16);
+            if (o is IUiOpenRequestedEventPublisher p17) SetEventPublisher(p17);
+            if (o is IUpdateConfigurationEventPublisher p18) SetEventPublisher(p18);
+            if (o is ISelectEventEventPublisher p19) SetEventPublisher(p19);
+            if (o is IUnSelectEventEventPublisher p20) SetEventPublisher(p20);
+        }
+
+        /// <summary>
+        /// Undoes AddEventPublishers.
+        /// </summary>
+        public void RemoveEventPublishers(object o)
+        {
+            lock (publishers)
+                publishers.Remove(o);
+            if (o is IConnectionDeviceStatusChangedEventPublisher p1) RemoveEventPublisher(p1);
+            if (o is IDeviceIdentifiedEventPublisher p2) RemoveEventPublisher(p2);
+            if (o is IIsConnectedChangedEventPublisher p3) RemoveEventPublisher(p3);
+            if (o is IIsActiveChangedEventPublisher p4) RemoveEventPublisher(p4);
+            if (o is ICommandEventEventPublisher p5) RemoveEventPublisher(p5);
+            if (o is IUpdateEventEventPublisher p6) RemoveEventPublisher(p6);
+            if (o is IEventPublisherNewStatusMessage p7) RemoveEventPublisher(p7);
+            if (o is IEventPublisherAccessLevelChanged p8) RemoveEventPublisher(p8);
+            if (o is IApplicationCloseRequestedEventPublisher p9) RemoveEventPublisher(p9);
+            if (o is IEventPublisherApplicationRestartRequested p10) RemoveEventPublisher(p10);
+            if (o is LANRITRO.Base.Interfaces.IEventPublisherCultureChanged p11) RemoveEventPublisher(p11);
+            if (o is IEventPublisherAssemblyLoadRequested p12) RemoveEventPublisher(p12);
+            if (o is IDeviceStatusChangedEventPublisher p13) RemoveEventPublisher(p13);
+            if (o is IFocusRequestedEventPublisher p14) RemoveEventPublisher(p14);
+            if (o is INewDeviceRequestedEventPublisher p15) RemoveEventPublisher(p15);
+            if (o is IUiCloseRequestedEventPublisher p16) RemoveEventPublisher(p16);
+            if (o is IUiOpenRequestedEventPublisher p17) RemoveEventPublisher(p17);
+            if (o is IUpdateConfigurationEventPublisher p18) RemoveEventPublisher(p18);
+            if (o is ISelectEventEventPublisher p19) RemoveEventPublisher(p19);
+            if (o is IUnSelectEventEventPublisher p20) RemoveEventPublisher(p20);
+        }
+
+        /// <summary>
+        /// Opens the screen the dictionary asks for (Constants.TYPE, PARAMETER, NAME, ID) and returns
+        /// its Id. An open screen with the same ID and parameters is not opened twice: it gets the
+        /// focus. Null when no screen type is mapped for TYPE.
+        /// </summary>
+        public string Open(Dictionary<string, object> dict)
+        {
+            string id = CheckForExistingId(dict, ListUIs);
+            if (id != null)
+            {
+                RequestFocus(id, dict);
+                return id;
+            }
+            return CreateNewUserInterface(dict);
+        }
+
+        private void RequestFocus(string id, Dictionary<string, object> dict)
+        {
+            UserControl uc = ListUIs?.FirstOrDefault(p => (p as IUiId)?.Id == id);
+            if (uc != null)
+                FocusChanged?.Invoke(uc, new ObjectEventArgs(dict));
         }
 
         /// <summary>
@@ -120,7 +260,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
         {
-            
+            ConnectionDeviceStatusChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -141,7 +281,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_DeviceIdentified(object sender, EventArgs e)
         {
-            
+            DeviceIdentified?.Invoke(sender, e);
         }
 
         #endregion
@@ -162,7 +302,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_IsConnectedChanged(object sender, EventArgs e)
         {
-            
+            IsConnectedChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -183,7 +323,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_IsActiveChanged(object sender, EventArgs e)
         {
-            
+            IsActiveChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -204,6 +344,7 @@ namespace LANRITRO.UI
 
         protected void EventHandler_CommandEvent(object sender, EventArgs e)
         {
+            CommandEvent?.Invoke(sender, e);
         }
 
         #endregion
@@ -224,6 +365,7 @@ namespace LANRITRO.UI
 
         protected void EventHandler_UpdateEvent(object sender, EventArgs e)
         {
+            UpdateEvent?.Invoke(sender, e);
         }
 
         #endregion
@@ -244,6 +386,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_NewStatusMessage(object sender, EventArgs e)
         {
+            NewStatusMessage?.Invoke(sender, e);
         }
 
         #endregion
@@ -262,7 +405,7 @@ namespace LANRITRO.UI
         }
         protected void EventHandler_AccessLevelChanged(object sender, EventArgs e)
         {
-
+            AccessLevelChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -283,7 +426,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_ApplicationCloseRequested(object sender, EventArgs e)
         {
-            
+            ApplicationClosing?.Invoke(sender, e);
         }
         
         #endregion
@@ -304,7 +447,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_ApplicationRestartRequested(object sender, EventArgs e)
         {
-
+            ApplicationRestartRequested?.Invoke(sender, e);
         }
 
         #endregion
@@ -325,7 +468,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_CultureChanged(object sender, EventArgs e)
         {
-
+            CultureChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -359,6 +502,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_DeviceStatusChanged(object sender, EventArgs e)
         {
+            DeviceStatusChanged?.Invoke(sender, e);
         }
 
         #endregion
@@ -369,16 +513,28 @@ namespace LANRITRO.UI
 
         public void SetEventPublisher(IFocusRequestedEventPublisher publisher)
         {
-            publisher.FocusChanged -= new EventHandler(EventHandler_FocusRequested);
-            publisher.FocusChanged += new EventHandler(EventHandler_FocusRequested);
+            publisher.FocusRequested -= new EventHandler(EventHandler_FocusRequested);
+            publisher.FocusRequested += new EventHandler(EventHandler_FocusRequested);
         }
         public void RemoveEventPublisher(IFocusRequestedEventPublisher publisher)
         {
-            publisher.FocusChanged -= new EventHandler(EventHandler_FocusRequested);
+            publisher.FocusRequested -= new EventHandler(EventHandler_FocusRequested);
         }
 
+        /// <summary>
+        /// The screen asked for (its dictionary, as for Open) gets the focus when it is open; when it
+        /// is not, UiOpenRequested asks the host to open it.
+        /// </summary>
         private void EventHandler_FocusRequested(object sender, EventArgs e)
         {
+            Dictionary<string, object> dict = DictionaryOf(e);
+            if (dict == null)
+                return;
+            string id = CheckForExistingId(dict, ListUIs);
+            if (id != null)
+                RequestFocus(id, dict);
+            else
+                UiOpenRequested?.Invoke(this, new UiOpenRequestedEventArgs(dict));
         }
 
         #endregion
@@ -390,16 +546,17 @@ namespace LANRITRO.UI
 
         private void EventHandler_NewDeviceAdded(object sender, EventArgs e)
         {
+            NewDeviceAdded?.Invoke(sender, e);
         }
 
         public void SetEventPublisher(INewDeviceRequestedEventPublisher publisher)
         {
-            publisher.NewDeviceAdded -= new EventHandler(EventHandler_NewDeviceAdded);
-            publisher.NewDeviceAdded += new EventHandler(EventHandler_NewDeviceAdded);
+            publisher.NewDeviceRequested -= new EventHandler(EventHandler_NewDeviceAdded);
+            publisher.NewDeviceRequested += new EventHandler(EventHandler_NewDeviceAdded);
         }
         public void RemoveEventPublisher(INewDeviceRequestedEventPublisher publisher)
         {
-            publisher.NewDeviceAdded -= new EventHandler(EventHandler_NewDeviceAdded);
+            publisher.NewDeviceRequested -= new EventHandler(EventHandler_NewDeviceAdded);
         }
 
         #endregion
@@ -416,9 +573,15 @@ namespace LANRITRO.UI
             publisher.UiCloseRequested -= new EventHandler(EventHandler_UiCloseRequested);
         }
 
+        /// <summary>
+        /// Closes the screen whose Id the request names (Constants.ID of its dictionary, else the
+        /// sender's own Id).
+        /// </summary>
         private void EventHandler_UiCloseRequested(object sender, EventArgs e)
         {
-            
+            string id = DictionaryOf(e)?.TryGetString(Constants.ID) ?? (sender as IUiId)?.Id;
+            if (id != null)
+                Dispatcher.Invoke(() => Close(id));
         }
         
         #endregion
@@ -442,7 +605,10 @@ namespace LANRITRO.UI
                             // Controls that do not implement IUiId are never matched. If ListUIs
                             // is null or nothing matches, nothing happens and UiClosed is not
                             // raised.
+                            var ui = ListUIs[i];
                             ListUIs.RemoveAt(i);
+                            if (ui is BaseUserInterface bui)
+                                Release(bui);
 
                             // UiClosed is raised after the removal, so handlers already see the
                             // updated collection.
@@ -465,8 +631,23 @@ namespace LANRITRO.UI
             }
         }
 
+        /// <summary>
+        /// A screen that leaves ListUIs stops and no longer works with this manager.
+        /// </summary>
+        private void Release(BaseUserInterface bui)
+        {
+            bui.Stop();
+            RemoveEventPublishers(bui);
+            bui.UiManager = null;
+        }
+
         public event EventHandler UiClosed;
         public event EventHandler UiOpened;
+
+        /// <summary>
+        /// Raised with UiOpenRequestedEventArgs when a screen is asked for that is not open.
+        /// </summary>
+        public event EventHandler UiOpenRequested;
 
         #region IUiOpenRequestedEventPublisher
 
@@ -480,9 +661,14 @@ namespace LANRITRO.UI
             publisher.UiOpenRequested -= new EventHandler(EventHandler_UiOpenRequested);
         }
 
+        /// <summary>
+        /// Opens the screen the request's dictionary asks for (see Open), on this control's thread.
+        /// </summary>
         private void EventHandler_UiOpenRequested(object sender, EventArgs e)
         {
-
+            Dictionary<string, object> dict = DictionaryOf(e);
+            if (dict != null)
+                Dispatcher.Invoke(() => Open(dict));
         }
 
         #endregion
@@ -503,6 +689,7 @@ namespace LANRITRO.UI
 
         private void EventHandler_UpdateConfiguration(object sender, EventArgs e)
         {
+            UpdateConfiguration?.Invoke(sender, e);
         }
 
         #endregion
@@ -522,6 +709,7 @@ namespace LANRITRO.UI
         }
         protected void EventHandler_SelectEvent(object sender, EventArgs e)
         {
+            SelectEvent?.Invoke(sender, e);
         }
 
         #endregion
@@ -541,6 +729,7 @@ namespace LANRITRO.UI
         }
         protected void EventHandler_UnSelectEvent(object sender, EventArgs e)
         {
+            UnSelectEvent?.Invoke(sender, e);
         }
 
         #endregion
@@ -575,11 +764,11 @@ namespace LANRITRO.UI
 
         /// <summary>
         /// The TYPE value is compared by its ToString() text against the keys, case-sensitively.
-        /// Returns null when TYPE is absent or has no entry.
+        /// Returns null when TYPE is absent or has no entry, or nothing is mapped yet.
         /// </summary>
         private Type MapStringToType(Dictionary<string, Type> dictStringType, Dictionary<string, object> dict)
         {
-            if (dict.ContainsKey(Constants.TYPE))
+            if (dictStringType != null && dict.ContainsKey(Constants.TYPE))
             {
                 var strType = dict[Constants.TYPE].ToString();
 
@@ -619,12 +808,12 @@ namespace LANRITRO.UI
             // The exclusive flag is looked up by the full type name (tp.ToString()), not by the
             // key passed in dict. SetMappingUserInterfaceIsOnlyUserInterface must therefore be
             // called with the type's full name for this to be true. A missing entry yields false,
-            // and in that case the control is not added to ListUIs here at all.
-            if (dictUiIsOnlyUserInterface.FirstOrDefault(p => p.Key == tp.ToString()).Value)
-            {
-                if (ListUIs == null)
-                    ListUIs = new ObservableCollection<UserControl>();
+            // and the control is then added beside the screens already open.
+            if (ListUIs == null)
+                ListUIs = new ObservableCollection<UserControl>();
 
+            if (dictUiIsOnlyUserInterface != null && dictUiIsOnlyUserInterface.FirstOrDefault(p => p.Key == tp.ToString()).Value)
+            {
                 // The lock only serialises callers of this method. Close and other users of
                 // ListUIs do not take it.
                 lock (lockerListUIs)
@@ -634,10 +823,17 @@ namespace LANRITRO.UI
                     ListUIs.Add(uc);
                     if (ListUIs.Count > 1)
                     {
+                        foreach (var other in ListUIs.OfType<BaseUserInterface>().Where(p => p != uc).ToList())
+                            Release(other);
                         ListUIs.Clear();
                         ListUIs.Add(uc);
                     }
                 }
+            }
+            else
+            {
+                lock (lockerListUIs)
+                    ListUIs.Add(uc);
             }
 
             // Tag holds the full type name, e.g. "LANRITRO.UI.SomeView", which is the same string
@@ -658,10 +854,13 @@ namespace LANRITRO.UI
                 }
             }
 
-            // An Id already set by the control's constructor or by a PARAMETER entry is kept. Only
-            // a null Id gets a fresh "ID_<guid>".
+            // The ID of the request becomes the screen's Id, so a later request with that ID finds
+            // it open. An Id already set by the control's constructor or by a PARAMETER entry is
+            // kept. Only a null Id gets a fresh "ID_<guid>".
             if (uc is IUiId)
             {
+                if ((uc as IUiId).Id == null && dict.ContainsKey(Constants.ID) && dict[Constants.ID] != null)
+                    (uc as IUiId).Id = dict[Constants.ID].ToString();
                 if((uc as IUiId).Id == null)
                     (uc as IUiId).Id = $"ID_{Guid.NewGuid()}";
             }
@@ -675,6 +874,16 @@ namespace LANRITRO.UI
                     uc.Name = strName.Replace("/",null).Replace(@"\", null);
             }
 
+
+            // A screen works with this manager: it hears the manager's events, the manager hands on
+            // what it publishes, and it runs until it is closed.
+            if (uc is BaseUserInterface bui)
+            {
+                bui.UiManager = this;
+                bui.Init(dict);
+                AddEventPublishers(bui);
+                bui.Start();
+            }
 
             // Callers that open several screens in one go can pass false to suppress the event.
             if(publishUiOpenedEvent)
@@ -696,9 +905,13 @@ namespace LANRITRO.UI
                     {
                         if(dict.ContainsKey(Constants.ID))
                         {
-                            if ((ucontrol as IUiId).Id == dict[Constants.ID].ToString())
+                            if ((ucontrol as IUiId).Id == dict[Constants.ID]?.ToString())
                             {
-                                if (CheckParameterMatch(dict, (Dictionary<string, object>)dict[Constants.PARAMETER]))
+                                // The parameters asked for must match the screen's own (an open
+                                // request without PARAMETER matches any).
+                                var requested = dict.ContainsKey(Constants.PARAMETER) ? (Dictionary<string, object>)dict[Constants.PARAMETER] : new Dictionary<string, object>();
+                                var own = (ucontrol as IHasGetParameterForComparison)?.GetParameterForComparison() ?? new Dictionary<string, object>();
+                                if (CheckParameterMatch(requested, own))
                                     return (ucontrol as IUiId).Id;
                             }
                         }

@@ -9,5 +9,7 @@ namespace LANRITRO.UI.Interfaces
         /// </summary>
         event EventHandler IsActiveChanged;
 
+        bool IsActive { get; }
+
     }
 }

@@ -9,5 +9,7 @@ namespace LANRITRO.UI.Interfaces
         /// </summary>
         event EventHandler IsConnectedChanged;
 
+        bool IsConnected { get; }
+
     }
 }

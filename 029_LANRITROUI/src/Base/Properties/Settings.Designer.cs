@@ -6,7 +6,7 @@ namespace LANRITRO.UI.Base.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
-    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+    public sealed class Settings : global::System.Configuration.ApplicationSettingsBase
     {
         private static Settings defaultInstance = (Settings)global::System.Configuration.SettingsBase.Synchronized(new Settings());
 
@@ -15,8 +15,19 @@ namespace LANRITRO.UI.Base.Properties
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return defaultInstance;
             }
+        }
+
+        /// <summary>
+        /// Name of the culture the user chose (Localization), for the next start.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Culture
+        {
+            get { return (string)this["Culture"]; }
+            set { this["Culture"] = value; }
         }
     }
 }

@@ -17,5 +17,10 @@ namespace LANRITRO.Base
         /// Id of the device the answer names.
         /// </summary>
         public static readonly string Device = nameof(Device);
+
+        /// <summary>
+        /// Name of the command a CommandEvent carries.
+        /// </summary>
+        public static readonly string Command = nameof(Command);
     }
 }
