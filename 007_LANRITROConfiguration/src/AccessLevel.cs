@@ -46,23 +46,36 @@ namespace LANRITRO.Configuration
 
         private static EventHandler Handler;
 
+        /// <summary>
+        /// The allowance of the role logged in; null until a role is set.
+        /// </summary>
+        private static ulong? current;
+
         public static event EventHandler AccessLevelChanged
         {
             add
             {
+                Handler += value;
             }
             remove
             {
+                Handler -= value;
             }
         }
 
         public static ulong? Get()
         {
-            return null;
+            return current;
         }
 
+        /// <summary>
+        /// Sets the allowance in force and tells the subscribers, with the role's name
+        /// (authenticationLevel) and whether its password is to be stored.
+        /// </summary>
         public static void Set(ulong accesslevel, string authenticationLevel = null, bool storePassword = false)
         {
+            current = accesslevel;
+            Handler?.Invoke(null, new AccessLevelChangedEventArgs(accesslevel, authenticationLevel, storePassword));
         }
 
         /// <summary>
@@ -110,32 +123,32 @@ namespace LANRITRO.Configuration
 
         public static ulong GetFlagIsVisibleMenu(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsVisibleMenu);
         }
 
         public static ulong GetFlagIsVisibleUi(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsVisibleUi);
         }
 
         public static ulong GetFlagIsWriteable(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsWriteable);
         }
 
         public static ulong GetFlagIsReadable(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsReadable);
         }
 
         public static ulong GetFlagIsScopeable(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsScopeable);
         }
 
         public static ulong GetFlagIsVisible(bool isTrueForEngineer, bool isTrueForMaintenance, bool isTrueForOperator, bool isTrueForObserver)
         {
-            return 0L;
+            return GetAccessLevel(isTrueForEngineer, isTrueForMaintenance, isTrueForOperator, isTrueForObserver, Index.IsVisible);
         }
 
         /// <summary>
@@ -144,38 +157,47 @@ namespace LANRITRO.Configuration
         /// </summary>
         private static ulong GetAccessLevel(bool? isTrueForEngineer, bool? isTrueForMaintenance, bool? isTrueForOperator, bool? isTrueForObserver, int index)
         {
-            return 0L;
+            ulong flags = 0;
+            if (isTrueForEngineer == true)
+                flags |= 1UL << (Index.Engineer + index);
+            if (isTrueForMaintenance == true)
+                flags |= 1UL << (Index.Maintenance + index);
+            if (isTrueForOperator == true)
+                flags |= 1UL << (Index.Operator + index);
+            if (isTrueForObserver == true)
+                flags |= 1UL << (Index.Observer + index);
+            return flags;
         }
 
 
         public static bool CheckIsVisibleMenu(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsVisibleMenu);
         }
 
         public static bool CheckIsVisibleUi(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsVisibleUi);
         }
 
         public static bool CheckIsWriteable(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsWriteable);
         }
 
         public static bool CheckIsScopeable(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsScopeable);
         }
 
         public static bool CheckIsReadable(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsReadable);
         }
 
         public static bool CheckIsVisible(ulong? accesslevel)
         {
-            return true;
+            return Check(Get(), accesslevel, Index.IsVisible);
         }
 
         /// <summary>
@@ -184,24 +206,61 @@ namespace LANRITRO.Configuration
         /// </summary>
         private static bool Check(ulong? accesslevelCurrent, ulong? accesslevel, int index)
         {
-            return true;
+            // No required level restricts nothing; with no role set nothing is allowed. Otherwise a
+            // role slice that the current allowance covers must have the bit set.
+            if (accesslevel == null)
+                return true;
+            if (accesslevelCurrent == null)
+                return false;
+
+            ulong bits = accesslevelCurrent.Value & accesslevel.Value;
+            foreach (int offset in new[] { Index.Engineer, Index.Maintenance, Index.Operator, Index.Observer })
+            {
+                if ((bits & (1UL << (offset + index))) != 0)
+                    return true;
+            }
+            return false;
         }
 
         public static void SetEngineer(bool storePassword = false)
         {
+            Set(AllowanceEngineer, "Engineer", storePassword);
         }
 
         public static void SetMaintenance(bool storePassword = false)
         {
+            Set(AllowanceMaintenance, "Maintenance", storePassword);
         }
 
         public static void SetOperator(bool storePassword = false)
         {
+            Set(AllowanceOperator, "Operator", storePassword);
         }
 
         public static void SetObserver(bool storePassword = false)
         {
+            Set(AllowanceObserver, "Observer", storePassword);
         }
 
+    }
+
+    /// <summary>
+    /// What AccessLevel.AccessLevelChanged tells: the allowance now in force, the role's name and
+    /// whether its password is to be stored.
+    /// </summary>
+    public class AccessLevelChangedEventArgs : EventArgs
+    {
+        public AccessLevelChangedEventArgs(ulong accessLevel, string authenticationLevel, bool storePassword)
+        {
+            AccessLevel = accessLevel;
+            AuthenticationLevel = authenticationLevel;
+            StorePassword = storePassword;
+        }
+
+        public ulong AccessLevel { get; }
+
+        public string AuthenticationLevel { get; }
+
+        public bool StorePassword { get; }
     }
 }
