@@ -259,7 +259,8 @@ namespace LANRITRO.UI
         {
             // Saving comes before the restart request so the chosen culture is stored when the
             // host restarts. If Save throws, the button stays enabled and no restart is requested.
-            BaseUserInterface.Settings.Default.Save();
+            LANRITRO.UI.Base.Properties.Settings.Default.Culture = CultureInfoSelected?.Name;
+            LANRITRO.UI.Base.Properties.Settings.Default.Save();
 
             /// Restart application immediately
             ButtonRestart.IsEnabled = false;

@@ -4,8 +4,7 @@ namespace LANRITRO.UI {
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using System.Collections.Generic;
-    using LANRITRO.UI.Devices.Plvc.Base;
-    using LANRITRO.UI.Base;
+    using LANRITRO.Configuration;
 
     public partial class StatusBar : System.Windows.Controls.Primitives.StatusBar {
         public event EventHandler<RoutedEventArgs> TerminalButtonClicked;
@@ -24,9 +23,20 @@ namespace LANRITRO.UI {
 
         public StatusBar() {
             InitializeComponent();
+            AccessLevel.AccessLevelChanged += AccessLevel_AccessLevelChanged;
+            ShowRole(AccessLevel.Get());
         }
 
         private void AccessLevel_AccessLevelChanged(object sender, EventArgs e) {
+            ulong? accessLevel = AccessLevel.Get();
+            Dispatcher.BeginInvoke((Action)(() => ShowRole(accessLevel)));
+        }
+
+        /// <summary>
+        /// Shows the role the access level names; a level with no entry shows no role.
+        /// </summary>
+        private void ShowRole(ulong? accessLevel) {
+            CurrentRole.Text = accessLevel.HasValue && accessLevelToRole.TryGetValue(accessLevel.Value, out string role) ? role : null;
         }
 
         private void TerminalBtnClick(object sender, RoutedEventArgs e) {
@@ -36,6 +46,7 @@ namespace LANRITRO.UI {
         }
 
         private void StatusBar_Unloaded(object sender, RoutedEventArgs e) {
+            AccessLevel.AccessLevelChanged -= AccessLevel_AccessLevelChanged;
         }
     }
 }

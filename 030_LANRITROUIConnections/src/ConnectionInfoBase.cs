@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-using LANRITRO.UI.Converter;
 
 namespace LANRITRO.UI.Connections
 {
@@ -24,7 +23,7 @@ namespace LANRITRO.UI.Connections
             return true;
         }
 
-        protected override Dictionary<string, object> GetParameter()
+        public override Dictionary<string, object> GetParameter()
         {
             return null;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-using LANRITRO.UI.Converter;
 
 namespace LANRITRO.UI.Connections
 {
@@ -38,7 +37,7 @@ namespace LANRITRO.UI.Connections
             return null;
         }
 
-        protected override Dictionary<string, object> GetParameter()
+        public override Dictionary<string, object> GetParameter()
         {
             return null;
         }

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using LANRITRO.UI.Converter;
 
 namespace LANRITRO.UI.Connections
 {
