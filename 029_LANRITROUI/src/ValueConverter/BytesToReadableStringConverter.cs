@@ -8,8 +8,8 @@ using log4net;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter from byte data to readable text, with a class-wide logger. Convert and ConvertBack
-    /// return null for every input.
+    /// Converter from byte data to readable text: printable ASCII bytes as their characters, every
+    /// other byte as &lt;XX&gt; in hex, e.g. 41 0D 42 gives "A&lt;0D&gt;B".
     /// </summary>
     public class BytesToReadableStringConverter : IValueConverter
     {
@@ -18,7 +18,7 @@ namespace LANRITRO.UI.ValueConverter
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return BytesToReadableStringWithLinebreakConverter.ToReadable(value, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,15 +6,15 @@ using System.Windows.Data;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter from camel-case identifiers to readable text. Both directions return null,
-    /// including for null or empty strings.
+    /// Converter from camel-case identifiers to readable text: a space goes before each capital that
+    /// follows a lower-case letter or digit, e.g. "IsConnectedTimeout" gives "Is Connected Timeout".
     /// </summary>
     public class CamelCaseToReadableString : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            return value is string text ? System.Text.RegularExpressions.Regex.Replace(text, "(?<=[a-z0-9])(?=[A-Z])", " ") : value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,20 +9,20 @@ namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
     /// Shares its simple name with System.Windows.GridLengthConverter, so XAML must map this
-    /// namespace explicitly. Both directions return null.
+    /// namespace explicitly. A number becomes a GridLength of that many pixels, and back.
     /// </summary>
     public class GridLengthConverter : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            return value is double length ? new GridLength(length) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            return value is GridLength gridLength ? gridLength.Value : null;
         }
     }
 }

@@ -7,14 +7,14 @@ using log4net;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter from integer baud rates to labelled strings.
+    /// Converter from integer baud rates to labelled strings: 1000000 gives "1 MBit/s", 500000 gives
+    /// "500 kBit/s", 115200 gives "115.2 kBit/s"; a rate below 1000 stays a number.
     /// </summary>
     public class IntegerBaudrateConverter : IValueConverter
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(IntegerBaudrateConverter));
         /// <summary>
-        /// Unit suffixes kept per instance so each converter holds its own labels; neither is read
-        /// by the shown methods, which return null.
+        /// Unit suffixes kept per instance so each converter holds its own labels.
         /// </summary>
         private readonly string indicatorMBit = "MBit/s";
         private readonly string indicatorkBit = "kBit/s";
@@ -22,7 +22,13 @@ namespace LANRITRO.UI.ValueConverter
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            if (value is not int baudrate)
+                return null;
+            if (baudrate >= 1000000)
+                return (baudrate / 1000000.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + indicatorMBit;
+            if (baudrate >= 1000)
+                return (baudrate / 1000.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + indicatorkBit;
+            return baudrate.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

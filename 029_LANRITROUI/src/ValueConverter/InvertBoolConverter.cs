@@ -8,21 +8,20 @@ using LANRITRO.Base;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter that inverts bool values; the class name differs from its file name. Both
-    /// directions return null.
+    /// Converter that inverts bool values, both ways; the class name differs from its file name.
     /// </summary>
     public class InvertBoolConverter : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return value is bool b ? !b : value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return value is bool b ? !b : value;
         }
     }
 }

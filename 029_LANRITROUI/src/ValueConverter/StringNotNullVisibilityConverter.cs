@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Globalization;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
@@ -8,15 +9,15 @@ using LANRITRO.Base;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter from a string to Visibility, keyed on whether the string is set. Both directions
-    /// currently return null for every input.
+    /// Converter from a string to Visibility, keyed on whether the string is set: a non-empty string
+    /// is Visible, null or empty Collapsed.
     /// </summary>
     public class StringNotNullVisibilityConverter : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
+            return string.IsNullOrEmpty(value as string) ? Visibility.Collapsed : Visibility.Visible;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,8 +8,8 @@ using System.Windows.Data;
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter for text containing underscores. Convert and ConvertBack each return null for any
-    /// value and culture.
+    /// Converter for text containing underscores: each underscore is doubled, so a label shows it
+    /// instead of taking it as an access key; back, doubled underscores become single again.
     /// </summary>
     public class UnderScoreConverter : IValueConverter
     {
@@ -18,15 +18,14 @@ namespace LANRITRO.UI.ValueConverter
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return null;
-
+            return (value as string)?.Replace("_", "__");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack(object value, Type targetType, object parameter,
             CultureInfo culture)
         {
-            return null;
+            return (value as string)?.Replace("__", "_");
         }
 
         #endregion

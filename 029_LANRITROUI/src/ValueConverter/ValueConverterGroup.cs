@@ -15,18 +15,18 @@ namespace LANRITRO.UI.ValueConverter
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Aggregate is seeded with the input value. An empty group therefore returns the value
-            // unchanged, and any non-empty group returns null.
-            return this.Aggregate(value, (current, converter) => null);
+            // Aggregate is seeded with the input value, so an empty group returns it unchanged; each
+            // converter gets what the one before it gave.
+            return this.Aggregate(value, (current, converter) => converter.Convert(current, targetType, parameter, culture));
         }
 
         /// <summary>
-        /// Reverse conversion through the chain is not carried out; it returns null.
+        /// Reverse conversion runs the chain backwards, last converter first.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            return Enumerable.Reverse(this).Aggregate(value, (current, converter) => converter.ConvertBack(current, targetType, parameter, culture));
         }
     }
 }
