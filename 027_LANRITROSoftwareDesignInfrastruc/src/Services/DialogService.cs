@@ -1,3 +1,4 @@
+using LANRITRO.SoftwareDesign.Infrastructure.Container;
 using LANRITRO.SoftwareDesign.Infrastructure.Contracts;
 using LANRITRO.SoftwareDesign.Infrastructure.Mvvm;
 using Microsoft.Extensions.DependencyInjection;

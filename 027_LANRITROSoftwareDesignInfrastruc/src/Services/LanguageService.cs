@@ -10,13 +10,13 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Services
     public enum Language
     {
         /// <summary>German</summary>
-        DE,
+        De,
 
         /// <summary>English</summary>
-        EN,
+        En,
 
         /// <summary>China</summary>
-        CN
+        Cn
     }
 
     /// <summary>Service which provides language methods.</summary>
@@ -37,9 +37,9 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Services
         /// <summary>Mapping of the enums to the corresponding culture names.</summary>
         private readonly IReadOnlyDictionary<Language, string> _enumMapping = new Dictionary<Language, string>()
         {
-            { Language.DE, "de-DE" },
-            { Language.EN, "en-EN" },
-            { Language.CN, "zh-Hans" }
+            { Language.De, "de-DE" },
+            { Language.En, "en-EN" },
+            { Language.Cn, "zh-Hans" }
         };
 
         /// <summary>Indicates whether it is the first change to the _language property.</summary>

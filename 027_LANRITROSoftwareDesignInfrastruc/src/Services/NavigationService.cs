@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Microsoft.Extensions.DependencyInjection;
+using LANRITRO.SoftwareDesign.Infrastructure.Container;
 using LANRITRO.SoftwareDesign.Infrastructure.Contracts;
 using LANRITRO.SoftwareDesign.Infrastructure.Extensions;
 using LANRITRO.SoftwareDesign.Infrastructure.Mvvm;

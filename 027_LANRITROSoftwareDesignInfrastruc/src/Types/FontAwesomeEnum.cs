@@ -1782,6 +1782,7 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Types
         UserCowboy = 63722,
         UserCrown = 63140,
         UserEdit = 62719,
+        UserGear = UserCog,
         UserFriends = 62720,
         UserGraduate = 62721,
         UserHardHat = 63532,
@@ -1902,6 +1903,7 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Types
         WonSign = 61785,
         Wreath = 63458,
         Wrench = 61613,
+        fa_wrench = Wrench,
         XRay = 62615,
         YenSign = 61783,
         /// <summary>

@@ -1,0 +1,9 @@
+namespace LANRITRO.SoftwareDesign.Infrastructure.Enums;
+
+/// <summary>
+/// Look of a toast.
+/// </summary>
+public enum ToastStyle
+{
+    Default
+}
