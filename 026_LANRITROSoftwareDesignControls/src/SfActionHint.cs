@@ -9,6 +9,11 @@ namespace LANRITRO.SoftwareDesign.Controls
   /// </summary>
   public class SfActionHint : ContentControl
   {
+    static SfActionHint()
+    {
+      DefaultStyleKeyProperty.OverrideMetadata(typeof(SfActionHint), new FrameworkPropertyMetadata(typeof(SfActionHint)));
+    }
+
     /// <summary>
     /// The change callback only updates an existing Mask, so a graphic set before the template is
     /// applied is picked up by OnApplyTemplate instead.

@@ -12,6 +12,11 @@ namespace LANRITRO.SoftwareDesign.Controls
   /// </summary>
   public class SfChartScrollbar : SciChartScrollbar
   {
+    static SfChartScrollbar()
+    {
+      DefaultStyleKeyProperty.OverrideMetadata(typeof(SfChartScrollbar), new FrameworkPropertyMetadata(typeof(SfChartScrollbar)));
+    }
+
     private Grid _container;
 
     /// <summary>

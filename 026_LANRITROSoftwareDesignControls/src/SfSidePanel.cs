@@ -11,6 +11,11 @@ namespace LANRITRO.SoftwareDesign.Controls
     /// </summary>
     public class SfSidePanel : ListBox
     {
+        static SfSidePanel()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SfSidePanel), new FrameworkPropertyMetadata(typeof(SfSidePanel)));
+        }
+
         public static readonly DependencyProperty HeadingProperty = DependencyProperty.Register(nameof(Heading), typeof(string), typeof(SfSidePanel), new PropertyMetadata(null));
 
         public static readonly DependencyProperty HeadingAdditionalInformationProperty = DependencyProperty.Register(nameof(HeadingAdditionalInformation), typeof(string), typeof(SfSidePanel), new PropertyMetadata(null));

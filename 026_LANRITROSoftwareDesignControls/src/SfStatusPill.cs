@@ -10,6 +10,11 @@ namespace LANRITRO.SoftwareDesign.Controls
     /// </summary>
     public class SfStatusPill : ButtonBase
     {
+        static SfStatusPill()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SfStatusPill), new FrameworkPropertyMetadata(typeof(SfStatusPill)));
+        }
+
         public static readonly DependencyProperty StatusProperty = DependencyProperty.Register(nameof(Status), typeof(StatusPillState), typeof(SfStatusPill), new PropertyMetadata(StatusPillState.Off));
 
         public StatusPillState Status

@@ -9,6 +9,11 @@ namespace LANRITRO.SoftwareDesign.Controls
     /// </summary>
     public class SfStatusTag : Label
     {
+        static SfStatusTag()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SfStatusTag), new FrameworkPropertyMetadata(typeof(SfStatusTag)));
+        }
+
         public static readonly DependencyProperty StatusProperty = DependencyProperty.Register(nameof(Status), typeof(StatusTagState), typeof(SfStatusTag), new PropertyMetadata(StatusTagState.Neutral));
 
         public StatusTagState Status

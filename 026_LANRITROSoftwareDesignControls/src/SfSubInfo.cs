@@ -13,22 +13,27 @@ namespace LANRITRO.SoftwareDesign.Controls
     [TemplatePart(Name = PartPositionBorderName, Type = typeof(Border))]
     public class SfSubInfo : ContentControl
     {
-        public static readonly DependencyProperty SubInfoMarginProperty = DependencyProperty.RegisterAttached(nameof(SubInfoMargin), typeof(Thickness), typeof(SfSubInfo), new FrameworkPropertyMetadata(default(Thickness), OnSubInfoMarginChanged));
+        static SfSubInfo()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SfSubInfo), new FrameworkPropertyMetadata(typeof(SfSubInfo)));
+        }
 
-        public static readonly DependencyProperty SubInfoProperty = DependencyProperty.RegisterAttached(nameof(SubInfo), typeof(object), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, OnSubInfoChanged));
+        public static readonly DependencyProperty SubInfoMarginProperty = DependencyProperty.RegisterAttached("SubInfoMargin", typeof(Thickness), typeof(SfSubInfo), new FrameworkPropertyMetadata(default(Thickness), OnSubInfoMarginChanged));
 
-        public static readonly DependencyProperty SubInfoTemplateProperty = DependencyProperty.RegisterAttached(nameof(SubInfoTemplate), typeof(DataTemplate), typeof(SfSubInfo), new FrameworkPropertyMetadata(null));
+        public static readonly DependencyProperty SubInfoProperty = DependencyProperty.RegisterAttached("SubInfo", typeof(object), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, OnSubInfoChanged));
+
+        public static readonly DependencyProperty SubInfoTemplateProperty = DependencyProperty.RegisterAttached("SubInfoTemplate", typeof(DataTemplate), typeof(SfSubInfo), new FrameworkPropertyMetadata(null));
 
         /// <summary>
         /// Inherits, so a brush set on an ancestor reaches nested suffix content.
         /// </summary>
-        public static readonly DependencyProperty SubInfoForegroundProperty = DependencyProperty.RegisterAttached(nameof(SubInfoForeground), typeof(SolidColorBrush), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+        public static readonly DependencyProperty SubInfoForegroundProperty = DependencyProperty.RegisterAttached("SubInfoForeground", typeof(SolidColorBrush), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
         public static readonly DependencyProperty TextSourceProperty = DependencyProperty.Register(nameof(TextSource), typeof(TextBox), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, OnTextSourceChanged));
 
         public static readonly DependencyProperty PlaceholderProperty = DependencyProperty.Register(nameof(Placeholder), typeof(object), typeof(SfSubInfo), new FrameworkPropertyMetadata(null, OnPlaceholderChanged));
 
-        public static readonly DependencyProperty SubInfoTextStyleProperty = DependencyProperty.RegisterAttached(nameof(SubInfoTextStyle), typeof(Style), typeof(SfSubInfo), new PropertyMetadata(null));
+        public static readonly DependencyProperty SubInfoTextStyleProperty = DependencyProperty.RegisterAttached("SubInfoTextStyle", typeof(Style), typeof(SfSubInfo), new PropertyMetadata(null));
 
         private const string PartPositionBorderName = "PART_PositionBorder";
 

@@ -16,6 +16,11 @@ namespace LANRITRO.SoftwareDesign.Controls
     [TemplatePart(Name = PartTabOverFlowRightName, Type = typeof(SfTabOverflow))]
     public class SfTabBar : TabControl
     {
+        static SfTabBar()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(SfTabBar), new FrameworkPropertyMetadata(typeof(SfTabBar)));
+        }
+
         /// <summary>
         /// One animated click moves 90 units. Further clicks while the button is held move 4 units
         /// each, without animation.
