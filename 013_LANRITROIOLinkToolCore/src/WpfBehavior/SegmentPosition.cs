@@ -13,6 +13,7 @@ namespace LANRITRO.IOLink.Tool.Core.WpfBehavior
         Single,
         First,
         Middle,
-        Last
+        Last,
+        FirstAndLast
     }
 }
