@@ -9,14 +9,14 @@ namespace LANRITRO.SoftwareDesign.Controls
 {
     /// <summary>
     /// Dialog shown over the window (see DialogService.CurrentDialog): header, content and up to two
-    /// buttons. The confirming button closes it with true, the cancelling one with false; a button
-    /// without content is not shown.
+    /// buttons. The confirming button (OK unless set) closes it with true, the cancelling one with
+    /// false; a button without content is not shown.
     /// </summary>
     public class SfDialog : ContentControl, IDialog
     {
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(nameof(Header), typeof(object), typeof(SfDialog), new PropertyMetadata(null));
 
-        public static readonly DependencyProperty ConfirmContentProperty = DependencyProperty.Register(nameof(ConfirmContent), typeof(object), typeof(SfDialog), new PropertyMetadata(null));
+        public static readonly DependencyProperty ConfirmContentProperty = DependencyProperty.Register(nameof(ConfirmContent), typeof(object), typeof(SfDialog), new PropertyMetadata("OK"));
 
         public static readonly DependencyProperty CancelContentProperty = DependencyProperty.Register(nameof(CancelContent), typeof(object), typeof(SfDialog), new PropertyMetadata(null));
 
