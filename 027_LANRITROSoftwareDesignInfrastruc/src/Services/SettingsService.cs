@@ -1,9 +1,9 @@
-using LANRITRO.SoftwareDesign.Infrastructure.Settings;
-
 namespace LANRITRO.SoftwareDesign.Infrastructure.Services;
 
-/// <summary>Gives the interface the user's settings to bind to.</summary>
+/// <summary>
+/// Service of the application's settings; the IO-Link tool registers it as a singleton and calls
+/// none of its members yet.
+/// </summary>
 public class SettingsService
 {
-    public UserSettings UserSettings => UserSettings.Default;
 }
