@@ -1783,6 +1783,7 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Types
         UserCrown = 63140,
         UserEdit = 62719,
         UserFriends = 62720,
+        UserGear = UserCog,
         UserGraduate = 62721,
         UserHardHat = 63532,
         UserHeadset = 63533,
@@ -1902,6 +1903,7 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Types
         WonSign = 61785,
         Wreath = 63458,
         Wrench = 61613,
+        fa_wrench = Wrench,
         XRay = 62615,
         YenSign = 61783,
         /// <summary>
