@@ -250,6 +250,16 @@ namespace LANRITRO.Devices.Plvc
 
         #region PUBLIC METHODS
 
+        /// <summary>
+        /// The descriptions of a memory of the device for the system screen (BaseSystem.Describe):
+        /// DATALOG, the one memory held here, is the data the device has read, each datum with its
+        /// value in the block of its parameter group; paramNames narrows them (null: all).
+        /// </summary>
+        public Dictionary<string, object> GetMemoryDescriptions(ControlDeviceMemoryType memoryType, IEnumerable<string> paramNames)
+        {
+            return BaseSystem.Describe(DeviceData.ToList().Where(d => paramNames == null || paramNames.Contains(d.ParamName)).Select(d => (d.ParamGroup, d.ParamName, d.Value)));
+        }
+
         public void SetDeviceDatumTimeoutInMs(string paramName, int timeout)
         {
             DeviceData.SetTimeoutInMs(paramName, timeout);

@@ -10,15 +10,14 @@ namespace LANRITRO.UI {
         public event EventHandler<RoutedEventArgs> TerminalButtonClicked;
         
         /// <summary>
-        /// Each key is a single bit (1, 2, 4, 8, 16), so a level combining bits, e.g. 0x03, has no
-        /// entry of its own.
+        /// Each key is the allowance AccessLevel sets for a role, so a level that is no role's
+        /// allowance has no entry.
         /// </summary>
         private readonly Dictionary<UInt64, string> accessLevelToRole = new Dictionary<UInt64, string>() {
-            { 0x01, "Operator" },
-            { 0x02, "Technician" },
-            { 0x04, "Commissioner" },
-            { 0x08, "Admin" },
-            { 0x10, "Customer" }
+            { AccessLevel.AllowanceObserver, "Observer" },
+            { AccessLevel.AllowanceOperator, "Operator" },
+            { AccessLevel.AllowanceMaintenance, "Maintenance" },
+            { AccessLevel.AllowanceEngineer, "Engineer" }
         };
 
         public StatusBar() {

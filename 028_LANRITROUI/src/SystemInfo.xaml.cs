@@ -21,6 +21,14 @@ namespace LANRITRO.UI
         }
 
 
+        /// <summary>
+        /// The tree is filled when the screen opens.
+        /// </summary>
+        protected override void Open()
+        {
+            TreeRefresh();
+        }
+
         private void MenuItemClick(object sender, RoutedEventArgs e)
         {
             MenuItem row = (MenuItem)sender;
@@ -54,8 +62,8 @@ namespace LANRITRO.UI
 
             
             //.. ControlDevice Items
-            var plvcbase = BaseDevices.GET<DevicePlvcBase>().FirstOrDefault();
-            // Without a DevicePlvcBase device the tree keeps its previous source.
+            var plvcbase = BaseDevices.GET<PlvcBase>().FirstOrDefault();
+            // Without a running PLVC device the tree keeps its previous source.
             if (plvcbase == null)
                 return;
             ControlDeviceMemoryType memorytype = ControlDeviceMemoryType.DATALOG;

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using LANRITRO.Base.ReflectorExtensions;
 using LANRITRO.PlugIn;
-using LANRITRO.Base.Attribute;
 using LANRITRO.Base.Interfaces;
 
 namespace LANRITRO.UI
@@ -35,6 +33,14 @@ namespace LANRITRO.UI
             // Returns true whatever the base result.
             base.Init(o);
             return true;
+        }
+
+        /// <summary>
+        /// The tree is filled when the screen opens.
+        /// </summary>
+        protected override void Open()
+        {
+            Refresh();
         }
 
         private void MenuItemClick(object sender, RoutedEventArgs e)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using System.Windows.Controls;
+using LANRITRO.Base;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.UI.Interfaces;
 
@@ -122,6 +123,7 @@ namespace LANRITRO.UI
 
             thread = new Thread(Run) { IsBackground = true, Name = GetType().Name + " " + Id };
             thread.Start();
+            StackInfo.Add(new TaskWrapper(thread, this));
         }
 
         /// <summary>

@@ -347,6 +347,30 @@ namespace LANRITRO.UI
             CommandEvent?.Invoke(sender, e);
         }
 
+        /// <summary>
+        /// What a screen's menu item asks for: the screen and the item's header.
+        /// </summary>
+        public class MenuActionCallSecureEventArgs : EventArgs
+        {
+            public MenuActionCallSecureEventArgs(object source, string action)
+            {
+                Source = source;
+                Action = action;
+            }
+
+            public object Source { get; }
+
+            public string Action { get; }
+        }
+
+        /// <summary>
+        /// Hands a screen's menu action on as a command (the header) for that screen alone.
+        /// </summary>
+        public void OnMenuActionCallSecure(MenuActionCallSecureEventArgs e)
+        {
+            CommandEvent?.Invoke(e.Source, new UiCommandEventArgs(e.Action, (e.Source as IUiId)?.Id));
+        }
+
         #endregion
 
         #region IUpdateEventEventPublisher

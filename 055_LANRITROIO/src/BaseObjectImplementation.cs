@@ -140,6 +140,7 @@ namespace LANRITRO.IO
 				AutoResetEventStop.Reset();
 				thread = new Thread(Run) { IsBackground = true, Name = Name };
 				thread.Start();
+				StackInfo.Add(new TaskWrapper(thread, this));
 			}
 		}
 

@@ -1,3 +1,5 @@
+using LANRITRO.Base;
+using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Parameters;
 using System;
 using System.Collections.Generic;
@@ -31,6 +33,11 @@ namespace LANRITRO.UI.ConnectionWizard
         DependencyProperty.Register("DeviceType", typeof(object), typeof(ConnectionWizardManual), new PropertyMetadata(OnDeviceTypeChanged));
         public static void OnDeviceTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            // The hardware offered follows the device type; Okay is enabled once a type is chosen.
+            var wizard = (ConnectionWizardManual)d;
+            wizard.Hardwares = wizard.FromCan(e.NewValue) ? wizard.GetHardwareCan() : wizard.GetHardwareSerial();
+            wizard.HardwareSelectionIsEnabled = true;
+            wizard.ButtonOkayIsEnabled = e.NewValue is not null;
         }
 
         public object DeviceTypeSub0 { get => GetValue(DeviceTypeSub0Property); set => SetValue(DeviceTypeSub0Property, value); }
@@ -175,6 +182,14 @@ namespace LANRITRO.UI.ConnectionWizard
         DependencyProperty.Register("Hardware", typeof(object), typeof(ConnectionWizardManual), new PropertyMetadata(OnHardwareChanged));
         public static void OnHardwareChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            // Connections, baud rates and device indices follow the hardware: serial or CAN.
+            var wizard = (ConnectionWizardManual)d;
+            bool serial = e.NewValue is DriverType.Serial;
+            wizard.ConnectionTypes = serial ? wizard.GetConnectionsPlvc() : wizard.GetConnectionsCanNode();
+            wizard.Baudrates = serial ? wizard.GetBaudratesSerial() : wizard.GetBaudratesCan();
+            wizard.DeviceIndices = serial ? wizard.GetDeviceIndicesSerial() : wizard.GetDeviceIndicesCan();
+            wizard.ConnectionTypeSelectionIsEnabled = wizard.BaudrateSelectionIsEnabled = e.NewValue is not null;
+            wizard.DeviceIndexSelectionIsEnabled = e.NewValue is not null && !serial;
         }
 
         public object BaudRate { get => GetValue(BaudRateProperty); set => SetValue(BaudRateProperty, value); }
@@ -319,6 +334,7 @@ namespace LANRITRO.UI.ConnectionWizard
         public override bool Init(object o)
         {
             // Accepts any argument and always reports success.
+            DeviceTypes = GetDeviceTypes();
             return true;
         }
 
@@ -368,19 +384,18 @@ namespace LANRITRO.UI.ConnectionWizard
         private IEnumerable<object> GetPlvcDeviceTypesNames(string group)
         {
             var deviceTypes = GetPlvcDeviceTypes();
-            // Descriptions of the entries whose GroupShort equals group, kept in source order.
-            var t = deviceTypes.Where(p => p.GroupShort == group).Select(p => p.Description).ToList();
-            // The "de-DE" text of the Undefined entry is always appended last, so every sub list
-            // offers it even when the group has no match.
-            t.Add(deviceTypes[LANRITRO.Devices.Plvc.Parameters.DeviceType.Undefined]["de-DE"]);
+            // Display names of the entries whose Group equals group, kept in catalogue order.
+            var t = deviceTypes.Get().Where(p => p.Group == group).Select(p => p.DisplayName).ToList();
+            // The text of the empty slot (the value 0 of an extension group, "No Ext1") is always
+            // appended last, so every sub list offers it even when the group has no match.
+            t.Add(deviceTypes.GetByGroupAndValue(LANRITRO.Devices.Plvc.Parameters.DeviceTypes.GroupIdExtension1, 0)?.DisplayName);
             return t;
         }
 
         private IEnumerable<object> GetDeviceTypes()
         {
-            // Yields the "de-DE" text of each entry, not its Description, which is what
-            // ButtonOkayClick matches against.
-            return GetPlvcDeviceTypes().Select(p => p["de-DE"]);
+            // Yields the display name of each entry, which is what ButtonOkayClick matches against.
+            return GetPlvcDeviceTypes().Get().Select(p => p.DisplayName);
         }
 
         private IEnumerable<object> GetConnectionsCanNode()
@@ -433,9 +448,28 @@ namespace LANRITRO.UI.ConnectionWizard
 
         private DeviceTypes GetPlvcDeviceTypes()
         {
-            // All device type lookups go through the PlvcDriverUi instance, so every call here
-            // reflects its current list.
-            return PlvcDriverUi.GetInstance().GetPlvcDeviceTypes();
+            // All device type lookups go through the PLVC catalogue, loaded once.
+            PlvcBase.Init();
+            return PlvcBase.DeviceTypes;
+        }
+
+        /// <summary>
+        /// True for the device types that the catalogue addresses over CAN (CANopen SDO indices):
+        /// the CANIO devices. The type is given by its display name.
+        /// </summary>
+        private bool FromCan(object deviceType)
+        {
+            string name = GetPlvcDeviceTypes().Get().FirstOrDefault(p => p.DisplayName == (string)deviceType)?.Name;
+            return name == LANRITRO.Devices.Plvc.Parameters.DeviceType.Names.CANIO_14 || name == LANRITRO.Devices.Plvc.Parameters.DeviceType.Names.CANIO_NG;
+        }
+
+        /// <summary>
+        /// Hands the message on to the program: NewDeviceRequested carries it (ObjectEventArgs),
+        /// and UiManager passes it on as NewDeviceAdded.
+        /// </summary>
+        private void SendMessageText(string text)
+        {
+            NewDeviceRequested?.Invoke(this, new ObjectEventArgs(text));
         }
 
         protected void ButtonCancelClick(object sender, RoutedEventArgs e)
@@ -446,23 +480,23 @@ namespace LANRITRO.UI.ConnectionWizard
 
         protected void ButtonOkayClick(object sender, RoutedEventArgs e)
         {
-            Enum d = null;
-            // d stays null when DeviceType is null or no entry's Description equals it.
-            d = GetPlvcDeviceTypes().Where(p => p.Description == (string)DeviceType).FirstOrDefault()?.Id;
+            int? d = null;
+            // d stays null when DeviceType is null or no entry's display name equals it.
+            d = GetPlvcDeviceTypes().Get().Where(p => p.DisplayName == (string)DeviceType).FirstOrDefault()?.Value;
 
             // Message layout is ProjectId, then "newdevice_ok", then comma-separated key=value
             // fields. An example is
             // "…,newdevice_ok,textok=OK,type=12,hardware=can,connection=CanNodePeak,baudrate=1000,deviceindex=0".
-            // The type field is the enum's numeric value from Convert.ToInt32. When no description
-            // matched, type falls back to the first entry whose GroupShort is "IO4/4".
-            string Message = this.ProjectId + $",newdevice_ok,textok={TextOkay},type={Convert.ToInt32(d ?? GetPlvcDeviceTypes().Where(p => p.GroupShort == "IO4/4").FirstOrDefault().Id)}";
+            // The type field is the entry's technical value. When no display name matched, type
+            // falls back to the first entry whose Group is "IO4/4".
+            string Message = this.ProjectId + $",newdevice_ok,textok={TextOkay},type={Convert.ToInt32(d ?? GetPlvcDeviceTypes().Get().Where(p => p.Group == "IO4/4").FirstOrDefault().Value)}";
 
             if (Hardware is null)
             {
                 // Used only when nothing was picked. If the DeviceTypes list is null, Hardware
                 // stays null and the message carries no hardware, connection, baud rate or index
                 // fields. Otherwise TinyCanUsb is chosen when FromCan returns true, else Serial.
-                Hardware = DeviceTypes is null ? null : FromCan(DeviceInterface.DeviceType) ? DriverType.TinyCanUsb : DriverType.Serial;
+                Hardware = DeviceTypes is null ? null : FromCan(DeviceType) ? DriverType.TinyCanUsb : DriverType.Serial;
             }
             if (Hardware is not null)
             {
