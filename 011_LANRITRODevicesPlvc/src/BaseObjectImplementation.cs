@@ -454,6 +454,11 @@ namespace LANRITRO.Devices.Plvc
 
         private readonly DeviceData emptyDeviceData = new DeviceData();
 
+        /// <summary>
+        /// True while the device runs on its link (end point, protocol and data processor).
+        /// </summary>
+        public bool IsConnected(string deviceid) => GetDevices(d => d.Id == deviceid).Any(d => d.Ready);
+
         public ConfigurationPlvc GetConfiguration(string deviceid)
         {
             return configuration;

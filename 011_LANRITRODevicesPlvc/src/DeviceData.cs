@@ -74,6 +74,18 @@ namespace LANRITRO.Devices.Plvc
         }
 
         /// <summary>
+        /// The values a parameter of these data can take, with their texts: the analog input types
+        /// for the input type (AnaTyp), else the entries of the parameter's value-text table.
+        /// </summary>
+        public List<KeyValuePair<int, string>> GetParameterDetailsForDevices(string paramName)
+        {
+            if (Get(paramName)?.ValueConverter is Converters.AnalogInputTypesConverter)
+                return (PlvcBase.DeviceAnalogInputTypes?.Get() ?? new List<Parameters.DeviceAnalogInputType>()).Select(t => new KeyValuePair<int, string>(t.Value, t.Name)).ToList();
+            var parameter = PlvcBase.DeviceParameters?.FirstOrDefault(p => p.ParamName == paramName && DeviceNames.Contains(p.DeviceName));
+            return (parameter?.ParamValueList ?? new List<string>()).Select(e => e.Split('=')).Select(e => new KeyValuePair<int, string>(int.Parse(e[0]), e[1])).ToList();
+        }
+
+        /// <summary>
         /// Returns null when no entry has this name.
         /// </summary>
         public DeviceDatum Get(string paramName) => Items.FirstOrDefault(p => p.ParamName == paramName);

@@ -537,6 +537,17 @@ namespace LANRITRO.Devices.Plvc
         }
 
         /// <summary>
+        /// Sets the value as read now and tells the subscribers; true when it was taken.
+        /// </summary>
+        public bool SetValue(object value)
+        {
+            Value = value;
+            return true;
+        }
+
+        public object GetValue() => Value;
+
+        /// <summary>
         /// Checks a dictionary shaped like ToDictionary's output. A missing or null value,
         /// timestamp or interval makes it invalid; a timestamp or interval of another type throws
         /// InvalidCastException.

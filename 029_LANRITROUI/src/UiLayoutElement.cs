@@ -57,6 +57,14 @@ namespace LANRITRO.UI
         public string CustomId { get; set; }
 
         /// <summary>
+        /// UiElement.Image ("file:" and a path below the images folder) and Description, shown
+        /// beside a command
+        /// </summary>
+        public string Image { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>
         /// List of UiElements of a parent UiElement
         /// </summary>
         public List<UiLayoutElement> Elements { get; set; }

@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Parameters;
+using LANRITRO.UI.Plvc.WatchControl;
 
 
 namespace LANRITRO.UI.Plvc.PinAssignments
@@ -288,7 +293,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
       {
         deviceParameter = value;
         if(deviceParameter != null)
-          SetDatum(deviceParameter.Datum);
+          SetDatum(Data?.Get(deviceParameter.ParamName));
         else
           SetDatum(null);
       }
@@ -305,6 +310,102 @@ namespace LANRITRO.UI.Plvc.PinAssignments
       [DebuggerStepThrough]
       private set { deviceDatum = value; }
     }
+
+    #region What the screen gives the editor
+
+    /// <summary>
+    /// The catalogue parameters of the device and the name of the one edited.
+    /// </summary>
+    public List<DeviceParameter> DeviceParameters { get; set; }
+    public string ParamName { get; set; }
+    public bool IsRealtimeData { get; set; }
+    public ulong? AccessLevel { get; set; }
+    public string LocalCode { get; set; }
+
+    /// <summary>
+    /// The values the parameter can take, with their texts, and the index of the one chosen.
+    /// </summary>
+    public List<KeyValuePair<int, string>> ListData { get; set; }
+    public int? ValueIndex { get; set; }
+    public int? ParamMinValue { get; set; }
+    public int? ParamMaxValue { get; set; }
+
+    /// <summary>
+    /// The device's data, which hold the datum of the parameter.
+    /// </summary>
+    public DeviceData Data { get; private set; }
+
+    /// <summary>
+    /// The watch that hosts the editor, if any.
+    /// </summary>
+    public WatchControlTable WatchControlTable { get; set; }
+
+    public FeedbackResult FeedbackResult { get; set; }
+
+    /// <summary>
+    /// Whether the device's value is valid, as the watch counts it.
+    /// </summary>
+    public IsValidEnum EnumIsValid => DeviceDatum == null ? IsValidEnum.isUnknown : DeviceDatum.IsValid ? IsValidEnum.isValid : IsValidEnum.isNotValid;
+
+    public event EventHandler WidthDisplayNameColumnChanged;
+
+    /// <summary>
+    /// Setting a value (a table entry's key) writes it: the screen hears ValueChanged.
+    /// </summary>
+    public object Value
+    {
+      get { return ListData != null && ValueIndex != null && ValueIndex < ListData.Count ? ListData[(int)ValueIndex].Key : (object)null; }
+      set
+      {
+        int index = ListData?.FindIndex(p => Equals(p.Key, Convert.ToInt32(value, CultureInfo.InvariantCulture))) ?? -1;
+        ValueIndex = index < 0 ? null : index;
+        if (ValueIndex != null)
+          ValueComputedEnteredByUser = ListData[(int)ValueIndex].Value;
+        CommitValue();
+      }
+    }
+
+    /// <summary>
+    /// The type the value entered is read as; null: the type of the device's value.
+    /// </summary>
+    protected Type DataType { get; private set; }
+
+    protected object DataObject_Parameter => (object)DeviceParameter ?? DeviceDatum;
+
+    /// <summary>
+    /// Null while no datum is bound, else whether the device's value is valid.
+    /// </summary>
+    protected bool? DataObject_IsValidProject => DeviceDatum?.IsValid;
+
+    /// <summary>
+    /// Shows the device's value again and tells whether it is valid.
+    /// </summary>
+    protected bool IsDataObjectValid
+    {
+      get
+      {
+        ShowDatum();
+        return DeviceDatum?.IsValid == true;
+      }
+    }
+
+    /// <summary>
+    /// The editor that takes a value chosen in a list (the editor itself), and whether the user
+    /// chose it.
+    /// </summary>
+    protected DataInputBase PropCurrentParent => this;
+
+    protected bool PropIsInputInitiatedByUser => IsKeyboardFocusWithin || IsMouseOver;
+
+    /// <summary>
+    /// The text field of the value entered, and the row of the editor: display name, value
+    /// entered, arrows, value of the device and unit. A view of a derived editor that holds a
+    /// ContentControl named InputContent shows the row there.
+    /// </summary>
+    protected TextBox TextBox { get; private set; }
+    protected Grid InputGrid { get; private set; }
+
+    #endregion
 
     private bool isEditing;
     public   bool IsEditing 
@@ -327,6 +428,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// </summary>
     protected DataInputBase()
     {
+      BuildInput();
+      Loaded += delegate { if (FindName("InputContent") is ContentControl content && content.Content == null && Content != InputGrid) content.Content = InputGrid; };
       // The datum is subscribed only when the control is loaded. A datum assigned after Loaded is
       // not subscribed until the next Loaded. Each Loaded adds one handler, so it must be balanced
       // by the Unloaded removal to avoid duplicate notifications.
@@ -344,7 +447,180 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// </summary>
     public virtual bool Init(object o)
     {
+      BindData(o);
       return true;
+    }
+
+    /// <summary>
+    /// As Init, with the type the value entered is read as.
+    /// </summary>
+    protected bool Init(object o, Type dataType)
+    {
+      DataType = dataType;
+      BindData(o);
+      return true;
+    }
+
+    /// <summary>
+    /// Takes the device's data (or one datum) and the parameter of ParamName in them.
+    /// </summary>
+    private void BindData(object o)
+    {
+      if (o is DeviceData data)
+      {
+        Data = data;
+        DeviceParameter = DeviceParameters?.FirstOrDefault(p => p.ParamName == ParamName);
+        if (DeviceDatum == null)
+          SetDatum(data.Get(ParamName));
+      }
+      else if (o is DeviceDatum datum)
+      {
+        SetDatum(datum);
+      }
+    }
+
+    /// <summary>
+    /// The datum the editor shows; its settings (access, unit) come from the parameter.
+    /// </summary>
+    protected void SetDatum(DeviceDatum datum)
+    {
+      if (DeviceDatum != null && IsLoaded)
+        DeviceDatum.ValueChanged -= EventHandler_DeviceDatum_ValueChanged;
+      DeviceDatum = datum;
+      if (DeviceDatum != null && IsLoaded)
+        DeviceDatum.ValueChanged += EventHandler_DeviceDatum_ValueChanged;
+      if (DeviceParameter != null)
+      {
+        DisplayValueUnit = DeviceParameter.Unit;
+        DeviceParameterIsVisible = DeviceParameter.IsVisible(AccessLevel);
+        DeviceParameterIsReadable = DeviceParameter.IsReadable(AccessLevel);
+        DeviceParameterIsWritable = DeviceParameter.IsWriteable(AccessLevel);
+        DeviceParameterIsRealTimeData = IsRealtimeData;
+      }
+      ShowDatum();
+    }
+
+    /// <summary>
+    /// Shows the device's value; the value entered follows it while the user does not type.
+    /// </summary>
+    private void ShowDatum()
+    {
+      DeviceDatum datum = DeviceDatum;
+      if (datum == null)
+        return;
+      Dispatcher.BeginInvoke(new Action(() =>
+      {
+        ValueComputedReadFromDevice = datum.ValueComputed;
+        ValueComputedReadFromDeviceIsValid = datum.IsValid;
+        if (TextBox == null || !TextBox.IsKeyboardFocusWithin)
+          ValueComputedEnteredByUser = ToDataType(datum.ValueComputed, CultureInfo.InvariantCulture) ?? datum.ValueComputed;
+        if (datum.IsValid)
+          DateTimeLastDatumIsValid = DateTime.Now;
+      }));
+    }
+
+    /// <summary>
+    /// Hands the value entered to the screen, which writes it when it differs from the device's.
+    /// </summary>
+    protected void CommitValue()
+    {
+      IsEditing = true;
+      try
+      {
+        ValuesAreEqual = CheckValuesEqual_UserInput(DeviceDatum, ValueComputedReadFromDevice, ValueComputedEnteredByUser) != false;
+      }
+      finally
+      {
+        IsEditing = false;
+      }
+    }
+
+    private void BuildInput()
+    {
+      InputGrid = new Grid();
+      foreach (GridLength width in new[] { GridLength.Auto, new GridLength(80), GridLength.Auto, GridLength.Auto, GridLength.Auto })
+        InputGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = width });
+
+      var displayName = new TextBlock { Margin = new Thickness(2), VerticalAlignment = VerticalAlignment.Center };
+      displayName.SetBinding(TextBlock.TextProperty, new Binding(nameof(DisplayName)) { Source = this });
+      displayName.SetBinding(VisibilityProperty, new Binding(nameof(DisplayNameVisibility)) { Source = this });
+      displayName.SetBinding(TextBlock.FontSizeProperty, new Binding(nameof(DisplayNameFontSize)) { Source = this });
+      displayName.SizeChanged += (sender, e) => WidthDisplayNameColumnChanged?.Invoke(this, new EventArgs_WidthDisplayNameColumnChanged { ActualWidth = e.NewSize.Width });
+      InputGrid.Children.Add(displayName);
+
+      TextBox = new TextBox { Margin = new Thickness(2), BorderThickness = new Thickness(2) };
+      TextBox.SetBinding(TextBox.TextProperty, new Binding(nameof(ValueComputedEnteredByUser)) { Source = this, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.LostFocus, Converter = new TextToValueConverter(this) });
+      TextBox.SetBinding(BorderBrushProperty, new Binding(nameof(UserInputColor)) { Source = this });
+      TextBox.SetBinding(TextBoxBase.IsReadOnlyProperty, new Binding(nameof(DeviceParameterIsWritable)) { Source = this, Converter = new LANRITRO.UI.ValueConverter.InvertBoolConverter() });
+      TextBox.PreviewKeyDown += TextBox_PreviewKeyDown;
+      TextBox.GotFocus += TextBox_GotFocus;
+      TextBox.LostFocus += TextBox_LostFocus;
+      Grid.SetColumn(TextBox, 1);
+      InputGrid.Children.Add(TextBox);
+
+      var arrows = new StackPanel { Orientation = Orientation.Vertical, VerticalAlignment = VerticalAlignment.Center };
+      var up = new RepeatButton { Content = "\u25B2", FontSize = 6, Padding = new Thickness(2, 0, 2, 0) };
+      var down = new RepeatButton { Content = "\u25BC", FontSize = 6, Padding = new Thickness(2, 0, 2, 0) };
+      up.Click += ButtonClickUp;
+      down.Click += ButtonClickDown;
+      arrows.Children.Add(up);
+      arrows.Children.Add(down);
+      arrows.SetBinding(IsEnabledProperty, new Binding(nameof(DeviceParameterIsWritable)) { Source = this });
+      Grid.SetColumn(arrows, 2);
+      InputGrid.Children.Add(arrows);
+
+      var valueRead = new TextBlock { Margin = new Thickness(6, 2, 2, 2), VerticalAlignment = VerticalAlignment.Center };
+      valueRead.SetBinding(TextBlock.TextProperty, new Binding(nameof(ValueComputedReadFromDevice)) { Source = this });
+      valueRead.SetBinding(TextBlock.FontSizeProperty, new Binding(nameof(DisplayValueFontSize)) { Source = this });
+      Grid.SetColumn(valueRead, 3);
+      InputGrid.Children.Add(valueRead);
+
+      var unit = new TextBlock { Margin = new Thickness(2), VerticalAlignment = VerticalAlignment.Center };
+      unit.SetBinding(TextBlock.TextProperty, new Binding(nameof(DisplayValueUnit)) { Source = this });
+      Grid.SetColumn(unit, 4);
+      InputGrid.Children.Add(unit);
+
+      Content = InputGrid;
+      MouseWheel += DataInput_MouseWheel;
+      MouseRightButtonDown += EventHandler_MouseRightButtonDown;
+      MouseMove += EventHandler_MouseMove;
+    }
+
+    /// <summary>
+    /// Shows the value entered as text and reads the text as the editor's type (the type given
+    /// to Init, else that of the device's value); text that does not parse keeps the value.
+    /// </summary>
+    private sealed class TextToValueConverter : IValueConverter
+    {
+      private readonly DataInputBase owner;
+
+      public TextToValueConverter(DataInputBase owner) { this.owner = owner; }
+
+      public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value?.ToString();
+
+      public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+      {
+        return owner.ToDataType(value, culture) ?? DependencyProperty.UnsetValue;
+      }
+    }
+
+    /// <summary>
+    /// The value as the editor's type (the type given to Init, else that of the device's value);
+    /// null when it does not convert. A number is rounded to a whole one for an integer type.
+    /// </summary>
+    private object ToDataType(object value, CultureInfo culture)
+    {
+      Type type = DataType ?? DeviceDatum?.ValueComputed?.GetType() ?? typeof(string);
+      try
+      {
+        if ((type == typeof(int) || type == typeof(uint)) && !(value is string))
+          value = Math.Round(System.Convert.ToDouble(value, culture));
+        return value == null ? null : System.Convert.ChangeType(value, type == typeof(uint) ? typeof(int) : type, culture);
+      }
+      catch (Exception)
+      {
+        return null;
+      }
     }
 
     /// <summary>
@@ -392,7 +668,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     private static void OnValueComputedReadFromDeviceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }
     #endregion
     #region ValueComputedReadFromDeviceIsValidChanged
-    private static void OnValueComputedReadFromDeviceIsValidChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }
+    private static void OnValueComputedReadFromDeviceIsValidChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { ((DataInputBase)d).ProcessValueComputedReadFromDeviceIsValidChanged((bool)e.NewValue); }
     #endregion
     #region DeviceParameterIsVisibleChanged
     private static void OnDeviceParameterIsVisibleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }
@@ -420,7 +696,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// </summary>
     /// <param name="d">DataInputBase</param>
     /// <param name="e">Event Arguments</param>
-    private static void OnValueComputedEnteredByUserChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }
+    private static void OnValueComputedEnteredByUserChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+      DataInputBase that = (DataInputBase)d;
+      bool? equal = that.CheckValuesEqual_UserInput(that.DeviceDatum, that.ValueComputedReadFromDevice, e.NewValue);
+      string brush = equal == null ? BrushInValid : equal == true ? (that.ValueComputedReadFromDeviceIsValid ? BrushOkay : BrushError) : BrushChange;
+      that.UserInputColor = that.TryFindResource(brush) as Brush ?? (equal == null ? Brushes.Gray : equal == true ? Brushes.Green : Brushes.Orange);
+      that.dateTimeLastValueChange = DateTime.Now;
+    }
     #endregion
     #region UserInputColorChanged
     private static void OnUserInputColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) { }
@@ -452,13 +735,24 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// Empty in the base class. Derived controls override it to react to datum updates, which
     /// arrive only while the control is loaded.
     /// </summary>
-    protected virtual void EventHandler_DeviceDatum_ValueChanged(object sender, EventArgs e) { }
+    protected virtual void EventHandler_DeviceDatum_ValueChanged(object sender, EventArgs e) { ShowDatum(); }
 
     /// <summary>
     /// Changes the value, checks valid change limits
     /// </summary>
     /// <param name="diff">int</param>
-    protected virtual void ChangeValue(int diff) { }
+    protected virtual void ChangeValue(int diff)
+    {
+      // A number steps by diff within the datum's limits; any other value stays.
+      if (ValueComputedEnteredByUser is bool || !(ValueComputedEnteredByUser is IConvertible convertible) || ValueComputedEnteredByUser is string)
+        return;
+      double value = convertible.ToDouble(CultureInfo.InvariantCulture) + diff;
+      if (DeviceDatum?.MinValueComputed is IConvertible min)
+        value = Math.Max(value, min.ToDouble(CultureInfo.InvariantCulture));
+      if (DeviceDatum?.MaxValueComputed is IConvertible max)
+        value = Math.Min(value, max.ToDouble(CultureInfo.InvariantCulture));
+      ValueComputedEnteredByUser = System.Convert.ChangeType(value, ValueComputedEnteredByUser.GetType(), CultureInfo.InvariantCulture);
+    }
 
     /// <summary>
     /// Checks if user entered values are valid
@@ -467,21 +761,86 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// <param name="valueComputedReadFromDevice">Value read from device</param>
     /// <param name="valueComputedEnteredByUser">Value entered by user</param>
     /// <returns>True if the values are valid</returns>
-    private bool? CheckValuesEqual_UserInput(DeviceDatum deviceDatum, object valueComputedReadFromDevice, object valueComputedEnteredByUser) { return null; }
+    private bool? CheckValuesEqual_UserInput(DeviceDatum deviceDatum, object valueComputedReadFromDevice, object valueComputedEnteredByUser)
+    {
+      if (deviceDatum == null || valueComputedEnteredByUser == null)
+        return null;
+      if (valueComputedReadFromDevice is IConvertible read && valueComputedEnteredByUser is IConvertible entered && !(read is string) && !(entered is string))
+      {
+        try
+        {
+          return read.ToDouble(CultureInfo.InvariantCulture) == entered.ToDouble(CultureInfo.InvariantCulture);
+        }
+        catch (Exception)
+        {
+        }
+      }
+      return Equals(valueComputedReadFromDevice?.ToString(), valueComputedEnteredByUser.ToString());
+    }
 
     /// <summary>
     /// The mouse, popup, wheel, button and key handlers below are empty in the base class and are
     /// not virtual except where marked. Derived controls cannot change the non-virtual ones.
     /// </summary>
-    protected void EventHandler_MouseRightButtonDown(object sender, MouseButtonEventArgs e) { }
+    protected void EventHandler_MouseRightButtonDown(object sender, MouseButtonEventArgs e) { HandlePopup(this); }
 
-    protected void EventHandler_MouseMove(object sender, MouseEventArgs e) { }
+    protected void EventHandler_MouseMove(object sender, MouseEventArgs e)
+    {
+      // The details close once the mouse leaves the editor.
+      if (popup != null && popup.IsOpen && !IsMouseOver)
+        popup.IsOpen = false;
+    }
 
-    private void HandlePopup(UIElement uielement) { }
+    /// <summary>
+    /// Shows the details of the datum and the parameter beside the element.
+    /// </summary>
+    private void HandlePopup(UIElement uielement)
+    {
+      if (popup == null)
+        popup = new Popup { StaysOpen = false, Placement = PlacementMode.Mouse };
+      popup.PlacementTarget = uielement;
+      popup.Child = new Border { Background = Brushes.White, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1), Child = GetPopUpContent(DeviceDatum, DeviceParameter) };
+      popup.IsOpen = true;
+    }
 
-    private Grid GetPopUpContent(DeviceDatum deviceDatum, DeviceParameter deviceParameter) { return null; }
+    private Grid GetPopUpContent(DeviceDatum deviceDatum, DeviceParameter deviceParameter)
+    {
+      var grid = new Grid { Margin = new Thickness(4) };
+      grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+      grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+      var rows = new List<Tuple<string, object>>
+      {
+        Tuple.Create<string, object>("Name", deviceDatum?.ParamName ?? deviceParameter?.ParamName),
+        Tuple.Create<string, object>("Value", deviceDatum?.Value),
+        Tuple.Create<string, object>("Value computed", deviceDatum?.ValueComputed),
+        Tuple.Create<string, object>("Min", deviceDatum?.MinValueComputed),
+        Tuple.Create<string, object>("Max", deviceDatum?.MaxValueComputed),
+        Tuple.Create<string, object>("Unit", deviceParameter?.Unit),
+        Tuple.Create<string, object>("Valid", deviceDatum?.IsValid),
+        Tuple.Create<string, object>("Updated", deviceDatum?.DateTime),
+      };
+      for (int i = 0; i < rows.Count; i++)
+      {
+        grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+        var name = new TextBlock { Text = rows[i].Item1, Margin = new Thickness(2, 0, 8, 0) };
+        var value = new TextBlock { Text = rows[i].Item2?.ToString() };
+        Grid.SetRow(name, i);
+        Grid.SetRow(value, i);
+        Grid.SetColumn(value, 1);
+        grid.Children.Add(name);
+        grid.Children.Add(value);
+      }
+      return grid;
+    }
 
-    protected void DataInput_MouseWheel(object sender, MouseWheelEventArgs e) { }
+    protected void DataInput_MouseWheel(object sender, MouseWheelEventArgs e)
+    {
+      if (!DeviceParameterIsWritable)
+        return;
+      ChangeValue(e.Delta > 0 ? ValueChangePerClick : -ValueChangePerClick);
+      CommitValue();
+      e.Handled = true;
+    }
 
     /// <summary>
     /// Hook for derived controls. The base implementation ignores the flag.
@@ -490,16 +849,37 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     {
     }
 
-    protected  void ButtonClickUp(object sender, EventArgs e) { }
+    protected  void ButtonClickUp(object sender, EventArgs e) { ChangeValue(ValueChangePerClick); CommitValue(); }
 
-    protected  void ButtonClickDown(object sender, EventArgs e) { }
+    protected  void ButtonClickDown(object sender, EventArgs e) { ChangeValue(-ValueChangePerClick); CommitValue(); }
 
 
-    protected void TextBox_PreviewKeyDown(object sender, KeyEventArgs e) { }
+    /// <summary>
+    /// Enter writes the text, the arrow keys step the value.
+    /// </summary>
+    protected void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
+    {
+      switch (e.Key)
+      {
+        case System.Windows.Input.Key.Enter:
+          (sender as TextBox)?.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
+          CommitValue();
+          e.Handled = true;
+          break;
+        case System.Windows.Input.Key.Up:
+          ButtonClickUp(sender, e);
+          e.Handled = true;
+          break;
+        case System.Windows.Input.Key.Down:
+          ButtonClickDown(sender, e);
+          e.Handled = true;
+          break;
+      }
+    }
 
     protected virtual void TextBox_GotFocus(object sender, RoutedEventArgs e) { }
 
-    protected virtual void TextBox_LostFocus(object sender, RoutedEventArgs e) { }
+    protected virtual void TextBox_LostFocus(object sender, RoutedEventArgs e) { CommitValue(); }
 
 
     #endregion

@@ -1,6 +1,7 @@
 using LANRITRO.Devices.Plvc.Parameters;
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -41,7 +42,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 {  // perform writing to microcontroller only if user did it (and not at start of program)
                     // The key value, not the shown text, is what gets assigned to the parent's
                     // Value.
-                    that.PropCurrentParent.Value = that.ComboBoxSelectedItem._KeyValue;
+                    that.PropCurrentParent.Value = that.ComboBoxSelectedItem.Value;
                 }
             }));
         }
@@ -72,13 +73,28 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             this.DataContext = this;
             this.InitializeComponent();
         }
+        /// <summary>
+        /// The entries are the values the parameter can take (ListData), the one selected the
+        /// device's.
+        /// </summary>
         public override bool Init(object o)
         {
+            base.Init(o);
+            ComboBoxItems = new ObservableCollection<DeviceParameterValueText>((ListData ?? new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, string>>())
+                .Select((p, i) => DeviceParameterValueText.FromDictionary(new System.Collections.Generic.Dictionary<string, object> { { "Index", i }, { "Value", p.Key }, { "Text", p.Value } })));
+            SelectDeviceValue();
             return (true);
         }
         protected override void EventHandler_DeviceDatum_ValueChanged(object sender, EventArgs e)
         {
             base.EventHandler_DeviceDatum_ValueChanged(sender, e);
+            Dispatcher.BeginInvoke(new Action(SelectDeviceValue));
+        }
+
+        private void SelectDeviceValue()
+        {
+            if (ComboBoxItems != null && DeviceDatum?.Value != null && !PropIsInputInitiatedByUser)
+                ComboBoxSelectedItem = ComboBoxItems.FirstOrDefault(p => p.Value == Convert.ToInt32(DeviceDatum.Value));
         }
     }
 }

@@ -1,5 +1,4 @@
 using LANRITRO.Devices.Plvc.Parameters;
-using LANRITRO.UI.Plvc.Controls;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -15,12 +14,26 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         {
             bool result = false;
 
+            // Shows what the device sent in the control of the parameter.
+            var datuminput = this.FirstOrDefault(x => x.ParamName == paramname);
+            if (datuminput != null)
+            {
+                datuminput.ValueComputedReadFromDevice = valuecomputed;
+                datuminput.ValueComputedReadFromDeviceIsValid = isvalid == true;
+                result = true;
+            }
             return (result);
         }
         public bool SetFriendlyName(string paramname, string friendlyname)
         {
             bool result = false;
 
+            var datuminput = this.FirstOrDefault(x => x.ParamName == paramname);
+            if (datuminput != null)
+            {
+                datuminput.DisplayName = friendlyname;
+                result = true;
+            }
             return (result);
         }
         public bool SetDeviceDatumValueByParamName(string paramname, object value)
@@ -54,12 +67,24 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         {
             bool result = false;
 
+            var datuminput = this.FirstOrDefault(x => x.DeviceDatum != null && x.DeviceDatum.Name == paramname);
+            if (datuminput != null)
+            {
+                datuminput.ValueComputedEnteredByUser = value;
+                result = true;
+            }
             return (result);
         }
         public bool SetValueComputedEnteredByUserByParamType(string paramtype, object value)
         {
             bool result = false;
 
+            var datuminput = this.FirstOrDefault(x => x.DeviceDatum != null && x.DeviceDatum.GetType().Name == paramtype);
+            if (datuminput != null)
+            {
+                datuminput.ValueComputedEnteredByUser = value;
+                result = true;
+            }
             return (result);
         }
         /// <summary>
@@ -90,11 +115,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         }
         public object GetDeviceDatumValueComputedByParamName(string paramname)
         {
-            return (null);
+            return (this.FirstOrDefault(x => x.DeviceDatum != null && x.DeviceDatum.Name == paramname)?.DeviceDatum.ValueComputed);
         }
         public object GetDeviceDatumValueComputedByParamType(string paramtype)
         {
-            return (null);
+            return (this.FirstOrDefault(x => x.DeviceDatum != null && x.DeviceDatum.GetType().Name == paramtype)?.DeviceDatum.ValueComputed);
         }
     }
 }

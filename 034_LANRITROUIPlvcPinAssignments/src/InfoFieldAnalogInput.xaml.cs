@@ -95,7 +95,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private static void OnDeviceRemarksChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            InfoFieldAnalogInput that = (InfoFieldAnalogInput)d;
+            that.RemarkChanged?.Invoke(that, EventArgs.Empty);
         }
 
         /// <summary>
@@ -156,7 +157,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private static void OnDeviceAnalogInputTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            ((InfoFieldAnalogInput)d).ProcessDeviceAnalogInputTypeChanged(e.NewValue);
         }
 
         public object DeviceAnalogInputTypeValue
@@ -314,8 +315,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private static DeviceAnalogInputType[] GetDeviceAnalogInputTypes()
         {
-            DeviceAnalogInputType[] none = new DeviceAnalogInputType[1] { LANRITRO.Devices.Plvc.Parameters.DeviceAnalogInputType.None };
-            DeviceAnalogInputType[] all = (DeviceAnalogInputType[])Enum.GetValues(typeof(DeviceAnalogInputType));
+            // The catalogue's types; "None" is the type of an unused input.
+            List<DeviceAnalogInputType> types = PlvcBase.DeviceAnalogInputTypes?.Get() ?? new List<DeviceAnalogInputType>();
+            DeviceAnalogInputType[] none = types.Where(t => t.Name == "None").Take(1).ToArray();
+            DeviceAnalogInputType[] all = types.ToArray();
             DeviceAnalogInputType[] sorted = new DeviceAnalogInputType[0];
 
             // None is put in front of the full enum list and Distinct then drops its second
@@ -332,6 +335,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private void ProcessDeviceAnalogInputTypeChanged(object value)
         {
+            // The type's value is what the device takes; the screen writes it.
+            DeviceAnalogInputTypeValue = (value as DeviceAnalogInputType)?.Value;
+            ValueChanged?.Invoke(this, EventArgs.Empty);
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using LANRITRO.Configuration;
-using LANRITRO.UI.Helper;
 using LANRITRO.UI.Interfaces;
 using log4net;
 using System;
@@ -99,6 +98,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
     private static void OnDeviceRemarksChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
+      InfoFieldDevice that = (InfoFieldDevice)d;
+      that.RemarkChanged?.Invoke(that, EventArgs.Empty);
     }
 
     public static readonly DependencyProperty InfoFieldHeaderProperty =
@@ -216,14 +217,19 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     /// </summary>
     private void OnDisplayNameChanged(object sender, EventArgs e)
     {
+      if (sender is IHasDisplayName display)
+        DisplayName = display.DisplayName;
     }
 
     private void OnRemarkChanged(object sender, EventArgs e)
     {
+      if (sender is IHasDeviceRemarks remark)
+        DeviceRemarks = remark.DeviceRemarks;
     }
 
     private void EventHandler_DisplayName_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
     {
+      DisplayNameChanged?.Invoke(this, EventArgs.Empty);
     }
   }
 }

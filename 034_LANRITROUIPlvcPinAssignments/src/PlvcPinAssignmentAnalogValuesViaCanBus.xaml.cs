@@ -1,24 +1,12 @@
-using LANRITRO.UI.Plvc.UserControls.UiElements;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 
-using LANRITRO.UI.Devices.Plvc.Messages;
-using LANRITRO.UI.Plvc.UserControls.UiFunctions.Device;
-using LANRITRO.Devices.Plvc.HalPlugins;
 using System.Linq.Expressions;
-using LANRITRO.UI.Plvc.PlvcDeviceControl;
-using LANRITRO.UI.Parameters;
-using LANRITRO.UI.Controls;
-using LANRITRO.UI.Plvc.UiMessageBox;
-using LANRITRO.UI.Devices.Plvc.UiBase;
 using LANRITRO.ConfigurationData;
 using LANRITRO.Configuration;
 using LANRITRO.Devices.Plvc.Parameters;
-using LANRITRO.UI.Devices.Plvc.UserControls.MiscUi;
-using LANRITRO.UI.Devices.Plvc.Parameter;
-using LANRITRO.UI.Devices.Plvc.Parameter.PinAssignment;
 
 namespace LANRITRO.UI.Plvc.PinAssignments
 {
@@ -32,6 +20,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             // This loads the elements declared in the XAML, and named controls stay null until it
             // has run, so it must come before any access to them.
             InitializeComponent();
+            ParamGroup = "AnalogInput";
         }
 
         public override bool Init(object o)

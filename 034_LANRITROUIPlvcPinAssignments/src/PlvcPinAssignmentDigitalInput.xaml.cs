@@ -1,18 +1,11 @@
 using LANRITRO.Base;
-using LANRITRO.Communication.Protocol;
 using LANRITRO.Configuration;
 using LANRITRO.ConfigurationData;
-using LANRITRO.Controller;
 using LANRITRO.Devices;
 using LANRITRO.Devices.Plvc;
-using LANRITRO.Devices.Plvc.DigitalInput;
-using LANRITRO.Devices.Plvc.Plvc.Parameters;
-using LANRITRO.Devices.Plvc.Transceiver;
+using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.UI;
-using LANRITRO.UI.Devices.Plvc.Register;
-using LANRITRO.UI.Devices.Plvc.UserInterfaces;
 using LANRITRO.UI.Plvc.PinAssignments;
-using LANRITRO.UI.Plvc.PropertyGridModel;
 using log4net;
 using System.Windows;
 using System.Windows.Controls;
@@ -28,6 +21,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     {
         public PlvcPinAssignmentDigitalInput()
         {
+            ParamGroup = "DigitalInput";
         }
 
         /// <summary>

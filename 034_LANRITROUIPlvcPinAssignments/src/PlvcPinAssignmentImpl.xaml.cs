@@ -2,19 +2,17 @@ using LANRITRO.Base;
 using LANRITRO.Configuration;
 using LANRITRO.ConfigurationData;
 using LANRITRO.Devices;
-using LANRITRO.Devices.Parameters;
 using LANRITRO.Devices.Plvc;
-using LANRITRO.Devices.Plvc.Plvc.Parameters;
-using LANRITRO.Devices.Plvc.PinAssignment;
-using LANRITRO.Devices.Plvc.Transceiver;
-using LANRITRO.PropertyGridModel;
+using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.UI;
-using LANRITRO.UI.Devices.Plvc.UserInterfaces;
-using LANRITRO.UI.Plvc.PropertyGridModel;
 using log4net;
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace LANRITRO.UI.Plvc.PinAssignments
 {
@@ -25,6 +23,36 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     {
         public PlvcPinAssignmentImpl()
         {
+        }
+
+        /// <summary>
+        /// Below the editors, the table of the pins' data: value, computed value, time-out and
+        /// whether an invalid value is shown; an edited cell is sent to the device.
+        /// </summary>
+        protected override void ShowPinAssignments(Panel panel, List<DeviceParameter> parameters)
+        {
+            base.ShowPinAssignments(panel, parameters);
+
+            var updateOnInvalidAll = new CheckBox { Content = "Update on invalid (all)", Margin = new Thickness(2) };
+            updateOnInvalidAll.Checked += HandlerUpdateOnInvalidAllTrue;
+            updateOnInvalidAll.Unchecked += HandlerUpdateOnInvalidAllFalse;
+            var dataGrid = new DataGrid
+            {
+                AutoGenerateColumns = false,
+                CanUserAddRows = false,
+                ItemsSource = parameters.Select(p => DeviceData.Get(p.ParamName)).Where(d => d != null).ToList(),
+            };
+            dataGrid.Columns.Add(new DataGridTextColumn { Header = nameof(DeviceDatum.ParamName), Binding = new Binding(nameof(DeviceDatum.ParamName)) { Mode = BindingMode.OneWay }, IsReadOnly = true });
+            dataGrid.Columns.Add(new DataGridTextColumn { Header = nameof(DeviceDatum.Value), Binding = new Binding(nameof(DeviceDatum.Value)) { Mode = BindingMode.OneWay } });
+            dataGrid.Columns.Add(new DataGridTextColumn { Header = nameof(DeviceDatum.ValueComputed), Binding = new Binding(nameof(DeviceDatum.ValueComputed)) { Mode = BindingMode.OneWay } });
+            dataGrid.Columns.Add(new DataGridTextColumn { Header = nameof(DeviceDatum.TimeoutInMs), Binding = new Binding(nameof(DeviceDatum.TimeoutInMs)) { Mode = BindingMode.OneWay } });
+            dataGrid.Columns.Add(new DataGridCheckBoxColumn { Header = nameof(DeviceDatum.UpdateOnInvalid), Binding = new Binding(nameof(DeviceDatum.UpdateOnInvalid)) { Mode = BindingMode.OneWay } });
+            dataGrid.CellEditEnding += DataGridCellEditEnding;
+            var table = new StackPanel();
+            table.Children.Add(updateOnInvalidAll);
+            table.Children.Add(dataGrid);
+            table.SetBinding(VisibilityProperty, new Binding(nameof(DataGridVisibility)) { Source = this });
+            panel.Children.Add(table);
         }
 
         #region Updatemode -> handle check-uncheck groupbox in header 
@@ -60,7 +88,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="updateOnInvalid"></param>
         private void HandlerUpdateOnInvalidAll(bool updateOnInvalid)
         {
-
+            foreach (DataInputBase input in ListDataInput ?? new DataInputs())
+                SetDeviceDatumUpdateOnInvalid(new Dictionary<string, object> { { nameof(DeviceDatum.ParamName), input.ParamName }, { nameof(DeviceDatum.UpdateOnInvalid), updateOnInvalid } });
         }
         #endregion
 
@@ -72,6 +101,19 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="e"></param>
         protected void DataGridCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
+            if (e.EditAction != DataGridEditAction.Commit || !(e.Row.Item is DeviceDatum datum))
+                return;
+            object value = e.EditingElement is CheckBox checkBox ? checkBox.IsChecked == true : (object)(e.EditingElement as TextBox)?.Text;
+            string column = e.Column.Header?.ToString();
+            var dict = new Dictionary<string, object> { { nameof(DeviceDatum.ParamName), datum.ParamName }, { column, value } };
+            if (column == nameof(DeviceDatum.Value))
+                SetDeviceDatumValue(dict);
+            else if (column == nameof(DeviceDatum.ValueComputed))
+                SetDeviceDatumValueComputed(dict);
+            else if (column == nameof(DeviceDatum.TimeoutInMs))
+                SetDeviceDatumTimeoutInMs(dict);
+            else if (column == nameof(DeviceDatum.UpdateOnInvalid))
+                SetDeviceDatumUpdateOnInvalid(dict);
         }
 
         #region Send device datum 
@@ -82,6 +124,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="dict"></param>
         private void SetDeviceDatumValue(Dictionary<string, object> dict)
         {
+            if (short.TryParse(dict[nameof(DeviceDatum.Value)]?.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out short value))
+                PlvcManager.SetDeviceDatumValue(IdPlvc, (string)dict[nameof(DeviceDatum.ParamName)], value);
         }
 
         /// <summary>
@@ -90,6 +134,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="dict"></param>
         private void SetDeviceDatumTimeoutInMs(Dictionary<string, object> dict)
         {
+            if (int.TryParse(dict[nameof(DeviceDatum.TimeoutInMs)]?.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int timeout))
+                PlvcManager.SetDeviceDatumTimeoutInMs(IdPlvc, (string)dict[nameof(DeviceDatum.ParamName)], timeout);
         }
 
         /// <summary>
@@ -98,6 +144,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="dict"></param>
         private void SetDeviceDatumUpdateOnInvalid(Dictionary<string, object> dict)
         {
+            PlvcManager.SetDeviceDatumUpdateOnInvalid(Id, IdPlvc, (string)dict[nameof(DeviceDatum.ParamName)], (bool)dict[nameof(DeviceDatum.UpdateOnInvalid)]);
         }
 
         /// <summary>
@@ -106,6 +153,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// <param name="dict"></param>
         private void SetDeviceDatumValueComputed(Dictionary<string, object> dict)
         {
+            PlvcManager.SetDeviceDatumValueComputed(IdPlvc, (string)dict[nameof(DeviceDatum.ParamName)], dict[nameof(DeviceDatum.ValueComputed)]);
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 
 using LANRITRO.Devices.Plvc.Base;
@@ -14,6 +15,37 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #region Construction
         public PlvcPinAssignmentPropValve() : base()
         {
+            ParamGroup = PropValveParamGroup;
+        }
+
+        private const string PropValveParamGroup = "PropValve";
+
+        private static bool IsPropValveParameter(DeviceParameter parameter)
+        {
+            return parameter?.ParamGroup == PropValveParamGroup;
+        }
+
+        /// <summary>
+        /// The layout of devices whose prop-valve pins are mapped the old way: the same panel, built
+        /// in code.
+        /// </summary>
+        private void InitializeComponentOldKw()
+        {
+            var panel = new StackPanel();
+            NameScope.SetNameScope(this, new NameScope());
+            RegisterName("PanelPinAssignments", panel);
+            Content = new ScrollViewer { Content = panel, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
+        }
+
+        /// <summary>
+        /// With a pin mapping that uses prop valves, only its pins are shown (V3 first, else the
+        /// old one); without, every prop valve of the device.
+        /// </summary>
+        private void LoadPinAssignments(bool isV3PinOut, bool isOldPinOut, bool isV3Pin, bool isOldPin)
+        {
+            int? id = isV3PinOut || isV3Pin ? 61 : isOldPinOut || isOldPin ? 45 : (int?)null;
+            if (id != null && PlvcConfigDevice.GetWithId(id.Value) is PlvcConfigPinMapping mapping)
+                PinAssignment = mapping.Outputs.Concat(mapping.Inputs).Select(x => x.Value.RelParamInst as DeviceParameter).FirstOrDefault(IsPropValveParameter)?.PinAssignment;
         }
         /// <summary>
         /// Chooses the layout before loading assignments: the V3 layout is used only when the

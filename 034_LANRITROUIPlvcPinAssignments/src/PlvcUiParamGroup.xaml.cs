@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using LANRITRO.ConfigurationData;
+using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.UI;
 
@@ -51,22 +53,79 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             return true;
         }
 
+        /// <summary>
+        /// The parameters of the screen's group that the layout shows.
+        /// </summary>
+        private List<DeviceParameter> deviceParameters = new List<DeviceParameter>();
+
+        /// <summary>
+        /// The layout of the group, with an editor beside each parameter.
+        /// </summary>
+        protected override void ProcessDeviceModelChanged(List<DeviceParameter> parameters)
+        {
+            deviceParameters = parameters;
+            UiLayoutElement element = GetUiLayoutElement(ParamGroup, BaseDevice, Extension1, Extension2, Extension3);
+            ListDataInput = new DataInputs();
+            foreach (DeviceParameter parameter in parameters)
+                ListDataInput.Add(GetDataInput(parameters, parameter.ParamName, false, DeviceData.AccessLevel));
+            GridParamGroup.Children.Clear();
+            if (element != null)
+                GridParamGroup.Children.Add(Get(GridParamGroup, element, ListDataInput));
+        }
+
+        /// <summary>
+        /// The layout of a parameter group: CAN, configuration and information have their own,
+        /// the groups of pins show their channels; the device parts do not change it.
+        /// </summary>
         private UiLayoutElement GetUiLayoutElement(string type, string basedevice, string extension1, string extension2, string extension3)
         {
-            return null;
+            switch (type)
+            {
+                case "CommunicationViaCAN":
+                    return GetUiLayoutElementCan();
+                case "Configuration":
+                    return GetUiLayoutElementConfig();
+                case "Info":
+                    return GetUiLayoutElementInfo();
+                case "AnalogInput":
+                    return ProcessPlvcAnalogInputs(deviceParameters);
+                case "DigitalInput":
+                    return ProcessPlvcDigitalInputs(deviceParameters);
+                case "DigitalOutput":
+                    return ProcessPlvcDigitalOutputs(deviceParameters);
+                case "RelaisOutput":
+                    return ProcessRelaisOutputs(deviceParameters);
+                case "FrequencyInput":
+                    return ProcessPlvcFrequencyInputs(deviceParameters);
+                case "DigitalPWMOutput":
+                    return ProcessPlvcDigitalPwmOutputs(deviceParameters);
+                case "PropValve":
+                    return ProcessPlvcPropValves(deviceParameters);
+                case "HiddenParameter":
+                    return ProcessPlvcHiddenParameter(deviceParameters);
+                case "Internal":
+                    return ProcessPlvcInternalParameter(deviceParameters);
+                case "UserParameter":
+                    return ProcessPlvcSpecialParameter(deviceParameters);
+                default:
+                    return GetUiLayoutElements(deviceParameters);
+            }
         }
 
         private UiLayoutElement GetUiLayoutElementCan()
         {
-            return null;
+            UiLayoutElement element = GetElement("CommunicationViaCAN", ParamGroupDisplayName ?? "CAN");
+            element.Elements.Add(ProcessPlvcCommunicationCanSettingsCommunication(deviceParameters));
+            element.Elements.Add(ProcessPlvcCommunicationCanSettingsAnalog(deviceParameters));
+            return element;
         }
         private UiLayoutElement GetUiLayoutElementConfig()
         {
-            return null;
+            return ProcessPlvcConfigurationParameter(deviceParameters);
         }
         private UiLayoutElement GetUiLayoutElementInfo()
         {
-            return null;
+            return ProcessPlvcInfo(deviceParameters);
         }
 
         /// <summary>
@@ -74,7 +133,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private UiLayoutElement GetUiLayoutElements(List<DeviceParameter> deviceparameters, int maxElementsPerRow = 2)
         {
-            return null;
+            return GetElements(deviceparameters, p => p.PinAssignment, p => GetPinAssignmentDisplayName(p.PinAssignment));
         }
 
         /// <summary>
@@ -83,82 +142,117 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private UiLayoutElement GetUiLayoutElementsDistinctChannels(List<DeviceParameter> deviceparameters, int maxElementsPerRow = 5)
         {
-            return null;
+            return GetElements(deviceparameters, p => p.Channel?.ToString() ?? p.PinAssignment, p => p.Channel == null ? GetPinAssignmentDisplayName(p.PinAssignment) : "Channel " + p.Channel);
         }
 
         private UiLayoutElement GetUiLayoutElementsDistinctChannelsPropValves(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(deviceparameters, 1);
         }
 
         private UiLayoutElement ProcessPlvcAnalogInputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "AnalogInput"));
         }
 
         private UiLayoutElement ProcessPlvcDigitalInputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "DigitalInput"));
         }
 
         private UiLayoutElement ProcessPlvcDigitalOutputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "DigitalOutput"));
         }
 
         private UiLayoutElement ProcessRelaisOutputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "RelaisOutput"));
         }
 
         private UiLayoutElement ProcessPlvcFrequencyInputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "FrequencyInput"));
         }
 
         private UiLayoutElement ProcessPlvcDigitalPwmOutputs(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannels(InGroup(deviceparameters, "DigitalPWMOutput"));
         }
 
         private UiLayoutElement ProcessPlvcPropValves(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElementsDistinctChannelsPropValves(InGroup(deviceparameters, "PropValve"));
         }
 
+        /// <summary>
+        /// The CAN values of the analog inputs, and the settings of the CAN communication.
+        /// </summary>
         private UiLayoutElement ProcessPlvcCommunicationCanSettingsAnalog(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "CommunicationViaCAN").Where(p => p.ParamGroup == "AnalogInput").ToList());
         }
 
         private UiLayoutElement ProcessPlvcCommunicationCanSettingsCommunication(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "CommunicationViaCAN"));
         }
 
         private UiLayoutElement ProcessPlvcHiddenParameter(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "HiddenParameter"));
         }
 
         private UiLayoutElement ProcessPlvcInternalParameter(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "Internal"));
         }
 
         private UiLayoutElement ProcessPlvcSpecialParameter(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "UserParameter"));
         }
 
         private UiLayoutElement ProcessPlvcConfigurationParameter(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "Configuration"));
         }
 
         private UiLayoutElement ProcessPlvcInfo(List<DeviceParameter> deviceparameters)
         {
-            return null;
+            return GetUiLayoutElements(InGroup(deviceparameters, "Info"));
+        }
+
+        private static List<DeviceParameter> InGroup(List<DeviceParameter> deviceparameters, string paramGroup)
+        {
+            return deviceparameters.Where(p => p.ParamGroup == paramGroup).ToList();
+        }
+
+        /// <summary>
+        /// An element (layout type 1) of the group with one element per key (pin assignment or
+        /// channel), each holding one element per parameter.
+        /// </summary>
+        private UiLayoutElement GetElements(List<DeviceParameter> deviceparameters, Func<DeviceParameter, string> key, Func<DeviceParameter, string> displayName)
+        {
+            string paramGroup = deviceparameters.FirstOrDefault()?.ParamGroup ?? ParamGroup;
+            UiLayoutElement element = GetElement(paramGroup, ParamGroupDisplayName ?? PlvcBase.DeviceParamGroups?.GetByName(paramGroup ?? "")?.TryGetDisplayName(DeviceData.LocalCode) ?? paramGroup);
+            foreach (IGrouping<string, DeviceParameter> keyed in deviceparameters.GroupBy(key))
+            {
+                UiLayoutElement sub = GetElement(keyed.Key, displayName(keyed.First()));
+                sub.Elements.AddRange(keyed.Select(p => GetElement(p.ParamName, p.TryGetDisplayName(DeviceData.LocalCode) ?? p.ParamName)));
+                element.Elements.Add(sub);
+            }
+            return element;
+        }
+
+        private static UiLayoutElement GetElement(string id, string displayName)
+        {
+            return new UiLayoutElement { Id = id, DisplayName = displayName, DisplayType = 1, Elements = new List<UiLayoutElement>() };
+        }
+
+        private string GetPinAssignmentDisplayName(string pinAssignment)
+        {
+            return GetDeviceDescriptions().Get().FirstOrDefault(d => d.PinAssignment == pinAssignment)?.TryGetDisplayName(DeviceData.LocalCode) ?? pinAssignment;
         }
 
         #endregion

@@ -1,12 +1,15 @@
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
 using LANRITRO.Configuration;
 using LANRITRO.ConfigurationData;
 using LANRITRO.Devices;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Configuration;
 using LANRITRO.Devices.Plvc.Parameters;
+using LANRITRO.Extensions;
 using LANRITRO.IO;
 using LANRITRO.UI.Devices.Plvc.WatchControl;
+using LANRITRO.UI.Interfaces;
 using LANRITRO.UI.Devices.Plvc.WatchControl.Model;
 using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel;
 using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel.WatchElement;
@@ -15,16 +18,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Device = LANRITRO.UI.Devices.Plvc.WatchControl.Model.Device;
 
 namespace LANRITRO.UI.Plvc.PinAssignments
 {
-    public class PlvcUserInterfaceBase : BaseUserInterfaceSimple, IDeviceIdentifiedEventPublisher, INotifyPropertyChanged
+    public class PlvcUserInterfaceBase : BaseUserInterfaceSimple, IDeviceIdentifiedEventPublisher, INotifyPropertyChanged, ISelectEventEventPublisher, IUnSelectEventEventPublisher
     {
         #region Static Fields
 
@@ -202,6 +207,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 }
             }
         }
+
+        /// <summary>
+        /// The port with its data rate, as the screen shows it.
+        /// </summary>
+        public string PortNameMetadata => PortName == null ? null : BaudRate == null ? PortName : $"{PortName} ({BaudRate} Bd)";
 
         private string _projectId;
         public string ProjectId
@@ -382,7 +392,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     if (_deviceViewModel != null)
                     {
                         // The newly attached device gets this view as its parent and the watch
-                        // control's localizer and culture.
+                        // control's localizer and culture; the view hears what the user does.
+                        _deviceViewModel.OnIsSelectedChanged = ProcessWatchElementIsSelectedChanged;
+                        _deviceViewModel.OnIsExpandedChanged = ProcessWatchElementIsExpandedChanged;
                         _deviceViewModel.Device.Parent = this;
                         _deviceViewModel.Localizer = LocalizerWatchControl;
                         _deviceViewModel.CultureInfo = CultureInfoWatchControl;
@@ -413,15 +425,103 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
         public override void Start()
         {
+            base.Start();
             // Ausgabe des Userinterface
             OutputStatusBar(PlvcTexts.UI_USER_INTERFACE_STARTED);
         }
 
         public override void Stop()
         {
+            base.Stop();
             // Ausgabe des Userinterface
             OutputStatusBar(PlvcTexts.UI_USER_INTERFACE_STOPPED);
         }
+
+        /// <summary>
+        /// The screen hears its manager while it is open; a device identified before the screen
+        /// opened is taken at once.
+        /// </summary>
+        protected override void Open()
+        {
+            base.Open();
+            if (PlvcManager == null)
+                return;
+            PlvcManager.DeviceIdentified += EventHandler_PlvcManager_DeviceIdentified;
+            PlvcManager.DeviceDataChanged += EventHandler_PlvcManager_DeviceDataChanged;
+            PlvcManager.DeviceDatumValueChanged += EventHandler_PlvcManager_DeviceDatumValueChanged;
+            PlvcManager.StatusChanged += EventHandler_PlvcManager_StatusChanged;
+            if (PlvcManager.DeviceData.IdPlvc != null)
+                EventHandler_PlvcManager_DeviceIdentified(PlvcManager, EventArgs.Empty);
+        }
+
+        protected override void Close()
+        {
+            if (PlvcManager != null)
+            {
+                PlvcManager.DeviceIdentified -= EventHandler_PlvcManager_DeviceIdentified;
+                PlvcManager.DeviceDataChanged -= EventHandler_PlvcManager_DeviceDataChanged;
+                PlvcManager.DeviceDatumValueChanged -= EventHandler_PlvcManager_DeviceDatumValueChanged;
+                PlvcManager.StatusChanged -= EventHandler_PlvcManager_StatusChanged;
+            }
+            if (DeviceData != null)
+                DeviceData.ValueChanged -= EventHandler_DeviceData_ValueChanged;
+            base.Close();
+        }
+
+        /// <summary>
+        /// Writes the text to the status bar of the main window.
+        /// </summary>
+        protected void OutputStatusBar(string text)
+        {
+            PublishStatusMessageDebug(text);
+        }
+
+        /// <summary>
+        /// The name of the property the expression reads, e.g. GetPropertyName(() => BaudRate)
+        /// gives "BaudRate".
+        /// </summary>
+        protected static string GetPropertyName<T>(Expression<Func<T>> expression)
+        {
+            return ((MemberExpression)expression.Body).Member.Name;
+        }
+
+        /// <summary>
+        /// The screen is connected while the device of its manager is ready.
+        /// </summary>
+        protected void SetIsConnected()
+        {
+            IsConnected = PlvcManager != null && IdPlvc != null && PlvcManager.IsConnected(IdPlvc);
+        }
+
+        /// <summary>
+        /// The access right of the user changed: the editors and the watch show what it allows.
+        /// </summary>
+        protected virtual void ProcessAccessRightChanged(ulong accessright)
+        {
+            UiAccessLevel = accessright;
+            if (DeviceData != null && DeviceData.AccessLevel != accessright)
+            {
+                DeviceData.AccessLevel = accessright;
+                if (IdPlvc != null)
+                    ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
+            }
+        }
+
+        protected override void ProcessAccessLevelChanged(Dictionary<string, object> dict)
+        {
+            if (dict != null && dict.TryGetValue(LANRITRO.UI.Constants.ACCESSLEVEL, out object accesslevel) && accesslevel != null)
+                ProcessAccessRightChanged(Convert.ToUInt64(accesslevel));
+        }
+
+        /// <summary>
+        /// The watch shows the parameter names in the culture of the user interface.
+        /// </summary>
+        protected CultureInfo CultureInfoWatchControl => UiManager?.Culture ?? DeviceData?.CultureInfo ?? CultureInfo.CurrentUICulture;
+
+        /// <summary>
+        /// Translates a parameter group's name by the catalogue.
+        /// </summary>
+        protected Func<string, string> LocalizerWatchControl => name => PlvcBase.DeviceParamGroups?.GetByName(name)?.TryGetDisplayName(CultureInfoWatchControl.Name) ?? name;
 
         #region Init
 
@@ -456,9 +556,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
         protected override void ProcessGotFocus(Dictionary<string, object> dict)
         {
-            // Access rights are re-applied every time the view gains focus. PlvcManager must be
-            // set by then.
-            ProcessAccessRightChanged((ulong)PlvcManager.AccessRightState.AccessRight);
+            // Access rights are re-applied every time the view gains focus.
+            if (PlvcManager != null)
+                ProcessAccessRightChanged((ulong)PlvcManager.AccessRightState.AccessRight);
         }
 
         #endregion
@@ -488,10 +588,20 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         protected override void InitDictCommandAction()
         {
             // All four read/write commands route to the same ProcessCommand handler.
-            _dictCommandAction.Add(PlvcCommand.ReadNextDataIec.ToString(), ProcessCommand);
-            _dictCommandAction.Add(PlvcCommand.ReadNextDataModbus.ToString(), ProcessCommand);
-            _dictCommandAction.Add(PlvcCommand.WriteNextDataIec.ToString(), ProcessCommand);
-            _dictCommandAction.Add(PlvcCommand.WriteNextDataModbus.ToString(), ProcessCommand);
+            DictCommandAction.Add(PlvcCommand.ReadNextDataIec.ToString(), ProcessCommand);
+            DictCommandAction.Add(PlvcCommand.ReadNextDataModbus.ToString(), ProcessCommand);
+            DictCommandAction.Add(PlvcCommand.WriteNextDataIec.ToString(), ProcessCommand);
+            DictCommandAction.Add(PlvcCommand.WriteNextDataModbus.ToString(), ProcessCommand);
+        }
+
+        /// <summary>
+        /// A command of the menu: handled as the command its dictionary names.
+        /// </summary>
+        protected void ProcessCommand(EventArgs e)
+        {
+            string command = ((e as ObjectEventArgs)?.Object as Dictionary<string, object>)?.TryGetString(LANRITRO.Base.Key.Command);
+            if (command != null)
+                ProcessCommand(command);
         }
 
         #endregion
@@ -511,8 +621,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             // dropped and one 600 ms after is processed.
             if (elapsed.TotalMilliseconds > ((double)TimerInterval / (double)2))
             {
-                // Verarbeiten
-                ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
+                // Verarbeiten (once the device is identified)
+                if (DeviceData != null)
+                    ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
                 // IsConnected Flag
                 SetIsConnected();
 
@@ -529,12 +640,13 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #region EventHandler – DeviceData.ValueChanged
         protected virtual void EventHandler_DeviceData_ValueChanged(object sender, EventArgs e)
         {
-            DeviceData data = sender as DeviceData;
+            // The data hand on the datum that changed.
+            DeviceDatum data = sender as DeviceDatum;
             if (data != null)
             {
-                Debug.Log(630, "EventHandler_DeviceData_ValueChanged(" + data.ParameterName + "," + data.ParameterValue + ")");
+                Debug.Log(630, "EventHandler_DeviceData_ValueChanged(" + data.ParamName + "," + data.ParamValue + ")");
                 // Process Parameters
-                switch (data.ParameterName)
+                switch (Enum.GetValues<PlvcParameter>().FirstOrDefault(p => p.GetDescription() == data.ParamName, PlvcParameter.WatchWindowColumnWidth))
                 {
                     // Device Type Change
                     case PlvcParameter.BaseDevice:
@@ -545,6 +657,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     case PlvcParameter.Extension2:
                     case PlvcParameter.Extension3:
                         {
+                            SetDeviceParts();
                             ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
                             break;
                         }
@@ -585,6 +698,50 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             // Parent, Localizer and CultureInfo are not reassigned.
             DeviceViewModel = deviceViewModel;
             DeviceType = BuildDeviceType(basedevice, extension1, extension2, extension3);
+
+            // A new model (another device type, access level or language) is shown anew.
+            if (deviceModel != shownDevice)
+            {
+                shownDevice = deviceModel;
+                List<DeviceParameter> parameters = GetDeviceParameters(DeviceData.DeviceNames)
+                    .Where(p => (ParamGroup == null || p.ParamGroup == ParamGroup) && p.IsVisible(DeviceData.AccessLevel)).ToList();
+                Dispatcher.BeginInvoke(new Action(() => ProcessDeviceModelChanged(parameters)));
+            }
+        }
+
+        private Device shownDevice;
+
+        /// <summary>
+        /// The parameter group the screen shows (all while null); the screen that opens it may
+        /// set it.
+        /// </summary>
+        public string ParamGroup { get; set; }
+
+        /// <summary>
+        /// On the thread of the view: the device's model changed; the parameters are those of the
+        /// screen's group that the access level shows.
+        /// </summary>
+        protected virtual void ProcessDeviceModelChanged(List<DeviceParameter> parameters)
+        {
+        }
+
+        /// <summary>
+        /// The device's name as shown, e.g. "Plvc 4 - PWM1".
+        /// </summary>
+        private static string BuildDeviceType(string basedevice, string extension1, string extension2, string extension3)
+        {
+            return global::LANRITRO.Devices.Plvc.Parameters.Device.GetDisplayName(basedevice, extension1, extension2, extension3);
+        }
+
+        /// <summary>
+        /// The base device and extensions as the device reported them.
+        /// </summary>
+        protected void SetDeviceParts()
+        {
+            BaseDevice = DeviceData?.Get(PlvcParameter.BaseDevice.GetDescription())?.ValueComputed?.ToString();
+            Extension1 = DeviceData?.Get(PlvcParameter.Extension1.GetDescription())?.ValueComputed?.ToString();
+            Extension2 = DeviceData?.Get(PlvcParameter.Extension2.GetDescription())?.ValueComputed?.ToString();
+            Extension3 = DeviceData?.Get(PlvcParameter.Extension3.GetDescription())?.ValueComputed?.ToString();
         }
 
         #endregion
@@ -600,9 +757,39 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #endregion
 
         #region DataInput
+        /// <summary>
+        /// The editor of each kind of parameter, by the converter the catalogue gives it.
+        /// </summary>
+        private static readonly Dictionary<string, Func<DataInputBase>> dataInputsByConverter = new Dictionary<string, Func<DataInputBase>>
+        {
+            { nameof(LANRITRO.Devices.Plvc.Converters.BitMaskConverter), () => new DataInputBool() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.BitMaskConverterInverted), () => new DataInputBool() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.DitherAmplConverter), () => new DataInputDitherAmplitude() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.DitherFreqConverter), () => new DataInputDitherFreq() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.PwmDitherFreqConverter), () => new DataInputPwmDitherFreq() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.PwmRatio1Converter), () => new DataInputPwmRatio1() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.PwmRatio2Converter), () => new DataInputPwmRatio2() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.NodeIdConverter), () => new DataInputNodeId() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.ValueTextConverter), () => new DataInputValueTextDropDown() },
+            { nameof(LANRITRO.Devices.Plvc.Converters.AnalogInputTypesConverter), () => new DataInputValueTextDropDown() },
+        };
+
+        /// <summary>
+        /// Chooses the editor of the parameter: an error flag shows as such, the others by their
+        /// converter; any other parameter gets the plain editor.
+        /// </summary>
+        private static DataInputBase CreateDataInput(DeviceParameter deviceparameter)
+        {
+            if (deviceparameter?.IsErrorFlag == true)
+                return new DataInputBoolError();
+            if (deviceparameter?.Converter != null && dataInputsByConverter.TryGetValue(deviceparameter.Converter, out Func<DataInputBase> create))
+                return create();
+            return new DataInputHorizontal();
+        }
+
         protected DataInputBase GetDataInput(List<DeviceParameter> deviceparameters, string paramname, bool isrealtimedate = false, ulong? accesslevel = null)
         {
-            DataInputBase ItemDataInput = new DataInputBase();
+            DataInputBase ItemDataInput = CreateDataInput(deviceparameters.FirstOrDefault(p => p.ParamName == paramname));
 
             try
             {
@@ -680,6 +867,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 Debug.Log(400, ex.Message);
             }
 
+            // The editor shows the device's datum of the parameter and reports what is entered.
+            ItemDataInput.Init(DeviceData.Get(paramname));
             return ItemDataInput;
         }
         protected void EventHandler_DataInput_ValueChanged(object sender, EventArgs e)
@@ -701,6 +890,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 if (data.ParamName == PlvcParameter.AnaTyp.ToString() && data.ValueIndex != null)
                 {
                     PlvcManager.SetParameter(IdPlvc, PlvcParameter.AnaTyp.ToString(), data.ListData[(int)data.ValueIndex].Key.ToString());
+                }
+                else if (data.ParamName != PlvcParameter.AnaTyp.ToString() && data.IsEditing && !data.ValuesAreEqual && data.ValueComputedEnteredByUser != null)
+                {
+                    // A value the user entered is written as shown; the device converts it back.
+                    PlvcManager.SetParameter(IdPlvc, data.ParamName, Convert.ToString(data.ValueComputedEnteredByUser, CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -785,21 +979,42 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
         #region Status / Get/ DeviceInfo / ReInitConnection / UpdateStatusBar
 
+        /// <summary>
+        /// Connects the manager's end point anew and starts the device.
+        /// </summary>
         protected void ReInitConnection()
         {
+            PlvcManager.DisconnectFromIoEndpoint(IdPlvc);
+            PlvcManager.ConnectToIoEndpoint(IdPlvc);
+            PlvcManager.Start(IdPlvc, Id);
         }
 
         private void EventHandler_PlvcManager_StatusChanged(object sender, EventArgs e)
         {
+            SetIsConnected();
         }
 
+        /// <summary>
+        /// The device's data were built anew (e.g. for another device type).
+        /// </summary>
         private void EventHandler_PlvcManager_DeviceDataChanged(object sender, EventArgs e)
         {
+            if (IdPlvc == null)
+                return;
+            SetDeviceParts();
+            ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
         }
 
-
+        /// <summary>
+        /// New values: the watch shows them.
+        /// </summary>
         private void EventHandler_PlvcManager_DeviceDatumValueChanged(object sender, EventArgs e)
         {
+            var deviceViewModel = DeviceViewModel;
+            if (deviceViewModel == null || DeviceData == null)
+                return;
+            foreach (DeviceDatum datum in DeviceData.PlvcData.ToList())
+                deviceViewModel.SetParameterValueComputed(datum.ParamName, datum.Value, datum.ValueComputed, datum.DateTime);
         }
 
         private void EventHandler_PlvcManager_DeviceIdentified(object sender, EventArgs e)
@@ -810,7 +1025,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             if (PlvcManager != null)
             {
                 //Set event parameter (and DeviceData) used by other Classes to access METADATA from Classes derieving from BaseUserInterface
+                if (DeviceData != null)
+                    DeviceData.ValueChanged -= EventHandler_DeviceData_ValueChanged;
                 DeviceData = PlvcManager.DeviceData;
+                DeviceData.ValueChanged += EventHandler_DeviceData_ValueChanged;
                 //Set attributes for this IdPlvc / DeviceHandle
                 IdPlvc = DeviceData.IdPlvc;
                 DeviceHandle = DeviceData.DeviceHandle;
@@ -819,6 +1037,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 IpAddress = DeviceData.IpAddress;
                 ConnectionType = DeviceData.ConnectionType;
                 ProjectId = DeviceData.ProjectId;
+                SetDeviceParts();
+                ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
 
                 // Raised last so subscribers see IdPlvc, the handles and the connection data
                 // already updated.
@@ -899,7 +1119,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 return String.Empty;
 
             // Normally it is better to set the ValueConversion directly in the property setter
-            return PlvcValueConversion.ComputedValueByParamName(paramname, nValue.Value, DeviceData.DeviceConfiguration);
+            return PlvcValueConversion.ComputedValueByParamName(paramname, nValue.Value, DeviceData);
         }
 
         protected short? GetValueByParamName(IEnumerable<DeviceDatum> list, string paramname)
@@ -1080,7 +1300,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         protected Grid Get(Grid parentGrid, UiLayoutElement element, IList<DataInputBase> datainputs, int level = 0, Data data = null, bool isCustom = false)
         {
             var grid = new Grid();
-            switch (element.Type)
+            switch (element.DisplayType)
             {
                 // The Type codes are the UiType constants above, so a code outside 0 to 2 matches
                 // no case.
@@ -1091,7 +1311,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                         var headerTextBlock = new TextBlock
                         {
-                            Name = Constants.LayoutElement.TEXT_BLOCK_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Name,
+                            Name = Constants.LayoutElement.TEXT_BLOCK_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Id,
                             Text = element.DisplayName,
                             FontFamily = new FontFamily("Segoe UI"),
                             FontSize = Constants.LayoutElement.GROUP_FONT_SIZE,
@@ -1107,7 +1327,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                             var headerToggleButton = new ToggleButton
                             {
-                                Name = Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Name,
+                                Name = Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Id,
                                 Content = headerTextBlock,
                                 BorderThickness = new Thickness(0), // Enables mouse clicks (light separator) left and right of header
                                 IsChecked = false,
@@ -1121,7 +1341,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 {
                                     tb.Margin = new Thickness(Constants.LayoutElement.GROUP_MARGIN_LEFT, Constants.LayoutElement.GROUP_MARGIN_TOP, 0, Constants.LayoutElement.GROUP_MARGIN_BOTTOM);
                                 }
-                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Name)
+                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Id)
                                 {
                                     var control = parentGrid.FindName(Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
                                     if (control is ContentControl c)
@@ -1136,7 +1356,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 {
                                     tb.Margin = new Thickness(Constants.LayoutElement.GROUP_MARGIN_LEFT, Constants.LayoutElement.GROUP_MARGIN_TOP, 0, Constants.LayoutElement.GROUP_MARGIN_BOTTOM);
                                 }
-                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Name)
+                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Id)
                                 {
                                     var control = parentGrid.FindName(Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
                                     if (control is ContentControl c)
@@ -1150,14 +1370,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                             var content = new ContentControl
                             {
-                                Name = Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Name,
+                                Name = Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + element.Id,
                                 Margin = new Thickness(Constants.LayoutElement.Group.ELEMENT_PADDING_LEFT, 0, 0, 0),
                                 Visibility = Visibility.Visible,
                             };
 
                             var treeViewItem = new TreeViewItem
                             {
-                                Name = $"{Constants.LayoutElement.TREE_VIEW_ITEM_PREFIX}{Constants.LayoutElement.Group.NAME_SUFFIX}{element.Name}",
+                                Name = $"{Constants.LayoutElement.TREE_VIEW_ITEM_PREFIX}{Constants.LayoutElement.Group.NAME_SUFFIX}{element.Id}",
                                 Header = element.DisplayName,
                                 Padding = new Thickness(Constants.LayoutElement.Group.TREE_VIEW_ITEM_PADDING_LEFT, Constants.LayoutElement.Group.TREE_VIEW_ITEM_PADDING_TOP, Constants.LayoutElement.Group.TREE_VIEW_ITEM_PADDING_RIGHT, Constants.LayoutElement.Group.TREE_VIEW_ITEM_PADDING_BOTTOM),
                                 IsSelected = Constants.LayoutElement.Group.TREE_VIEW_ITEM_IS_SELECTED,
@@ -1182,7 +1402,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                             // KeyValuePair" always matches. When no group entry has this name, the
                             // default pair has a null Value, the IWatchElementIsExpanded pattern
                             // fails and the expanded state is not restored.
-                            if (data != null && data.GetPhysicalGroupElements().FirstOrDefault(e => e.Key == element.Name) is KeyValuePair<string, BaseWatchElement> kvp && kvp.Value is IWatchElementIsExpanded iweIsExpanded)
+                            if (data != null && data.GetPhysicalGroupElements().FirstOrDefault(e => e.Key == element.Id) is KeyValuePair<string, BaseWatchElement> kvp && kvp.Value is IWatchElementIsExpanded iweIsExpanded)
                             {
                                 if (iweIsExpanded.IsExpanded)
                                 {
@@ -1193,20 +1413,20 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                             foreach (UiLayoutElement subelement in element.Elements)
                             {
-                                if (subelement.Type == UiTypeGroup)
+                                if (subelement.DisplayType == UiTypeGroup)
                                 {
                                     // Each nested group replaces the content set by the one before
                                     // it.
                                     Grid grid2 = Get(parentGrid, subelement, datainputs, level + 1, data, isCustom);
                                     content.Content = grid2;
                                 }
-                                else if (subelement.Type == UiTypeElement)
+                                else if (subelement.DisplayType == UiTypeElement)
                                 {
                                     Grid grid2 = new Grid();
 
                                     var subtreeViewItem = new TreeViewItem
                                     {
-                                        Name = Constants.LayoutElement.TREE_VIEW_ITEM_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + subelement.Name,
+                                        Name = Constants.LayoutElement.TREE_VIEW_ITEM_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + subelement.Id,
                                         Header = grid2,
                                         Padding = new Thickness(0, 0, 0, 0),
                                         IsExpanded = false,
@@ -1230,7 +1450,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                         var headerTextBlock = new TextBlock
                         {
-                            Name = Constants.LayoutElement.TEXT_BLOCK_PREFIX + Constants.LayoutElement.Element.NAME_START + element.Name,
+                            Name = Constants.LayoutElement.TEXT_BLOCK_PREFIX + Constants.LayoutElement.Element.NAME_START + element.Id,
                             Text = element.DisplayName,
                             FontFamily = new FontFamily("Segoe UI"),
                             FontSize = Constants.LayoutElement.Element.FONT_SIZE,
@@ -1240,7 +1460,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                         var treeViewItem = new TreeViewItem
                         {
-                            Name = Constants.LayoutElement.Element.TREE_VIEW_ITEM_PREFIX + element.Name,
+                            Name = Constants.LayoutElement.Element.TREE_VIEW_ITEM_PREFIX + element.Id,
                             Header = headerTextBlock,
                             Padding = new Thickness(Constants.LayoutElement.Element.TREE_VIEW_ITEM_PADDING_LEFT, Constants.LayoutElement.Element.TREE_VIEW_ITEM_PADDING_TOP, Constants.LayoutElement.Element.TREE_VIEW_ITEM_PADDING_RIGHT, Constants.LayoutElement.Element.TREE_VIEW_ITEM_PADDING_BOTTOM),
                             IsSelected = Constants.LayoutElement.Element.TREE_VIEW_ITEM_IS_SELECTED,
@@ -1256,11 +1476,21 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                         AddToGrid(grid, 0, 0, treeViewItem);
 
-                        foreach (UiLayoutElement subelement in element.Elements)
+                        // The editor of the parameter the element names stands beside it.
+                        DataInputBase datainput = datainputs?.FirstOrDefault(d => d.ParamName == element.Id);
+                        if (datainput != null)
+                        {
+                            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                            AddToGrid(grid, 1, 0, datainput);
+                        }
+
+                        foreach (UiLayoutElement subelement in element.Elements ?? new List<UiLayoutElement>())
                         {
                             // isCustom is not passed on, so nested elements always get false.
+                            // Each nested element takes a row of its own below the header.
                             Grid grid2 = Get(parentGrid, subelement, datainputs, level + 1, data);
-                            AddToGrid(grid, 0, 2, grid2);
+                            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                            AddToGrid(grid, 0, grid.RowDefinitions.Count - 1, grid2);
                         }
                     }
                     break;
@@ -1312,14 +1542,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
                         var button = new Button
                         {
-                            Name = element.Name,
+                            Name = element.Id,
                             Content = "Go",
                             Padding = new Thickness(15.0, 1.0, 15.0, 1.0),
                             Margin = new Thickness(10, 10, 0, 10),
                         };
 
                         button.Click += new RoutedEventHandler((sender, e) => {
-                            // The button's Name, which is element.Name, is passed as the command
+                            // The button's Name, which is element.Id, is passed as the command
                             // string. A name that is not a valid WPF identifier already throws
                             // when the button is created.
                             ProcessCommand((sender as Control).Name);
@@ -1336,25 +1566,143 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         {
         }
 
+        /// <summary>
+        /// The watch model of the device: its parameter groups, pin assignments and the parameters
+        /// the access level shows, named in the language given. The same device type, access level
+        /// and language give the model built last.
+        /// </summary>
         private Device GetDevice(string basedevice, string extension1, string extension2, string extension3, ulong? accesslevel, string localCode)
         {
-            return null;
+            string key = string.Join("|", IdPlvc, basedevice, extension1, extension2, extension3, accesslevel, localCode);
+            lock (devices)
+            {
+                if (devices.TryGetValue(key, out Device known))
+                    return known;
+            }
+
+            var cultureInfo = new CultureInfo(localCode ?? "en-US");
+            List<DeviceParameter> parameters = DeviceData.DeviceNames.Select(n => PlvcBase.Devices?.GetDevice(n)).Where(d => d != null)
+                .SelectMany(d => d.GetDeviceParametersVisible(accesslevel)).ToList();
+            IList<Tuple<string, string>> parameterNames = GetParameterFriendlyNames(parameters, cultureInfo);
+            IList<Tuple<string, string>> pinAssignmentNames = GetPinAssignmentFriendlyNames(GetDeviceDescriptions().Get(), cultureInfo, DeviceData.DeviceNames);
+
+            var device = new Device
+            {
+                Name = BuildDeviceType(basedevice, extension1, extension2, extension3),
+                ParamGroups = parameters.GroupBy(p => p.ParamGroup).Select(g => new ParamGroup
+                {
+                    Name = g.Key,
+                    PinAssignments = g.GroupBy(p => p.PinAssignment).Select(a => new PinAssignment
+                    {
+                        Name = a.Key,
+                        FriendlyName = pinAssignmentNames.FirstOrDefault(t => t.Item1 == a.Key)?.Item2,
+                        Parameters = a.Select(p => new Parameter
+                        {
+                            Name = p.ParamName,
+                            FriendlyName = parameterNames.FirstOrDefault(t => t.Item1 == p.ParamName)?.Item2,
+                            Unit = p.Unit,
+                            TimeOutInMs = p.Timeout,
+                            DataType = GetDataType(p),
+                        }).ToList(),
+                    }).ToList(),
+                }).ToList(),
+            };
+            lock (devices)
+                devices[key] = device;
+            watchElements.Clear();
+            return device;
         }
 
+        /// <summary>
+        /// The models built, one per device, type, access level and language, so the screens of
+        /// one controller show the same model.
+        /// </summary>
+        private static readonly Dictionary<string, Device> devices = new Dictionary<string, Device>();
+
+        /// <summary>
+        /// What the value of a parameter is, by its converter: a bit is a bool, a table entry a
+        /// text, a scaled value a number with decimals.
+        /// </summary>
+        private static DataType GetDataType(DeviceParameter parameter)
+        {
+            switch (parameter.Converter)
+            {
+                case nameof(LANRITRO.Devices.Plvc.Converters.BitMaskConverter):
+                case nameof(LANRITRO.Devices.Plvc.Converters.BitMaskConverterInverted):
+                    return DataType.Bool;
+                case nameof(LANRITRO.Devices.Plvc.Converters.ValueTextConverter):
+                case nameof(LANRITRO.Devices.Plvc.Converters.AnalogInputTypesConverter):
+                case nameof(LANRITRO.Devices.Plvc.Converters.DeviceTypeConverter):
+                case nameof(LANRITRO.Devices.Plvc.Converters.CanBusErrorConverter):
+                    return DataType.String;
+                case nameof(LANRITRO.Devices.Plvc.Converters.MultiplyByConverter):
+                case nameof(LANRITRO.Devices.Plvc.Converters.MultiplyByConverterUnsigned):
+                    return DataType.Float;
+                default:
+                    return DataType.Integer;
+            }
+        }
+
+        /// <summary>
+        /// The watch elements of the parameters the user selected, one per parameter, so the
+        /// scope finds the same element again when it is unselected.
+        /// </summary>
+        private readonly Dictionary<string, BaseWatchElementGridViewModel> watchElements = new Dictionary<string, BaseWatchElementGridViewModel>();
+
+        public event EventHandler SelectEvent;
+
+        public event EventHandler UnSelectEvent;
+
+        /// <summary>
+        /// A parameter checked in the watch is offered to the scope, an unchecked one taken back.
+        /// </summary>
         private void ProcessWatchElementIsSelectedChanged(string paramName, bool isSelected)
         {
+            ParameterViewModel viewModel = DeviceViewModel?.ParamGroupViewModels.SelectMany(g => g.PinAssignmentViewModels)
+                .SelectMany(a => a.ParameterViewModels).FirstOrDefault(p => p.Name == paramName);
+            if (viewModel == null)
+                return;
+            if (!watchElements.TryGetValue(paramName, out BaseWatchElementGridViewModel element))
+            {
+                element = new BaseWatchElementGridViewModel { ParameterAndWatchElement = new BaseWatchElement(viewModel) };
+                watchElements[paramName] = element;
+            }
+            if (isSelected)
+                SelectEvent?.Invoke(element, EventArgs.Empty);
+            else
+                UnSelectEvent?.Invoke(element, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The state of the watch is handed on for the project to keep.
+        /// </summary>
+        private void PublishWatchElementUpdate(string command, string type, string name, object value)
+        {
+            PublishUpdateEvent(this, new ObjectEventArgs(new Dictionary<string, object>
+            {
+                { LANRITRO.Base.Key.Command, command },
+                { Constants.Layout.Data.WatchElement.PARAMETER_PATH_COMPONENT_NAME, name },
+                { nameof(Type), type },
+                { nameof(IdPlvc), IdPlvc },
+                { command, value },
+            }));
         }
 
         private void ProcessWatchElementIsExpandedChanged(string type, string name, bool isExpanded)
         {
+            PublishWatchElementUpdate(Key.Command.UpdateWatchElementIsExpanded, type, name, isExpanded);
         }
 
-        private void ProcessWatchElementIsVisibleUnSelectedChanged(bool isVisibleUnSelected)
+        protected void ProcessWatchElementIsVisibleUnSelectedChanged(bool isVisibleUnSelected)
         {
+            DeviceViewModel?.SetIsVisibleUnSelected(isVisibleUnSelected);
+            PublishWatchElementUpdate(Key.Command.UpdateWatchElementIsVisibleUnSelected, null, null, isVisibleUnSelected);
         }
 
         private void ProcessWatchElementParameterDisplayNameWidthChanged(int width)
         {
+            DeviceViewModel?.SetParameterDisplayNameWidth(width);
+            PublishWatchElementUpdate(Key.Command.UpdateWatchElementParameterDisplayNameWidth, null, null, width);
         }
 
         private static void AddToGrid(Grid grid, int positionX, int positionY, UIElement uielement)
@@ -1438,7 +1786,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
             var pinAssignmentFriendlyNames = data.Where(d => deviceNames.Contains(d.DeviceName)).Select(d => d.PinAssignment).Distinct().Select(
                 a => {
-                    return new Tuple<string, string>(a, data.Where(n => n.ValueType == PlvcParameter.AnaTyp.GetName() && n.Value == a && n.CultureInfo == cultureInfo.Name).Select(d => d.ValueFriendlyName).FirstOrDefault());
+                    return new Tuple<string, string>(a, data.Where(n => n.PinAssignment == a).Select(d => d.TryGetDisplayName(cultureInfo.Name)).FirstOrDefault());
                 }
                 ).ToList();
 
@@ -1463,7 +1811,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
             // One tuple per ParamName, in name order. The friendly name is null when no entry
             // matches the culture, and always null when cultureInfo is null.
-            return data.GroupBy(d => d.ParamName).OrderBy(g => g.Key).Select(g => new Tuple<string, string>(g.Key, g.Select(m => m.PairsFriendlyName).FirstOrDefault(n => n != null && cultureInfo != null && n.CultureInfo == cultureInfo.Name)?.FriendlyName)).Distinct().ToList();
+            return data.GroupBy(d => d.ParamName).OrderBy(g => g.Key).Select(g => new Tuple<string, string>(g.Key, cultureInfo == null ? null : g.Select(m => m.TryGetDisplayName(cultureInfo.Name)).FirstOrDefault(n => n != null))).Distinct().ToList();
         }
 
         #endregion

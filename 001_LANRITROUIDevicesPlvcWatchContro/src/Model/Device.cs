@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 using LANRITRO.Base;
@@ -9,7 +10,7 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 	//*******************************************************************/
 
 	public class Device
-		: BaseModel
+		: BaseModel, IDisposable
 
 	{
 		//*******************************************************************/
@@ -22,6 +23,23 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 			// Not created here, so it is null until assigned; callers must check before iterating.
 			get { return paramGroups; }
 			set { paramGroups = value; }
+		}
+
+		/// <summary>
+		/// The screen that shows the device; set while it is shown.
+		/// </summary>
+		public object Parent { get; set; }
+
+		#endregion
+
+		#region Public
+
+		/// <summary>
+		/// Detaches the device from its screen, so values that still come for it reach no view.
+		/// </summary>
+		public void Dispose()
+		{
+			Parent = null;
 		}
 
 		#endregion

@@ -58,6 +58,22 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.Model
 			set { timeOutInMs = value; }
 		}
 
+		/// <summary>
+		/// The series of the scope that shows the parameter.
+		/// </summary>
+		public int Index { get; set; }
+
+		/// <summary>
+		/// The kind of value, which tells whether the scope can draw it.
+		/// </summary>
+		public DataType DataType { get; set; }
+
+		/// <summary>
+		/// The periodic read speed (in 10 ms) when the parameter is read on its own; null: the
+		/// device's default.
+		/// </summary>
+		public int? UIStandaloneSpeed { get; set; }
+
  		#endregion
 
 		#region Public

@@ -21,6 +21,11 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel
 		 	 set
 		 	 {
 				 paramNameViewModels = value;
+				 // A parameter checked or unchecked in the view is told on by name.
+				 foreach (var item in value ?? new ObservableCollection<ParameterViewModel>())
+				 {
+					 item.PropertyChanged += (sender, e) => { if (e.PropertyName == "IsSelected") ChangeIsSelected(item.Name, item.IsSelected); };
+				 }
 				 OnPropertyChanged();
 		 	 }
 		 }
@@ -53,6 +58,7 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel
 					isExpanded = value;
 
 					OnPropertyChanged(nameof(IsExpanded));
+					OnIsExpandedChanged?.Invoke(nameof(PinAssignment), Name, value);
 				}
 			}
 		}

@@ -33,7 +33,8 @@ namespace LANRITRO.Devices.Plvc.Converters
 
         public override object ConvertBack(object value, object valueOriginal, object parameter, CultureInfo culture = null)
         {
-            int? raw = value == null ? null : GetDeviceAnalogInputTypeValue(value.ToString());
+            // The type is given by its name or by its number.
+            int? raw = value == null ? null : GetDeviceAnalogInputTypeValue(value.ToString()) ?? (ToInt(value) is int number && PlvcBase.DeviceAnalogInputTypes?.GetByValue(number) != null ? number : (int?)null);
             return raw == null ? null : (object)(short)raw.Value;
         }
         #endregion

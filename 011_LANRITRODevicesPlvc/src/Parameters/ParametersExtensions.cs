@@ -17,21 +17,24 @@ namespace LANRITRO.Devices.Plvc.Parameters
         private static readonly string nameEnUs = new CultureInfo("en-us").Name;
 
         /// <summary>
-        /// Returns null for any value and local code, so callers need their own fallback text.
+        /// The German display name for "de-DE", else the English one; null when the value has
+        /// none, so callers need their own fallback text.
         /// </summary>
         public static string TryGetDisplayName(this object value, string localCode)
         {
-            return null;
+            if (localCode == nameDeDe && value is IHasDisplayNameDeDe de)
+                return de.TryGetDisplayNameDeDe();
+            return (value as IHasDisplayNameEnUs)?.TryGetDisplayNameEnUs();
         }
 
         private static string TryGetDisplayNameDeDe(this IHasDisplayNameDeDe value)
         {
-            return null;
+            return value.DisplayNameDeDe;
         }
 
         private static string TryGetDisplayNameEnUs(this IHasDisplayNameEnUs value)
         {
-            return null;
+            return value.DisplayNameEnUs;
         }
 
         /// <summary>
