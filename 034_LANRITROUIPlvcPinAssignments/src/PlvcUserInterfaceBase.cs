@@ -645,6 +645,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             if (data != null)
             {
                 Debug.Log(630, "EventHandler_DeviceData_ValueChanged(" + data.ParamName + "," + data.ParamValue + ")");
+                // Each parameter the screens show by kind has its handler.
+                if (GetProcessParams().TryGetValue(data.ParamType ?? data.ParamName ?? "", out Action processParam))
+                    processParam();
                 // Process Parameters
                 switch (Enum.GetValues<PlvcParameter>().FirstOrDefault(p => p.GetDescription() == data.ParamName, PlvcParameter.WatchWindowColumnWidth))
                 {
@@ -1207,6 +1210,45 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 .Select(p => p.ParamValue);
             return list;
         }
+
+        /// <summary>
+        /// The handler of each kind of parameter (its type in the catalogue).
+        /// </summary>
+        private Dictionary<string, Action> GetProcessParams()
+        {
+            return processParams ??= new Dictionary<string, Action>
+            {
+                { "BaseDevice", ProcessParamBaseDevice },
+                { "EEMashManDate_00", ProcessParamEEMashManDate_00 },
+                { "EEMashManDate_01", ProcessParamEEMashManDate_01 },
+                { "EEMashManDate_02", ProcessParamEEMashManDate_02 },
+                { "EEMashRepairs", ProcessParamEeMashRepairs },
+                { "EEMashSerialNo_00", ProcessParamEeMashSerialNo },
+                { "Extension_01", ProcessParamExtension1 },
+                { "Extension_02", ProcessParamExtension2 },
+                { "Extension_03", ProcessParamExtension3 },
+                { "PLCCreation_00", ProcessParamPlcCreation },
+                { "PLCCyclesSec", ProcessParamPLCCyclesSec },
+                { "PLCDownload_00", ProcessParamPlcDownload },
+                { "PLCVersion_00", ProcessParamPlcVersion },
+                { "PlvcDownload", ProcessParamPlvcDownload },
+                { "PlvcGenerated", ProcessParamPlvcGenerated },
+                { "PlvcProject", ProcessParamPlvcProject },
+                { "PlvcResource", ProcessParamPlvcResource },
+                { "PlvcIP", ProcessParamPlvcIP },
+                { "PlvcTXT", ProcessParamPlvcTXT },
+                { "RTCSec70Hi", ProcessParamRtcSec70 },
+                { "SerialNo", ProcessParamSerialNo },
+                { "SwYear", ProcessParamSw },
+                { "AnaTyp", ProcessParamTypeAnaTyp },
+                { "UBat", ProcessParamUBat },
+                { "UPoti", ProcessParamUPoti },
+                { "Temperature", ProcessParamTemperature },
+                { "UserParameter", ProcessParamUserParam_099 },
+            };
+        }
+
+        private Dictionary<string, Action> processParams;
 
         protected virtual void ProcessParamBaseDevice()
         {

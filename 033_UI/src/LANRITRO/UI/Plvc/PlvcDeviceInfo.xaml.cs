@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using LANRITRO.Base;
+using LANRITRO.Configuration;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using LANRITRO.Utility.GenericEventAggregator;
-using LANRITRO.UI.Base.Components;
-using LANRITRO.UI.Base.UIDesigns;
-using LANRITRO.UI.Base.UIElements;
 
 namespace LANRITRO.UI.Plvc
 {
@@ -18,7 +17,7 @@ namespace LANRITRO.UI.Plvc
     /// Shows the device information of Plvc devices
     /// </summary>
     public partial class PlvcDeviceInfo :
-        PlvcParamGroupBase
+        PlvcUserInterfaceBase
     {
 
         #region Infos
@@ -39,57 +38,57 @@ namespace LANRITRO.UI.Plvc
         bool canExecuteUiShowPlvcBatchProcessor;
         public bool CanExecuteUiShowPlvcBatchProcessor
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcBatchProcessor;
+            protected set { canExecuteUiShowPlvcBatchProcessor = value; }
         }
 
         bool canExecuteUiShowPlvcCyclicMessageReceiver;
         public bool CanExecuteUiShowPlvcCyclicMessageReceiver
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcCyclicMessageReceiver;
+            protected set { canExecuteUiShowPlvcCyclicMessageReceiver = value; }
         }
 
         bool canExecuteUiShowPlvcScope;
         public bool CanExecuteUiShowPlvcScope
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcScope;
+            protected set { canExecuteUiShowPlvcScope = value; }
         }
 
         bool canExecuteUiShowPlvcTerminal;
         public bool CanExecuteUiShowPlvcTerminal
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcTerminal;
+            protected set { canExecuteUiShowPlvcTerminal = value; }
         }
 
         bool canExecuteUiShowPlvcTransmitBinary;
         public bool CanExecuteUiShowPlvcTransmitBinary
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcTransmitBinary;
+            protected set { canExecuteUiShowPlvcTransmitBinary = value; }
         }
 
         bool canExecuteUiShowPlvcVisualizer;
         public bool CanExecuteUiShowPlvcVisualizer
         {
-            get => true;
-            protected set { }
+            get => canExecuteUiShowPlvcVisualizer;
+            protected set { canExecuteUiShowPlvcVisualizer = value; }
         }
 
         bool canExecuteSaveToEeprom;
         public bool CanExecuteSaveToEeprom
         {
-            get => true;
-            protected set { }
+            get => canExecuteSaveToEeprom;
+            protected set { canExecuteSaveToEeprom = value; }
         }
 
         bool canExecuteResetSoft;
         public bool CanExecuteResetSoft
         {
-            get => true;
-            protected set { }
+            get => canExecuteResetSoft;
+            protected set { canExecuteResetSoft = value; }
         }
 
 
@@ -106,8 +105,8 @@ namespace LANRITRO.UI.Plvc
         public static readonly DependencyProperty IsVisibleDeviceNameProperty = DependencyProperty.Register("IsVisibleDeviceName", typeof(bool), thisType, new PropertyMetadata(new PropertyChangedCallback(OnIsVisibleDeviceNameChanged)));
         public bool IsVisibleDeviceName
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(IsVisibleDeviceNameProperty); }
+            set { SetValue(IsVisibleDeviceNameProperty, value); }
         }
         private static void OnIsVisibleDeviceNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -120,8 +119,8 @@ namespace LANRITRO.UI.Plvc
         public static readonly DependencyProperty IsEnabledDeviceNameProperty = DependencyProperty.Register("IsEnabledDeviceName", typeof(bool), thisType, new PropertyMetadata(new PropertyChangedCallback(OnIsEnabledDeviceNameChanged)));
         public bool IsEnabledDeviceName
         {
-            get { return true; }
-            set { }
+            get { return (bool)GetValue(IsEnabledDeviceNameProperty); }
+            set { SetValue(IsEnabledDeviceNameProperty, value); }
         }
         private static void OnIsEnabledDeviceNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -148,8 +147,8 @@ namespace LANRITRO.UI.Plvc
         /// </summary>
         public DeviceInfo.Data DeviceInfos
         {
-            get { return null; }
-            set { }
+            get { return (DeviceInfo.Data)GetValue(DeviceInfosProperty); }
+            set { SetValue(DeviceInfosProperty, value); }
         }
         private static void OnDeviceInfosForDisplayChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -162,8 +161,8 @@ namespace LANRITRO.UI.Plvc
         public static readonly DependencyProperty TextDeviceNameProperty = DependencyProperty.Register("TextDeviceName", typeof(string), thisType, new PropertyMetadata(new PropertyChangedCallback(OnTextDeviceNameChanged)));
         public string TextDeviceName
         {
-            get { return null; }
-            set { }
+            get { return (string)GetValue(TextDeviceNameProperty); }
+            set { SetValue(TextDeviceNameProperty, value); }
         }
         private static void OnTextDeviceNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -176,8 +175,8 @@ namespace LANRITRO.UI.Plvc
         public static readonly DependencyProperty TextDeviceNameSetProperty = DependencyProperty.Register("TextDeviceNameSet", typeof(string), thisType, new PropertyMetadata(new PropertyChangedCallback(OnTextDeviceNameSetChanged)));
         public string TextDeviceNameSet
         {
-            get { return null; }
-            set { }
+            get { return (string)GetValue(TextDeviceNameSetProperty); }
+            set { SetValue(TextDeviceNameSetProperty, value); }
         }
         private static void OnTextDeviceNameSetChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -215,16 +214,96 @@ namespace LANRITRO.UI.Plvc
         public PlvcDeviceInfo()
         {
             InitializeComponent();
+            // Each screen shows its own list, not the one the property's metadata shares.
+            DeviceInfos = deviceInfos;
+            IsVisibleDeviceName = true;
+            IsEnabledDeviceName = true;
         }
 
         public override bool Init(object o)
         {
-            return true;
+            textBaseDevice = "Base device";
+            textExtension = "Extension";
+            textGenerated = "Generated";
+            textProject = "Project";
+            textResource = "Resource";
+            textIP = "IP";
+            textTXT = "Text";
+            textRtcSec70 = "Real time clock";
+            textSerialNumber = "Serial number";
+            textUBat = "Battery voltage";
+            textUPoti = "Potentiometer voltage";
+            textUPoti2 = "Potentiometer voltage 2";
+            textTemperature = "Temperature";
+            textPlcDownload = "PLC download";
+            textSoftware = "Software";
+            return base.Init(o);
         }
 
         public override void Start()
         {
+            base.Start();
+            ProcessAccessLevelChanged(new Dictionary<string, object> { { LANRITRO.UI.Constants.ACCESSLEVEL, AccessLevel.Get() ?? 0 } });
+        }
 
+        /// <summary>
+        /// The items shown, as the access level allows them.
+        /// </summary>
+        private List<TranslatorAL> dataForDisplay = new List<TranslatorAL>();
+
+        /// <summary>
+        /// The device's values of the items, by item name.
+        /// </summary>
+        private readonly Dictionary<string, object> valuesForDisplay = new Dictionary<string, object>();
+
+        private int ConnectionTryCount;
+
+        private void DispatcherEnqueue(Action action)
+        {
+            Dispatcher.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// The commands whose values set what the screen allows (by the key the configuration
+        /// names).
+        /// </summary>
+        private readonly Dictionary<string, Action<object>> actionFilterPredicateDict = new Dictionary<string, Action<object>>();
+
+        /// <summary>
+        /// The device name the user gives (the device as it is used): the project keeps it.
+        /// </summary>
+        private string UsageText
+        {
+            set
+            {
+                TextDeviceNameSet = value;
+                PublishUpdateEvent(this, new ObjectEventArgs(new Dictionary<string, object> { { LANRITRO.Base.Key.Command, Key.Command.UpdateDeviceName }, { nameof(IdPlvc), IdPlvc }, { Key.Command.UpdateDeviceName, value } }));
+            }
+        }
+
+        /// <summary>
+        /// Shows the items the access level allows, with the device's values as far as they are
+        /// known.
+        /// </summary>
+        private void UpdateDataForDisplay(List<TranslatorAL> data)
+        {
+            dataForDisplay = data;
+            ulong accessLevel = UiAccessLevel;
+            Dispatcher.Invoke(() =>
+            {
+                foreach (DataItemForDisplay item in data.Where(t => (ulong)t.AccessLevel <= accessLevel).SelectMany(t => t.Items).Where(i => !string.IsNullOrEmpty(i.Name)))
+                    DeviceInfos.Set(item.Name, item.Text, valuesForDisplay.TryGetValue(item.Name, out object value) ? value : null, item.Index);
+            });
+        }
+
+        /// <summary>
+        /// The value of the parameters of this type becomes the value of the item.
+        /// </summary>
+        private void SetValueForDisplay(string name, params string[] paramTypes)
+        {
+            object value = string.Join(" ", paramTypes.Select(t => DeviceData?.PlvcData.FirstOrDefault(d => d.ParamType == t)?.ValueComputed).Where(v => v != null));
+            valuesForDisplay[name] = value;
+            UpdateDataForDisplay(dataForDisplay);
         }
 
         #endregion
@@ -233,15 +312,28 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessDeviceTypeChange(string basedevice, string extension1, string extension2, string extension3)
         {
+            base.ProcessDeviceTypeChange(basedevice, extension1, extension2, extension3);
+            ProcessParamBaseDevice();
+            ProcessParamExtension1();
         }
 
+        /// <summary>
+        /// A configuration that names what the screen allows sets it.
+        /// </summary>
         protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
         {
-
+            if ((e as ObjectEventArgs)?.Object is Dictionary<string, object> dict)
+                foreach (var item in dict)
+                    if (actionFilterPredicateDict.TryGetValue(item.Key, out Action<object> action))
+                        action(item.Value);
         }
 
         protected override void ProcessIsConnectedChanged(bool isconnected)
         {
+            base.ProcessIsConnectedChanged(isconnected);
+            // A lost connection is tried again once.
+            if (!isconnected)
+                ConnectionTryCount = 0;
         }
 
         protected override void ProcessIsEnabledPlcProgrammExcutionChanged(bool? isEnabledPlcProgrammExcution)
@@ -250,6 +342,7 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessParamBaseDevice()
         {
+            SetValueForDisplay("BASE_DEVICE", "BaseDevice");
         }
 
         protected override void ProcessParamEEMashManDate_00()
@@ -274,14 +367,17 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessParamExtension1()
         {
+            SetValueForDisplay("EXTENSION", "Extension_01", "Extension_02", "Extension_03");
         }
 
         protected override void ProcessParamExtension2()
         {
+            SetValueForDisplay("EXTENSION", "Extension_01", "Extension_02", "Extension_03");
         }
 
         protected override void ProcessParamExtension3()
         {
+            SetValueForDisplay("EXTENSION", "Extension_01", "Extension_02", "Extension_03");
         }
 
         protected override void ProcessParamPlcCreation()
@@ -294,6 +390,7 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessParamPlcDownload()
         {
+            SetValueForDisplay("PLCD", "PLCDownload_00", "PLCDownload_01");
         }
 
         protected override void ProcessParamPlcVersion()
@@ -306,46 +403,57 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessParamPlvcGenerated()
         {
+            SetValueForDisplay("GENERATED", "PlvcGenerated");
         }
 
         protected override void ProcessParamPlvcProject()
         {
+            SetValueForDisplay("PROJECT", "PlvcProject");
         }
 
         protected override void ProcessParamPlvcResource()
         {
+            SetValueForDisplay("RESOURCE", "PlvcResource");
         }
 
         protected override void ProcessParamPlvcIP()
         {
+            SetValueForDisplay("IP", "PlvcIP");
         }
 
         protected override void ProcessParamPlvcTXT()
         {
+            SetValueForDisplay("TXT", "PlvcTXT");
         }
 
         protected override void ProcessParamRtcSec70()
         {
+            SetValueForDisplay("RTC", "RTCSec70Hi", "RTCSec70Lo");
         }
 
         protected override void ProcessParamSerialNo()
         {
+            SetValueForDisplay("SN", "SerialNo");
         }
 
         protected override void ProcessParamSw()
         {
+            SetValueForDisplay("SW", "SwDay", "SwMonth", "SwYear");
         }
 
         protected override void ProcessParamUBat()
         {
+            SetValueForDisplay("U BAT", "UBat");
         }
 
         protected override void ProcessParamUPoti()
         {
+            SetValueForDisplay("U POTI", "UPoti");
         }
 
         protected override void ProcessParamTemperature()
         {
+            SetValueForDisplay("ST", "Temperature");
         }
 
         protected override void ProcessParamUserParam_099()
@@ -385,7 +493,8 @@ namespace LANRITRO.UI.Plvc
 
                 // The unboxing cast to ulong throws KeyNotFoundException when the key is missing,
                 // and InvalidCastException when the boxed value is any other type, even an int.
-                ProcessAccessLevelChanged((ulong)(dict["CurrentAccessLevel"]));
+                ProcessAccessLevelChanged(Convert.ToUInt64(dict[LANRITRO.UI.Constants.ACCESSLEVEL]));
+                UiAccessLevel = Convert.ToUInt64(dict[LANRITRO.UI.Constants.ACCESSLEVEL]);
                 // Permissions are set before the items are updated, and sorting comes last so it
                 // orders the items just updated.
                 UpdateDataForDisplay(data);
@@ -421,7 +530,7 @@ namespace LANRITRO.UI.Plvc
         {
             // An "as" cast gives null for a sender that is not a TextBlock, and the next line
             // would then throw.
-            TextBlock textBlock = sender as TextBlock;
+            TextBox textBlock = sender as TextBox;
             UsageText = textBlock.Text;
         }
         #endregion
@@ -435,7 +544,9 @@ namespace LANRITRO.UI.Plvc
             // is called, so each tick before that increment could queue another connect. A null
             // PlcProgramExecutionEnabled passes the "!= false" check, and a null IsConnected
             // passes the "!= true" check.
-            if ((PlcProgramExecutionEnabled != false) && (IsConnected != true) && (ConnectionTryCount == 0)) { DispatcherEnqueue(() => { PlvcDevice.ConnectAsync(CommunicationType); ++ConnectionTryCount; }); }
+            if ((IsEnabledPlcProgrammExcution != false) && (IsConnected != true) && (ConnectionTryCount == 0) && (IdPlvc != null)) { DispatcherEnqueue(() => { PlvcManager.ConnectToIoEndpoint(IdPlvc); ++ConnectionTryCount; }); }
+            // The device's state and type are checked as on every screen.
+            base.EventHandler_Timer_Elapsed(sender, e);
         }
         #endregion
 
@@ -457,6 +568,10 @@ namespace LANRITRO.UI.Plvc
 
             actionFilterPredicateDict["canExecuteSaveToEeprom"] = (d) => { CanExecuteSaveToEeprom = ((bool?)d == true); };
             actionFilterPredicateDict["canExecuteResetSoft"] = (d) => { CanExecuteResetSoft = ((bool?)d == true); };
+
+            // The device info actions of the menu.
+            DictCommandAction[Key.Command.SaveToEeprom] = e => { if (CanExecuteSaveToEeprom && IdPlvc != null) PlvcManager.SaveToEeprom(IdPlvc); };
+            DictCommandAction[Key.Command.ResetSoft] = e => { if (CanExecuteResetSoft && IdPlvc != null) PlvcManager.ResetSoft(IdPlvc); };
         }
 
         #endregion

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
-using LANRITRO.Configuration;
-using LANRITRO.UI.Devices.Plvc.Parameter;
 
 namespace LANRITRO.UI.Devices.Plvc.DeviceInfo
 {
