@@ -49,6 +49,9 @@ namespace LANRITRO.UI.Plvc
             Manager.DeviceDatumValueChanged += EventHandler_PlvcManager_DeviceDatumValueChanged;
             if (ConnectOnOpen && DeviceId != null)
                 Manager.Start(DeviceId, Id);
+            // A device identified before the screen opened counts as identified now.
+            if (Manager.DeviceData.IdPlvc != null)
+                EventHandler_PlvcManager_GetDeviceId(Manager, EventArgs.Empty);
         }
 
         protected override void Close()

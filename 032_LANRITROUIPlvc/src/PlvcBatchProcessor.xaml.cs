@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using LANRITRO.Base.Http;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.UI;
@@ -222,7 +221,19 @@ namespace LANRITRO.UI.Plvc
 		public PlvcBatchProcessor()
 		{
 			InitializeComponent();
+			// The batch is checked five times a second while it runs.
+			ProcessInterval = 200;
 		}
+
+		/// <summary>
+		/// How often an element is sent before the batch stops for it.
+		/// </summary>
+		private const int MaxRetries = 3;
+
+		/// <summary>
+		/// True from the start of the batch to its end or stop.
+		/// </summary>
+		private volatile bool isRunning;
 
 		#endregion
 
@@ -233,8 +244,11 @@ namespace LANRITRO.UI.Plvc
 		/// </summary>
 		protected override void Process()
 		{
-
-
+			if (!isRunning)
+				return;
+			BatchProcessor.BatchElements batchElements = Dispatcher.Invoke(() => BatchElements);
+			ProcessNextBatchElement(Manager, batchElements, Id, DeviceId, () => Dispatcher.Invoke(ProcessStop));
+			Dispatcher.Invoke(UpdateCounts);
 		}
 
 		#endregion
@@ -289,20 +303,74 @@ namespace LANRITRO.UI.Plvc
 
 		#region Methodes
 
+		/// <summary>
+		/// Reads the batch file: one element per line that names a parameter of the device and a
+		/// value; the friendly names of the pins come from its pinning lines.
+		/// </summary>
 		private void LoadFile(string filename)
 		{
-
+			FileName = filename;
+			LogData = new BatchProcessor.LogData();
+			LogData.CollectionChanged += EventHandler_LogData_CollectionChanged;
+			string[] lines = File.ReadAllLines(filename);
+			BatchProcessor.BatchElements batchElements = GetBatchElements(lines, '=', LogData.Set);
+			DeviceParameters deviceParameters = Manager?.GetDeviceParameter(DeviceId);
+			if (deviceParameters != null)
+			{
+				foreach (BatchProcessor.BatchElement invalid in GetInvalidBatchElements(batchElements, deviceParameters))
+				{
+					LogData.Set($"Parameter \"{invalid.Key}\" is unknown to the device (skipping)");
+					batchElements.Remove(invalid);
+				}
+			}
+			foreach (BatchProcessor.BatchElement element in batchElements)
+				element.MaxRetries = MaxRetries;
+			BatchElements = batchElements;
+			FriendlyNameElements = new BatchProcessor.FriendlyNameElements(GetPinAssignmentFriendlyNames(lines, IndicatorForLinesWithPinningData, SeperatorForLinesWithPinningData).ToList());
+			UpdateCounts();
+			IsEnabledProcess = BatchElements.Count > 0;
 		}
 
+		/// <summary>
+		/// Sends the elements one after the other; each is confirmed when the device reports its
+		/// value.
+		/// </summary>
 		private void ProcessBatchElements()
 		{
-
-
+			if (BatchElements == null || Manager == null)
+				return;
+			foreach (BatchProcessor.BatchElement element in BatchElements)
+			{
+				element.Confirmed = null;
+				element.Retries = null;
+			}
+			Manager.DeviceData.ValueChanged -= EventHandler_DeviceData_ValueChanged;
+			Manager.DeviceData.ValueChanged += EventHandler_DeviceData_ValueChanged;
+			IsEnabledLoadFile = false;
+			IsEnabledProcess = false;
+			IsEnabledStop = true;
+			LogData?.Set("Batch started");
+			isRunning = true;
 		}
 
 		private void ProcessStop()
 		{
+			if (!isRunning)
+				return;
+			isRunning = false;
+			if (Manager != null)
+				Manager.DeviceData.ValueChanged -= EventHandler_DeviceData_ValueChanged;
+			IsEnabledLoadFile = true;
+			IsEnabledProcess = true;
+			IsEnabledStop = false;
+			UpdateCounts();
+			LogData?.Set($"Batch stopped: {BatchElementsConfirmed} confirmed, {BatchElementsNotConfirmed} not confirmed");
+		}
 
+		private void UpdateCounts()
+		{
+			BatchElementsConfirmed = BatchElements?.CountConfirmed;
+			BatchElementsNotConfirmed = BatchElements?.CountNotConfirmed;
 		}
 
 		#endregion
@@ -336,15 +404,35 @@ namespace LANRITRO.UI.Plvc
 		/// </summary>
 		private void EventHandler_DeviceData_ValueChanged(object sender, EventArgs e)
 		{
-			
+			// An element is confirmed when the device reports the value that was sent.
+			if (sender is DeviceDatum datum && datum.Value != null)
+			{
+				BatchProcessor.BatchElement element = Dispatcher.Invoke(() => BatchElements)?.GetElement(datum.ParamName);
+				if (element != null && element.Retries != null && element.Confirmed != true && Convert.ToInt16(datum.Value) == element.Value)
+					element.Confirmed = true;
+			}
 		}
 
 		#endregion
 
 		#region Private Static Methodes
 
+		/// <summary>
+		/// Sends the next element that is not confirmed, again while its retries last; false (and
+		/// the stop) when all are confirmed or one was sent too often.
+		/// </summary>
 		private static bool ProcessNextBatchElement(PlvcManager plvcmanager, BatchProcessor.BatchElements batchElements, string iduserinterface, string idplvc, Action actionOnStop)
 		{
+			BatchProcessor.BatchElement element = batchElements?.GetNextElement();
+			if (element == null || plvcmanager == null || element.RetriesExceeded == true)
+			{
+				if (element != null)
+					element.Confirmed = false;
+				actionOnStop();
+				return false;
+			}
+			element.Retries = (element.Retries ?? -1) + 1;
+			plvcmanager.SetDeviceDatumValue(idplvc, element.ParamName, element.Value);
 			return true;
 		}
 
@@ -400,7 +488,7 @@ namespace LANRITRO.UI.Plvc
 			// This keeps, rather than drops, the elements whose Key matches no parameter Name. The
 			// match is exact and case-sensitive. With no device parameters, every element is
 			// returned.
-			return new BatchProcessor.BatchElements(batchElements.Where(p => !(deviceParameters.Values.Any(q => q.Name == p.Key))));
+			return new BatchProcessor.BatchElements(batchElements.Where(p => !(deviceParameters.Get().Any(q => q.Name == p.Key))));
 		}
 
 		private static IEnumerable<BatchProcessor.FriendlyNameElement> GetPinAssignmentFriendlyNames(string[] lines, string indicatorForLinesWithPinningData, char[] seperator)
@@ -440,6 +528,9 @@ namespace LANRITRO.UI.Plvc
         /// </summary>
         private void EventHandler_LogData_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
+			// The newest line stays in view.
+			if (e.NewItems != null && e.NewItems.Count > 0)
+				Dispatcher.BeginInvoke(new Action(() => DataGridLog.ScrollIntoView(e.NewItems[e.NewItems.Count - 1])));
 		}
 
 		#endregion

@@ -52,6 +52,29 @@ namespace LANRITRO.UI.Plvc.BatchProcessor
 
     public BatchElement (String paramname, Int16 value) { ParamName = paramname; Value = value; }
 
+    /// <summary>
+    /// One line of a batch file split at its separator: the parameter, its raw value and,
+    /// optionally, the entry's id, e.g. "CAN_BAUD=2" or "NodeId=5=7". Throws on a line that has
+    /// no value or a value that is no Int16.
+    /// </summary>
+    public BatchElement (String[] parts)
+      : this(parts[0].Trim(), Int16.Parse(parts[1].Trim(), System.Globalization.CultureInfo.InvariantCulture))
+    {
+      if (ParamName.Length == 0)
+        throw new FormatException("no parameter");
+      Id = parts.Length > 2 ? parts[2].Trim() : "";
+    }
+
+    /// <summary>
+    /// The entry's id ("" without one), which the response names as its EntryId.
+    /// </summary>
+    public String Id { get; }
+
+    /// <summary>
+    /// The parameter the element sets, as the catalogue names it.
+    /// </summary>
+    public String Key => ParamName;
+
     public override String ToString()
     {
       return "BatchElement " + ParamName + " value:" + Value.ToString() + " confirm: " + (Confirmed == null ? "null" : Confirmed.Value.ToString());

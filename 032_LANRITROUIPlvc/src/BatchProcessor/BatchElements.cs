@@ -7,6 +7,10 @@ namespace LANRITRO.UI.Plvc.BatchProcessor
 {
   public class BatchElements : ObservableCollection<BatchElement>
   {
+    public BatchElements() { }
+
+    public BatchElements(IEnumerable<BatchElement> elements) : base(elements) { }
+
     public Int32 CountConfirmed    { get { return this.Where (p =>  p.Confirmed != null && p.Confirmed.Value == true).Count(); } }
     /// <summary>
     /// Null and false both count as not confirmed, so the two counts always add up to Count.

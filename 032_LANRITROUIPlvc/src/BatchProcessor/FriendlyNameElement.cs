@@ -33,6 +33,18 @@ namespace LANRITRO.UI.Plvc.BatchProcessor
     /// </summary>
     public FriendlyNameElement(String pinassignment, String friendlyname) { PinAssignment = pinassignment; FriendlyName = friendlyname; }
 
+    public FriendlyNameElement() { }
+
+    /// <summary>
+    /// What a pinning line of a batch file names ("PIN-ASSIGNMENT"), the pin by its number and its
+    /// friendly name: "//Pinning[3]Pump" gives pin 3, "Pump".
+    /// </summary>
+    public String Command { get; set; }
+
+    public Int32 Pin0 { get { return Int32.TryParse(PinAssignment, out Int32 pin) ? pin : 0; } set { PinAssignment = value.ToString(); } }
+
+    public String Value { get { return FriendlyName; } set { FriendlyName = value; } }
+
     public override String ToString()
     {
       return "BatchElement pin:" + PinAssignment + " friendly:" + FriendlyName;
