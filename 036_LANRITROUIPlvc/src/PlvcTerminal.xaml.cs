@@ -2,14 +2,19 @@ using LANRITRO.Base;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.UI.Base;
 using LANRITRO.UI.Interfaces;
+using LANRITRO.UI.Plvc.Terminal;
 using LANRITRO.UI.Plvc.Terminal.Base;
-using LANRITRO.UI.Tasks;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows;
+using System.Windows.Input;
+using System.Xml.Linq;
 using LANRITRO.Devices.Plvc;
+using LANRITRO.IO.Protocols.VT100;
 
 
 namespace LANRITRO.UI.Plvc
@@ -59,6 +64,8 @@ namespace LANRITRO.UI.Plvc
 
         public PlvcTerminal()
         {
+            InitializeComponent();
+
             #region Check whether owner type meets the Menu requirements
 
             BaseUserControl baseUserControl = Parent as BaseUserControl;
@@ -85,6 +92,16 @@ namespace LANRITRO.UI.Plvc
         protected override void Open()
         {
             base.Open();
+            if (Manager != null)
+                Manager.DataInEvent += EventHandler_DataInEvent_PlvcManager;
+            General.TriggerPressRequested += EventHandler_TriggerPressRequested;
+            Dispatcher.Invoke(() =>
+            {
+                InitVt100TriggerMonitor();
+                OpenVt100TriggerMonitor();
+                InitUserMenu(userMenu);
+                OpenUserMenu(userMenu);
+            });
 
             // This runs after base.Open so the base open steps are done first. Null args are
             // passed, and the handler does not read them.
@@ -93,6 +110,14 @@ namespace LANRITRO.UI.Plvc
 
         protected override void Close()
         {
+            if (Manager != null)
+                Manager.DataInEvent -= EventHandler_DataInEvent_PlvcManager;
+            General.TriggerPressRequested -= EventHandler_TriggerPressRequested;
+            Dispatcher.Invoke(() =>
+            {
+                CloseUserMenu(userMenu);
+                CloseVt100TriggerMonitor();
+            });
             base.Close();
         }
 
@@ -128,13 +153,13 @@ namespace LANRITRO.UI.Plvc
 
         protected override void InitDictCommandAction()
         {
-            dictCommandAction.Add(Commands.LOGGING_ON_GUI,          ProcessCommandLoggingOn);
-            dictCommandAction.Add(Commands.LOGGING_OFF_GUI,         ProcessCommandLoggingOff);
-            dictCommandAction.Add(Commands.CALL_MENU_GUI,           ProcessCommandMenuShow);
-            dictCommandAction.Add(Commands.RETURN_MENU_GUI,         ProcessCommandMenuHide);
+            DictCommandAction.Add(Commands.LOGGING_ON_GUI,          ProcessCommandLoggingOn);
+            DictCommandAction.Add(Commands.LOGGING_OFF_GUI,         ProcessCommandLoggingOff);
+            DictCommandAction.Add(Commands.CALL_MENU_GUI,           ProcessCommandMenuShow);
+            DictCommandAction.Add(Commands.RETURN_MENU_GUI,         ProcessCommandMenuHide);
             // These lambdas drop the EventArgs, since the width and height handlers take none.
-            dictCommandAction.Add(Commands.MENU_SCREEN_WIDTH_GUI,   (e) => OnMenuScreenWidth());
-            dictCommandAction.Add(Commands.MENU_SCREEN_HEIGHT_GUI,  (e) => OnMenuScreenHeight());
+            DictCommandAction.Add(Commands.MENU_SCREEN_WIDTH_GUI,   (e) => OnMenuScreenWidth());
+            DictCommandAction.Add(Commands.MENU_SCREEN_HEIGHT_GUI,  (e) => OnMenuScreenHeight());
 
         }
 
@@ -162,13 +187,16 @@ namespace LANRITRO.UI.Plvc
 
         private void EventHandler_DataInEvent_PlvcManager(object sender, EventArgs e)
         {
+            // What the controller's terminal sends is written to the screen first.
+            if ((e as LANRITRO.IO.EventArgsDataInOut)?.Data is byte[] bytes)
+                screen.Write(Encoding.ASCII.GetString(bytes));
             OnDataInPlvcManager();
         }
 
         private void OnDataInPlvcManager()
         {
             // Get the KeyValuePair from the plvc control manager. The key stands for the output line of the dv.
-            KeyValuePair<int, string> kvp = Manager.GetData();
+            KeyValuePair<int, string> kvp = GetData();
 
             // The key saves the line number
             int line = kvp.Key;
@@ -209,6 +237,7 @@ namespace LANRITRO.UI.Plvc
 
         private void OnMenuLevelChanged()
         {
+            MenuLevelChanged?.Invoke(this, new ObjectEventArgs(level));
         }
 
         #endregion
@@ -217,9 +246,9 @@ namespace LANRITRO.UI.Plvc
 
         public event EventHandler TriggerIsSet;
 
-        public void SetEventPublisher(ITriggerIsSetEventPublisher publisher) { }
+        public void SetEventPublisher(ITriggerIsSetEventPublisher publisher) { publisher.TriggerIsSet += EventHandler_TriggerIsSet; }
 
-        public void RemoveEventPublisher(ITriggerIsSetEventPublisher publisher) { }
+        public void RemoveEventPublisher(ITriggerIsSetEventPublisher publisher) { publisher.TriggerIsSet -= EventHandler_TriggerIsSet; }
 
         private void EventHandler_TriggerIsSet(object sender, EventArgs e)
         {
@@ -228,70 +257,182 @@ namespace LANRITRO.UI.Plvc
 
         private void OnTriggerIsSet()
         {
+            TriggerIsSet?.Invoke(this, EventArgs.Empty);
         }
 
         private void EventHandler_DataInEvent_Vt100TriggerMonitor(object sender, EventArgs e)
         {
-            OnDataInVt100TriggerMonitor();
+            OnDataInVt100TriggerMonitor(e);
         }
 
-        private void OnDataInVt100TriggerMonitor() { }
+        /// <summary>
+        /// The monitor found the screen's level.
+        /// </summary>
+        private void OnDataInVt100TriggerMonitor(EventArgs e)
+        {
+            if (!((e as ObjectEventArgs)?.Object is int newLevel))
+                return;
+            if (newLevel == level)
+                return;
+            level = newLevel;
+            OnMenuLevelChanged();
+        }
 
-        protected void OpenVt100TriggerMonitor() { }
+        protected void OpenVt100TriggerMonitor()
+        {
+            vt100TriggerMonitor.DataInEvent += EventHandler_DataInEvent_Vt100TriggerMonitor;
+            vt100TriggerMonitor.SetEventPublisher((IDataOutEventPublisher)screen);
+            vt100TriggerMonitor.Start();
+        }
 
-        protected void CloseVt100TriggerMonitor() { }
+        protected void CloseVt100TriggerMonitor()
+        {
+            vt100TriggerMonitor.Stop();
+            vt100TriggerMonitor.RemoveEventPublisher((IDataOutEventPublisher)screen);
+            vt100TriggerMonitor.DataInEvent -= EventHandler_DataInEvent_Vt100TriggerMonitor;
+        }
 
-        private void InitVt100TriggerMonitor() { }
+        /// <summary>
+        /// The triggers (screen texts and their levels) come from the terminal's definition.
+        /// </summary>
+        private void InitVt100TriggerMonitor()
+        {
+            vt100TriggerMonitor.Init(GetDefinition().Element("Vt100TriggerMonitor"));
+            screen.DataOutEvent -= EventHandler_Vt100DataOut;
+            screen.DataOutEvent += EventHandler_Vt100DataOut;
+            screen.CursorHomeEvent -= EventHandler_Vt100CursorHomeEvent;
+            screen.CursorHomeEvent += EventHandler_Vt100CursorHomeEvent;
+            screen.NewLineReceived -= EventHandler_Vt100NewLineReceived;
+            screen.NewLineReceived += EventHandler_Vt100NewLineReceived;
+        }
 
         private void EventHandler_Vt100DataOut(object sender, EventArgs e)
         {
             OnVt100DataOut();
         }
 
-        private void OnVt100DataOut() { }
+        /// <summary>
+        /// The screen shows the terminal's text.
+        /// </summary>
+        private void OnVt100DataOut()
+        {
+            string text = screen.GetText();
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                TextBoxScreen.Text = text;
+                TextBoxScreen.ScrollToEnd();
+            }));
+        }
 
         private void EventHandler_Vt100CursorHomeEvent(object sender, EventArgs e)
         {
             OnVt100CursorHomeEvent();
         }
 
-        private void OnVt100CursorHomeEvent() { }
+        /// <summary>
+        /// The controller went to its home screen: the key menu starts at its first level.
+        /// </summary>
+        private void OnVt100CursorHomeEvent()
+        {
+            OnMenuLevelChanged();
+        }
 
         private void EventHandler_Vt100NewLineReceived(object sender, EventArgs e)
         {
             OnVt100NewLineReceived();
         }
-        private void OnVt100NewLineReceived() { }
+        private void OnVt100NewLineReceived() { Log.Debug(GetData().Value); }
+
+        /// <summary>
+        /// The line received last, with its number.
+        /// </summary>
+        private KeyValuePair<int, string> GetData() => screen.GetLastLine();
+
+        /// <summary>
+        /// The monitor's level of the screen, the screen of the controller's terminal, the key
+        /// menu and the level the menu shows.
+        /// </summary>
+        private readonly Vt100TriggerMonitor vt100TriggerMonitor = new Vt100TriggerMonitor();
+        private readonly TerminalScreen screen = new TerminalScreen();
+        private Menu userMenu;
+        private int level;
+
+        private static readonly int FlagMenu = 1;
+
+        /// <summary>
+        /// The definition of the terminal: the triggers of its screen levels and its key menu.
+        /// </summary>
+        private static XElement GetDefinition()
+        {
+            using var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("LANRITRO.UI.Plvc.Terminal.PlvcTerminal.xml");
+            return XElement.Load(stream);
+        }
 
         #endregion
 
         #region LOW: Menu-Logic
 
-        private void OnDataOutMenu()
+        /// <summary>
+        /// What a key of the menu sends goes to the controller.
+        /// </summary>
+        private void OnDataOutMenu(EventArgs e)
         {
+            if ((e as ObjectEventArgs)?.Object is byte[] bytes)
+                Send(bytes);
         }
 
         private void EventHandler_DataOutMenu(object sender, EventArgs e)
         {
-            OnDataOutMenu();
+            OnDataOutMenu(e);
         }
 
         #endregion
 
         #region User menu related methods and event handlers
 
-        protected void OpenUserMenu(Menu menu) { }
+        /// <summary>
+        /// Shows the key menu below the screen and lets it work.
+        /// </summary>
+        protected void OpenUserMenu(Menu menu)
+        {
+            if (menu == null)
+                return;
+            UserMenuHost.Content = menu;
+            SetValue(RowHeightUserMenuProperty, RowHeightUserMenuDefault);
+            menu.Start();
+        }
         
         protected virtual void CloseUserMenu(Menu menu)
         {
+            if (menu == null)
+                return;
+            menu.Stop();
+            menu.DataOutEvent -= EventHandler_DataOutMenu;
+            menu.ButtonClicked -= EventHandlerMenuButtonClicked;
+            menu.RemoveEventPublisher((IMenuLevelChangedEventPublisher)this);
+            UserMenuHost.Content = null;
         }
 
+        /// <summary>
+        /// Builds the key menu from the terminal's definition.
+        /// </summary>
         private void InitUserMenu(Menu menu)
         {
+            if (menu == null)
+                userMenu = menu = new Menu { ProcessInterval = 100 };
+            if (!menu.Init(GetDefinition().Element("Menu")))
+                Logger.Log("The terminal's key menu could not be built");
+            menu.DataOutEvent += EventHandler_DataOutMenu;
+            menu.ButtonClicked += EventHandlerMenuButtonClicked;
+            menu.SetEventPublisher((IMenuLevelChangedEventPublisher)this);
         }
 
+        /// <summary>
+        /// After a key of the menu the screen takes the keyboard again.
+        /// </summary>
         private void EventHandlerMenuButtonClicked(object sender, EventArgs e)
         {
+            SetFocus();
         }
 
         #endregion
@@ -321,6 +462,17 @@ namespace LANRITRO.UI.Plvc
 
         private void ProcessCommandMenuHide(EventArgs e)
         {
+            Dispatcher.Invoke(() => SetValue(RowHeightUserMenuProperty, 0d));
+        }
+
+        private void OnMenuScreenWidth()
+        {
+            Dispatcher.Invoke(() => SetValue(RowHeightUserMenuProperty, ActualWidth / 2));
+        }
+
+        private void OnMenuScreenHeight()
+        {
+            Dispatcher.Invoke(() => SetValue(RowHeightUserMenuProperty, ActualHeight / 2));
         }
 
         #endregion
@@ -329,6 +481,31 @@ namespace LANRITRO.UI.Plvc
 
         private void RequestInitTriggers(object sender, RoutedEventArgs e)
         {
+            InitVt100TriggerMonitor();
+        }
+
+        /// <summary>
+        /// A line typed is sent with a carriage return; ESC stops the terminal.
+        /// </summary>
+        private void TextBoxInput_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Enter)
+            {
+                Exec(TextBoxInput.Text, null, true);
+                TextBoxInput.Clear();
+                e.Handled = true;
+            }
+            else if (e.Key == System.Windows.Input.Key.Escape)
+            {
+                Manager?.StopTerminal(DeviceId);
+                e.Handled = true;
+            }
+        }
+
+        private void EventHandler_TriggerPressRequested(object sender, EventArgs e)
+        {
+            if ((e as ObjectEventArgs)?.Object is string key && General.GetKeySequence(key) is string sequence)
+                Send(Encoding.ASCII.GetBytes(sequence));
         }
 
         #endregion
@@ -344,6 +521,32 @@ namespace LANRITRO.UI.Plvc
         {
             Exec(PlvcCommands.LOG_OUT, null, true);
         }
+
+        /// <summary>
+        /// The controller's home screen (VT100 cursor home).
+        /// </summary>
+        private void SendHome()
+        {
+            Send(Encoding.ASCII.GetBytes("\u001b[H"));
+        }
+
+        /// <summary>
+        /// Sends a command of the terminal, its value after a blank, and a carriage return if asked.
+        /// </summary>
+        private void Exec(string command, object value, bool withReturn)
+        {
+            Send(Encoding.ASCII.GetBytes(command + (value == null ? "" : " " + value) + (withReturn ? "\r" : "")));
+        }
+
+        private void Send(byte[] bytes)
+        {
+            Manager?.SendRawData(DeviceId, new List<Tuple<string, object>> { Tuple.Create("DataAppToDevice", (object)bytes) });
+        }
+
+        /// <summary>
+        /// The height of the key menu's row while it is shown.
+        /// </summary>
+        private const double RowHeightUserMenuDefault = 220;
 
         private static bool CheckStatus(BaseUserControl baseUserControl, int flag, int timeoutInMs)
         {

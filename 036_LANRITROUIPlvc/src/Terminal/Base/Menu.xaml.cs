@@ -1,6 +1,5 @@
 using LANRITRO.Base;
 using LANRITRO.IO.Interfaces;
-using LANRITRO.UI.Common;
 using LANRITRO.UI.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -19,6 +18,65 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
     /// </summary>
     public partial class Menu : BaseUserControl, IDataOutEventPublisher
     {
+        #region Fields
+
+        private static readonly Type thisType;
+
+        public static readonly DependencyProperty LevelIndicatorProperty;
+
+        /// <summary>
+        /// The key grid is length by length buttons; its font.
+        /// </summary>
+        private const int length = 3;
+        private const string fontName = "Consolas";
+
+        /// <summary>
+        /// The function key of each position of the key grid, and the labels of the keys.
+        /// </summary>
+        private static readonly int[] positions = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 };
+        private readonly KeyTable keyTable = new KeyTable();
+
+        private List<Level> levels = new List<Level>();
+        private string sDisplay = "";
+        private byte positionXMax;
+        private byte positionYMax;
+        private MenuButton[,] myMenuButtons;
+        private int positionXCurrent;
+        private int positionYCurrent;
+        private uint rownumber;
+        private byte index;
+        private byte lastindex;
+        private int lastIndex = 1;
+        private int indextt;
+        private bool once = true;
+        private bool quitter = true;
+        private readonly EnableTimer enableTimer = new EnableTimer();
+
+        /// <summary>
+        /// What the target temperature is enabled and hidden with: the commands of the level shown.
+        /// </summary>
+        private readonly TargetTemperature targetTemperature = new TargetTemperature();
+
+        private class TargetTemperature
+        {
+            public byte[] EnableCommand { get; set; }
+
+            public byte[] HideCommand { get; set; }
+        }
+
+        /// <summary>
+        /// The menu takes clicks while it is shown.
+        /// </summary>
+        public bool IsActive { get; set; } = true;
+
+        public string LevelIndicator
+        {
+            get { return (string)GetValue(LevelIndicatorProperty); }
+            set { SetValue(LevelIndicatorProperty, value); }
+        }
+
+        #endregion
+
         #region Start / Init
 
         /// <summary>
@@ -138,7 +196,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
             // The timeout is checked on every Process cycle. When it fires, the menu goes back to
             // level 0.
-            this.OnTimeout();
+            Dispatcher.Invoke(this.OnTimeout);
         }
         #endregion
 
@@ -206,8 +264,13 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
         #region OnMenuLevelChanged
 
+        /// <summary>
+        /// The terminal's screen changed its level: the menu starts again at its first level.
+        /// </summary>
         private void OnMenuLevelChanged()
         {
+            if (levels.Count > 1)
+                Dispatcher.Invoke(Clearmenu);
         }
         #endregion
         #endregion
@@ -250,8 +313,13 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
         #region OnTriggerIsSet
 
+        /// <summary>
+        /// A trigger of the terminal was set: the menu shows its level anew.
+        /// </summary>
         private void OnTriggerIsSet()
         {
+            if (levels.Count > 1)
+                Dispatcher.Invoke(() => SetMenu(GetCurrentLevelIndex(levels)));
         }
         #endregion
         #endregion
@@ -259,6 +327,28 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
         #region IDataOutEventPublisher
         public event EventHandler DataOutEvent;
         public event EventHandler ButtonClicked;
+
+        /// <summary>
+        /// The bytes the device is to be sent go out with DataOutEvent.
+        /// </summary>
+        private void OnDataOut(byte[] bytes)
+        {
+            if (bytes != null && bytes.Length > 0)
+                DataOutEvent?.Invoke(this, new ObjectEventArgs(bytes));
+        }
+
+        private void OnDataOut(byte b) => OnDataOut(new[] { b });
+
+        private void OnButtonCilcked(object sender, EventArgs e) => ButtonClicked?.Invoke(sender, e);
+
+        /// <summary>
+        /// Shows the command chosen and hands it on.
+        /// </summary>
+        private void Sendekommando(string text)
+        {
+            tb0.Value = text;
+            DataOut(text);
+        }
         #endregion
 
         #region IApplicationClosingSubscribe
@@ -367,6 +457,40 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
             }
 
             return tmp;
+        }
+        #endregion
+
+        #region SetContext
+
+        /// <summary>
+        /// Entry k of level i comes from its own Values; the level's enable and hide commands from
+        /// the Values of the level's first element.
+        /// </summary>
+        private List<Level> SetContext(List<Level> list, int i, int k, XElement levelValues, XElement entryValues)
+        {
+            if (k == 0)
+            {
+                list[i].CommandLevel0 = SequenceElement.ParseBytes((string)levelValues.Attribute("Enable"));
+                list[i].CommandLevel00 = SequenceElement.ParseBytes((string)levelValues.Attribute("Hide"));
+            }
+            list[i].Sequences.Add(SequenceElement.FromValues(entryValues));
+            return list;
+        }
+        #endregion
+
+        #region GetLevelIndex
+
+        /// <summary>
+        /// The level (counted from 1) a menu index stands for; past the last level the last one.
+        /// </summary>
+        private byte GetLevelIndex(byte index)
+        {
+            return (byte)Math.Max(1, Math.Min(index + 1, levels.Count));
+        }
+
+        private int GetCurrentLevelIndex(List<Level> levels)
+        {
+            return Math.Max(0, Math.Min(lastIndex - 1, levels.Count - 1));
         }
         #endregion
 
