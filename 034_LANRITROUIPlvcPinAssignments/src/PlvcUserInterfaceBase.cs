@@ -1645,6 +1645,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                             Unit = p.Unit,
                             TimeOutInMs = p.Timeout,
                             DataType = GetDataType(p),
+                            UIStandaloneSpeed = p.UIStandaloneSpeed ?? LANRITRO.Devices.Plvc.AJ71.RequestPeriodic.PlvcAj71RequestPeriodicBase.SpeedDefault,
                         }).ToList(),
                     }).ToList(),
                 }).ToList(),

@@ -1,4 +1,3 @@
-using LANRITRO.UI.Plvc.UI.UserControls;
 using Steema.TeeChart.WPF;
 using Steema.TeeChart.WPF.Tools;
 using Microsoft.Win32;
@@ -25,14 +24,9 @@ using System.Threading;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Base;
 using LANRITRO.Devices.Plvc.Parameters;
-using LANRITRO.UI.Base.Events;
-using LANRITRO.UI.Plvc.Base;
-using LANRITRO.UI.Plvc.Base.Events;
-using LANRITRO.UI.Plvc.Base.EventArgs;
-using LANRITRO.UI.Plvc.Base.Files.v1;
+using LANRITRO.UI.Devices.Plvc.WatchControl.Model;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel.WatchElement;
 using System.Windows.Threading;
-using LANRITRO.IO.Interfaces;
-using LANRITRO.UI.Plvc.Resources;
 
 namespace LANRITRO.UI.Plvc
 {
@@ -223,9 +217,16 @@ namespace LANRITRO.UI.Plvc
 
         #region public functions
         
+        /// <summary>
+        /// The parameters shown, so a project can open the scope with them again.
+        /// </summary>
         public override Dictionary<string, object> GetParameter()
         {
-            return null;
+            return new Dictionary<string, object>
+            {
+                { nameof(DeviceId), DeviceId },
+                { nameof(Parameters), _listParameters.Select(p => p.Parameter?.Name).ToList() },
+            };
         }
 
         #endregion
@@ -235,6 +236,7 @@ namespace LANRITRO.UI.Plvc
         public PlvcScope()
         {
             InitializeComponent();
+            _device = new ScopeDevice(this);
 
             // Bindings in the XAML resolve against this control's own properties.
             DataContext = this;
@@ -255,18 +257,18 @@ namespace LANRITRO.UI.Plvc
 
         protected override void InitDictCommandAction()
         {
-            _dictCommandAction.Add(Commands.ScopeAutoScale, ProcessCommandEventScopeAutoScale);
-            _dictCommandAction.Add(Commands.ScopeCursor1Hide, ProcessCommandEventScopeCursor1Hide);
-            _dictCommandAction.Add(Commands.ScopeCursor1Show, ProcessCommandEventScopeCursor1Show);
-            _dictCommandAction.Add(Commands.ScopeCursor2Hide, ProcessCommandEventScopeCursor2Hide);
-            _dictCommandAction.Add(Commands.ScopeCursor2Show, ProcessCommandEventScopeCursor2Show);
-            _dictCommandAction.Add(Commands.ScopeCursorAlignX, ProcessCommandEventScopeCursorAlignX);
-            _dictCommandAction.Add(Commands.ScopeCursorAlignY, ProcessCommandEventScopeCursorAlignY);
-            _dictCommandAction.Add(Commands.ScopeCursorLockX, ProcessCommandEventScopeCursorLockX);
-            _dictCommandAction.Add(Commands.ScopeCursorLockXY, ProcessCommandEventScopeCursorLockXY);
-            _dictCommandAction.Add(Commands.ScopeCursorLockY, ProcessCommandEventScopeCursorLockY);
-            _dictCommandAction.Add(Commands.ScopeCursorUnlock, ProcessCommandEventScopeCursorUnLock);
-            _dictCommandAction.Add(Commands.ScopeReset, ProcessCommandEventScopeReset);
+            DictCommandAction.Add(Commands.ScopeAutoScale, e => Dispatcher.Invoke(() => ProcessCommandEventScopeAutoScale(e)));
+            DictCommandAction.Add(Commands.ScopeCursor1Hide, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursor1Hide(e)));
+            DictCommandAction.Add(Commands.ScopeCursor1Show, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursor1Show(e)));
+            DictCommandAction.Add(Commands.ScopeCursor2Hide, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursor2Hide(e)));
+            DictCommandAction.Add(Commands.ScopeCursor2Show, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursor2Show(e)));
+            DictCommandAction.Add(Commands.ScopeCursorAlignX, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorAlignX(e)));
+            DictCommandAction.Add(Commands.ScopeCursorAlignY, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorAlignY(e)));
+            DictCommandAction.Add(Commands.ScopeCursorLockX, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorLockX(e)));
+            DictCommandAction.Add(Commands.ScopeCursorLockXY, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorLockXY(e)));
+            DictCommandAction.Add(Commands.ScopeCursorLockY, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorLockY(e)));
+            DictCommandAction.Add(Commands.ScopeCursorUnlock, e => Dispatcher.Invoke(() => ProcessCommandEventScopeCursorUnLock(e)));
+            DictCommandAction.Add(Commands.ScopeReset, e => Dispatcher.Invoke(() => ProcessCommandEventScopeReset(e)));
         }
 
         protected override void Process()
@@ -281,14 +283,27 @@ namespace LANRITRO.UI.Plvc
 
         protected override void Open()
         {
+            Dispatcher.Invoke(() =>
+            {
+                InitChart(_chart1);
+                InitChart(_chart2);
+            });
+            base.Open();
         }
 
         protected override void Close()
         {
+            if (Manager != null && _device.IsReading)
+                Manager.ReadPeriodicStop(DeviceId);
+            base.Close();
         }
 
+        /// <summary>
+        /// The axes follow the history kept.
+        /// </summary>
         protected override void OnTimeout()
         {
+            base.OnTimeout();
         }
 
         protected override void ProcessSelectEvent(object sender, EventArgs e)
@@ -319,6 +334,9 @@ namespace LANRITRO.UI.Plvc
 
             if (count == 0)
             {
+                // The element is drawn in the next default colour unless it has one.
+                model.ParameterAndWatchElement.SolidColorBrush ??= new SolidColorBrush(GetDefaultColor(_listParameters.Count));
+
                 // A limit of 0 means no limit. At the limit, the new selection is undone on the
                 // watch element and the scope is not updated.
                 if (this.MaxNumberOfSelectedWatchElements != 0)
@@ -351,17 +369,25 @@ namespace LANRITRO.UI.Plvc
 
         protected override void ProcessCommandStartWork(EventArgs e)
         {
-
+            _device.Reset();
+            CheckAndTriggerUpdateScope();
         }
 
         protected override void ProcessCommandStopWork(EventArgs e)
         {
-
+            if (Manager != null)
+                Manager.ReadPeriodicStop(DeviceId);
+            _device.Reset();
         }
 
         protected override void ProcessIsActiveChanged(bool isActive)
         {
 
+        }
+
+        private void ProcessIsActiveChanged(object sender, EventArgs e)
+        {
+            ProcessIsActiveChanged(IsActive);
         }
 
         protected override void ProcessIsConnectedChanged(bool isconnected)
@@ -422,6 +448,9 @@ namespace LANRITRO.UI.Plvc
         {
                 try
                 {
+                    // The series follow the parameters listed.
+                    Dispatcher.Invoke(OnUpdateScope);
+
                     var viewParamList = CollectionViewSource.GetDefaultView(_paramList);
 
                     // Device calls run on a separate thread so the UI thread is not held up, and
@@ -560,6 +589,13 @@ namespace LANRITRO.UI.Plvc
                 // A failing add is written to the console and the point is dropped without telling
                 // the caller.
                 fastline.Add(y, dateTime);
+                // Beyond the maximum number of points, or older than the history kept, the oldest
+                // points are dropped.
+                while (deleteDataOnChartMaxPointsOverflow && chartMaxPoints > 0 && fastline.Points.Count > chartMaxPoints)
+                    fastline.Points.RemoveAt(0);
+                double oldest = (dateTime.Ticks / (double)TimeSpan.TicksPerMillisecond) - timeInMsHistory;
+                while (timeInMsHistory > 0 && fastline.Points.Count > 0 && fastline.Points[0].X < oldest)
+                    fastline.Points.RemoveAt(0);
             }
             catch (Exception exc)
             {
@@ -578,18 +614,23 @@ namespace LANRITRO.UI.Plvc
         {
             // remove deactivated parameters
             var parameternames = parameters.GetParamNames();
-            for(int i = 0; i < SeriesCollection.Count; i++)
+            ChartLegend legend = chart == _chart1 ? legend1 : legend2;
+            for(int i = chart.Series.Count - 1; i >= 0; i--)
             {
-                // Index i addresses chart.Series, both legends' ListItems and SeriesCollection at
-                // once, so these lists must stay index-aligned.
+                // Index i addresses the chart's series and its legend's ListItems, which stay
+                // index-aligned; the series' entry of SeriesCollection holds its points.
                 if(!parameternames.Contains(chart.Series[i].Tag as string))
                 {
+                    SeriesCollectionChartItem item = SeriesCollection.FirstOrDefault(p => p.Collection == chart.Series[i].Points);
                     chart.Series.RemoveAt(i);
-                    legend1.ListItems.RemoveAt(i);
-                    legend2.ListItems.RemoveAt(i);
+                    if (i < legend.ListItems.Count)
+                        legend.ListItems.RemoveAt(i);
 
-                    SeriesCollection[i].Collection.Clear();
-                    SeriesCollection.RemoveAt(i);
+                    if (item != null)
+                    {
+                        item.Collection.Clear();
+                        SeriesCollection.Remove(item);
+                    }
                 }
             }
 
@@ -625,6 +666,7 @@ namespace LANRITRO.UI.Plvc
                     seriesCollectionChartItem.ParamName = (string)fastline.Tag;
                     seriesCollectionChartItem.Collection = fastline.Points;
                     SeriesCollection.Add(seriesCollectionChartItem);
+                    legend.ListItems.Add(new ChartLegendItem(fastline.Tag as string, parameter.SolidColorBrush));
                 }
                 else
                 {
@@ -665,7 +707,7 @@ namespace LANRITRO.UI.Plvc
                 {
                     foreach (var x in p.ParameterColors)
                     {
-                        var brush = new SolidColorBrush(Color.FromArgb(x.A, x.R, x.G, x.B));
+                        var brush = new SolidColorBrush(Color.FromArgb(x.Color.A, x.Color.R, x.Color.G, x.Color.B));
                         col.Add(brush);
                     }
                 }
@@ -1117,24 +1159,24 @@ public bool CursorHorizontalLocked { get; private set; } = true;
         {
             switch (e.Key)
             {
-                case Key.C:
+                case System.Windows.Input.Key.C:
                     ChartAsJepToClipboard((TChart)sender);
                     break;
-                case Key.Left:
+                case System.Windows.Input.Key.Left:
                     // Marking arrow keys as handled keeps WPF from also using them for focus
                     // navigation or for scrolling a parent.
                     e.Handled = true;
                     Scroll(1, 0);
                     break;
-                case Key.Right:
+                case System.Windows.Input.Key.Right:
                     e.Handled = true;
                     Scroll(-1, 0);
                     break;
-                case Key.Up:
+                case System.Windows.Input.Key.Up:
                     e.Handled = true;
                     Scroll(0, 1);
                     break;
-                case Key.Down:
+                case System.Windows.Input.Key.Down:
                     e.Handled = true;
                     Scroll(0, -1);
                     break;
@@ -1163,7 +1205,12 @@ public bool CursorHorizontalLocked { get; private set; } = true;
 
         private void ProcessCommandEventScopeAutoScale(EventArgs e)
         {
-
+            // The axes take the range of the points again.
+            foreach (TChart chart in new[] { _chart1, _chart2 })
+            {
+                chart.Axes.Left.Automatic = true;
+                chart.Axes.Bottom.Automatic = true;
+            }
         }
 
         private void ProcessCommandEventScopeCursor1Hide(EventArgs e)

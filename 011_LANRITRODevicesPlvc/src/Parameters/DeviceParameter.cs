@@ -452,6 +452,13 @@ namespace LANRITRO.Devices.Plvc.Parameters
         public string DeviceName { get; set; }
 
         /// <summary>
+        /// Whether a scope reads the parameter on its own, and at which speed (in 10 ms).
+        /// </summary>
+        public bool UIStandaloneActive { get; set; }
+
+        public int? UIStandaloneSpeed { get; set; }
+
+        /// <summary>
         /// The names the device model and the screens use for ParamName, PinAssignment, Min, Max
         /// and the English display name.
         /// </summary>
