@@ -19,6 +19,14 @@ namespace LANRITRO.UI.Plvc
 
         public bool ConnectOnOpen { get; set; } = true;
 
+        /// <summary>
+        /// A request for the screen of the same controller finds this one open.
+        /// </summary>
+        public override System.Collections.Generic.Dictionary<string, object> GetParameterForComparison()
+        {
+            return new System.Collections.Generic.Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager } };
+        }
+
         public bool CanExecuteShowMenu { get; protected set; }
 
         public bool CanExecuteHideMenu { get; protected set; }

@@ -82,6 +82,30 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             set { _plvcManager = value; }
         }
 
+        /// <summary>
+        /// The manager and the controller's id under the names the request that opens a PLVC
+        /// screen gives them (PARAMETER Manager, DeviceId).
+        /// </summary>
+        public PlvcManager Manager
+        {
+            get { return PlvcManager; }
+            set { PlvcManager = value; }
+        }
+
+        public string DeviceId
+        {
+            get { return IdPlvc; }
+            set { IdPlvc = value; }
+        }
+
+        /// <summary>
+        /// A request for the screen of the same controller finds this one open.
+        /// </summary>
+        public override Dictionary<string, object> GetParameterForComparison()
+        {
+            return new Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager } };
+        }
+
         private string _idPlvc;
         public string IdPlvc
         {
