@@ -895,7 +895,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             }
 
             // The editor shows the device's datum of the parameter and reports what is entered.
-            ItemDataInput.Init(DeviceData.Get(paramname));
+            ItemDataInput.Init(DeviceData);
             return ItemDataInput;
         }
         protected void EventHandler_DataInput_ValueChanged(object sender, EventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Converters;
@@ -18,6 +19,32 @@ namespace LANRITRO.Tests.Plvc
         public CatalogueTests()
         {
             Assert.True(PlvcBase.Init());
+        }
+
+        /// <summary>
+        /// What the parameter screens read of the catalogue: display names in the user's language,
+        /// the values an input type or a value-text parameter can take, an input type given by
+        /// its name or number.
+        /// </summary>
+        [Fact]
+        public void TheScreensGetDisplayNamesAndValueListsOfTheCatalogue()
+        {
+            DeviceParameter voltage = PlvcBase.DeviceParameters.FirstOrDefault(p => p.ParamName == "Voltage1");
+            Assert.Equal("Analog input 1", PlvcBase.DeviceDescriptions.Get().First(d => d.PinAssignment == "AI1").TryGetDisplayName("en-US"));
+            Assert.Equal(voltage.DisplayNameDeDe, voltage.TryGetDisplayName("de-DE"));
+            Assert.Equal(voltage.DisplayNameEnUs, voltage.TryGetDisplayName("fr-FR"));
+            Assert.Null(new object().TryGetDisplayName("de-DE"));
+
+            var data = new DeviceData { DeviceNames = new[] { "Plvc 4" } };
+            data.Add(new DeviceDatum { ParamName = "AnaTyp", ValueConverter = new AnalogInputTypesConverter() });
+            Assert.Equal(new KeyValuePair<int, string>(2, "Current_4_20mA"), data.GetParameterDetailsForDevices("AnaTyp")[2]);
+            Assert.Contains(data.GetParameterDetailsForDevices("CAN_BAUD"), p => p.Value == "250 kBit/s");
+            Assert.Empty(data.GetParameterDetailsForDevices("Voltage1"));
+
+            var converter = new AnalogInputTypesConverter();
+            Assert.Equal((short)2, converter.ConvertBack("Current_4_20mA", null, null));
+            Assert.Equal((short)2, converter.ConvertBack("2", null, null));
+            Assert.Null(converter.ConvertBack("99", null, null));
         }
 
         [Fact]

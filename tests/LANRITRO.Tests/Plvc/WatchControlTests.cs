@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using LANRITRO.UI.Devices.Plvc.WatchControl.Model;
 using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel;
 using Xunit;
@@ -38,6 +39,53 @@ namespace LANRITRO.Tests.Plvc
             viewModel.Check(0);
             Assert.Null(voltage.ValueComputed);
             Assert.Equal("Voltage_0_10V", type.ValueComputed);
+        }
+
+        /// <summary>
+        /// The device's tree takes values by parameter name into every pin assignment, tells the
+        /// screen what the user checks and expands, names its groups by the localizer, and is the
+        /// same tree for the same controller.
+        /// </summary>
+        [Fact]
+        public void TheDeviceTreeHandsValuesToItsParametersAndTellsWhatTheUserDoes()
+        {
+            var device = new Device
+            {
+                Name = "Plvc 4",
+                ParamGroups = new List<ParamGroup>
+                {
+                    new ParamGroup { Name = "AnalogInput", PinAssignments = new List<PinAssignment>
+                    {
+                        new PinAssignment { Name = "AI1", Parameters = new List<Parameter> { new Parameter { Name = "Voltage1" }, new Parameter { Name = "AnaTyp" } } },
+                        new PinAssignment { Name = "AI2", Parameters = new List<Parameter> { new Parameter { Name = "Voltage2" } } },
+                    } },
+                    new ParamGroup { Name = "Info" },
+                },
+            };
+            var selected = new List<Tuple<string, bool>>();
+            var expanded = new List<string>();
+            var viewModel = ViewModelPool<DeviceViewModel>.Get("plvc-watch");
+            viewModel.Device = device;
+            viewModel.OnIsSelectedChanged = (name, isSelected) => selected.Add(Tuple.Create(name, isSelected));
+            viewModel.OnIsExpandedChanged = (kind, name, isExpanded) => expanded.Add($"{kind} {name} {isExpanded}");
+            viewModel.Localizer = name => name == "Info" ? "Information" : null;
+
+            Assert.Same(viewModel, ViewModelPool<DeviceViewModel>.Get("plvc-watch"));
+            Assert.Equal(new[] { "AnalogInput", "Information" }, viewModel.ParamGroupViewModels.Select(g => g.DisplayName));
+            Assert.True(viewModel.SetParameterValueComputed("Voltage2", (short)500, 5.0, DateTime.Now));
+            Assert.False(viewModel.SetParameterValueComputed("Voltage9", (short)1, 0.01, null));
+            Assert.Equal(5.0, viewModel.ParamGroupViewModels[0].PinAssignmentViewModels[1].ParameterViewModels[0].ValueComputed);
+
+            viewModel.ParamGroupViewModels[0].PinAssignmentViewModels[0].ParameterViewModels[1].IsSelected = true;
+            viewModel.ParamGroupViewModels[0].IsExpanded = true;
+            viewModel.ParamGroupViewModels[0].PinAssignmentViewModels[1].IsExpanded = true;
+            Assert.Equal(new[] { Tuple.Create("AnaTyp", true) }, selected);
+            Assert.Equal(new[] { "ParamGroup AnalogInput True", "PinAssignment AI2 True" }, expanded);
+            Assert.Equal(new[] { "AnaTyp" }, viewModel.GetParamNamesSelected());
+
+            viewModel.Dispose();
+            viewModel.ParamGroupViewModels.ToList().ForEach(g => g.IsExpanded = false);
+            Assert.Equal(2, expanded.Count);
         }
     }
 }

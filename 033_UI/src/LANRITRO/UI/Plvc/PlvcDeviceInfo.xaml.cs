@@ -291,8 +291,12 @@ namespace LANRITRO.UI.Plvc
             ulong accessLevel = UiAccessLevel;
             Dispatcher.Invoke(() =>
             {
+                // An item new to the list is appended; its index is the key it is sorted by.
                 foreach (DataItemForDisplay item in data.Where(t => (ulong)t.AccessLevel <= accessLevel).SelectMany(t => t.Items).Where(i => !string.IsNullOrEmpty(i.Name)))
-                    DeviceInfos.Set(item.Name, item.Text, valuesForDisplay.TryGetValue(item.Name, out object value) ? value : null, item.Index);
+                {
+                    DeviceInfos.Set(item.Name, item.Text, valuesForDisplay.TryGetValue(item.Name, out object value) ? value : null, 0xFFFFFFFF);
+                    DeviceInfos.First(p => p.Name == item.Name).Index = item.Index;
+                }
             });
         }
 
