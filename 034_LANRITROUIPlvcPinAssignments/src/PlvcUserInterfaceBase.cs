@@ -489,6 +489,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             }
             if (DeviceData != null)
                 DeviceData.ValueChanged -= EventHandler_DeviceData_ValueChanged;
+            GetDataStop();
             base.Close();
         }
 
@@ -732,6 +733,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 shownDevice = deviceModel;
                 List<DeviceParameter> parameters = GetDeviceParameters(DeviceData.DeviceNames)
                     .Where(p => (ParamGroup == null || p.ParamGroup == ParamGroup) && p.IsVisible(DeviceData.AccessLevel)).ToList();
+                paramNamesRead = parameters.Select(p => p.ParamName).ToList();
+                GetDataStart();
                 Dispatcher.BeginInvoke(new Action(() => ProcessDeviceModelChanged(parameters)));
             }
         }
@@ -1084,15 +1087,27 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #endregion
 
         #region GetDataStart
+        /// <summary>
+        /// The device sends the values of the screen's parameters periodically.
+        /// </summary>
         private void GetDataStart()
         {
+            if (PlvcManager != null && IdPlvc != null && paramNamesRead.Count > 0)
+                PlvcManager.ReadPeriodicStart(IdPlvc, paramNamesRead, null);
         }
         #endregion
 
         #region GetDataStop
         private void GetDataStop()
         {
+            if (PlvcManager != null && IdPlvc != null && paramNamesRead.Count > 0)
+                PlvcManager.ReadPeriodicStop(IdPlvc);
         }
+
+        /// <summary>
+        /// The parameters the screen shows, which the device is asked to send.
+        /// </summary>
+        private List<string> paramNamesRead = new List<string>();
         #endregion
 
         #region Configuration - Get/Load configuration settings
