@@ -20,7 +20,7 @@ namespace LANRITRO.UI.ProjectOverview
     /// <summary>
     /// Diese Klasse beinhaltet Rudimente und Import von der Projektbaum Umsetzung
     /// </summary>
-    public class TreeViewItemBase : TreeViewItem,
+    public partial class TreeViewItemBase : TreeViewItem,
         IEventPublisherCultureChanged,
         IIdentifiable,
         IInitializeable,
@@ -481,7 +481,7 @@ namespace LANRITRO.UI.ProjectOverview
 
         protected void OnConnectionDeviceStatusChanged(object sender, EventArgs e)
         {
-            StatefulDevice statefuldevice = sender as StatefulDevice;
+            IHasStatus statefuldevice = sender as IHasStatus;
 
             if(statefuldevice != null)
             {

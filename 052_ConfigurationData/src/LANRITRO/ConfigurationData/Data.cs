@@ -23,6 +23,11 @@ namespace LANRITRO.ConfigurationData
         }
 
         /// <summary>
+        /// The first entry of the id; an empty entry when there is none.
+        /// </summary>
+        public Datum this[string id] => this.Find(p => p.Id == id) ?? new Datum();
+
+        /// <summary>
         /// Needs a non-empty type and id and a non-null value; an empty value is allowed. On
         /// rejection nothing is added and false is returned.
         /// </summary>

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using LANRITRO.UI.ProjectOverview;
 using LANRITRO.Base.Interfaces;
-using LANRITRO.UI.Expert;
-using LANRITRO.UI.ProjectOverview.Expert;
 
 namespace LANRITRO.UI.ProjectOverview
 {
@@ -58,6 +56,13 @@ namespace LANRITRO.UI.ProjectOverview
         public string Id { get; set; }
 
         /// <summary>
+        /// The root's state, whose change events the tree hands on.
+        /// </summary>
+        public bool HasFocus => RootElement.HasFocus;
+        public bool IsActive => RootElement.IsActive;
+        public bool IsConnected => RootElement.IsConnected;
+
+        /// <summary>
         /// Order matters here. RootElement must be set before InitTree, because InitTree reads it
         /// and walks its Children. A null root fails at the Children loop after no subscription has
         /// been made.
@@ -72,6 +77,23 @@ namespace LANRITRO.UI.ProjectOverview
             // XAML loads are already forwarded.
             InitTree();
             InitializeComponent();
+            treeView.Items.Add(RootElement);
+        }
+
+        /// <summary>
+        /// The tree joins the UI manager: the root and its items hear the manager's events, and the
+        /// manager hears the tree's (a leaf's focus request opens its screen).
+        /// </summary>
+        public void Start()
+        {
+            RootElement.InitTree();
+            uiManager.AddEventPublishers(this);
+        }
+
+        public void Stop()
+        {
+            uiManager.RemoveEventPublishers(this);
+            RootElement.DeInitTree();
         }
 
 
