@@ -69,6 +69,8 @@ namespace LANRITRO.UI
         public UiManager()
         {
             AccessLevel.AccessLevelChanged += EventHandler_AccessLevelChanged;
+            // The IO manager's news of the connections (adapters found) go on to the screens and trees.
+            SetEventPublisher(Manager);
         }
 
         /// <summary>

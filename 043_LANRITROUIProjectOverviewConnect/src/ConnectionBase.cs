@@ -1,3 +1,4 @@
+using LANRITRO.Base;
 using log4net;
 using System;
 using System.Collections.Generic;
@@ -11,10 +12,34 @@ public partial class ConnectionBase :
   IHasConnectionType,
   IsProjectOverviewConnectionItem
 {
+  private static readonly ILog logger = LogManager.GetLogger(typeof(ConnectionBase));
+
+  /// <summary>
+  /// The tree item types by device type (Init).
+  /// </summary>
+  protected static readonly Dictionary<string, Type> DictDeviceTypeTreeViewItemType;
+
   static ConnectionBase()
   {
     DictDeviceTypeTreeViewItemType = new Dictionary<string, Type>();
   }
+
+  /// <summary>
+  /// The devices added (NewDeviceAdded) since the item exists.
+  /// </summary>
+  public List<object> Devices { get; } = new List<object>();
+
+  protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
+  {
+    base.EventHandler_NewDeviceAdded(sender, e);
+    if (e.GetInstance() is object device)
+      Devices.Add(device);
+  }
+
+  /// <summary>
+  /// The header shows the item's state as it is now.
+  /// </summary>
+  internal void UpdateHeader() => Header = GetHeader();
 
   public string ConnectionType { get; set; }
 
@@ -81,4 +106,28 @@ public partial class ConnectionBase :
         Parameter = (Dictionary<string, object>) dict[str]
       });
   }
+}
+
+/// <summary>
+/// A parameter of a device, under the connection the device is on.
+/// </summary>
+public class DeviceParameter : TreeViewItemBase
+{
+}
+
+/// <summary>
+/// A device reached over a COM port.
+/// </summary>
+public interface ICom
+{
+}
+
+public static class EventArgsExtensions
+{
+  /// <summary>
+  /// The object the event tells of (ObjectEventArgs), else null.
+  /// </summary>
+  public static object GetInstance(this EventArgs e) => (e as ObjectEventArgs)?.Object;
+
+  public static bool IsAssignableTo<T>(this Type type) => typeof(T).IsAssignableFrom(type);
 }

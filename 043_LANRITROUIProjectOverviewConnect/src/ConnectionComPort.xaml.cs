@@ -22,6 +22,14 @@ public partial class ConnectionComPort : ConnectionBase
 
   public ConnectionComPort() => this.InitializeComponent();
 
+  /// <summary>
+  /// The devices beside this connection, under the item that holds it.
+  /// </summary>
+  private IEnumerable<TreeViewItemBase> getDevicesFromParent()
+  {
+    return ParentItem?.Children.OfType<TreeViewItemBase>().Where(p => p is ICom) ?? Enumerable.Empty<TreeViewItemBase>();
+  }
+
   public override Dictionary<string, object> GetParameter()
   {
       Dictionary<string, object> parameter = base.GetParameter();

@@ -1,5 +1,7 @@
+using LANRITRO.IO.Can.Peak.PcanUsb;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 #nullable disable
 namespace LANRITRO.UI.ProjectOverview.Connections;
@@ -81,8 +83,19 @@ public partial class ConnectionPcanUsb : ConnectionBase
       this.EventHandler_DeviceStatusChanged(sender, e);
   }
 
+  /// <summary>
+  /// The adapters' monitor tells the adapter's name, firmware and baud rate, which the header
+  /// shows.
+  /// </summary>
   protected override void EventHandler_DeviceStatusChanged(object sender, EventArgs e)
   {
     base.EventHandler_DeviceStatusChanged(sender, e);
+    if (!((sender as DevicePcanUsbMonitorManager)?.HardwareInfos?.FirstOrDefault(p => p.Handle == this.DeviceHandle) is HardwareInfo info))
+      return;
+    this.DeviceName = info.Name;
+    this.DeviceFirmwareVersion = info.FirmwareVersion;
+    int baudRate = Helper.GetBaudRateAbsolute(Helper.GetActiveBaudrateForHardwareHandle(this.DeviceHandle));
+    this.DeviceBaudRate = baudRate > 0 ? baudRate : (int?) null;
+    this.Dispatcher.Invoke(this.UpdateHeader);
   }
 }

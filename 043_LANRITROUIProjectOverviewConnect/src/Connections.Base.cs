@@ -1,6 +1,5 @@
 using LANRITRO.IO.Can;
 using LANRITRO.IO.Can.Peak.PcanUsb;
-using LANRITRO.Log;
 using LANRITRO.UI.ProjectOverview.TreeParentItems;
 using System;
 using System.Linq;
@@ -15,6 +14,11 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The network devices, one item per device type.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<TreeViewItemCanNetwork> CanNetworkTreeViewItems { get; } = new System.Collections.ObjectModel.ObservableCollection<TreeViewItemCanNetwork>();
 
         /// <summary>
         /// The base handler runs first, so the newly added device is expected to be the last entry

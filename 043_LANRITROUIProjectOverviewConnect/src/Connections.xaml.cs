@@ -1,8 +1,6 @@
 using LANRITRO.Configuration;
-using LANRITRO.Configuration.Products;
 using LANRITRO.IO.Can;
 using LANRITRO.IO.Can.Peak.PcanUsb;
-using LANRITRO.Log;
 using LANRITRO.UI.ProjectOverview.TreeParentItems;
 using log4net.Config;
 using System;
@@ -24,7 +22,8 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         public string DeviceType => null;
         public ConnectionsPcanUsb() : base()
         {
-
+            InitializeComponent();
+            DevicesCondition.ItemsSource = deviceCollection;
         }
 
         /// <summary>
@@ -33,7 +32,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         /// </summary>
         protected override void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
         {
-            var devices = (sender as PcanUsb).HardwareInfos;
+            var devices = (sender as DevicePcanUsbMonitorManager).HardwareInfos;
             List<byte> handlers = new List<byte>(); // 创建一个 byte 类型的列表来接收 handler 的值
             List<bool> start = new List<bool>();
 
@@ -61,8 +60,11 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                             deviceCollection.Add(handlers[i]);
                             deviceCollection.SetIsOkay(handlers[i], start[i]);
                         }
+                        CheckDeviceIsOkay(handlers[i], start[i]);
                     }
                 }
+                CheckDeviceExists(handlers.ToArray());
+                UpdateItems(handlers);
             }
             else
             {
@@ -70,6 +72,31 @@ namespace LANRITRO.UI.ProjectOverview.Connections
             }
         }
 
+
+        /// <summary>
+        /// The adapters plugged in, with their state.
+        /// </summary>
+        private readonly Devices deviceCollection = new Devices();
+
+        /// <summary>
+        /// One item per adapter plugged in: new adapters get theirs, the items of adapters gone
+        /// leave.
+        /// </summary>
+        private void UpdateItems(List<byte> handles)
+        {
+            this.Dispatcher.Invoke(() =>
+            {
+                foreach (var item in Children.OfType<ConnectionPcanUsb>().Where(p => !handles.Contains(p.DeviceHandle)).ToList())
+                    RemoveChild(item);
+                foreach (var handle in handles.Where(h => Children.OfType<ConnectionPcanUsb>().All(p => p.DeviceHandle != h)))
+                {
+                    var item = new ConnectionPcanUsb { DeviceHandle = handle, ConnectionType = "PCAN-USB" };
+                    item.Parameter["DeviceHandle"] = handle;
+                    AddChild(item);
+                }
+                DevicesCondition.Items.Refresh();
+            });
+        }
 
         int devicesNum = 0;
         int deviceIndex = 0;//记录变化过来的设备

@@ -7,7 +7,6 @@ using System.Security.Policy;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using LANRITRO.IO.Device.Drivers.TTY;
 
 namespace LANRITRO.UI.ProjectOverview.Connections
 {
@@ -93,18 +92,49 @@ namespace LANRITRO.UI.ProjectOverview.Connections
             foreach (string portname in portNamesStatic)
             {
                 CheckElementExists(portname);
+                CheckPortFriendlyName(portname, LANRITRO.IO.Serial.Helper.GetFriendlyName(portname, true));
                 // Only names starting with COM get an open check. Other ports keep their earlier
                 // IsOpen value.
                 if (portname.StartsWith("COM"))
                 {
-                    // The TTY is closed and disposed before the next port is checked.
-                    using (CommunicationPort p = new TTY(portname))
-                    {
-                        CheckPortIsOpen(portname, ((TTY)p).IsOpen);
-                        ((TTY)p).Close();
-                    }
+                    // The port is tried by opening it, and it is closed again before the next port is
+                    // checked.
+                    CheckPortIsOpen(portname, LANRITRO.IO.Serial.Helper.IsOpen(portname) == true);
                 }
             }
+            UpdateItems();
+        }
+
+        /// <summary>
+        /// The ports found, with their state.
+        /// </summary>
+        private readonly ComPorts _ePortNames = new ComPorts();
+
+        /// <summary>
+        /// One item per port found: new ports get theirs, every item shows its port's state, the
+        /// items of ports gone leave.
+        /// </summary>
+        private void UpdateItems()
+        {
+            var ports = _ePortNames.Where(p => p.IsOkay).ToList();
+            this.Dispatcher.Invoke(() =>
+            {
+                foreach (var item in Children.OfType<ConnectionComPort>().Where(p => ports.All(port => port.PortName != p.PortName)).ToList())
+                    RemoveChild(item);
+                foreach (var port in ports)
+                {
+                    var item = Children.OfType<ConnectionComPort>().FirstOrDefault(p => p.PortName == port.PortName);
+                    if (item == null)
+                    {
+                        item = new ConnectionComPort { PortName = port.PortName, ConnectionType = "Serial", DeviceType = port.PortName };
+                        item.Parameter["PortName"] = port.PortName;
+                        AddChild(item);
+                    }
+                    item.FriendlyName = port.FriendlyName ?? item.FriendlyName;
+                    item.IsOpen = port.IsOpen;
+                    item.UpdateHeader();
+                }
+            });
         }
 
         private void CheckElementExists(string portname)

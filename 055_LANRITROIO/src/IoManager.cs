@@ -10,7 +10,7 @@ using LANRITRO.IO.Serial;
 
 namespace LANRITRO.IO
 {
-    public class IoManager : BaseObjectImplementation, IDataInEventPublisher, IDataOutEventPublisher
+    public class IoManager : BaseObjectImplementation, IDataInEventPublisher, IDataOutEventPublisher, IConnectionDeviceStatusChangedEventPublisher
     {     
         #region References
 
@@ -342,6 +342,7 @@ namespace LANRITRO.IO
                 portMonitor.Start();
                 devicePcanUsbMonitorManager = new DevicePcanUsbMonitorManager();
                 devicePcanUsbMonitorManager.DataInEvent += DataIn;
+                devicePcanUsbMonitorManager.ConnectionDeviceStatusChanged += (sender, e) => ConnectionDeviceStatusChanged?.Invoke(sender, e);
                 devicePcanUsbMonitorManager.Start();
             }
             else if (status.Message == StatusBase.Stopped)
@@ -388,6 +389,12 @@ namespace LANRITRO.IO
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The PCAN-USB adapters as found each interval (sender: the adapters' monitor, with their
+        /// HardwareInfos).
+        /// </summary>
+        public event EventHandler ConnectionDeviceStatusChanged;
 
         public event EventHandler DataCounterRxChanged;
 

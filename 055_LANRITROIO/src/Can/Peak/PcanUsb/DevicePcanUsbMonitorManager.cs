@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CanApi2;
+using LANRITRO.IO.Interfaces;
 
 namespace LANRITRO.IO.Can.Peak.PcanUsb
 {
-    public class DevicePcanUsbMonitorManager : BaseObjectImplementation
+    public class DevicePcanUsbMonitorManager : BaseObjectImplementation, IConnectionDeviceStatusChangedEventPublisher
     {
         /// <summary>
         /// Backdated by 100 s so the first scan is due right away.
@@ -58,7 +59,23 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
             listDevicePcanUsbMonitor.Add(monitor);
         }
         listDevicePcanUsbMonitor.ForEach(p => p.Start());
+        var hardwareInfos = Helper.GetHardwareInfos();
+        foreach (var info in hardwareInfos)
+        {
+            info.ChannelCondition = Helper.GetNetHandlesForHardwareHandle(info.Handle).Count > 0 ? TPCANChannelCondition.PCAN_CHANNEL_OCCUPIED : TPCANChannelCondition.PCAN_CHANNEL_AVAILABLE;
+            info.Start = listDevicePcanUsbMonitor.Any(p => p.DeviceHandle == info.Handle && p.IsRunning);
+        }
+        HardwareInfos = hardwareInfos;
+        ConnectionDeviceStatusChanged?.Invoke(this, EventArgs.Empty);
     }
+
+    /// <summary>
+    /// The adapters as the last interval found them; each interval tells them to the subscribers of
+    /// ConnectionDeviceStatusChanged.
+    /// </summary>
+    public List<HardwareInfo> HardwareInfos { get; private set; }
+
+    public event EventHandler ConnectionDeviceStatusChanged;
 
     /// <summary>
     /// The adapters are looked at again at the next interval tick.

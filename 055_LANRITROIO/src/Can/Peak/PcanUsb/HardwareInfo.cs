@@ -11,6 +11,16 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
         public string FirmwareVersion { get; set; }
 
         /// <summary>
+        /// Occupied while a net runs on the adapter, else available.
+        /// </summary>
+        public TPCANChannelCondition ChannelCondition { get; set; }
+
+        /// <summary>
+        /// Whether the adapter's monitor runs.
+        /// </summary>
+        public bool Start { get; set; }
+
+        /// <summary>
         /// Firmware version may be null and DeviceNumber 0 when the driver gave no entry for the
         /// handle.
         /// </summary>
