@@ -48,6 +48,15 @@ namespace LANRITRO.UI
         public static string Devices = "Devices";
         public static string Localization = "Localization";
         public static string WatchControl = "WatchControl";
+        /// <summary>
+        /// The PLVC screens (032-037), as the tree's leaves and the menu's device tab ask for them.
+        /// </summary>
+        public static string PlvcBatchProcessor = "PlvcBatchProcessor";
+        public static string PlvcCyclicMessageReceiver = "PlvcCyclicMessageReceiver";
+        public static string PlvcScope = "PlvcScope";
+        public static string PlvcTerminal = "PlvcTerminal";
+        public static string PlvcTransmitBinary = "PlvcTransmitBinary";
+        public static string PlvcVisualizer = "PlvcVisualizer";
         public static string WatchElementIsExpandedParamGroup = "WatchElementIsExpandedParamGroup";
         public static string WatchElementIsExpandedPinAssignment = "WatchElementIsExpandedPinAssignment";
         #endregion

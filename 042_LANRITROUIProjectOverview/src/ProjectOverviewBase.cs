@@ -5,7 +5,7 @@ namespace LANRITRO.UI.ProjectOverview
 {
     /// <summary>
     /// What the items of the project overview share: the configuration of the devices shown
-    /// (ConfigurationIo by unique index) and the look of the focused item.
+    /// (ConfigurationIo by unique index: the devices of the projects loaded) and the look of the focused item.
     /// </summary>
     public class ProjectOverviewBase
     {
@@ -14,9 +14,9 @@ namespace LANRITRO.UI.ProjectOverview
         public ConfigurationIo Configuration { get; } = new ConfigurationIo();
 
         /// <summary>
-        /// The configuration of the projects loaded, by device.
+        /// The same configuration, as the devices tree reads it.
         /// </summary>
-        public ConfigurationIo ConfigurationPlus { get; } = new ConfigurationIo();
+        public ConfigurationIo ConfigurationPlus => Configuration;
 
         public static Brush GetBorderBrush()
         {

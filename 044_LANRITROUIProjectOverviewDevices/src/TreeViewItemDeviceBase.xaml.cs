@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace LANRITRO.UI.ProjectOverview.Devices
 {
@@ -18,6 +19,46 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         public string Filter { get; set; }
         public string DeviceName { get; set; }
 
+        /// <summary>
+        /// Ids of the device's configuration data (Datum, ViewModel.Configuration): the data of
+        /// the devices, the device type, name, id and driver type.
+        /// </summary>
+        public const string cLANRITRO_Devices = "DeviceData";
+        public const string cKeyType = "DeviceType";
+        public const string cName = "DeviceName";
+        public const string cFilter = "DeviceId";
+        public const string cDriverType = "DriverType";
+
+        private string uniqueIndex;
+
+        /// <summary>
+        /// The device's key in ViewModel.Configuration; the header follows it.
+        /// </summary>
+        public string UniqueIndex
+        {
+            get { return uniqueIndex; }
+            set { uniqueIndex = value; PropertyChanged(); }
+        }
+
+        public class DeviceImage
+        {
+            public ImageSource Normal { get; set; }
+        }
+
+        /// <summary>
+        /// The images of the device types.
+        /// </summary>
+        public static readonly List<KeyValuePair<string, DeviceImage>> DeviceImageList = new List<KeyValuePair<string, DeviceImage>>();
+
+        /// <summary>
+        /// The context menu's entry that removes the device.
+        /// </summary>
+        public ToolTipMenuItem Remove
+        {
+            get { return ContextMenu?.Items.OfType<ToolTipMenuItem>().FirstOrDefault(); }
+            set { ContextMenu = new ContextMenu(); ContextMenu.Items.Add(value); }
+        }
+
         public bool IsEnabledRemoveItem
         {
             get { return (bool)GetValue(IsEnabledRemoveItemProperty); }
@@ -27,8 +68,17 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         {
         }
 
+        /// <summary>
+        /// The header: the device type's image and the item's text. Built here, not in XAML, as
+        /// the device items have XAML of their own.
+        /// </summary>
+        private readonly Image imageNormal = new Image { Height = 16 };
+        private readonly TextBlock textHeader = new TextBlock();
+
         protected TreeViewItemDeviceBase() : base()
         {
+            Header = new StackPanel { Orientation = Orientation.Horizontal, Children = { imageNormal, textHeader } };
+
             // Only the first image whose key equals the configured type value is used; with no
             // match the normal image keeps its previous source.
             foreach (var d in DeviceImageList.Where(x => x.Key == ViewModel.Configuration[UniqueIndex][cKeyType].Value))
@@ -36,6 +86,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices
                 imageNormal.Source = d.Value.Normal;
                 break;
             }
+            PropertyChanged();
         }
 
         public override bool Init(object o)
@@ -80,8 +131,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices
             })
             { IsEnabledFunc = () => true };
         }
+        /// <summary>
+        /// The header shows the item's text (GetHeader).
+        /// </summary>
         protected override void PropertyChanged()
         {
+            textHeader.Text = GetHeader();
         }
 
         protected override void ProcessAccessLevelChanged(object sender, EventArgs e)

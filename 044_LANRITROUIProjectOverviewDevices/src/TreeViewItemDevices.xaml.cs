@@ -2,6 +2,7 @@ using LANRITRO.ConfigurationData;
 using LANRITRO.UI.ProjectOverview;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 
@@ -19,8 +20,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Registers the tree item type of a device type; the last registration counts.
+        /// </summary>
         public static bool Init(string key, Type type)
         {
+            dictDeviceTypeTreeViewItemType[key] = type;
             return true;
         }
         /// <summary>
@@ -37,14 +42,26 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         }
 
         /// <summary>
-        /// Walks every configuration entry of the devices data type; the loop body is empty, so
-        /// nothing is updated.
+        /// Walks every configuration entry of the devices data type: a device without an item gets
+        /// one of the type registered for its device type.
         /// </summary>
         protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
         {
             foreach (var d in ViewModel.ConfigurationPlus.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices))
             {
-
+                string uniqueIndex = d[TreeViewItemDeviceBase.cFilter].Value;
+                if (!dictDeviceTypeTreeViewItemType.TryGetValue(d[TreeViewItemDeviceBase.cKeyType].Value ?? "", out Type type))
+                    continue;
+                Dispatcher.Invoke(() =>
+                {
+                    if (Children.OfType<TreeViewItemDeviceBase>().Any(p => p.UniqueIndex == uniqueIndex))
+                        return;
+                    var item = (TreeViewItemDeviceBase)Activator.CreateInstance(type);
+                    item.DeviceType = d[TreeViewItemDeviceBase.cKeyType].Value;
+                    item.DeviceName = d[TreeViewItemDeviceBase.cName].Value;
+                    item.UniqueIndex = uniqueIndex;
+                    AddChild(item);
+                });
             }
         }
     }

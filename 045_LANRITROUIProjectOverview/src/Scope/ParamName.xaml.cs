@@ -107,8 +107,12 @@ namespace LANRITRO.UI.ProjectOverview.Scope {
             get => (bool)GetValue(IsCheckedProperty);
             set => SetValue(IsCheckedProperty, value);
         }
+        /// <summary>
+        /// Checking the parameter selects it, unchecking unselects it.
+        /// </summary>
         static void OnIsCheckedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             ParamName _this = (ParamName)d;
+            _this.PublishSelectEvent((bool)e.NewValue);
         }
 
         public static readonly DependencyProperty BrushProperty

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using LANRITRO.UI.Interfaces;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LANRITRO.UI.ProjectOverview.Scope {
     /// <summary>
@@ -65,20 +66,29 @@ namespace LANRITRO.UI.ProjectOverview.Scope {
         }
 
         /// <summary>
-        /// Always returns null whatever id is passed, so callers must handle a missing ParamName.
+        /// The parameter of the id among the items, else null.
         /// </summary>
-        public ParamName GetParamName(string parameterid) => 
-            null;
+        public ParamName GetParamName(string parameterid) =>
+            Items.OfType<ParamName>().FirstOrDefault(p => p.Identifier == parameterid);
 
         /// <summary>
-        /// Always reports success and changes nothing.
+        /// False when the parameter is not among the items.
         /// </summary>
-        public bool SetParameterFriendlyName(string paramname, string friendlyname) => true;
+        public bool SetParameterFriendlyName(string paramname, string friendlyname)
+        {
+            if (!(GetParamName(paramname) is ParamName paramName))
+                return false;
+            paramName.DisplayName = friendlyname;
+            return true;
+        }
 
-        /// <summary>
-        /// Always reports success; no child check state is touched.
-        /// </summary>
-        public bool SetParameterIsChecked(string paramname, bool isChecked) => true;
+        public bool SetParameterIsChecked(string paramname, bool isChecked)
+        {
+            if (!(GetParamName(paramname) is ParamName paramName))
+                return false;
+            paramName.IsChecked = isChecked;
+            return true;
+        }
 
         /// <summary>
         /// Returns an empty dictionary, so this entry adds no keys to any parameter set.
@@ -93,8 +103,8 @@ namespace LANRITRO.UI.ProjectOverview.Scope {
 
         /// <summary>
         /// Checking the header box routes to TriggerSelectEvent; unchecking goes to
-        /// TriggerUnSelectEvent below. Both of those are empty, so neither currently raises
-        /// anything.
+        /// TriggerUnSelectEvent below: every parameter of the pin assignment is checked or
+        /// unchecked, and tells it.
         /// </summary>
         private void CheckBoxOnChecked(object sender, RoutedEventArgs routedEventArgs) {
             TriggerSelectEvent();
@@ -105,9 +115,13 @@ namespace LANRITRO.UI.ProjectOverview.Scope {
         }
 
         public void TriggerSelectEvent() {
+            foreach (var paramName in Items.OfType<ParamName>())
+                paramName.IsChecked = true;
         }
 
         public void TriggerUnSelectEvent() {
+            foreach (var paramName in Items.OfType<ParamName>())
+                paramName.IsChecked = false;
         }
     }
 }

@@ -58,6 +58,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
             // InitializeComponent is generated from Device.xaml and must run before any element
             // defined there is used.
             InitializeComponent();
+            // The device's screens, one leaf each.
+            Items.Add(new UI.Terminal());
+            Items.Add(new UI.Scope());
+            Items.Add(new UI.Watch());
+            Items.Add(new UI.BatchProcessor());
+            Items.Add(new UI.TransmitBinary());
         }
 
         /// <summary>
@@ -132,7 +138,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
             return null;
         }
 
-        private static List<LANRITRO.ProjectOverview.Devices.Plvc.ParamGroup> GetTreeViewItemsPlvcCustomUserInterface(List<Datum> data)
+        private static List<ParameterBase> GetTreeViewItemsPlvcCustomUserInterface(List<Datum> data)
         {
             return null;
         }

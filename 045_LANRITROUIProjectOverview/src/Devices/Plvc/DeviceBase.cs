@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
+using LANRITRO.Devices.Plvc;
 using LANRITRO.Base;
 using LANRITRO.ConfigurationData;
+using Parameter = LANRITRO.ConfigurationData.Datum;
 
 namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
 {
@@ -31,10 +34,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("PortName")?.Value;
             }
             private set
             {
+                Parameter parameter = this.GetParameterByName("PortName");
+                if (parameter != null) SetParameterValue(parameter, value);
             }
         }
 
@@ -42,10 +47,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("IpAddress")?.Value;
             }
             private set
             {
+                Parameter parameter = this.GetParameterByName("IpAddress");
+                if (parameter != null) SetParameterValue(parameter, value);
             }
         }
 
@@ -58,7 +65,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return DeviceHelper.GetParameterValue<System.Byte?>(that, "DeviceIndex");
+                return DeviceHelper.GetParameterValue<System.Byte?>(this, "DeviceIndex");
             }
             private set
             {
@@ -74,23 +81,23 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return DeviceHelper.GetParameterValue<System.Int32?>(that, "NodeId");
+                return DeviceHelper.GetParameterValue<System.Int32?>(this, "NodeId");
             }
         }
 
         /// <summary>
         /// Null when the value is not set. Note that the setter's name lookup and the getter's
-        /// DeviceHelper lookup must use the same "BaudRate" string.
+        /// DeviceHelper lookup must use the same "ConnectionBaudrate" string.
         /// </summary>
         public int? BaudRate
         {
             get
             {
-                return DeviceHelper.GetParameterValue<System.Int32?>(that, "BaudRate");
+                return DeviceHelper.GetParameterValue<System.Int32?>(this, "ConnectionBaudrate");
             }
             private set
             {
-                Parameter parameter = this.GetParameterByName("BaudRate");
+                Parameter parameter = this.GetParameterByName("ConnectionBaudrate");
                 if (parameter != null) SetParameterValue(parameter, value);
             }
         }
@@ -99,7 +106,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return DeviceHelper.GetParameterValue<byte?>(that, "DeviceHandle");
+                return DeviceHelper.GetParameterValue<byte?>(this, "DeviceHandle");
             }
             private set
             {
@@ -116,10 +123,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("BaseDevice")?.Value;
             }
             protected set
             {
+                Parameter parameter = this.GetParameterByName("BaseDevice");
+                if (parameter == null) return;
+                SetParameterValue(parameter, value);
+                OnBaseDeviceChangedHandler();
             }
         }
 
@@ -129,10 +140,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("Extension1")?.Value;
             }
             protected set
             {
+                Parameter parameter = this.GetParameterByName("Extension1");
+                if (parameter == null) return;
+                SetParameterValue(parameter, value);
+                OnExtension1ChangedHandler();
             }
         }
 
@@ -142,10 +157,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("Extension2")?.Value;
             }
             protected set
             {
+                Parameter parameter = this.GetParameterByName("Extension2");
+                if (parameter == null) return;
+                SetParameterValue(parameter, value);
+                OnExtension2ChangedHandler();
             }
         }
 
@@ -155,10 +174,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetParameterByName("Extension3")?.Value;
             }
             protected set
             {
+                Parameter parameter = this.GetParameterByName("Extension3");
+                if (parameter == null) return;
+                SetParameterValue(parameter, value);
+                OnExtension3ChangedHandler();
             }
         }
 
@@ -168,10 +191,11 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         {
             get
             {
-                return null;
+                return GetIdentifier();
             }
             set
             {
+                SetIdentifier(value);
             }
         }
 
@@ -196,7 +220,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
 
         protected override string GetHeader()
         {
-            return null;
+            return string.IsNullOrEmpty(DeviceName) ? base.GetHeader() : DeviceName;
         }
 
         public override Dictionary<string, object> GetParameter()
@@ -239,12 +263,77 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         /// </summary>
         protected virtual string GetIdentifier()
         {
-            return null;
+            return identifier;
         }
 
         protected virtual bool SetIdentifier(string value)
         {
+            identifier = value;
             return true;
+        }
+
+        /// <summary>
+        /// An item with a screen (UserInterfaceType, a Key) asks for it when it is selected: the
+        /// UI manager focuses the screen of the device if open, else has it opened.
+        /// </summary>
+        protected override void OnSelected(RoutedEventArgs e)
+        {
+            base.OnSelected(e);
+            if (UserInterfaceType != null)
+                OnFocusRequested(this, new ObjectEventArgs(GetUserInterfaceRequest()));
+        }
+
+        /// <summary>
+        /// The request for the item's screen (see UiManager.Open): the device's id (its identifier,
+        /// else the one of the device it belongs to, else its unique index) and the PLVC manager.
+        /// </summary>
+        public Dictionary<string, object> GetUserInterfaceRequest()
+        {
+            string deviceId = Identifier ?? (ParentItem as DeviceBase)?.Identifier ?? (ParentItem as DeviceBase)?.UniqueIndex ?? UniqueIndex;
+            return new Dictionary<string, object>
+            {
+                { Constants.TYPE, UserInterfaceType },
+                { Constants.ID, UserInterfaceType + "_" + deviceId },
+                { Constants.PARAMETER, new Dictionary<string, object> { { "DeviceId", deviceId }, { "Manager", Singleton<PlvcManager>.Instance } } },
+            };
+        }
+
+        /// <summary>
+        /// The device's configuration datum of the name (ViewModel.Configuration), else null.
+        /// </summary>
+        public Parameter GetParameterByName(string name)
+        {
+            return ViewModel.Configuration[UniqueIndex].Find(p => p.Id == name);
+        }
+
+        protected static void SetParameterValue(Parameter parameter, object value)
+        {
+            parameter.Value = value?.ToString();
+        }
+    }
+}
+
+namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
+{
+    public static class DeviceHelper
+    {
+        /// <summary>
+        /// The value of the device's configuration datum of the name as T; the default of T when
+        /// it is missing or does not convert.
+        /// </summary>
+        public static T GetParameterValue<T>(DeviceBase device, string name)
+        {
+            string value = device.GetParameterByName(name)?.Value;
+            if (string.IsNullOrEmpty(value))
+                return default(T);
+            try
+            {
+                return (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                return default(T);
+            }
         }
     }
 }

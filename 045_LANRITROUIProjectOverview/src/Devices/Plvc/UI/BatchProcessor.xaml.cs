@@ -3,13 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using LANRITRO.Base;
 using LANRITRO.Devices.Plvc;
-using LANRITRO.Devices.Plvc.HL;
-using LANRITRO.Devices.Plvc.SL;
-using LANRITRO.Base.Logging;
-using LANRITRO.Devices.Plvc.Logging;
 using System.Collections.Concurrent;
 using LANRITRO.ConfigurationData;
-using LANRITRO.UI.ProjectOverview.Devices.Profibus.UI;
 using LANRITRO.Devices.Plvc.Parameters;
 
 namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
@@ -22,6 +17,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     public BatchProcessor()
     {
       InitializeComponent();
+      UserInterfaceType = LANRITRO.UI.Key.PlvcBatchProcessor;
     }
 
     /// <summary>

@@ -8,13 +8,9 @@ using System.Xml.Linq;
 using System.Collections.Generic;
 using LANRITRO.Base;
 using LANRITRO.Devices.Plvc;
-using LANRITRO.Devices.Plvc.HL;
-using LANRITRO.Devices.Plvc.SL;
-using LANRITRO.Base.Logging;
-using LANRITRO.Devices.Plvc.Logging;
 using System.Collections.Concurrent;
 using LANRITRO.ConfigurationData;
-using LANRITRO.UI.ProjectOverview.Devices.Profibus.UI;
+using LANRITRO.UI.Interfaces;
 using LANRITRO.Devices.Plvc.Parameters;
 
 namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
@@ -30,15 +26,15 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     public Scope()
     {
       InitializeComponent();
+      UserInterfaceType = LANRITRO.UI.Key.PlvcScope;
     }
 
     /// <summary>
-    /// Always reports no interface type, and assignments are ignored.
+    /// Always reports no interface type.
     /// </summary>
     string IHasUserInterfaceType.UserInterfaceType
     {
       get { return null; }
-      set { }
     }
 
     public override bool Init(object o)
@@ -52,12 +48,11 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     {
       // Later IDs overwrite earlier ones in the dictionary, so a duplicate ID keeps its last
       // value.
-      var a = this.items.GetConfigurationItems;
+      var a = ViewModel.Configuration[UniqueIndex];
       var list = a.ToList();
       var dict = new Dictionary<string, object>();
-      list.ForEach(item => dict[item.ID] = item.Value);            
+      list.ForEach(item => dict[item.Id] = item.Value);            
 
-      LanguageManager mng = LanguageManager.GetLanguageManager();
       this.RefreshParameters();
       // A missing key leaves the value null, and that part's display text is then null without any
       // lookup.
@@ -69,33 +64,29 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
       // dictionary keeps.
       string basedevice = o == null
           ? null
-          : (string)mng.CurrentItem.MessageItemParameter.GetValue(
-              list
-              .Where(p => p.ID == "base_device")
+          : list
+              .Where(p => p.Id == "base_device")
               .FirstOrDefault()
-              .Value);
+              .Value;
 
       string extension1 = o1 == null
         ? null
-        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
-            list
-            .Where(p => p.ID == "extension1")
+        : list
+            .Where(p => p.Id == "extension1")
             .FirstOrDefault()
-            .Value);
+            .Value;
       string extension2 = o2 == null
         ? null
-        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
-            list
-            .Where(p => p.ID == "extension2")
+        : list
+            .Where(p => p.Id == "extension2")
             .FirstOrDefault()
-            .Value);
+            .Value;
       string extension3 = o3 == null
         ? null
-        : (string)mng.CurrentItem.MessageItemParameter.GetValue(
-            list
-            .Where(p => p.ID == "extension3")
+        : list
+            .Where(p => p.Id == "extension3")
             .FirstOrDefault()
-            .Value);
+            .Value;
 
       // The result is discarded; the method only reports whether a non-blank base device is set.
       bool b = ProcessDeviceParts(basedevice, extension1, extension2, extension3);

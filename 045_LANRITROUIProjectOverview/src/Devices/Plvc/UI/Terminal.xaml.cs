@@ -11,6 +11,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     public Terminal()
     {
       InitializeComponent();
+      UserInterfaceType = LANRITRO.UI.Key.PlvcTerminal;
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     public TransmitBinary()
     {
       InitializeComponent();
+      UserInterfaceType = LANRITRO.UI.Key.PlvcTransmitBinary;
     }
 
     /// <summary>

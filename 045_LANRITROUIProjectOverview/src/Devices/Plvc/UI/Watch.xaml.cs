@@ -10,6 +10,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     public Watch()
     {
       InitializeComponent();
+      UserInterfaceType = LANRITRO.UI.Key.WatchControl;
     }
 
     /// <summary>
