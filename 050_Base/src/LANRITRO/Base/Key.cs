@@ -22,5 +22,10 @@ namespace LANRITRO.Base
         /// Name of the command a CommandEvent carries.
         /// </summary>
         public static readonly string Command = nameof(Command);
+
+        /// <summary>
+        /// Value a command carries (a file name, a setting, ...).
+        /// </summary>
+        public static readonly string Value = nameof(Value);
     }
 }

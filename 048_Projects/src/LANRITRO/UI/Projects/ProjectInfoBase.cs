@@ -112,13 +112,14 @@ namespace LANRITRO.UI.Projects
             return true;
         }
         /// <summary>
-        /// The dictionary must contain the key "accesslevel" holding a ulong or null; a missing key
+        /// The dictionary must contain the key LANRITRO.UI.Constants.ACCESSLEVEL holding a ulong or
+        /// null; a missing key
         /// throws KeyNotFoundException and a value of another type throws InvalidCastException on
         /// the unboxing cast.
         /// </summary>
         protected override void ProcessAccessLevelChanged(Dictionary<string, object> dict)
         {
-            ProcessAccessLevelChanged((ulong?)dict["accesslevel"]);            
+            ProcessAccessLevelChanged((ulong?)dict[LANRITRO.UI.Constants.ACCESSLEVEL]);            
         }
         /// <summary>
         /// Receives the access level as a nullable value, so a null entry in the dictionary reaches
@@ -138,9 +139,7 @@ namespace LANRITRO.UI.Projects
             // once all four are filled.
             bool isVisible = (string.IsNullOrEmpty(CreatedBy) || string.IsNullOrEmpty(CreatedAt) || string.IsNullOrEmpty(ModifiedBy) || string.IsNullOrEmpty(ModifiedAt));
 
-            // The third argument is the fully qualified method name, passed alongside the message
-            // name and the visibility value.
-            PublishMessage("ProjectDataChanged", new Dictionary<string, object>() { { "visibility", isVisible ? Visibility.Visible : Visibility.Hidden } }, "LANRITRO.UI.Projects.ProjectInfoBase.ProjectDataChanged");
+            PublishUpdateEvent(this, new ObjectEventArgs(new Dictionary<string, object>() { { "visibility", isVisible ? Visibility.Visible : Visibility.Hidden } }));
         }
     }
 }

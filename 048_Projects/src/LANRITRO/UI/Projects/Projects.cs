@@ -60,7 +60,7 @@ namespace LANRITRO.UI.Projects
         {
             // Builds a project node; the project's data items are copied one by one into the
             // node's Data collection in their original order.
-            ProjectTreeViewItemProject treeViewItem = new ProjectTreeViewItemProject();
+            ProjectTreeViewItemProject treeViewItem = new ProjectTreeViewItemProject { Header = project.ProjectId };
 
             // Assumes project.Data is not null and that Data on the new node already holds a
             // collection; otherwise this loop fails.
@@ -72,7 +72,7 @@ namespace LANRITRO.UI.Projects
             // at least one device, so a project with no devices gets no group node at all.
             if (project.Devices != null)
             {
-                if (project.Devices.Devices.Count > 0)
+                if (project.Devices.Count > 0)
                 {
                     TreeViewItem devices = ToTreeViewItem(project.Devices);
 
@@ -91,23 +91,20 @@ namespace LANRITRO.UI.Projects
         public static TreeViewItem ToTreeViewItem(LANRITRO.Projects.Devices devices)
         {
             // Unlike the list and project overloads, this always returns a group node, even when
-            // devices or its list is null or empty.
-            ProjectTreeViewItemDevices treeViewItemDevices = new ProjectTreeViewItemDevices();
+            // devices is null or empty.
+            ProjectTreeViewItemDevices treeViewItemDevices = new ProjectTreeViewItemDevices { Header = Constants.KeyDevices };
             
-            // Both null checks keep a missing container or list from failing here; the result is
-            // then an empty group node.
+            // The null check keeps a missing container from failing here; the result is then an
+            // empty group node.
             if (devices != null)
             {
-                if (devices.Devices != null)
+                foreach (LANRITRO.Projects.Device device in devices)
                 {
-                    foreach (LANRITRO.Projects.Device device in devices.Devices)
-                    {
-                        TreeViewItem treeViewItemDevice = ToTreeViewItem(device);
+                    TreeViewItem treeViewItemDevice = ToTreeViewItem(device);
 
-                        if (treeViewItemDevice != null)
-                        {
-                            treeViewItemDevices.Items.Add(treeViewItemDevice);
-                        }
+                    if (treeViewItemDevice != null)
+                    {
+                        treeViewItemDevices.Items.Add(treeViewItemDevice);
                     }
                 }
             }
@@ -121,7 +118,7 @@ namespace LANRITRO.UI.Projects
         {
             // Builds a device node by copying each device data item into Data; device.Data and the
             // node's Data collection must not be null.
-            ProjectTreeViewItemDevice treeViewItemDevice = new ProjectTreeViewItemDevice();
+            ProjectTreeViewItemDevice treeViewItemDevice = new ProjectTreeViewItemDevice { Header = device.DeviceName };
 
             foreach (Datum datum in device.Data)
             {
@@ -289,6 +286,7 @@ namespace LANRITRO.UI.Projects
         /// <summary>Class constructor.</summary>
         public ProjectTreeViewItemDevice()
         {
+            Data = new ObservableCollection<Datum>();
         }
 
         #endregion
@@ -588,6 +586,7 @@ namespace LANRITRO.UI.Projects
         /// <summary>Class constructor.</summary>
         public ProjectTreeViewItemProject()
         {
+            Data = new ObservableCollection<Datum>();
         }
         #endregion
 

@@ -5,6 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using LANRITRO.Base;
+using LANRITRO.Base.ExtensionMethods;
+using File = System.IO.File;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using LANRITRO.Configuration;
@@ -12,7 +14,6 @@ using System.IO;
 using LANRITRO.Base.Interfaces;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.D1ProcessConfig;
-using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.HwvImporter;
 using LANRITRO.Projects;
 
@@ -68,6 +69,13 @@ namespace LANRITRO.UI.Projects
         {
         }
 
+        public bool IsEnabledEdit
+        {
+            get { return (bool)GetValue(IsEnabledEditProperty); }
+            set { SetValue(IsEnabledEditProperty, value); }
+        }
+        public static readonly System.Windows.DependencyProperty IsEnabledEditProperty = System.Windows.DependencyProperty.Register(nameof(IsEnabledEdit), typeof(bool), typeof(ProjectsUI));
+
         public string ProjectsFilename
         {
             get { return (string)GetValue(ProjectsFilenameProperty); }
@@ -102,21 +110,20 @@ namespace LANRITRO.UI.Projects
         /// </summary>
         protected override void InitDictCommandAction()
         {
-            if (dictCommandAction == null)
-                dictCommandAction = new Dictionary<string, System.Action<object>>();
-            dictCommandAction["OnCommandProjectsLoad"] = new Action<object>(o =>
+            DictCommandAction[LANRITRO.UI.Key.Command.Project.ProjectsLoad] = new Action<EventArgs>(o =>
             {
-                // A non-string parameter, including null, becomes null and makes the load command
-                // show the file dialog.
-                ProcessCommandProjectsLoad(o as string);
+                // A non-string value of the command, including none, becomes null and makes the load
+                // command show the file dialog.
+                // Commands come on a thread of their own; dialogs and the list are the screen's.
+                Dispatcher.Invoke(() => ProcessCommandProjectsLoad(o.GetDictionary()?.Get(LANRITRO.Base.Key.Value) as string));
             });
-            dictCommandAction["OnCommandProjectsApply"] = new Action<object>(o =>
+            DictCommandAction[LANRITRO.UI.Key.Command.Project.ProjectsApply] = new Action<EventArgs>(o =>
             {
-                ProcessCommandProjectsApply();
+                Dispatcher.Invoke(ProcessCommandProjectsApply);
             });
-            dictCommandAction["OnCommandProjectsSave"] = new Action<object>(o =>
+            DictCommandAction[LANRITRO.UI.Key.Command.Project.ProjectsSaveEditor] = new Action<EventArgs>(o =>
             {
-                ProcessCommandProjectsSave();
+                Dispatcher.Invoke(ProcessCommandProjectsSave);
             });
         }
         protected override void ProcessGotFocus(Dictionary<string, object> dict)
@@ -167,16 +174,14 @@ namespace LANRITRO.UI.Projects
             if (filenameforsaving == null)
                 return;
 
-            // The flag is true only for names ending exactly in ".projectxml", with case-sensitive
-            // comparison. This extension is spelled differently from ".projectsxml", which
-            // OpenFile tests.
-            LANRITRO.Devices.Plvc.D1ProcessConfig.ProjectSaveLoad.Save(GetData(), filenameforsaving.EndsWith(".projectxml"));
+            LANRITRO.Devices.Plvc.D1ProcessConfig.ProjectSaveLoad.Save(GetData(), filenameforsaving);
         }
         private LANRITRO.Projects.Projects GetData()
         {
             // Copies the list into a new Projects object, so later edits to ProjectList do not
             // change the object that was handed over.
-            LANRITRO.Projects.Projects data = ProjectList == null ? null : new LANRITRO.Projects.Projects(ProjectList.ToList());
+            LANRITRO.Projects.Projects data = ProjectList == null ? null : new LANRITRO.Projects.Projects();
+            data?.ProjectsAsList.AddRange(ProjectList);
             return data;
         }
         private string GetFilenameForLoading()
@@ -255,176 +260,38 @@ namespace LANRITRO.UI.Projects
             else
                 return OpenFileHwv(path);
         }
-        /// <summary>
-        /// Builds one description per distinct HardwareVersionNo, in the order the devices are
-        /// first seen. Example: devices with numbers 5, 7, 5 give descriptions for 5 and 7. A
-        /// number with no known description is skipped.
-        /// </summary>
-        private LANRITRO.Devices.Plvc.Parameters.DeviceDescriptions GetDeviceDescriptions()
-        {
-            // Reihenfolge der verwendeten Devices rausputzen
-            int i;
-            List<ushort> scenes = new List<ushort>();
-            LANRITRO.Devices.Plvc.Parameters.DeviceDescriptions ret = new LANRITRO.Devices.Plvc.Parameters.DeviceDescriptions();
-            for (i = 0; i < ControllerAccessManagement.Instance.Project.Devices.Devices.Length; i++)
-            {
-                var devi = ControllerAccessManagement.Instance.Project.Devices.Devices[i];
-                if (scenes.Contains(devi.HardwareVersionNo))
-                    continue;
-                scenes.Add(devi.HardwareVersionNo);
-                LANRITRO.Devices.Plvc.Parameters.DeviceDescription des = ControllerAccessManagement.Instance.DefinitionsManagement.GetDeviceDescription(devi.HardwareVersionNo);
-                if (des != null)
-                    ret.Devices.Add(des);
-            }
-            return ret;            
-        }
         private bool OpenFileHwv(string path)
         {
-            ControllerTypes controllertypes = ControllerAccessManagement.Instance.DefinitionsManagement.GetGroups();
-            // Both this null check and the empty check below stop the import before the file is
-            // opened.
-            if (controllertypes == null) // Datenpaket "tdef1" fehlt
-            {
-                PublishMessage("OpenFile_failed_def1", path, Localization.KomProVw().VisuIntf_DownloadDef1_failed_msg);
-                return false;
-            }
-            if (controllertypes.Types.Count < 1) // Datenpaket "tdef1" fehlt
-            {
-                PublishMessage("OpenFile_failed_def2", path, Localization.KomProVw().VisuIntf_DownloadDef1_failed_msg);
-                return false;
-            }
-
             LANRITRO.Projects.Projects projects;
-            LANRITRO.Configuration.DefinitionsRescueRestoreManagement management = new LANRITRO.Configuration.DefinitionsRescueRestoreManagement(new LANRITRO.Configuration.DefinitionsManagement(ControllerAccessManagement.Instance.DefinitionsManagement.FullPath));
             // The file is opened with read-sharing, so other readers can still open it during the
-            // import.
+            // import; the transformer the importer runs stands beside the program.
             Stream strm = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            string error = ProjectImporter.Import(management, strm, controllertypes, out projects);
+            string error = ProjectImporter.Import(new LANRITRO.HwvImporter.VisualTool.HwvImporter { TransformerExePath = AppContext.BaseDirectory }, strm, out projects);
             if (!string.IsNullOrEmpty(error))
             {
-                PublishMessage("OpenFile_failed_def3", path.ToUpper() + ": " + error);
+                PublishStatusMessageError(path.ToUpper() + ": " + error, Id);
                 return false;
             }
 
             // Uns liegt eine hardwarebeschreibende Datei als Projektvorlage vor. Diese zu interpretieren ist neu.
             Init(projects);
-
-            // Das Projekt wurde bereits geöffnet. Wir speichern eine Bibliothek aller eingelesenen Geräte,
-            // die davon erstellt wurde (bspw. anhand der HWV-Nummern), im temporären Bibliotheksbereich,
-            // sodass wir nach dem Wert der HW-Versions-Nr. bei einem saveFileDialog nur den dort vorhandenen String-output
-            // holen müssen und ein neues Projekt (als Template) anlegen können, welches im View-mode geöffnet wird.
-            DeviceLibManagement libraryDevices = ControllerAccessManagement.Instance.LibraryDevices;
-
-            // Removes the previously generated prototype files first, so the library matches only
-            // the current import.
-            if (libraryDevices.PrototypesFolder != null)
-                libraryDevices.RemovePlvcMockPrototypesFiles(libraryDevices.PrototypesFolder);
-            libraryDevices.SetDeviceDescriptions(GetDeviceDescriptions());
-            
-            StandardControllerProcessConfiguration processConfig = new StandardControllerProcessConfiguration(ControllerAccessManagement.Instance.SystemConfiguration);
-            // Every check is switched on for building the device table from the imported projects.
-            processConfig.ReferenceType = ReferenceType.ProjectCompatibleValues;
-            processConfig.TestAllParameterEqualLength = true;
-            processConfig.TestGroupClassTypeAppearance = true;
-            processConfig.TestGroupParameterSize = true;
-            processConfig.TestIcobusAddressDoubles = true;
-            processConfig.TestIcobusDeviceAddressRange = true;
-            processConfig.TestIcobusGroupAddressRange = true;
-            processConfig.TestIcobusMaximumGroupNumber = true;
-            processConfig.TestIcobusUseDeviceAddressNumberDoubles = true;
-            processConfig.TestIn01Binary = true;
-            processConfig.TestInAnalogAppearance = true;
-
-            LANRITRO.Devices.Plvc.Parameters.ConfigureDeviceTable deviceTable = LANRITRO.HwvImporter.ProjectImporter.Build(libraryDevices.DeviceDescriptions, processConfig, projects);
-
-            // Collects "Type;version characters;version number" for each row, with rows
-            // concatenated directly and no separator between them.
-            result = "";
-            DiagnosticLogger logControl = new DiagnosticLogger(log4net.LogManager.GetLogger("Configuration"));
-
-            for (int i = 0; i < deviceTable.Rows.Count; i++)
-            {
-                var row = deviceTable.Rows[i];
-                result += row.Type + ";";
-
-                for (int n = 0; n < row.Status.HootypHardwareVersion.Value.Length; n++)
-                    result += row.Status.HootypHardwareVersion.Value[n];
-                
-                result += ";" + row.Status.HootypHardwareVersionNo.Value.ToString();
-                // Each row is saved under its hardware version number, so two rows with the same
-                // number write to the same name.
-                row.SaveScene(logControl, ControllerAccessManagement.Instance.LibraryDevices.PrototypesFolder + @"\PlvcMockPrototypLib", row.Status.HootypHardwareVersionNo.Value.ToString());
-            }
 
             return true;
         }
         private string result = null;
         private bool OpenFileXml(string path)
         {
-            // Takes a copy of the current devices before loading, so the device table can be
-            // rebuilt from them afterwards.
-            LANRITRO.Devices.Plvc.Parameters.DeviceProperties[] deviceProperties = ControllerAccessManagement.Instance.Project.Devices.Devices;
             LANRITRO.Projects.Projects projects;
             Stream strm = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             string error = LANRITRO.Devices.Plvc.D1ProcessConfig.ProjectSaveLoad.Load( strm, out projects);
             if (!string.IsNullOrEmpty(error))
             {
-                PublishMessage("OpenFile_failed_projects", path.ToUpper() + ": " + error);
+                PublishStatusMessageError(path.ToUpper() + ": " + error, Id);
                 return false;
             }
 
-            // Replaces the device table with a new one built from the same devices, then attaches
-            // the loaded projects.
-            ControllerAccessManagement.Instance.Project.Devices = new LANRITRO.Devices.Plvc.Parameters.DeviceTable(deviceProperties);     // Gerätetabelle beibehalten
-
-            ControllerAccessManagement.Instance.Project.Devices.Projects = projects;
-            // The loaded projects are first distributed and then integrated; this order is kept
-            // here.
-            ControllerAccessManagement.Instance.Project.Devices.DistributeProjects();
-            ControllerAccessManagement.Instance.Project.Devices.IntegrateProjects();
-
             // Uns liegt eine hardwarebeschreibende Datei als Projektvorlage vor. Diese zu interpretieren ist neu.
             Init(projects);
-
-            // Das Projekt wurde bereits geöffnet. Wir speichern eine Bibliothek aller eingelesenen Geräte,
-            // die davon erstellt wurde (bspw. anhand der HWV-Nummern), im temporären Bibliotheksbereich,
-            // sodass wir nach dem Wert der HW-Versions-Nr. bei einem saveFileDialog nur den dort vorhandenen String-output
-            // holen müssen und ein neues Projekt (als Template) anlegen können, welches im View-mode geöffnet wird.
-            DeviceLibManagement libraryDevices = ControllerAccessManagement.Instance.LibraryDevices;
-
-            if (libraryDevices.PrototypesFolder != null)
-                libraryDevices.RemovePlvcMockPrototypesFiles(libraryDevices.PrototypesFolder);
-            libraryDevices.SetDeviceDescriptions(GetDeviceDescriptions());
-
-            StandardControllerProcessConfiguration processConfig = new StandardControllerProcessConfiguration(ControllerAccessManagement.Instance.SystemConfiguration);
-            processConfig.ReferenceType = ReferenceType.ProjectCompatibleValues;
-            processConfig.TestAllParameterEqualLength = true;
-            processConfig.TestGroupClassTypeAppearance = true;
-            processConfig.TestGroupParameterSize = true;
-            processConfig.TestIcobusAddressDoubles = true;
-            processConfig.TestIcobusDeviceAddressRange = true;
-            processConfig.TestIcobusGroupAddressRange = true;
-            processConfig.TestIcobusMaximumGroupNumber = true;
-            processConfig.TestIcobusUseDeviceAddressNumberDoubles = true;
-            processConfig.TestIn01Binary = true;
-            processConfig.TestInAnalogAppearance = true;
-
-            LANRITRO.Devices.Plvc.Parameters.ConfigureDeviceTable deviceTable = LANRITRO.HwvImporter.ProjectImporter.Build(libraryDevices.DeviceDescriptions, processConfig, projects);
-
-            result = "";
-            DiagnosticLogger logControl = new DiagnosticLogger(log4net.LogManager.GetLogger("Configuration"));
-
-            for (int i = 0; i < deviceTable.Rows.Count; i++)
-            {
-                var row = deviceTable.Rows[i];
-                result += row.Type + ";";
-
-                for (int n = 0; n < row.Status.HootypHardwareVersion.Value.Length; n++)
-                    result += row.Status.HootypHardwareVersion.Value[n];
-
-                result += ";" + row.Status.HootypHardwareVersionNo.Value.ToString();
-                row.SaveScene(logControl, ControllerAccessManagement.Instance.LibraryDevices.PrototypesFolder + @"\PlvcMockPrototypLib", row.Status.HootypHardwareVersionNo.Value.ToString());
-            }
 
             return true;
         }
@@ -435,16 +302,19 @@ namespace LANRITRO.UI.Projects
         private void Init(LANRITRO.Projects.Projects projects)
         {
             // Projekt in UI laden
-            ProjectList = projects == null || projects.ProjectList == null ? null : new ObservableCollection<LANRITRO.Projects.Project>(projects.ProjectList);
+            ProjectList = projects == null || projects.ProjectsAsList == null ? null : new ObservableCollection<LANRITRO.Projects.Project>(projects.ProjectsAsList);
             if (ProjectList == null)
                 ProjectList = new ObservableCollection<Project>() { new Project() };
-            Platform.DebugTrace.WriteToDebug("855E0680"); 
             // Uses the weak event manager, so a list that is replaced is not kept alive by this
             // handler.
             CollectionChangedEventManager.AddHandler(ProjectList, EventHandler_ProjectList_CollectionChanged);
+            // The screen shows the projects as a tree.
+            treeViewProjects.Items.Clear();
+            if (ProjectsHelper.ToTreeViewItem(ProjectList) is TreeViewItem treeViewItem)
+                treeViewProjects.Items.Add(treeViewItem);
         }
         /// <summary>
-        /// The message reaches the host only when visualhost is set; otherwise nothing is sent.
+        /// The message reaches the host as an update event.
         /// </summary>
         private void PublishMessage(bool b, string messageOnTrue, string messageOnFalse)
         {
@@ -455,13 +325,12 @@ namespace LANRITRO.UI.Projects
                     { "description", b ? messageOnTrue : messageOnFalse},
                     { "resulttext", b ? Localization.Localize("Core_ReturnOK") as string : Localization.Localize("Core_ReturnNotOk") as string},
                 };
-            if (visualhost != null)
-                visualhost.PublishMessage(this, dict, PublishMessageTypes.DeviceToolFinished);
+            PublishUpdateEvent(this, new ObjectEventArgs(dict));
         }
         private void EventHandler_ProjectList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Every add, remove or replace in the list publishes this message with a null payload.
-            PublishMessage("ProjectList_CollectionChanged", null, "LANRITRO.UI.Projects.ProjectsUI.EventHandler_ProjectList_CollectionChanged");
+            // Every add, remove or replace in the list publishes the list.
+            PublishUpdateEvent(this, new ObjectEventArgs(ProjectList));
         }
 
         /// <summary>
