@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.Windows;
@@ -11,8 +12,6 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 using Microsoft.Win32;
 using LANRITRO.Base;
-using LANRITRO.Base.Extentions.Linq;
-using LANRITRO.Base.Logging;
 using LANRITRO.UI.ProjectOverview;
 
 namespace LANRITRO.UI.ProjectOverview.Project
@@ -58,9 +57,20 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			set;
 		}
 
+		/// <summary>
+		/// The project the item shows, its devices, and whether it changed since it was saved.
+		/// </summary>
+		public LANRITRO.Projects.Project LanritroProject { get; set; }
+
+		public LANRITRO.Projects.Devices Devices { get; set; }
+
+		public ConfigurationChangeKeeper ConfigurationChangeKeeper { get; } = new ConfigurationChangeKeeper();
+
 		public TreeViewItemProject()
 		{
 			InitializeComponent();
+			OverviewWindow.Configuration.SetAdapterItem(this);
+			OverviewWindow.Configuration.SetAdapterItem(Items.OfType<LANRITRO.UI.ProjectOverview.Devices.TreeViewItemDevices>().FirstOrDefault());
 		}
 
 		public override Dictionary<string, object> GetParameter()
@@ -105,24 +115,24 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				}
 			}
 			string filename = GetFilename(Resource.vJhgx);
-			if (!string.IsNullOrEmpty(filename) && base.LanritroProject != null)
+			if (!string.IsNullOrEmpty(filename) && LanritroProject != null)
 			{
 				try
 				{
-					XElement xElement = base.LanritroProject.ToXElement();
+					XElement xElement = LanritroProject.ToXElement();
 					if (xElement != null)
 					{
 						XDocument xDocument = new XDocument(new XDeclaration("1.0", "utf-8", null));
 						xDocument.Add(xElement);
 						xDocument.Save(filename);
-						base.ConfigurationChangeKeeper.isDirty = false;
+						ConfigurationChangeKeeper.isDirty = false;
 						OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
 					}
 				}
 				catch (Exception value)
 				{
 					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
-					Logger.LogTypeSource(Logger.Type.ERROR, base.TreeView.SubSystemName, base.TreeView.Context, ref value);
+					Log.Error(filename, value);
 				}
 			}
 		}
@@ -143,12 +153,12 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			{
 				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
 				result = OverviewWindow.Configuration.Filename;
-				Logger.Log(Logger.Type.INFO, "root project \"" + result + "\" selected");
+				Logger.Log("root project \"" + result + "\" selected");
 			}
 			else
 			{
 				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
-				Logger.LogErrno(Logger.Type.WARN, "could not access root project \"" + saveFileDialog2.FileName + "\" !");
+				Logger.Warning("could not access root project \"" + saveFileDialog2.FileName + "\" !", new StackTrace());
 			}
 			return result;
 		}

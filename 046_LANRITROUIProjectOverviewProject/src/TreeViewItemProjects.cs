@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
@@ -18,13 +19,8 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 using Microsoft.Win32;
 using LANRITRO.Base;
-using LANRITRO.Base.Collections;
-using LANRITRO.Base.Extentions;
-using LANRITRO.Base.Logging;
 using LANRITRO.Configuration;
-using LANRITRO.Configuration.UI;
 using LANRITRO.Projects;
-using LANRITRO.Projects.Functions;
 using LANRITRO.UI.ProjectOverview;
 using LANRITRO.UI.ProjectOverview.Devices;
 
@@ -49,6 +45,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 		public TreeViewItemProjects()
 		{
 			InitializeComponent();
+			OverviewWindow.Configuration.SetAdapterItem(this);
 		}
 
 		public static bool Init(string key, Type type)
@@ -94,10 +91,10 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				if (eventArgsUpdate.Queue == UpdateQueue.REVERSE)
 				{
 					MouseButtonEventArgs e2 = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
-					treeViewItemProjects.TreeView.DispatcherInvoke(DispatcherPriority.Send, delegate
+					treeViewItemProjects.Dispatcher.Invoke(delegate
 					{
 						Root_MouseDown(treeViewItemProjects, e2);
-					});
+					}, DispatcherPriority.Send);
 				}
 			}
 		}
@@ -109,7 +106,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			{
 				return;
 			}
-			TreeView.DispatcherInvokeAsync(DispatcherPriority.Send, delegate
+			Dispatcher.InvokeAsync(delegate
 			{
 				int num = 0;
 				while (num < projects.Count)
@@ -117,7 +114,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 					ProcessUpdateEvent_Project(treeViewItemProjects, projects[num]);
 					num++;
 				}
-			});
+			}, DispatcherPriority.Send);
 		}
 
 		private void ProcessUpdateEvent_Project(TreeViewItemProjects treeViewItemProjects, Project project)
@@ -125,34 +122,27 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			if (project != null)
 			{
 				TreeViewItemProject treeViewItemProject = new TreeViewItemProject();
-				treeViewItemProject.Init(base.SubSystemName, base.Context);
-				treeViewItemProject.Root.Header = project.Name;
+				treeViewItemProject.Init(null);
+				treeViewItemProject.Root.Header = project.ProjectId;
 				treeViewItemProject.Root.Tag = project;
-				treeViewItemProject.ProjectFormat = project.Version.Format;
-				treeViewItemProject.ProjectCreatedAt = project.Created.Timestamp;
-				treeViewItemProject.ProjectCreatedBy = project.Created.User;
-				treeViewItemProject.ProjectModifiedAt = project.Modified.Timestamp;
-				treeViewItemProject.ProjectModifiedBy = project.Modified.User;
-				treeViewItemProject.ProjectSoftwareVersion = project.Version.SW;
-				treeViewItemProject.Root.Header = treeViewItemProject;
-				treeViewItemProjects.Root.Items.Add(treeViewItemProject.Root);
-				if (project.ProjectFilename.Equals(Resource.vyxat))
-				{
-					foreach (Project project2 in project.Projects)
-					{
-						ProcessUpdateEvent_Project(treeViewItemProjects, project2);
-					}
-					ProcessUpdateEvent_Devices(treeViewItemProject, project.Devices);
-				}
+				treeViewItemProject.LanritroProject = project;
+				treeViewItemProject.ProjectFormat = project.ProjectFormat;
+				treeViewItemProject.ProjectCreatedAt = project.ProjectCreatedAt;
+				treeViewItemProject.ProjectCreatedBy = project.ProjectCreatedBy;
+				treeViewItemProject.ProjectModifiedAt = project.ProjectModifiedAt;
+				treeViewItemProject.ProjectModifiedBy = project.ProjectModifiedBy;
+				treeViewItemProject.ProjectSoftwareVersion = project.ProjectSoftwareVersion;
+				treeViewItemProjects.AddChild(treeViewItemProject);
+				ProcessUpdateEvent_Devices(treeViewItemProject, project.Devices);
 			}
 		}
 
 		private void ProcessUpdateEvent_Devices(TreeViewItemProject treeViewItemProject, Devices devices)
 		{
-			if (devices != null && treeViewItemProject != null && treeViewItemProject.Root.Header is TreeViewItemProject treeViewItemProject2 && OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) is TreeViewItemDevices treeViewItemDevices)
+			if (devices != null && treeViewItemProject != null && treeViewItemProject.Root is TreeViewItemProject treeViewItemProject2 && OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) is TreeViewItemDevices treeViewItemDevices)
 			{
 				treeViewItemProject2.Devices = devices;
-				foreach (Device item in devices.List)
+				foreach (Device item in devices)
 				{
 					ProcessUpdateEvent_Device(treeViewItemDevices, item);
 				}
@@ -163,15 +153,13 @@ namespace LANRITRO.UI.ProjectOverview.Project
 		{
 			if (device != null)
 			{
-				string text = Resource.Ha45V + device.Revision + Resource.vJ9IK + device.Firmware + "]";
+				string text = Resource.Ha45V + device.BaseDevice + Resource.vJ9IK + device.Extension1 + "]";
 				TreeViewItemDevice treeViewItemDevice = new TreeViewItemDevice();
-				treeViewItemDevice.Init(base.SubSystemName, base.Context);
-				treeViewItemDevice.Root.Header = device.Name + Resource.hz9LG + device.Bus + Resource.ufPue + device.Node + Resource.D34wQ + device.Product + text;
+				treeViewItemDevice.Init(null);
+				treeViewItemDevice.Root.Header = device.DeviceName + Resource.hz9LG + device.ConnectionType + Resource.ufPue + device.DeviceIndex + Resource.D34wQ + device.DeviceType + text;
 				treeViewItemDevice.Root.Tag = device;
-				treeViewItemDevice.Root.Header = treeViewItemDevice;
-				treeViewItemDevice.Parameter.DevicesDevice = device;
+				treeViewItemDevice.Parameter["DevicesDevice"] = device;
 				devices.Root.Items.Add(treeViewItemDevice.Root);
-				treeViewItemDevice.Parameter.DevicesDevices = devices.DevicesDevices;
 			}
 		}
 
@@ -199,7 +187,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				}
 			}
 			string filename = GetFilename(Resource.vJhgx);
-			if (!string.IsNullOrEmpty(filename) && base.Root.Header is TreeViewItemProject treeViewItemProject && treeViewItemProject.LanritroProject != null)
+			if (!string.IsNullOrEmpty(filename) && base.Root.Items.OfType<TreeViewItemProject>().FirstOrDefault() is TreeViewItemProject treeViewItemProject && treeViewItemProject.LanritroProject != null)
 			{
 				try
 				{
@@ -216,7 +204,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				catch (Exception value)
 				{
 					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
-					Logger.LogTypeSource(Logger.Type.ERROR, base.TreeView.SubSystemName, base.TreeView.Context, ref value);
+					Log.Error(filename, value);
 				}
 			}
 		}
@@ -241,12 +229,12 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			{
 				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
 				result = OverviewWindow.Configuration.Filename;
-				Logger.Log(Logger.Type.INFO, "root project \"" + result + "\" selected");
+				Logger.Log("root project \"" + result + "\" selected");
 			}
 			else
 			{
 				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
-				Logger.LogErrno(Logger.Type.WARN, "could not access root project \"" + saveFileDialog2.FileName + "\" !");
+				Logger.Warning("could not access root project \"" + saveFileDialog2.FileName + "\" !", new StackTrace());
 			}
 			return result;
 		}
