@@ -34,7 +34,7 @@ public partial class MenuItem
             Binding binding = new(visibilityBinding)
             {
                 Mode = BindingMode.OneWay,
-                Converter = UiVisibilityToBooleanConverter.Instance,
+                Converter = new ValueConverter.BoolVisibilityConverter(),
                 RelativeSource = new(RelativeSourceMode.FindAncestor, typeof(UserControl), 1)
             };
 

@@ -11,6 +11,7 @@ using log4net;
 using LANRITRO.Devices;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.UI.Interfaces;
+using static Localize.Localize;
 
 namespace LANRITRO.UI.Menu;
 
@@ -58,6 +59,13 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
         set => uiManager = value;
     }
 
+    /// <summary>
+    /// The state of the menus, whose change events the manager hands on.
+    /// </summary>
+    public bool HasFocus => IsKeyboardFocusWithin;
+    public bool IsActive => Menus?.Any(m => m.IsActive) == true;
+    public bool IsConnected => Menus?.Any(m => m.IsConnected) == true;
+
     public int MenusSelectedIndex
     {
         get => (int)GetValue(MenusSelectedIndexProperty);
@@ -97,7 +105,17 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
     public MenuManager() : base()
     {
         InitializeComponent();
+        Subscribers = new Subscribers(this);
+        Menus = new ObservableCollection<MenuTabBase>();
+        UiManager = UiManager.Default;
+        Init();
+        Unloaded += (sender, e) => DeInit();
     }
+
+    /// <summary>
+    /// The subscribers of the manager's events: the tabs and the hosts that subscribed.
+    /// </summary>
+    private Subscribers Subscribers { get; }
 
     /// <summary>
     /// Eventhandler method for changes to the <code>Menus</code> collection.
@@ -174,7 +192,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
     private void EventHandler_CommandEvent(object? sender, EventArgs e)
     { }
     private void EventHandler_ConnectionDeviceStatusChanged(object? sender, EventArgs e)
-    { }
+    { ConnectionDeviceStatusChanged?.Invoke(sender, e); }
     private void EventHandler_DeviceIdentified(object? sender, EventArgs e)
     { DeviceIdentified?.Invoke(sender, e); }
     private void EventHandler_IsActiveChanged(object? sender, EventArgs e)
@@ -329,19 +347,62 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
     {
         if (DesignerProperties.GetIsInDesignMode(this)) { return; }
 
-        if (ServiceManager == null!)
+        if (UiManager == null!)
         {
             Localize.Localize.Translate(thisType, "Cannot get ServiceManager", out _, out var msg);
             LANRITROLib.Interfaces.NewShowErrorBoxEvent?.Invoke(msg);
             log.Error(msg);
             return;
         }
+
+        Subscribe(UiManager, true);
+    }
+
+    /// <summary>
+    /// The manager hears the UI manager: screens opened and closed, new devices and access levels
+    /// make menus; the rest goes on to the tabs.
+    /// </summary>
+    private void Subscribe(UiManager manager, bool add)
+    {
+        if (add)
+        {
+            manager.AccessLevelChanged += EventHandler_AccessLevelChanged;
+            manager.ApplicationClosing += EventHandler_ApplicationClosing;
+            manager.ConnectionDeviceStatusChanged += EventHandler_ConnectionDeviceStatusChanged;
+            manager.DeviceIdentified += EventHandler_DeviceIdentified;
+            manager.FocusChanged += EventHandler_FocusChanged;
+            manager.IsActiveChanged += EventHandler_IsActiveChanged;
+            manager.IsConnectedChanged += EventHandler_IsConnectedChanged;
+            manager.NewDeviceAdded += EventHandler_NewDeviceRequested;
+            manager.UiClosed += EventHandler_UiClosed;
+            manager.UiOpened += EventHandler_UiOpened;
+            manager.UpdateConfiguration += EventHandler_UpdateConfiguration;
+            manager.UpdateEvent += EventHandler_UpdateEvent;
+        }
+        else
+        {
+            manager.AccessLevelChanged -= EventHandler_AccessLevelChanged;
+            manager.ApplicationClosing -= EventHandler_ApplicationClosing;
+            manager.ConnectionDeviceStatusChanged -= EventHandler_ConnectionDeviceStatusChanged;
+            manager.DeviceIdentified -= EventHandler_DeviceIdentified;
+            manager.FocusChanged -= EventHandler_FocusChanged;
+            manager.IsActiveChanged -= EventHandler_IsActiveChanged;
+            manager.IsConnectedChanged -= EventHandler_IsConnectedChanged;
+            manager.NewDeviceAdded -= EventHandler_NewDeviceRequested;
+            manager.UiClosed -= EventHandler_UiClosed;
+            manager.UiOpened -= EventHandler_UiOpened;
+            manager.UpdateConfiguration -= EventHandler_UpdateConfiguration;
+            manager.UpdateEvent -= EventHandler_UpdateEvent;
+        }
     }
 
 #nullable disable
 
     public void DeInit()
-    { }
+    {
+        if (UiManager != null)
+            Subscribe(UiManager, false);
+    }
 
 #nullable enable
 
@@ -355,7 +416,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
         {
             IValuesCollecting valuesCollector = (IValuesCollecting)UiManager.GetImplementor(typeof(IValuesCollecting).Name)!;
 
-            foreach (var iDevice in UiManager.Manager.Devices.Where(d => dict.ContainsKey(d.ProcessName)))
+            foreach (var iDevice in dict.Keys.Select(IODevice.Get))
             {
                 if (iDevice is not IODevice ioDevice)
                 { continue; }
@@ -367,15 +428,21 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
                 // stable, so registration order is kept within each group.
                 foreach (Type menutype in menutypes.OrderByDescending(mt => mt.IsSubclassOf(typeof(MenuControl))))
                 {
-                    // Each menu type needs a constructor taking the IODevice and this parameter
-                    // object.
-                    if (Activator.CreateInstance(menutype, [ioDevice, dict[ioDevice.ProcessName]]) is MenuTabBase menu)
+                    // A device has one menu of a type.
+                    if (Menus.Any(m => m.GetType() == menutype && m.IODevice == ioDevice))
+                    { continue; }
+
+                    // The menu gets the device and is initialized with this parameter object.
+                    if (Activator.CreateInstance(menutype) is MenuTabBase menu)
                     {
+                        menu.IODevice = ioDevice;
+                        menu.Init(dict[ioDevice.ProcessName]);
                         Add(menu);
 
-                        // Disabled menus are not handed to the values collector.
+                        // Disabled menus are not handed to the values collector, nor when there
+                        // is none (a screen that collects them, GetImplementor).
                         if (menu.IsEnabled)
-                        { valuesCollector.Add(menu); }
+                        { valuesCollector?.Add(menu); }
                     }
                 }
 
@@ -438,6 +505,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
                         // and child B give index 0 + 1, so [A, B, C]. A child equal to existing
                         // devices goes before them.
                         Menus.Insert(Menus.IndexOf(Menus.LastOrDefault(i => child.IODevice > i.IODevice)!) + 1, child);
+                        Join(child, true);
                     }
                     else
                     {
@@ -471,6 +539,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
                         { log.Trace($"Menu for device '{menu.IODevice}' was removed ({Thread.CurrentThread.ManagedThreadId})"); }
 
                         Menus.Remove(menu);
+                        Join(menu, false);
                     }
                     else
                     {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using LANRITRO.Base;
@@ -7,13 +8,12 @@ using LANRITRO.Base.Interfaces;
 using LANRITRO.IO;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.Devices;
-using LANRITRO.Devices.Parameter;
 using MahApps.Metro.IconPacks;
 using log4net;
 
 namespace LANRITRO.UI.Menu
 {
-    public class MenuTabBase : ToolBar,
+    public partial class MenuTabBase : ToolBar,
         Interfaces.INewDeviceRequestedEventPublisher,
         Interfaces.IUiCloseRequestedEventPublisher,
         Interfaces.IUiOpenRequestedEventPublisher,
@@ -485,9 +485,8 @@ namespace LANRITRO.UI.Menu
 
         private void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
         {
-            // The payload type is checked here, but overrides receive the original EventArgs and
-            // must cast it again.
-            if ((sender is null) || !(e is AdtEventArgs<IO.Routines.ConnectionDeviceStatus> ev))
+            // Overrides receive the original EventArgs.
+            if (sender is null)
             { return; }
 
             ProcessConnectionDeviceStatusChanged(sender, e);
@@ -602,24 +601,20 @@ namespace LANRITRO.UI.Menu
             if (comboBox is null)
             { return; }
 
-            // Each enumeration queries the adapters again, so the list shows only what is attached
-            // at the time of the call.
-            List<object> items = PCanUsb.Enumerate();
+            // Each enumeration queries the adapters again (055's PCAN Helper), so the list shows
+            // only what is attached at the time of the call.
+            List<object> items = LANRITRO.IO.Can.Peak.PcanUsb.Helper.GetHardwareInfos().Cast<object>().ToList();
 
             List<ComboBoxItem> list = new List<ComboBoxItem>();
 
             foreach (var item in items)
             {
-                if (!(item is CanDeviceInfo cdi))
+                if (!(item is LANRITRO.IO.Can.Peak.PcanUsb.HardwareInfo cdi))
                 { continue; }
 
-                // The Tag keeps the device info so the selection can be mapped back to the
-                // adapter; a PCanDeviceInfo is the same object as cdi, so the second assignment
-                // keeps the reference.
-                var temp = new ComboBoxItem() { Content = cdi.DeviceName, Tag = cdi };
-
-                if (item is PCanDeviceInfo pdi)
-                { temp.Tag = pdi; }
+                // The Tag keeps the adapter's info so the selection can be mapped back to the
+                // adapter.
+                var temp = new ComboBoxItem() { Content = cdi.Name, Tag = cdi };
 
                 list.Add(temp);
             }
@@ -638,20 +633,18 @@ namespace LANRITRO.UI.Menu
             if (comboBox is null)
             { return; }
 
-            List<object> items = PCanUsb.Enumerate();
+            List<object> items = LANRITRO.IO.Can.Peak.PcanUsb.Helper.GetHardwareInfos().Cast<object>().ToList();
 
             List<ComboBoxItem> list = new List<ComboBoxItem>();
 
             foreach (var item in items)
             {
-                if (!(item is CanDeviceInfo cdi))
+                if (!(item is LANRITRO.IO.Can.Peak.PcanUsb.HardwareInfo cdi))
                 { continue; }
 
-                // The index is shown in hexadecimal, for example index 10 appears as "A".
-                var temp = new ComboBoxItem() { Content = string.Format("{0:X}", cdi.DeviceIndex), Tag = cdi };
-
-                if (item is PCanDeviceInfo pdi)
-                { temp.Tag = pdi; }
+                // The index is the adapter's handle, shown in hexadecimal, for example 0x51 appears
+                // as "51".
+                var temp = new ComboBoxItem() { Content = string.Format("{0:X}", cdi.Handle), Tag = cdi };
 
                 list.Add(temp);
             }
@@ -793,44 +786,12 @@ namespace LANRITRO.UI.Menu
         public static MenuItem GetButton(string label, FrameworkElement image, RoutedEventHandler clickHandler,
             ulong? accesslevel, string visibilityBinding, string isEnabledBinding, string tooltip = null)
         {
-            StackPanel stackPanel = new StackPanel
-            {
-                Orientation = Orientation.Vertical
-            };
-            stackPanel.Children.Add(image);
-            stackPanel.Children.Add(new TextBlock
-            {
-                Text = label,
-            });
-
-            MenuItem button = new MenuItem
-            {
-                Header = stackPanel
-            };
-
-            if (!string.IsNullOrEmpty(tooltip))
-            { button.ToolTip = new ToolTip() { Content = tooltip }; }
-            
-            // The button is not focusable, so clicking it leaves keyboard focus in the current
-            // view.
-            button.Focusable = false;
-
-            if (clickHandler != null)
-            { button.Click += clickHandler; }
-
-            // An empty binding path leaves the button visible and enabled, rather than bound to a
-            // missing property.
-            if(!string.IsNullOrEmpty(visibilityBinding))
-            { button.SetBinding(MenuItem.VisibilityProperty, visibilityBinding); }
-            else
-            { button.Visibility = Visibility.Visible; }
-
-            if (!string.IsNullOrEmpty(isEnabledBinding))
-            { button.SetBinding(MenuItem.IsEnabledProperty, isEnabledBinding); }
-            else
-            { button.IsEnabled = true; }
-
-            return button;
+            // The menu item of this package: an empty binding path leaves the button visible and
+            // enabled, rather than bound to a missing property.
+            return new MenuItem(label, image, clickHandler,
+                string.IsNullOrEmpty(visibilityBinding) ? null : visibilityBinding,
+                string.IsNullOrEmpty(isEnabledBinding) ? null : isEnabledBinding,
+                string.IsNullOrEmpty(tooltip) ? null : tooltip);
         }
 
         /// <summary>

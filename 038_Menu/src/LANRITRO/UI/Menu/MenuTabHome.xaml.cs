@@ -1,4 +1,7 @@
 using MahApps.Metro.IconPacks;
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Windows;
 
 namespace LANRITRO.UI.Menu
@@ -13,22 +16,37 @@ namespace LANRITRO.UI.Menu
             // Builds the controls declared in MenuTabHome.xaml, so any code that touches those
             // named elements must run after this call.
             InitializeComponent();
+            feedbackButton.Click += (sender, e) => ShowFeedback();
+            changelogButton.Click += (sender, e) => ShowChangelog();
         }
 
         private void ShowFeedback()
         {
+            SendMail();
         }
 
+        /// <summary>
+        /// Opens the changelog beside the program (Changelog.txt), when there is one.
+        /// </summary>
         private void ShowChangelog()
         {
+            string path = Path.Combine(AppContext.BaseDirectory, "Changelog.txt");
+            if (File.Exists(path))
+                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+            else
+                MessageBox.Show("No changelog beside the program: " + path, (string)Header);
         }
 
         protected override void ProcessHasFocusChanged(bool hasFocus)
         {
         }
 
+        /// <summary>
+        /// Opens a feedback e-mail to the support in the mail program.
+        /// </summary>
         public static void SendMail()
         {
+            Process.Start(new ProcessStartInfo("mailto:feedback@support.example?subject=" + Uri.EscapeDataString("LANRITRO VisualTool feedback")) { UseShellExecute = true });
         }
     }
 }
