@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace LANRITRO.UI.Menu
 {
-    public class MenuTabComPort : MenuTabBase
+    public partial class MenuTabComPort : MenuTabBase
     {
         /// <summary>
         /// Fixed identifier for this tab's connection kind. Nothing in this class ever reassigns
@@ -49,6 +49,7 @@ namespace LANRITRO.UI.Menu
 
         public MenuTabComPort()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -75,8 +76,12 @@ namespace LANRITRO.UI.Menu
 
         }
 
+        /// <summary>
+        /// Opens the screen of the port's connection.
+        /// </summary>
         private void Button_Click(object o, RoutedEventArgs __)
         {
+            RequestUi(LANRITRO.UI.Key.ConnectionInfoSerial, new KeyValuePair<string, object>(nameof(PortName), PortName));
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace LANRITRO.UI.Menu
 {
-    public class MenuTabPcanUsb : MenuTabBase
+    public partial class MenuTabPcanUsb : MenuTabBase
     {
         /// <summary>
         /// Fixed identifier for this tab's connection kind. It matches the DeviceType literal.
@@ -72,8 +72,16 @@ namespace LANRITRO.UI.Menu
 
         public MenuTabPcanUsb()
         {
-
+            InitializeComponent();
+            InitComboBoxPCanUsbDevice(comboBoxDevice);
+            InitComboBoxPCanUsbDeviceBaudRate(comboBoxBaudRate);
+            InitComboBoxDeviceIndex(comboBoxDeviceIndex);
         }
+
+        /// <summary>
+        /// The adapter chosen, else the tab's.
+        /// </summary>
+        private byte SelectedDeviceHandle => (comboBoxDevice.SelectedItem as ComboBoxItem)?.Tag is LANRITRO.IO.Can.Peak.PcanUsb.HardwareInfo info ? info.Handle : DeviceHandle;
 
         /// <summary>
         /// Initialize GUI element and set given parameter
@@ -95,28 +103,48 @@ namespace LANRITRO.UI.Menu
 
         }
 
+        /// <summary>
+        /// Has the PLVCs on the adapter chosen scanned, at the baud rate chosen (bit/s).
+        /// </summary>
         private void Button1_Click(object o, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.ScanForDevicesPlvcCan, new Dictionary<string, object>
+            {
+                { nameof(DeviceHandle), SelectedDeviceHandle },
+                { "BaudRate", int.TryParse((comboBoxBaudRate.SelectedItem as ComboBoxItem)?.Content?.ToString().Split(' ')[0], out int baudRate) ? baudRate : (int?)null },
+            });
         }
 
+        /// <summary>
+        /// Opens the screen of the adapter's connection.
+        /// </summary>
         private void Button2_Click(object o, RoutedEventArgs __)
         {
+            RequestUi(LANRITRO.UI.Key.ConnectionInfoCan, new KeyValuePair<string, object>("DeviceType", DeviceType));
         }
 
         private void Button3_Click(object o, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.Connect, SelectedDeviceHandle);
         }
 
         private void Button4_Click(object o, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.DeConnect, SelectedDeviceHandle);
         }
 
         private void Button5_Click(object o, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.ResetCommunication, SelectedDeviceHandle);
         }
 
+        /// <summary>
+        /// Looks for the adapters plugged in again.
+        /// </summary>
         private void Button6_Click(object o, RoutedEventArgs __)
         {
+            InitComboBoxPCanUsbDevice(comboBoxDevice);
+            InitComboBoxDeviceIndex(comboBoxDeviceIndex);
         }
 
     }
