@@ -1,4 +1,3 @@
-using LANRITRO.UI.Devices.Plvc.Base;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -106,12 +105,16 @@ namespace LANRITRO.UI.Menu
         }
 
         /// <summary>
-        /// Always reports success, whatever object is passed in, so a caller never sees
-        /// initialisation fail at this level.
+        /// Takes the connection and device values the parameter gives (a dictionary by property
+        /// name), then initializes the tab as every tab.
         /// </summary>
         public override bool Init(object o)
         {
-            return true;
+            if (o is IDictionary<string, object> dict)
+                foreach (var property in typeof(MenuTabPlvcBase).GetProperties(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                    if (dict.TryGetValue(property.Name, out object value))
+                        property.SetValue(this, value);
+            return base.Init(o);
         }
         /// <summary>
         /// returns all parameters used by the menu element to open plvc device children form
@@ -120,9 +123,12 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override Dictionary<string, object> GetParameter()
         {
-            // Returns null rather than an empty dictionary, so any code reading these parameters
-            // must handle null.
-            return null;
+            // The PLVC screens' parameters: the device (its name) and the PLVC manager.
+            return new Dictionary<string, object>
+            {
+                { "DeviceId", IODevice?.ProcessName },
+                { "Manager", Singleton<PlvcManager>.Instance },
+            };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,4 +1,3 @@
-using LANRITRO.UI.Devices.Plvc.Base;
 using System.Runtime.CompilerServices;
 
 namespace LANRITRO.UI.Menu
@@ -14,6 +13,7 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MenuTabPlvcBatchProcessor()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetHeader()
         {
-            return null;
+            return "Batch Processor";
         }
     }
 }

@@ -1,18 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using LANRITRO.Configuration;
-using LANRITRO.Configuration.Plvc;
-using LANRITRO.Devices.Plvc.Messages;
-using LANRITRO.Devices.Plvc.Messages.Download;
-using LANRITRO.Devices.Plvc.Messages.General;
 using LANRITRO.IO.Interfaces.Serial;
 using LANRITRO.UI.Base;
-using LANRITRO.UI.Base.Command;
-using LANRITRO.UI.Base.Device;
-using LANRITRO.UI.Devices.Plvc.Base;
-using LANRITRO.UI.Devices.Plvc.Base.Command;
 using LANRITRO.UI.Interfaces;
 using LANRITRO.UI.Menu.Common;
 
@@ -313,10 +306,9 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     }
 
     /// <summary>
-    /// Returns false without subscribing to events or setting any fields when base initialisation
-    /// fails. On success, the new-value fields are seeded from the model so that Check only reacts
-    /// to real changes. Every call subscribes the two events again, so calling Init twice on the
-    /// same instance would run the handler twice.
+    /// Returns false without setting any fields when base initialisation fails. On success, the
+    /// new-value fields are seeded from the tab's device so that Check only reacts to real changes,
+    /// and the combo boxes offer the ports, connection types and baud rates.
     /// </summary>
     public override bool Init(object o)
     {
@@ -325,37 +317,22 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
             return false;
         }
 
-        // Both the device status event and the connection status event go to the same handler, so
-        // either one refreshes the UI.
-        ConnectionsWithConfigurationManager.ProcessConnectionDeviceStatusChanged += ProcessConnectionDeviceStatusChanged;
-        ConnectionsWithConfigurationManager.ProcessConnectionStatusChanged += ProcessConnectionDeviceStatusChanged;
-
-        var plvcDevice = Model as PlvcDevice;
-        PortNameNew = plvcDevice?.PortName;
-        IpAddressNew = plvcDevice?.IpAddress;
-        BaudRateNew = plvcDevice?.BaudRate;
-        // UDP is the type for both network device classes. A model of any other type leaves
-        // ConnectionTypeNew unchanged.
-        if (plvcDevice is PlvcDeviceNetwork plvcDeviceNetwork)
-        {
-            ConnectionTypeNew = ConnectionType.UDP;
-        }
-        else if (plvcDevice is PlvcDeviceNetworkBlendenbox plvcDeviceNetworkBlendenbox)
-        {
-            ConnectionTypeNew = ConnectionType.UDP;
-        }
-        else if (plvcDevice is PlvcDeviceCan plvcDeviceCan)
-        {
-            ConnectionTypeNew = ConnectionType.CAN;
-        }
-        else if (plvcDevice is PlvcDeviceSerial plvcDeviceSerial)
-        {
-            ConnectionTypeNew = ConnectionType.SERIAL;
-        }
+        PortNameNew = PortName;
+        IpAddressNew = IpAddress;
+        BaudRateNew = BaudRate;
+        ConnectionTypeNew = ConnectionType;
 
         // A missing device yields 0xFF for both handle and index instead of null.
-        DeviceHandleNew = plvcDevice?.Configuration.DeviceHandle ?? 0xFF;
-        DeviceIndexNew = plvcDevice?.DeviceIndex ?? 0xFF;
+        DeviceHandleNew = DeviceHandle ?? 0xFF;
+        DeviceIndexNew = DeviceIndex ?? 0xFF;
+
+        foreach (var portName in LANRITRO.IO.Serial.Helper.GetPortNames())
+            ComboBoxPortName.Items.Add(new ComboBoxItem { Content = portName });
+        ComboBoxPortName.Text = PortNameNew;
+        InitComboBoxConnectionType(ComboBoxConnectionType);
+        InitComboBoxSerialDeviceBaudRate(ComboBoxBaudRate);
+        ComboBoxBaudRate.Text = BaudRateNew?.ToString();
+        ComboBoxIpAddress.Text = IpAddressNew;
 
         // The control is its own binding source, so the XAML binds directly to the dependency
         // properties and the *New properties above.
@@ -364,39 +341,47 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     }
 
     /// <summary>
-    /// Each command is registered together with the current value of its CanExecute property. It
-    /// reads the value at the time of this call, so later changes to the property are not passed to
-    /// AddCommandAction here.
+    /// Each command of the tab's buttons (their Tag) and what it does: the screens of the device
+    /// by their key, and commands for the device.
     /// </summary>
     protected override void InitDictCommandAction()
     {
         base.InitDictCommandAction();
 
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcTerminal,
-            OnCommandUiShowPlvcTerminal, CanExecuteUiShowPlvcTerminal);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcCyclicMessageReceiver,
-            OnCommandPlvcCyclicMessageReceiver, CanExecuteUiShowPlvcCyclicMessageReceiver);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcBatchProcessor,
-            OnCommandUiShowPlvcBatchProcessor, CanExecuteUiShowPlvcBatchProcessor);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcTransmitBinary,
-            OnCommandUiShowPlvcTransmitBinary, CanExecuteUiShowPlvcTransmitBinary);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcScope,
-            OnCommandUiShowPlvcScope, CanExecuteUiShowPlvcScope);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcWatch,
-            OnCommandUiShowPlvcWatch, CanExecuteUiShowPlvcWatch);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcVisualizer,
-            OnCommandUiShowPlvcVisualizer, CanExecuteUiShowPlvcVisualizer);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UpdateConnection,
-            OnCommandUpdateConnection, CanExecuteUpdateConnection);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.SaveToEeprom,
-            OnCommandSaveToEeprom, CanExecuteSaveToEeprom);
-        PlvcViewModelCommand.AddCommandAction(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.ResetSoft,
-            OnCommandResetSoft, CanExecuteResetSoft);
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcTerminal] = _ => RequestUi(Key.PlvcTerminal, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcCyclicMessageReceiver] = _ => RequestUi(Key.PlvcCyclicMessageReceiver, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcBatchProcessor] = _ => RequestUi(Key.PlvcBatchProcessor, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcTransmitBinary] = _ => RequestUi(Key.PlvcTransmitBinary, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcScope] = _ => RequestUi(Key.PlvcScope, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcWatch] = _ => RequestUi(Key.WatchControl, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UiShowPlvcVisualizer] = _ => RequestUi(Key.PlvcVisualizer, GetParameterPairs());
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UpdateConnection] = _ => Check();
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.SaveToEeprom] = _ => OnCommandEvent(Key.Command.SaveToEeprom, IODevice?.ProcessName);
+        DictCommandAction[PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.ResetSoft] = _ => OnCommandEvent(Key.Command.ResetSoft, IODevice?.ProcessName);
+    }
 
-        ModelChanged += OnModelChanged;
-        // Runs the model-change handler once for the current model, so the tab is filled without
-        // waiting for the first ModelChanged event.
-        OnModelChanged(Model, Model);
+    /// <summary>
+    /// Runs the command of the button (its Tag).
+    /// </summary>
+    private void CommandButton_Click(object sender, RoutedEventArgs e)
+    {
+        if ((sender as FrameworkElement)?.Tag is string command && DictCommandAction.TryGetValue(command, out var action))
+            action(true);
+    }
+
+    /// <summary>
+    /// Only the serial type has a port to choose, the others an IP address; a network device has no
+    /// baud rate.
+    /// </summary>
+    private void MakeUiChangesForProcessConnectionStatusChanged()
+    {
+        Dispatcher.Invoke(() =>
+        {
+            var connectionType = (ComboBoxConnectionType.SelectedItem as ComboBoxItem)?.Content as string ?? ConnectionTypeNew;
+            ComboBoxPortName.IsEnabled = connectionType == ConnectionTypes.SERIAL;
+            ComboBoxIpAddress.IsEnabled = connectionType != ConnectionTypes.SERIAL;
+            ComboBoxBaudRate.IsEnabled = connectionType != ConnectionTypes.NETWORK;
+        });
     }
 
     protected override void ConnectionTypeChanged(string connectionType)
@@ -449,8 +434,7 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     }
 
     /// <summary>
-    /// Same as GetComboBox, but it selects by DeviceName and hides ports whose SerialInterface is
-    /// NONE. The filter casts every item to IPortInfo, so items of any other type would throw.
+    /// Same as GetComboBox, but it selects by the port's name.
     /// </summary>
     private static ComboBox GetComboBoxSerialDevice(double width, EventHandler dropdownopened, EventHandler dropdownclosed)
     {
@@ -461,20 +445,18 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
         comboBox.DropDownClosed += dropdownclosed;
         comboBox.IsEditable = true;
         comboBox.IsSynchronizedWithCurrentItem = true;
-        comboBox.SelectedValuePath = nameof(IPortInfo.DeviceName);
-        // The filter is set on the Items view, so it also applies to items added later.
-        comboBox.Items.Filter = p => ((IPortInfo)p).SerialInterface != SerialInterface.NONE;
+        comboBox.SelectedValuePath = nameof(IPortInfo.Portname);
         return comboBox;
     }
 
     /// <summary>
     /// Builds the item template in code: a StackPanel holding one TextBlock bound one way to
-    /// DeviceName.
+    /// DisplayName.
     /// </summary>
     private static DataTemplate GetDataTemplateForPortInfo()
     {
         var textBlock = new FrameworkElementFactory(typeof(TextBlock));
-        textBlock.SetBinding(TextBlock.TextProperty, new Binding(nameof(IPortInfo.DeviceName))
+        textBlock.SetBinding(TextBlock.TextProperty, new Binding(nameof(IPortInfo.DisplayName))
         {
             Mode = BindingMode.OneWay
         });
@@ -489,171 +471,60 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
         return datatemplate;
     }
 
+    /// <summary>
+    /// Asks for the device's connection to be updated to the new values (command UpdateConnection,
+    /// with the device and its new port, IP address, baud rate and type).
+    /// </summary>
     private void RequestToUpdateConnection()
     {
-        ShowSimpleVerifyConfigurationResultView(plvcViewModel, CommandUpdateConnection!.CommandName);
+        OnCommandEvent(PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UpdateConnection, new Dictionary<string, object>
+        {
+            { "DeviceId", IODevice?.ProcessName },
+            { nameof(PortName), PortNameNew },
+            { nameof(IpAddress), IpAddressNew },
+            { nameof(BaudRate), BaudRateNew },
+            { nameof(ConnectionType), ConnectionTypeNew },
+        });
     }
 
     /// <summary>
-    /// Re-reads the port selection and, only when it differs from PortNameNew (case-insensitive, so
-    /// "COM3" and "Com3" count as equal), writes the new port into the device configuration. Serial
-    /// devices return after requesting a connection update. For any non-serial device whose text
-    /// differs, the else-if branch returns after applying the change. The network and blank-port
-    /// handling below therefore runs only when the text matches PortNameNew.
+    /// Reads the connection chosen (the port's name of the selection, else the text typed, so a
+    /// port entered by hand in the editable combo box still counts; the IP address, baud rate and
+    /// type) and, when it differs from the new values (case-insensitive, so "COM3" and "Com3" count
+    /// as equal), takes it and asks for the update.
     /// </summary>
     private void Check()
     {
-        // Prefers the DeviceName of the selected IPortInfo and falls back to the typed text, so a
-        // port entered by hand in the editable combo box still counts. Empty text becomes
-        // string.Empty rather than null, so the IsBlank and string.Equals checks below always get
-        // a string.
-        var value = (ComboBoxPortName.SelectedItem as IPortInfo)?.DeviceName ?? ComboBoxPortName.Text ?? string.Empty;
+        var value = (ComboBoxPortName.SelectedItem as ComboBoxItem)?.Content as string ?? ComboBoxPortName.Text ?? string.Empty;
+        var ipAddress = ComboBoxIpAddress.Text ?? string.Empty;
+        int? baudRate = int.TryParse((ComboBoxBaudRate.SelectedItem as ComboBoxItem)?.Content as string ?? ComboBoxBaudRate.Text, out int rate) ? rate : null;
+        var connectionType = (ComboBoxConnectionType.SelectedItem as ComboBoxItem)?.Content as string ?? ConnectionTypeNew;
 
-        // The port name can be typed only for serial connections, and the IP address only for
-        // non-serial ones. Baud rate is locked only for NETWORK, so it stays editable for CAN and
-        // UDP as well as SERIAL.
-        ComboBoxPortName.IsReadOnly = ComboBoxConnectionType.SelectedValue != ConnectionType.SERIAL;
-        // The shared read-only flags are cleared to null before the local combo boxes are set, so
-        // these assignments decide the state for this tab.
-        PlvcViewModelCommand.ComboBoxIpAddressIsReadOnly.Value = null;
-        ComboBoxIpAddress.IsReadOnly = ComboBoxConnectionType.SelectedValue == ConnectionType.SERIAL;
-        PlvcViewModelCommand.ComboBoxBaudRateIsReadOnly.Value = null;
-        ComboBoxBaudRate.IsReadOnly = ComboBoxConnectionType.SelectedValue == ConnectionType.NETWORK;
-
-        // Wird durchgeführt, wenn ein anderer COM-Port ausgewählt wird.
-        // Die MessageBox wird nur angezeigt, wenn die Connection gegen ein serielles Device besteht.
-        if (plvcDeviceSelected is PlvcDeviceSerial)
+        if (string.Equals(value, PortNameNew, StringComparison.CurrentCultureIgnoreCase) && string.Equals(ipAddress, IpAddressNew ?? string.Empty)
+            && baudRate == BaudRateNew && connectionType == ConnectionTypeNew)
         {
-            if (value.IsBlank() == false)
-            {
-                // Hier wird wirklich das Konfigurationsmanagement geprüft, weil die COM-Port-Änderung verarbeitet
-                // werden muss.
-                if (plvcViewModel.MenuTabPlvc.ConfigurationManager.IsEnabled)
-                {
-                    // So wird verhindert:
-                    // <code>
-                    // Konfigurationsmanagement ist nicht aktiviert oder es kann kein Konfigurationseintrag für das Device gefunden werden wegen Changed.
-                    // </code>
-                    plvcViewModel.MenuTabPlvc.ConnectionsWithConfigurationManager.CheckConnections = false;
-                }
-
-                // With no previous port there is nothing to compare against, so the first port
-                // seen for a serial device is not written to the configuration here.
-                if (PortNameNew.IsBlank() == false)
-                {
-                    // Nicht nach COM3 -> Com3.
-                    // Wird hier verglichen, damit die MessageBox nur dann angezeigt wird, wenn Änderungen an der
-                    // Konfiguration durchgeführt werden müssen.
-                    if (string.Equals(value, PortNameNew, StringComparison.CurrentCultureIgnoreCase) == false)
-                    {
-                        // PortNameNew is blanked before ConfigureIpAddressNewAndBaudRateNew runs
-                        // and is set to the new value only afterwards. That helper therefore sees
-                        // an empty port, not the old or the new one.
-                        this.PortNameNew = string.Empty;
-                        ConfigureIpAddressNewAndBaudRateNew();
-                        PortNameNew = value;
-                        // The configuration is changed first, and only then is the verify view
-                        // shown. The view is shown from inside the device callback, so it runs
-                        // only when ApplyToDevice invokes the action.
-                        ApplyToDevice(p =>
-                        {
-                            p.Configuration.PortName = PortNameNew;
-                            RequestToUpdateConnection();
-                        });
-                        // Returns so the network and blank-port handling below is not also run for
-                        // a serial port change.
-                        return;
-                    }
-                }
-            }
-        }
-        // Wird durchgeführt, wenn über die TextBox geändert wird.
-        // Fall: Media-Plvc
-        // Fall: seriell nach Network -> COM4 -> 192.168.0.11
-        // Nicht nach COM3 -> Com3.
-        // Wird hier verglichen, damit die MessageBox nur dann angezeigt wird, wenn Änderungen an der Konfiguration
-        // durchgeführt werden müssen.
-        else if (string.Equals(value, PortNameNew, StringComparison.CurrentCultureIgnoreCase) == false)
-        {
-            // For non-serial devices the new value is stored before
-            // ConfigureIpAddressNewAndBaudRateNew runs, the reverse of the serial branch above.
-            this.PortNameNew = value;
-            ConfigureIpAddressNewAndBaudRateNew();
-            ApplyToDevice(p =>
-            {
-                p.Configuration.PortName = PortNameNew;
-                RequestToUpdateConnection();
-                // For this device type, clearing the port passivates configuration management for
-                // the device and a filled port activates it again. This check reads PortName, not
-                // PortNameNew.
-                if (plvcDeviceSelected is PlvcDeviceNetworkBlendenbox)
-                {
-                    if (PortName.IsBlank())
-                    {
-                        plvcViewModel.MenuTabPlvc.ConfigurationManager.PassivateConfigurationManager(plvcDeviceSelected);
-                    }
-                    else
-                    {
-                        plvcViewModel.MenuTabPlvc.ConfigurationManager.ActivateConfigurationManager(plvcDeviceSelected);
-                    }
-                }
-            });
             return;
         }
 
-        // This is reached only when the value equals PortNameNew. For a network device it only
-        // turns off the connection check while configuration management is enabled.
-        if (plvcDeviceSelected is PlvcDeviceNetwork)
-        {
-            if (value.IsBlank() == false)
-            {
-                // Hier wird wirklich das Konfigurationsmanagement geprüft, weil die COM-Port-Änderung verarbeitet
-                // werden muss.
-                if (plvcViewModel.MenuTabPlvc.ConfigurationManager.IsEnabled)
-                {
-                    // So wird verhindert:
-                    // <code>
-                    // Konfigurationsmanagement ist nicht aktiviert oder es kann kein Konfigurationseintrag für das Device gefunden werden wegen Changed.
-                    // </code>
-                    plvcViewModel.MenuTabPlvc.ConnectionsWithConfigurationManager.CheckConnections = false;
-                }
-            }
-        }
-        // Nicht nach COM3 -> Com3.
-        else
-        {
-            // A blank selection clears PortNameNew, so the block below can write an empty port
-            // into the configuration.
-            if (value.IsBlank())
-            {
-                this.PortNameNew = string.Empty;
-            }
+        PortNameNew = value;
+        IpAddressNew = ipAddress;
+        BaudRateNew = baudRate;
+        ConnectionTypeNew = connectionType;
+        RequestToUpdateConnection();
+    }
 
-            // This runs only when no port is set. The empty name is applied, and with
-            // configuration management enabled the port name is rebuilt from the network prefix.
-            if (PortNameNew.IsBlank())
-            {
-                ApplyToDevice(p =>
-                {
-                    p.Configuration.PortName = PortNameNew;
-                    if (plvcViewModel.MenuTabPlvc.ConfigurationManager.IsEnabled)
-                    {
-                        ConnectionsWithConfigurationManager.SetConfigurationPortName(p, plvcViewModel.ApplicationSetup.NETWORK_PREFIX);
-                    }
-                });
+    /// <summary>
+    /// The connection types as the combo box tells them (InitComboBoxConnectionType), and the
+    /// network's.
+    /// </summary>
+    private static class ConnectionTypes
+    {
+        public const string SERIAL = "Serial";
+        public const string NETWORK = "Network";
+    }
 
-                if (plvcDeviceSelected is PlvcDeviceNetworkBlendenbox)
-                {
-                    plvcViewModel.MenuTabPlvc.ConfigurationManager.PassivateConfigurationManager(plvcDeviceSelected);
-                }
-            }
-        }
-
-        // Runs on every pass that reaches here, so a filled port keeps configuration management
-        // active for this device type even if nothing changed.
-        if (PortNameNew.IsFilled() && plvcDeviceSelected is PlvcDeviceNetworkBlendenbox)
-        {
-            plvcViewModel.MenuTabPlvc.ConfigurationManager.ActivateConfigurationManager(plvcDeviceSelected);
-        }
+    private KeyValuePair<string, object>[] GetParameterPairs()
+    {
+        return new List<KeyValuePair<string, object>>(GetParameter()).ToArray();
     }
 }

@@ -1,7 +1,4 @@
 using LANRITRO.Devices.Plvc;
-using LANRITRO.UI.Devices.Plvc.Base;
-using LANRITRO.UI.Menu.Shared;
-using LANRITRO.UI.Style.Plvc;
 using MahApps.Metro.IconPacks;
 using System;
 using System.Collections.Generic;
@@ -231,51 +228,61 @@ namespace LANRITRO.UI.Menu
             InitializeComponent();
 
             #region AutoScale
-            // The button and the menu item raise the same event, so the host sees no difference
-            // between the two entry points.
-            autoScaleButton.Click += (d, _) => AutoScale?.Invoke(this, new EventArgs());
-            autoScaleMenuItem.Click += (d, _) => AutoScale?.Invoke(this, new EventArgs());
+            // The button and the menu item send the same command, so the screens see no
+            // difference between the two entry points.
+            autoScaleButton.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeAutoScale);
+            autoScaleMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeAutoScale);
             #endregion
 
             #region Cursor1
             // The cursor 1 button shows the cursor, the same as its menu item; hiding is offered
             // only from the menu.
-            cursor1Button.Click += (d, _) => Cursor1Show?.Invoke(this, new EventArgs());
-            hideCursor1MenuItem.Click += (d, _) => Cursor1Hide?.Invoke(this, new EventArgs());
-            cursor1MenuItem.Click += (d, _) => Cursor1Show?.Invoke(this, new EventArgs());
-            // The align, lock and unlock items for cursor 1 and cursor 2 raise the same shared
-            // events, with this tab as the sender, so the host cannot tell from the event which
-            // cursor was chosen.
-            alignX1CursorMenuItem.Click += (d, _) => CursorAlignX?.Invoke(this, new EventArgs());
-            alignY1CursorMenuItem.Click += (d, _) => CursorAlignY?.Invoke(this, new EventArgs());
-            lockX1CursorMenuItem.Click += (d, _) => CursorLockX?.Invoke(this, new EventArgs());
-            lockY1CursorMenuItem.Click += (d, _) => CursorLockY?.Invoke(this, new EventArgs());
-            lockXY1CursorMenuItem.Click += (d, _) => CursorLockXY?.Invoke(this, new EventArgs());
-            unlock1CursorMenuItem.Click += (d, _) => CursorUnlock?.Invoke(this, new EventArgs());
+            cursor1Button.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor1Show);
+            hideCursor1MenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor1Hide);
+            cursor1MenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor1Show);
+            // The align, lock and unlock items for cursor 1 and cursor 2 send the same shared
+            // commands, so the screens cannot tell from the command which cursor was chosen.
+            alignX1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorAlignX);
+            alignY1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorAlignY);
+            lockX1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockX);
+            lockY1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockY);
+            lockXY1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockXY);
+            unlock1CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorUnLock);
 
             // The sender is cast with "as", so HideDropDown gets null if the event ever comes from
-            // something other than a Menu.
-            dropDown1Menu.DropDownClosed += (sender, args) => HideDropDown(sender as Menu);
+            // something other than a ComboBox.
+            dropDown1Menu.DropDownClosed += (sender, args) => HideDropDown(sender as ComboBox);
             #endregion
 
             #region Cursor2
             // Same wiring as cursor 1, except that Cursor2Show and Cursor2Hide are separate
-            // events.
-            cursor2Button.Click += (d, _) => Cursor2Show?.Invoke(this, new EventArgs());
-            hideCursor2MenuItem.Click += (d, _) => Cursor2Hide?.Invoke(this, new EventArgs());
-            cursor2MenuItem.Click += (d, _) => Cursor2Show?.Invoke(this, new EventArgs());
-            alignX2CursorMenuItem.Click += (d, _) => CursorAlignX?.Invoke(this, new EventArgs());
-            alignY2CursorMenuItem.Click += (d, _) => CursorAlignY?.Invoke(this, new EventArgs());
-            lockX2CursorMenuItem.Click += (d, _) => CursorLockX?.Invoke(this, new EventArgs());
-            lockY2CursorMenuItem.Click += (d, _) => CursorLockY?.Invoke(this, new EventArgs());
-            lockXY2CursorMenuItem.Click += (d, _) => CursorLockXY?.Invoke(this, new EventArgs());
-            unlock2CursorMenuItem.Click += (d, _) => CursorUnlock?.Invoke(this, new EventArgs());
+            // commands.
+            cursor2Button.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor2Show);
+            hideCursor2MenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor2Hide);
+            cursor2MenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursor2Show);
+            alignX2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorAlignX);
+            alignY2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorAlignY);
+            lockX2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockX);
+            lockY2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockY);
+            lockXY2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorLockXY);
+            unlock2CursorMenuItem.Click += (d, _) => OnCommandEvent(Key.Command.Scope.ScopeCursorUnLock);
 
-            dropDown2Menu.DropDownClosed += (sender, args) => HideDropDown(sender as Menu);
+            dropDown2Menu.DropDownClosed += (sender, args) => HideDropDown(sender as ComboBox);
             #endregion
         }
 
+        private const string HEADER = "Scope";
+
         protected override string GetHeader() => HEADER;
+
+        /// <summary>
+        /// A cursor's drop-down closes after its choice.
+        /// </summary>
+        private static void HideDropDown(ComboBox comboBox)
+        {
+            if (comboBox != null)
+                comboBox.SelectedIndex = -1;
+        }
 
         /// <summary>
         /// Builds a label above a combo box. The same handler runs when the mouse leaves the panel
@@ -311,7 +318,7 @@ namespace LANRITRO.UI.Menu
                 Padding = new Thickness(0, 4, 0, 0),
                 Height = 16,
                 Content = content,
-                FontSize = Theme.DefaultFontSize
+                FontSize = SystemFonts.MessageFontSize
             };
         }
 

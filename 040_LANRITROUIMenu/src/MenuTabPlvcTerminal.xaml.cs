@@ -1,4 +1,3 @@
-using LANRITRO.UI.Devices.Plvc.Base;
 using System;
 using System.Windows;
 
@@ -98,13 +97,14 @@ namespace LANRITRO.UI.Menu
             // Events are attached after InitializeComponent, which creates the named buttons.
             InitializeComponent();
 
-            // Each button raises its event with this tab as the sender and empty EventArgs; with
-            // no subscriber, the click does nothing.
-            showPreferencesButton.Click += (d, _) => ShowMenu?.Invoke(this, new EventArgs());
-            hideMenuButton.Click += (d, _) => HideMenu?.Invoke(this, new EventArgs());
-            loggingOnButton.Click += (d, _) => LoggingOn?.Invoke(this, new EventArgs());
-            loggingOffButton.Click += (d, _) => LoggingOff?.Invoke(this, new EventArgs());
+            // Each button sends its command to the screens (the terminal's).
+            showPreferencesButton.Click += (d, _) => OnCommandEvent(Key.Command.MenuShow);
+            hideMenuButton.Click += (d, _) => OnCommandEvent(Key.Command.MenuHide);
+            loggingOnButton.Click += (d, _) => OnCommandEvent(Key.Command.LoggingOn);
+            loggingOffButton.Click += (d, _) => OnCommandEvent(Key.Command.LoggingOff);
         }
+
+        private const string HEADER = "Terminal";
 
         protected override string GetHeader() => HEADER;
     }

@@ -11,14 +11,13 @@ namespace LANRITRO.UI.Menu
     using LANRITRO.Base;
     using System.Resources;
     using LANRITRO.Devices.Plvc;
-    using LANRITRO.UI.Devices.Plvc.Base;
     using LANRITRO.UI.Base;
 
     /// <summary>
     /// Tab with four bool dependency properties, one per transfer action (read or write user
     /// parameters, read or write the PLC program), each enabling its action.
     /// </summary>
-    public class MenuTabPlvcTransmitBinary : MenuTabPlvcBase
+    public partial class MenuTabPlvcTransmitBinary : MenuTabPlvcBase
     {
         #region CanExecuteReadUserParameter - DependencyProperty
 
@@ -144,6 +143,7 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MenuTabPlvcTransmitBinary()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -157,26 +157,34 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton1Click(object d, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.ReadUserParameter, IODevice?.ProcessName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton2Click(object d, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.WriteUserParameter, IODevice?.ProcessName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton3Click(object d, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.ReadPlc, IODevice?.ProcessName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton4Click(object d, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.WritePlc, IODevice?.ProcessName);
         }
 
+        /// <summary>
+        /// Opens the transmit binary screen of the device.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton5Click(object d, RoutedEventArgs __)
         {
+            RequestUi(LANRITRO.UI.Key.PlvcTransmitBinary, new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>>(GetParameter()).ToArray());
         }
 
         /// <summary>

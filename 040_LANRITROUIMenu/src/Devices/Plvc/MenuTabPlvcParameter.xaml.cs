@@ -7,10 +7,6 @@ namespace LANRITRO.UI.Menu.Devices.Plvc
     using System.Windows.Media.Effects;
     using LANRITRO.IO;
     using LANRITRO.UI.Menu;
-    using Base;
-    using Base.Plvc;
-    using Devices;
-    using Devices.Plvc;
     using LANRITRO.Base;
     using LANRITRO.UI.Base;
     using MahApps.Metro.IconPacks;
@@ -19,24 +15,33 @@ namespace LANRITRO.UI.Menu.Devices.Plvc
     /// Tab that shows the device's parameters, built on the same MenuTabPlvcBase as the transfer
     /// tab.
     /// </summary>
-    public class MenuTabPlvcParameter : MenuTabPlvcBase
+    public partial class MenuTabPlvcParameter : MenuTabPlvcBase
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MenuTabPlvcParameter()
         {
+            InitializeComponent();
         }
 
         /// <summary>
         /// Click handler with the standard RoutedEventHandler signature so XAML can attach it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Opens the watch of the device's parameters.
+        /// </summary>
         private void OnButton1Click(object d, RoutedEventArgs __)
         {
+            RequestUi(LANRITRO.UI.Key.WatchControl, new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>>(GetParameter()).ToArray());
         }
 
+        /// <summary>
+        /// Has the device save its parameters to the EEPROM.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButton2Click(object d, RoutedEventArgs __)
         {
+            OnCommandEvent(LANRITRO.UI.Key.Command.SaveToEeprom, IODevice?.ProcessName);
         }
     }
 }

@@ -566,7 +566,7 @@ namespace LANRITRO.UI.Menu
         { InitDictCommandAction(); return true; }
 
         protected virtual void InitDictCommandAction()
-        { }
+        { DictCommandAction = new Dictionary<string, Action<bool>>(); }
 
         protected Dictionary<string, Action<bool>> DictCommandAction;
 

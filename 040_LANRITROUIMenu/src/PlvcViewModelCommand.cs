@@ -1,0 +1,52 @@
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace LANRITRO.UI.Menu
+{
+    /// <summary>
+    /// The commands of the PLVC tabs: the device tab's screens (their keys, Key) and commands
+    /// (Key.Command, and UpdateConnection).
+    /// </summary>
+    public static class PlvcViewModelCommand
+    {
+        public static class UiShowTab
+        {
+            public static class AtDevice
+            {
+                public static class General
+                {
+                    public static class TabPortInfo
+                    {
+                        public static string UiShowPlvcTerminal = Key.PlvcTerminal;
+                        public static string UiShowPlvcCyclicMessageReceiver = Key.PlvcCyclicMessageReceiver;
+                        public static string UiShowPlvcBatchProcessor = Key.PlvcBatchProcessor;
+                        public static string UiShowPlvcTransmitBinary = Key.PlvcTransmitBinary;
+                        public static string UiShowPlvcScope = Key.PlvcScope;
+                        public static string UiShowPlvcWatch = Key.WatchControl;
+                        public static string UiShowPlvcVisualizer = Key.PlvcVisualizer;
+                        public static string UpdateConnection = "UpdateConnection";
+                        public static string SaveToEeprom = Key.Command.SaveToEeprom;
+                        public static string ResetSoft = Key.Command.ResetSoft;
+                    }
+                }
+            }
+        }
+    }
+}
+
+namespace LANRITRO.UI.Menu.Common
+{
+    public static class ComboBoxMenu
+    {
+        /// <summary>
+        /// A combo box of a grid: its items and its selection bound as given.
+        /// </summary>
+        public static ComboBox GetGridComboBox(Binding itemsSource, Binding selectedItem)
+        {
+            var comboBox = new ComboBox();
+            comboBox.SetBinding(ItemsControl.ItemsSourceProperty, itemsSource);
+            comboBox.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, selectedItem);
+            return comboBox;
+        }
+    }
+}
