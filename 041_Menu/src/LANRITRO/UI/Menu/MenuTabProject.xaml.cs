@@ -42,9 +42,20 @@ namespace LANRITRO.UI.Menu
 			this.InitializeComponent();
 		}
 
+		/// <summary>
+		/// The projects editor saves its projects.
+		/// </summary>
+		private void SaveButton_Click(object sender, RoutedEventArgs e)
+		{
+			OnCommandEvent(Key.Command.Project.ProjectsSaveEditor);
+		}
+
+		/// <summary>
+		/// The project tree saves all its projects.
+		/// </summary>
 		private void ExportAllButton_Click(object sender, RoutedEventArgs e)
 		{
-
+			OnCommandEvent(Key.Command.Project.ProjectsSaveProjectTree);
 		}
 	}
 }

@@ -66,9 +66,12 @@ namespace LANRITRO.UI.Menu.Projects
 			return null;
 		}
 
+		/// <summary>
+		/// Opens the connection wizard, which adds a device.
+		/// </summary>
 		private void ButtonDevices_Click(object sender, RoutedEventArgs e)
 		{
-			
+			RequestUi(LANRITRO.UI.Key.ConnectionWizardManual);
 		}
 	}
 }
