@@ -99,6 +99,23 @@ namespace LANRITRO.Tests.IO
         }
 
         [Fact]
+        public void TheAdaptersFoundAreToldWithTheirConditionEachInterval()
+        {
+            // A net runs on the adapter: it is occupied.
+            Connect("occupying", new ConfigurationPcanUsb { ClientName = "occupying", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = Helper.GetBaudRatePeak(250_000) });
+            var told = new BlockingCollection<HardwareInfo>();
+            io.ConnectionDeviceStatusChanged += (s, e) =>
+            {
+                if ((s as DevicePcanUsbMonitorManager)?.HardwareInfos?.FirstOrDefault(p => p.Handle == CanApi2.CanApiAPI.PCAN_USBBUS1) is HardwareInfo info)
+                    told.Add(info);
+            };
+
+            HardwareInfo adapter = null;
+            Assert.True(WaitFor(() => told.TryTake(out adapter) && adapter.Start && adapter.ChannelCondition == LANRITRO.IO.Can.TPCANChannelCondition.PCAN_CHANNEL_OCCUPIED), "the adapter was not told");
+            Assert.Equal(Helper.GetHardwareName(CanApi2.CanApiAPI.PCAN_USBBUS1), adapter.Name);
+        }
+
+        [Fact]
         public void NetworkDeviceExchangesCanMessagesWithATcpServer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
