@@ -27,12 +27,14 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         }
 
         /// <summary>
-        /// Runs when the adapter reports a status change; the sender is expected to be a PcanUsb
-        /// instance, otherwise the cast yields null and reading HardwareInfos throws.
+        /// Runs when the adapters' monitor reports a status change; the changes of other
+        /// connections (serial ports) are not the adapters'.
         /// </summary>
         protected override void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
         {
-            var devices = (sender as DevicePcanUsbMonitorManager).HardwareInfos;
+            if (!(sender is DevicePcanUsbMonitorManager monitor))
+                return;
+            var devices = monitor.HardwareInfos;
             List<byte> handlers = new List<byte>(); // 创建一个 byte 类型的列表来接收 handler 的值
             List<bool> start = new List<bool>();
 

@@ -92,7 +92,8 @@ namespace LANRITRO.UI.ProjectOverview.Connections
             foreach (string portname in portNamesStatic)
             {
                 CheckElementExists(portname);
-                CheckPortFriendlyName(portname, LANRITRO.IO.Serial.Helper.GetFriendlyName(portname, true));
+                if (_ePortNames.First(p => p.PortName == portname).FriendlyName == null)
+                    CheckPortFriendlyName(portname, LANRITRO.IO.Serial.Helper.GetFriendlyName(portname, true));
                 // Only names starting with COM get an open check. Other ports keep their earlier
                 // IsOpen value.
                 if (portname.StartsWith("COM"))

@@ -339,6 +339,7 @@ namespace LANRITRO.IO
                 });
                 portMonitor = new PortMonitor();
                 portMonitor.DataInEvent += DataIn;
+                portMonitor.ConnectionDeviceStatusChanged += (sender, e) => ConnectionDeviceStatusChanged?.Invoke(sender, e);
                 portMonitor.Start();
                 devicePcanUsbMonitorManager = new DevicePcanUsbMonitorManager();
                 devicePcanUsbMonitorManager.DataInEvent += DataIn;
@@ -391,8 +392,8 @@ namespace LANRITRO.IO
         #region Methods
 
         /// <summary>
-        /// The PCAN-USB adapters as found each interval (sender: the adapters' monitor, with their
-        /// HardwareInfos).
+        /// The connections changed: the PCAN-USB adapters (sender: the adapters' monitor, with their
+        /// HardwareInfos) or the serial ports (sender: the port monitor).
         /// </summary>
         public event EventHandler ConnectionDeviceStatusChanged;
 

@@ -43,7 +43,11 @@ namespace LANRITRO.IO.Serial {
 	/// Polls ports on three schedules: port scan, display name refresh and configuration check,
 	/// each with its own last-check time and interval.
 	/// </summary>
-	public class PortMonitor : BaseObjectImplementation {
+	public class PortMonitor : BaseObjectImplementation, LANRITRO.IO.Interfaces.IConnectionDeviceStatusChangedEventPublisher {
+		/// <summary>
+		/// Raised with the ports' publication: the serial ports changed, or a scan was asked for.
+		/// </summary>
+		public event EventHandler ConnectionDeviceStatusChanged;
 		#region data members
 		readonly string deviceType = null;
 		readonly string connectionType = null;
@@ -158,6 +162,7 @@ namespace LANRITRO.IO.Serial {
 				portNamesFound.AddRange(portNames);
 				scanRequested = false;
 				PublishPortNames(portNames);
+				ConnectionDeviceStatusChanged?.Invoke(this, EventArgs.Empty);
 			}
 			OnStatusChanged(Running);
 		}

@@ -99,16 +99,16 @@ namespace LANRITRO.Tests.IO
         }
 
         [Fact]
-        public void TheAdaptersFoundAreToldWithTheirConditionEachInterval()
+        public void TheAdaptersFoundAreToldWithTheirCondition()
         {
-            // A net runs on the adapter: it is occupied.
-            Connect("occupying", new ConfigurationPcanUsb { ClientName = "occupying", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = Helper.GetBaudRatePeak(250_000) });
             var told = new BlockingCollection<HardwareInfo>();
             io.ConnectionDeviceStatusChanged += (s, e) =>
             {
                 if ((s as DevicePcanUsbMonitorManager)?.HardwareInfos?.FirstOrDefault(p => p.Handle == CanApi2.CanApiAPI.PCAN_USBBUS1) is HardwareInfo info)
                     told.Add(info);
             };
+            // A net runs on the adapter: it is occupied.
+            Connect("occupying", new ConfigurationPcanUsb { ClientName = "occupying", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = Helper.GetBaudRatePeak(250_000) });
 
             HardwareInfo adapter = null;
             Assert.True(WaitFor(() => told.TryTake(out adapter) && adapter.Start && adapter.ChannelCondition == LANRITRO.IO.Can.TPCANChannelCondition.PCAN_CHANNEL_OCCUPIED), "the adapter was not told");

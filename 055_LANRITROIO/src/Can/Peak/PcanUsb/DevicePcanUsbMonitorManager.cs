@@ -65,13 +65,19 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
             info.ChannelCondition = Helper.GetNetHandlesForHardwareHandle(info.Handle).Count > 0 ? TPCANChannelCondition.PCAN_CHANNEL_OCCUPIED : TPCANChannelCondition.PCAN_CHANNEL_AVAILABLE;
             info.Start = listDevicePcanUsbMonitor.Any(p => p.DeviceHandle == info.Handle && p.IsRunning);
         }
+        var told = string.Join(";", hardwareInfos.Select(p => $"{p.Handle} {p.Name} {p.FirmwareVersion} {p.ChannelCondition} {p.Start}"));
+        if (told == hardwareInfosTold)
+            return;
+        hardwareInfosTold = told;
         HardwareInfos = hardwareInfos;
         ConnectionDeviceStatusChanged?.Invoke(this, EventArgs.Empty);
     }
 
+    private string hardwareInfosTold;
+
     /// <summary>
-    /// The adapters as the last interval found them; each interval tells them to the subscribers of
-    /// ConnectionDeviceStatusChanged.
+    /// The adapters as the last interval found them; when they change (plugged in or out, a net
+    /// started or ended), the subscribers of ConnectionDeviceStatusChanged are told.
     /// </summary>
     public List<HardwareInfo> HardwareInfos { get; private set; }
 
