@@ -337,8 +337,9 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
 
     private void EventHandler_AccessLevelChanged(object? sender, EventArgs e)
     {
-        // This requests menus again for every device that currently has one.
-        CreateNewMenu(Menus.ToDictionary(m => m.IODevice.ProcessName, m => (object)new { m.IODevice.ProcessName, Open = true, m.IsSimultaneously }));
+        // This requests menus again for every device that currently has one (once for a device with
+        // several menus).
+        CreateNewMenu(Menus.GroupBy(m => m.IODevice.ProcessName).ToDictionary(g => g.Key, g => (object)new { ProcessName = g.Key, Open = true, g.First().IsSimultaneously }));
     }
 
     #endregion Implement Events
