@@ -10,7 +10,7 @@ using LANRITRO.IO.Serial;
 
 namespace LANRITRO.IO
 {
-    public class IoManager : BaseObjectImplementation, IDataInEventPublisher, IDataOutEventPublisher
+    public class IoManager : BaseObjectImplementation, IDataInEventPublisher, IDataOutEventPublisher, IConnectionDeviceStatusChangedEventPublisher
     {     
         #region References
 
@@ -339,9 +339,11 @@ namespace LANRITRO.IO
                 });
                 portMonitor = new PortMonitor();
                 portMonitor.DataInEvent += DataIn;
+                portMonitor.ConnectionDeviceStatusChanged += (sender, e) => ConnectionDeviceStatusChanged?.Invoke(sender, e);
                 portMonitor.Start();
                 devicePcanUsbMonitorManager = new DevicePcanUsbMonitorManager();
                 devicePcanUsbMonitorManager.DataInEvent += DataIn;
+                devicePcanUsbMonitorManager.ConnectionDeviceStatusChanged += (sender, e) => ConnectionDeviceStatusChanged?.Invoke(sender, e);
                 devicePcanUsbMonitorManager.Start();
             }
             else if (status.Message == StatusBase.Stopped)
@@ -388,6 +390,12 @@ namespace LANRITRO.IO
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The connections changed: the PCAN-USB adapters (sender: the adapters' monitor, with their
+        /// HardwareInfos) or the serial ports (sender: the port monitor).
+        /// </summary>
+        public event EventHandler ConnectionDeviceStatusChanged;
 
         public event EventHandler DataCounterRxChanged;
 
