@@ -250,7 +250,7 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
             IoddFinderResponse? ioddFinderResponse = null;
             try
             {
-                string requestUri = $"https://ioddfinder.io-link.com/api/iodds?size=2&page=0&sort=version,desc&allVersions=true&deviceId={deviceId}&vendorId={vendorId}&ioLinkRev=1.1&allVersions=false";
+                string requestUri = $"{configuration["IoddFinderUrl"]}/api/iodds?size=2&page=0&sort=version,desc&allVersions=true&deviceId={deviceId}&vendorId={vendorId}&ioLinkRev=1.1&allVersions=false";
                 using var client = new HttpClient();
                 using HttpResponseMessage response = await client.GetAsync(requestUri);
                 using HttpContent content = response.Content;
@@ -271,7 +271,7 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
         {
             try
             {
-                string requestUri = $"https://ioddfinder.io-link.com/api/ioddarchive?vendorId={vendorId}&deviceId={deviceId}&ioLinkRev=1.1";
+                string requestUri = $"{configuration["IoddFinderUrl"]}/api/ioddarchive?vendorId={vendorId}&deviceId={deviceId}&ioLinkRev=1.1";
                 using var client = new HttpClient();
                 client.DefaultRequestHeaders.Add("X-API-KEY", "<IODDFINDER_API_KEY>");
                 using Stream stream = await client.GetStreamAsync(requestUri);
