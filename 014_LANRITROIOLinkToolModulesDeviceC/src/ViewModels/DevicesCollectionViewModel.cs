@@ -236,7 +236,7 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
         {
             foreach (var dev in DevicesCollection.Where(d => d is DeviceViewModel))
             {
-                (dev as DeviceViewModel).DeviceDescription.SetLanguage(settingsService.GetLanguage());
+                (dev as DeviceViewModel).DeviceDescription?.SetLanguage(settingsService.GetLanguage());
                 (dev as DeviceViewModel).SetStatusTexts();
             }
         }

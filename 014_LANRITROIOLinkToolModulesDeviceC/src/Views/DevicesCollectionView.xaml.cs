@@ -11,12 +11,13 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.Views
     {
         /// <summary>
         /// Builds the toolbar region and side panel declared in the XAML; no view model is assigned
-        /// here.
+        /// here. Once loaded, the view model's LoadedCommand connects the hardware.
         /// </summary>
         public DevicesCollectionView()
         {
             // Must run first so named elements like DeviceList exist before any use.
             InitializeComponent();
+            Loaded += (sender, e) => (DataContext as ViewModels.DevicesCollectionViewModel)?.LoadedCommand.Execute(null);
         }
     }
 }
