@@ -207,9 +207,9 @@ namespace LANRITRO.IOLink.Tool.Modules.Parameterise.Models
                     if (value is long)
                     {
                         var intValue = (long)value;
-                        // (bits + 1) / 8 in integer division gives 8 bits → 1 byte, 16 → 2 and 32
-                        // → 4.
-                        Device?.WriteISDUParam((ushort)this.ParRecord.Index, (ushort)this.ParRecord.Subindex, intValue, (int)(this.ParRecord.ParameterLength + 1) / 8); // Bit -> Byte 
+                        // (bits + 7) / 8 in integer division gives 8 bits → 1 byte, 12 and 16 → 2
+                        // and 32 → 4.
+                        Device?.WriteISDUParam((ushort)this.ParRecord.Index, (ushort)this.ParRecord.Subindex, intValue, (int)(this.ParRecord.ParameterLength + 7) / 8); // Bit -> Byte 
                     }
                     break;
                 case "UIntegerT":
@@ -217,7 +217,7 @@ namespace LANRITRO.IOLink.Tool.Modules.Parameterise.Models
                     if (value is ulong)
                     {
                         var uIntValue = (ulong)value;
-                        Device?.WriteISDUParam((ushort)this.ParRecord.Index, (ushort)this.ParRecord.Subindex, uIntValue, (int)(this.ParRecord.ParameterLength + 1) / 8); // Bit -> Byte 
+                        Device?.WriteISDUParam((ushort)this.ParRecord.Index, (ushort)this.ParRecord.Subindex, uIntValue, (int)(this.ParRecord.ParameterLength + 7) / 8); // Bit -> Byte 
                     }
                     break;
                 default:

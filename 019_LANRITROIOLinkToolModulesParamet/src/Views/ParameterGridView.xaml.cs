@@ -10,14 +10,15 @@ namespace LANRITRO.IOLink.Tool.Modules.Parameterise.Views
     public partial class ParameterGridView : UserControl
     {
         /// <summary>
-        /// Code-behind holds no logic; the toolbar region and grouping grid are declared in
-        /// ParameterGridView.xaml.
+        /// The toolbar region and grouping grid are declared in ParameterGridView.xaml; once
+        /// loaded, the view model's LoadedCommand shows the variables and starts reading them.
         /// </summary>
         public ParameterGridView()
         {
             // Builds the XAML tree; ParameteriseToolBarRegion and DatagridGrouping are null before
             // this call.
             InitializeComponent();
+            Loaded += (sender, e) => (DataContext as ViewModels.ParameterGridViewModel)?.LoadedCommand.Execute(null);
         }
     }
 }
