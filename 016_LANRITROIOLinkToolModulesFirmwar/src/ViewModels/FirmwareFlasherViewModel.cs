@@ -139,7 +139,7 @@ namespace LANRITRO.IOLink.Tool.Modules.FirmwareFlasher.ViewModels
         
         /// <summary>
         /// Progress callback from the device. A null event only updates the percentage.
-        /// NoFirmwareUpdate sets the message that FlasherAsync later checks, so "already up to
+        /// AlreadyUpToDate sets the message that FlasherAsync later checks, so "already up to
         /// date" is not replaced by the success text.
         /// </summary>
         private void CurrentProgressCallback(int prozent, UpdateFirmwareEvent? updateEvent)
@@ -147,7 +147,7 @@ namespace LANRITRO.IOLink.Tool.Modules.FirmwareFlasher.ViewModels
             CurrentProgressStatus = prozent;
             if (updateEvent != null)
             {
-                if (updateEvent == UpdateFirmwareEvent.NoFirmwareUpdate)
+                if (updateEvent == UpdateFirmwareEvent.AlreadyUpToDate)
                 {
                     CurrentProgressMessage = Resources.IoLinkTool_FirmwareAlreadyUpToDate;
                     CurrentProgressState = "ReadOnly";
