@@ -2,6 +2,7 @@ using LANRITRO.IOLink.IODDReader;
 using LANRITRO.IOLink.Tool.Core.Mvvm;
 using LANRITRO.IOLink.Tool.Modules.OutputsConfiguration.Models;
 using LANRITRO.IOLink.Tool.Modules.OutputsConfiguration.Properties;
+using LANRITRO.IOLink.Tool.Services.Interfaces;
 using Microsoft.Extensions.Logging;
 using Prism.Events;
 
