@@ -57,7 +57,7 @@ namespace LANRITRO.IOLink.Tool.Modules.Diagnosis.Models
 
                 // With no device, both reads yield 0 and null, so the record becomes invalid and
                 // the caller's loop ends.
-                TimeStampNow = (uint)(device?.ReadISDUParam<uint>(timeNowParIndex) ?? 0);
+                TimeStampNow = (uint)(device?.ReadISDUParam<uint>(timeNowParIndex, 0) ?? 0);
 
                 byte[]? errinfo = device?.ReadISDUParam<byte[]>(Index, SubIndex);
 
