@@ -38,7 +38,7 @@ namespace LANRITRO.IOLink.Tool
         public IConfiguration Configuration { get; private set; }
         public ILoggerFactory LoggerFactory { get; private set; }
         public Prism.Events.IEventAggregator EventAggregator { get; private set; }
-        public ILogger Logger { get; private set; }
+        public Microsoft.Extensions.Logging.ILogger Logger { get; private set; }
 
         public ObservableCollection<string> SelectableRoles { get; private set; }
 
@@ -149,20 +149,20 @@ namespace LANRITRO.IOLink.Tool
             LauncherViewModel launcherViewModel = new()
             {
                 LauncherWindow = launcherView,
-                RoleSelectionHeading = Properties.Resources.IoLinkTool_SetRoleDP,
-                RoleSelectionSubInfo = Properties.Resources.IoLinkTool_SetRoleSubinfo + "\n\n\n\n\n" +
-                                       Properties.Resources.IoLinkTool_ObserverDesc + "\n\n" +
-                                       Properties.Resources.IoLinkTool_MaintenanceDesc + "\n\n" +
-                                       Properties.Resources.IoLinkTool_SpecialistDesc + "\n\n",
+                RoleSelectionHeading = Tool.Properties.Resources.IoLinkTool_SetRoleDP,
+                RoleSelectionSubInfo = Tool.Properties.Resources.IoLinkTool_SetRoleSubinfo + "\n\n\n\n\n" +
+                                       Tool.Properties.Resources.IoLinkTool_ObserverDesc + "\n\n" +
+                                       Tool.Properties.Resources.IoLinkTool_MaintenanceDesc + "\n\n" +
+                                       Tool.Properties.Resources.IoLinkTool_SpecialistDesc + "\n\n",
                 RoleSelectionRoles = roles,
                 AppImage = Current.FindResource("ImageSource.SplashScreen") as ImageSource,
                 AppName = Assembly.GetExecutingAssembly().GetName().Name,
                 DisclaimerHeading = disclaimer.RegionalDisclaimer.DisclaimerHeader,
                 DisclaimerText = disclaimer.RegionalDisclaimer.Disclaimer,
                 DisclaimerApprovalMessage = disclaimer.RegionalDisclaimer.ReadAccept,
-                CancelString = Properties.Resources.IoLinkTool_Cancel,
-                ConfirmString = Properties.Resources.IoLinkTool_Confirm,
-                SaveString = Properties.Resources.IoLinkTool_AssumeRole
+                CancelString = Tool.Properties.Resources.IoLinkTool_Cancel,
+                ConfirmString = Tool.Properties.Resources.IoLinkTool_Confirm,
+                SaveString = Tool.Properties.Resources.IoLinkTool_AssumeRole
             };
             launcherView.DataContext = launcherViewModel;
 
@@ -192,6 +192,10 @@ namespace LANRITRO.IOLink.Tool
             containerRegistry.RegisterInstance(typeof(ILoggerFactory), LoggerFactory);
 
             containerRegistry.RegisterSingleton<SettingsService, SettingsService>();
+            // One toaster for all, so that the toasts of the clipboard and language services reach
+            // the main window's list; one language service, as it sets the culture of WPF once.
+            containerRegistry.RegisterSingleton<ToasterService, ToasterService>();
+            containerRegistry.RegisterSingleton<LanguageService, LanguageService>();
             containerRegistry.RegisterSingleton<TimelineService, TimelineService>();
             containerRegistry.RegisterSingleton<NotificationService, NotificationService>();
             containerRegistry.RegisterSingleton<ClipboardService, ClipboardService>();
@@ -251,7 +255,7 @@ namespace LANRITRO.IOLink.Tool
             var langInit = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.Contains("de", StringComparison.CurrentCultureIgnoreCase) ? "de-DE" : "en-US";
             // Precedence: saved user setting, then LanguageAtProgramStart from configuration, each
             // only if listed in Keys.SelectableLanguages; otherwise the OS-based default.
-            langInit = selectableLanguages.Contains(Properties.Settings.Default.Language) ? Properties.Settings.Default.Language : GetSpecialStringFromConfiguration("LanguageAtProgramStart", langInit, selectableLanguages);
+            langInit = selectableLanguages.Contains(Tool.Properties.Settings.Default.Language) ? Tool.Properties.Settings.Default.Language : GetSpecialStringFromConfiguration("LanguageAtProgramStart", langInit, selectableLanguages);
             WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture = new CultureInfo(langInit);
             return langInit;
         }
