@@ -92,11 +92,13 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
             return Device.ReadISDUParam<byte>(DeviceStatusIndex, 0);
         }
 
-        /// <summary>Shows the device's active events in the tile's tool tip and logs them.</summary>
+        /// <summary>
+        /// Shows the device's active events in the tile's tool tip. It logs nothing, as the status
+        /// polling calls it under the lock of the device.
+        /// </summary>
         public void ActualizeDeviceEvents()
         {
             ToolTip = string.Join("\n", Device.ActiveEvents.Select(e => $"0x{e.EventCode:X4} {e.Type}: {e.EventDescription}"));
-            LogActiveEventsOfDevice("Event of Device " + ProductName + ":  ");
         }
 
         public void LogActiveEventsOfDevice(string prefix)
