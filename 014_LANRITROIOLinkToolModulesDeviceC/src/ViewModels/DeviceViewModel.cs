@@ -136,6 +136,11 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
             ImageSource = ReadDeviceSymbolOrNull(DeviceDescription);
             ActualizeDeviceEvents();
             SetStatusTexts();
+            // After a firmware update the selected device is set again, so that the screens read it anew.
+            if (reason == Keys.Firmware && IsSelected)
+            {
+                settingsService.SetDevice(Device, reason);
+            }
         }
 
         /// <summary>Labels and status text in the current language; the pill shows the status's severity.</summary>
