@@ -10,10 +10,10 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
-using System.Runtime.Remoting.Contexts;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using LANRITRO.LicenseDialog.WPF.Models.Server;
+using LicenseInfo = LANRITRO.LicenseDialog.WPF.Models.LicenseInfo;
 
 namespace LANRITRO.LicenseDialog.WPF.ViewModels
 {
@@ -200,8 +200,12 @@ namespace LANRITRO.LicenseDialog.WPF.ViewModels
             CheckModel();
         }, (d) => CanExecuteRegister());
 
-        public CommandBase RegisterCommand => new((d) =>
+        public CommandBase RegisterCommand => new(async (d) =>
         {
+            UpdateService.IsRunning = true;
+            IsRegisteringRunning = true;
+            await ExecuteRegisterOnlineAsync();
+            CheckModel();
         }, (d) => CanExecuteRegister());
 
         public CommandBase EExitCommand => new((d) =>
@@ -216,9 +220,9 @@ namespace LANRITRO.LicenseDialog.WPF.ViewModels
         #region Properties
         public string NewerVersionTitle => $"{Assembly.GetEntryAssembly()?.GetName().Name} update, new version available";
         /// <summary>
-        /// Reads the version from the licence content held in the model.
+        /// Reads the newer version that the licence held in the model names.
         /// </summary>
-        public string? NewerVersion => $"to version {Model.Content.Version}";
+        public string? NewerVersion => $"to version {Model.NewerVersion}";
 
         public bool CloseTrigger { get; set; } = false;
         #endregion
