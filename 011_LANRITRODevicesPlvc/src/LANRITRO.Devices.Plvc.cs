@@ -546,11 +546,13 @@ namespace LANRITRO.Devices.Plvc
         }
 
         /// <summary>
-        /// Takes the id and the end point (serial, network or CAN) of the configuration.
+        /// Takes the id and the end point (serial, network or CAN) of the configuration; the
+        /// device's data name the device from the start, so its identification names it too.
         /// </summary>
         protected void SetConfiguration(Configuration.ConfigurationPlvc configuration)
         {
             id = configuration.Id;
+            DeviceData.IdPlvc = id;
             ConfigurationIoEndPoint = (IConfiguration)(configuration as Configuration.ConfigurationPlvcSerial)?.ConfigurationSerial
                 ?? (IConfiguration)(configuration as Configuration.ConfigurationPlvcNetwork)?.ConfigurationNetwork
                 ?? (configuration as Configuration.ConfigurationPlvcCanPeak)?.ConfigurationPcanUsb;

@@ -57,6 +57,13 @@ namespace LANRITRO.UI
         public static string PlvcTerminal = "PlvcTerminal";
         public static string PlvcTransmitBinary = "PlvcTransmitBinary";
         public static string PlvcVisualizer = "PlvcVisualizer";
+        /// <summary>
+        /// The device information of a PLVC (033), as its item in the devices tree asks for it, and
+        /// the generic screen of one pin assignment (034), as the tree's pin-assignment items ask
+        /// for it.
+        /// </summary>
+        public static string PlvcDeviceInfo = "PlvcDeviceInfo";
+        public static string PlvcPinAssignmentImpl = "PlvcPinAssignmentImpl";
         public static string WatchElementIsExpandedParamGroup = "WatchElementIsExpandedParamGroup";
         public static string WatchElementIsExpandedPinAssignment = "WatchElementIsExpandedPinAssignment";
         #endregion
@@ -141,6 +148,7 @@ namespace LANRITRO.UI
             public static string SendRawCommand = "SendRawCommand";
             public static string StartWork = "StartWork";
             public static string StopWork = "StopWork";
+            public static string UpdateConnection = "UpdateConnection";
             public static string UpdateDeviceName = "UpdateDeviceName";
             public static string UpdateDeviceRemarks = "UpdateDeviceRemarks";
             public static string UpdateDisplayNameParamName = "UpdateDisplayNameParamName";

@@ -82,6 +82,16 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             return true;
         }
 
+        /// <summary>
+        /// A request for the same controller, group and pin assignment finds this screen open.
+        /// </summary>
+        public override Dictionary<string, object> GetParameterForComparison()
+        {
+            Dictionary<string, object> parameter = base.GetParameterForComparison();
+            parameter[nameof(PinAssignment)] = PinAssignment;
+            return parameter;
+        }
+
         protected override void EventHandler_DeviceData_ValueChanged(object sender, EventArgs e)
         {
             base.EventHandler_DeviceData_ValueChanged(sender, e);

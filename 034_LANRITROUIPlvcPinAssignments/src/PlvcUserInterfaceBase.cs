@@ -99,11 +99,12 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         }
 
         /// <summary>
-        /// A request for the screen of the same controller finds this one open.
+        /// A request for the screen of the same controller (and parameter group) finds this one
+        /// open.
         /// </summary>
         public override Dictionary<string, object> GetParameterForComparison()
         {
-            return new Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager } };
+            return new Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager }, { nameof(ParamGroup), ParamGroup } };
         }
 
         private string _idPlvc;
@@ -1677,15 +1678,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     {
                         Name = a.Key,
                         FriendlyName = pinAssignmentNames.FirstOrDefault(t => t.Item1 == a.Key)?.Item2,
-                        Parameters = a.Select(p => new Parameter
-                        {
-                            Name = p.ParamName,
-                            FriendlyName = parameterNames.FirstOrDefault(t => t.Item1 == p.ParamName)?.Item2,
-                            Unit = p.Unit,
-                            TimeOutInMs = p.Timeout,
-                            DataType = GetDataType(p),
-                            UIStandaloneSpeed = p.UIStandaloneSpeed ?? LANRITRO.Devices.Plvc.AJ71.RequestPeriodic.PlvcAj71RequestPeriodicBase.SpeedDefault,
-                        }).ToList(),
+                        Parameters = a.Select(p => GetWatchParameter(p, parameterNames.FirstOrDefault(t => t.Item1 == p.ParamName)?.Item2)).ToList(),
                     }).ToList(),
                 }).ToList(),
             };
@@ -1693,6 +1686,22 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 devices[key] = device;
             watchElements.Clear();
             return device;
+        }
+
+        /// <summary>
+        /// The watch model of a parameter of the catalogue, as the watch and the scope show it.
+        /// </summary>
+        public static Parameter GetWatchParameter(DeviceParameter parameter, string friendlyName)
+        {
+            return new Parameter
+            {
+                Name = parameter.ParamName,
+                FriendlyName = friendlyName,
+                Unit = parameter.Unit,
+                TimeOutInMs = parameter.Timeout,
+                DataType = GetDataType(parameter),
+                UIStandaloneSpeed = parameter.UIStandaloneSpeed ?? LANRITRO.Devices.Plvc.AJ71.RequestPeriodic.PlvcAj71RequestPeriodicBase.SpeedDefault,
+            };
         }
 
         /// <summary>

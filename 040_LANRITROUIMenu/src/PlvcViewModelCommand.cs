@@ -24,7 +24,7 @@ namespace LANRITRO.UI.Menu
                         public static string UiShowPlvcScope = Key.PlvcScope;
                         public static string UiShowPlvcWatch = Key.WatchControl;
                         public static string UiShowPlvcVisualizer = Key.PlvcVisualizer;
-                        public static string UpdateConnection = "UpdateConnection";
+                        public static string UpdateConnection = Key.Command.UpdateConnection;
                         public static string SaveToEeprom = Key.Command.SaveToEeprom;
                         public static string ResetSoft = Key.Command.ResetSoft;
                     }

@@ -38,6 +38,8 @@ namespace LANRITRO.UI.ProjectOverview
         IIsActiveChangedEventPublisher,
         IIsConnectedChangedEventPublisher,
         INewDeviceAddedEventPublisher,
+        ISelectEventEventPublisher,
+        IUnSelectEventEventPublisher,
         IUiClosedEventPublisher,
         IUiOpenedEventPublisher,
         IUpdateConfigurationEventPublisher,

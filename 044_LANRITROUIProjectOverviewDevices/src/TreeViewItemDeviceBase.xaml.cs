@@ -21,13 +21,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices
 
         /// <summary>
         /// Ids of the device's configuration data (Datum, ViewModel.Configuration): the data of
-        /// the devices, the device type, name, id and driver type.
+        /// the devices, the device type, name, id, driver type and connection type.
         /// </summary>
         public const string cLANRITRO_Devices = "DeviceData";
         public const string cKeyType = "DeviceType";
         public const string cName = "DeviceName";
         public const string cFilter = "DeviceId";
         public const string cDriverType = "DriverType";
+        public const string cConnectionType = "ConnectionType";
 
         private string uniqueIndex;
 

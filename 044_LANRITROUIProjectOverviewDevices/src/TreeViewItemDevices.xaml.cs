@@ -1,3 +1,4 @@
+using LANRITRO.Base;
 using LANRITRO.ConfigurationData;
 using LANRITRO.UI.ProjectOverview;
 using System;
@@ -29,10 +30,13 @@ namespace LANRITRO.UI.ProjectOverview.Devices
             return true;
         }
         /// <summary>
-        /// A newly added device is handled by rerunning the same configuration pass.
+        /// A device the connection wizard adds (its new-device message) is configured, then the
+        /// same configuration pass gives it its item.
         /// </summary>
         protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
         {
+            if ((e as ObjectEventArgs)?.Object is string message && NewDeviceMessage.GetData(message, ViewModel.Configuration) is Data data)
+                ViewModel.Configuration[data[TreeViewItemDeviceBase.cFilter].Value] = data;
             ProcessUpdateConfiguration(sender, e);
         }
 
@@ -43,7 +47,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices
 
         /// <summary>
         /// Walks every configuration entry of the devices data type: a device without an item gets
-        /// one of the type registered for its device type.
+        /// one of the type registered for its device type, which takes its configuration (Init).
         /// </summary>
         protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
         {
@@ -61,6 +65,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices
                     item.DeviceName = d[TreeViewItemDeviceBase.cName].Value;
                     item.UniqueIndex = uniqueIndex;
                     AddChild(item);
+                    item.Init(d);
                 });
             }
         }

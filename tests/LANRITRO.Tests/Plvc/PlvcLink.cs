@@ -47,6 +47,11 @@ namespace LANRITRO.Tests.Plvc
         public BlockingCollection<EventArgs> DataIn { get; } = new BlockingCollection<EventArgs>();
         private readonly ManualResetEventSlim identified = new ManualResetEventSlim();
 
+        /// <summary>
+        /// The device the manager's data named when the device was first identified.
+        /// </summary>
+        public string IdAtIdentification { get; private set; }
+
         public PlvcLink(string protocol, int clientTimeoutInMs = 60000, bool overCan = false)
         {
             if (overCan)
@@ -70,7 +75,7 @@ namespace LANRITRO.Tests.Plvc
                 Controller.Values[value.Key] = value.Value;
             Configuration.Id = DeviceId;
             Configuration.ClientTimeoutInMs = clientTimeoutInMs;
-            Manager.DeviceIdentified += (s, e) => identified.Set();
+            Manager.DeviceIdentified += (s, e) => { IdAtIdentification ??= Manager.DeviceData.IdPlvc; identified.Set(); };
             Manager.DataInEvent += (s, e) => DataIn.Add(e);
             Manager.GetId("test", protocol, Configuration, null);
             Manager.ConnectToIoEndpoint(DeviceId);

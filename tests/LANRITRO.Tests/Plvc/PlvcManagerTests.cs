@@ -21,6 +21,7 @@ namespace LANRITRO.Tests.Plvc
             link.WaitIdentified();
 
             Assert.Equal("read 0000 0001 0002 0003 0004", link.Request(r => r.StartsWith("read")));
+            Assert.Equal(PlvcLink.DeviceId, link.IdAtIdentification);
             Assert.Equal(new[] { "Plvc 4", "PWM1" }, link.Manager.DeviceData.DeviceNames);
             Assert.Equal("Plvc 4", link.Datum("BaseDevice").ValueComputed);
             Assert.Contains(link.Manager.GetDeviceParameter(PlvcLink.DeviceId).Get(), p => p.ParamName == "pwm_api_12");

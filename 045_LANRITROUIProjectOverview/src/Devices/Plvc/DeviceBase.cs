@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Base;
@@ -223,9 +224,19 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
             return string.IsNullOrEmpty(DeviceName) ? base.GetHeader() : DeviceName;
         }
 
+        /// <summary>
+        /// The device's id: the device item's unique index, for the items below it the one of
+        /// their device.
+        /// </summary>
+        public string DeviceId => UniqueIndex ?? (ParentItem as DeviceBase)?.DeviceId;
+
+        /// <summary>
+        /// What the item's screen takes (see UiManager.Open): the device's id and the PLVC
+        /// manager.
+        /// </summary>
         public override Dictionary<string, object> GetParameter()
         {
-            return null;
+            return new Dictionary<string, object> { { "DeviceId", DeviceId }, { "Manager", Singleton<PlvcManager>.Instance } };
         }
 
         protected override void ProcessUiOpened(object sender, EventArgs e)
@@ -246,11 +257,46 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         }
 
         /// <summary>
-        /// Always returns true, whatever the contents of the dictionary.
+        /// True when the event's values name this item's device (DeviceId, or IdPlvc as the PLVC
+        /// screens name it).
         /// </summary>
         protected bool ProcessEvent_CheckParameter(Dictionary<string, object> dict)
         {
-            return true;
+            return DeviceId != null && dict != null
+                && ((dict.TryGetValue("DeviceId", out object id) && Equals(id, DeviceId)) || (dict.TryGetValue("IdPlvc", out id) && Equals(id, DeviceId)));
+        }
+
+        /// <summary>
+        /// The device item takes the connection its menu asks for (command UpdateConnection with
+        /// the device and its port, IP address, baud rate and connection type) into its
+        /// configuration; "Automatic" keeps the connection type.
+        /// </summary>
+        protected override void ProcessCommandEvent(object sender, EventArgs e)
+        {
+            var dict = (e as ObjectEventArgs)?.Object as Dictionary<string, object>;
+            if (UniqueIndex == null || dict == null || !dict.TryGetValue(LANRITRO.Base.Key.Command, out object command) || !Equals(command, Key.Command.UpdateConnection)
+                || !dict.TryGetValue(LANRITRO.Base.Key.Value, out object value) || !(value is Dictionary<string, object> connection) || !ProcessEvent_CheckParameter(connection))
+                return;
+            connection.TryGetValue(nameof(PortName), out object portName);
+            connection.TryGetValue(nameof(IpAddress), out object ipAddress);
+            connection.TryGetValue(nameof(BaudRate), out object baudRate);
+            connection.TryGetValue(cConnectionType, out object connectionType);
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                PortName = portName as string;
+                IpAddress = ipAddress as string;
+                BaudRate = baudRate as int?;
+                if (connectionType is string type && type.Length > 0 && type != "Automatic" && GetParameterByName(cConnectionType) is Parameter parameter)
+                    SetParameterValue(parameter, type);
+                ProcessConnectionChanged();
+            }));
+        }
+
+        /// <summary>
+        /// The device's connection changed (UpdateConnection).
+        /// </summary>
+        protected virtual void ProcessConnectionChanged()
+        {
         }
 
         protected override void EventHandler_UiClosed(object sender, EventArgs e)
@@ -284,26 +330,32 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         }
 
         /// <summary>
-        /// The request for the item's screen (see UiManager.Open): the device's id (its identifier,
-        /// else the one of the device it belongs to, else its unique index) and the PLVC manager.
+        /// The request for the item's screen (see UiManager.Open): what the screen takes
+        /// (GetParameter), and as its id the screen's key with the device's id and, for a
+        /// parameter group or pin assignment, their names (e.g. "PlvcScope_plvc_001").
         /// </summary>
         public Dictionary<string, object> GetUserInterfaceRequest()
         {
-            string deviceId = Identifier ?? (ParentItem as DeviceBase)?.Identifier ?? (ParentItem as DeviceBase)?.UniqueIndex ?? UniqueIndex;
+            Dictionary<string, object> parameter = GetParameter();
             return new Dictionary<string, object>
             {
                 { Constants.TYPE, UserInterfaceType },
-                { Constants.ID, UserInterfaceType + "_" + deviceId },
-                { Constants.PARAMETER, new Dictionary<string, object> { { "DeviceId", deviceId }, { "Manager", Singleton<PlvcManager>.Instance } } },
+                { Constants.ID, string.Join("_", new[] { UserInterfaceType }.Concat(parameter.Values.OfType<string>())) },
+                { Constants.PARAMETER, parameter },
             };
         }
 
         /// <summary>
-        /// The device's configuration datum of the name (ViewModel.Configuration), else null.
+        /// The configuration of the item's device (ViewModel.Configuration).
+        /// </summary>
+        protected Data DeviceConfiguration => ViewModel.Configuration[DeviceId];
+
+        /// <summary>
+        /// The device's configuration datum of the name, else null.
         /// </summary>
         public Parameter GetParameterByName(string name)
         {
-            return ViewModel.Configuration[UniqueIndex].Find(p => p.Id == name);
+            return DeviceConfiguration.Find(p => p.Id == name);
         }
 
         protected static void SetParameterValue(Parameter parameter, object value)

@@ -27,5 +27,13 @@ namespace LANRITRO.Base
         /// Value a command carries (a file name, a setting, ...).
         /// </summary>
         public static readonly string Value = nameof(Value);
+
+        /// <summary>
+        /// Kind and shown name of an entry of a device's data, by the entry's id (e.g. a custom
+        /// user interface the designer plug-in keeps there).
+        /// </summary>
+        public static readonly string Type = nameof(Type);
+
+        public static readonly string DisplayName = nameof(DisplayName);
     }
 }

@@ -12,6 +12,12 @@ using System.Collections.Concurrent;
 using LANRITRO.ConfigurationData;
 using LANRITRO.UI.Interfaces;
 using LANRITRO.Devices.Plvc.Parameters;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel.WatchElement;
+using LANRITRO.UI.Plvc.PinAssignments;
+using LANRITRO.Configuration;
+using LANRITRO.UI.ProjectOverview.Scope;
+using ScopeItems = LANRITRO.UI.ProjectOverview.Scope;
 
 namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
 {
@@ -122,22 +128,64 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
       return true;
     }
 
+    /// <summary>
+    /// A parameter checked among the scope's parameters goes up the tree to the scope screen as
+    /// the scope takes a selection: the parameter's watch element (BaseWatchElementGridViewModel).
+    /// </summary>
     public override void OnSelectEvent(object sender, EventArgs e)
     {
-
+      base.OnSelectEvent(GetWatchElement(sender) ?? sender, e);
     }
 
     public override void OnUnSelectEvent(object sender, EventArgs e)
     {
-
+      base.OnUnSelectEvent(GetWatchElement(sender) ?? sender, e);
     }
 
+    /// <summary>
+    /// The watch elements of the parameters selected here, one per parameter, so the scope finds
+    /// the same element again when it is unselected.
+    /// </summary>
+    private readonly Dictionary<string, BaseWatchElementGridViewModel> watchElements = new Dictionary<string, BaseWatchElementGridViewModel>();
+
+    /// <summary>
+    /// The watch element of a parameter name: the device's watch model of the parameter if a
+    /// watch built it, so both select the same parameter, else one made from the catalogue.
+    /// </summary>
+    private BaseWatchElementGridViewModel GetWatchElement(object sender)
+    {
+      if (!(sender is ScopeItems.ParamName paramName) || paramName.Identifier == null)
+        return null;
+      lock (lockObject)
+      {
+        if (!watchElements.TryGetValue(paramName.Identifier, out BaseWatchElementGridViewModel element))
+        {
+          ParameterViewModel viewModel = ViewModelPool<DeviceViewModel>.Get(DeviceId).ParamGroupViewModels
+            .SelectMany(g => g.PinAssignmentViewModels).SelectMany(a => a.ParameterViewModels).FirstOrDefault(p => p.Name == paramName.Identifier);
+          DeviceParameter parameter = PlvcBase.DeviceParameters?.Get().FirstOrDefault(p => p.ParamName == paramName.Identifier);
+          if (viewModel == null && parameter != null)
+            viewModel = new ParameterViewModel(PlvcUserInterfaceBase.GetWatchParameter(parameter, paramName.DisplayName));
+          element = new BaseWatchElementGridViewModel { ParameterAndWatchElement = new BaseWatchElement(viewModel) };
+          watchElements[paramName.Identifier] = element;
+        }
+        return element;
+      }
+    }
+
+    /// <summary>
+    /// The header, then the parameters of the device.
+    /// </summary>
     protected override void PropertyChanged()
     {
+      base.PropertyChanged();
       RefreshParameters();
-      
     }
 
+    /// <summary>
+    /// Adds to the container the parameters of a device of the catalogue that the access level
+    /// lets the scope draw: one item per pin assignment, holding its parameters, whose checks
+    /// select and unselect them. A name the catalogue does not hold adds nothing.
+    /// </summary>
     private void ProcessDevice(
       LANRITRO.Devices.Plvc.Parameters.Devices devices,
       Scope container,
@@ -145,6 +193,20 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
       EventHandler eventHandlerSelectEvent,
       EventHandler eventHandlerUnSelectEvent)
     {
+      LANRITRO.Devices.Plvc.Parameters.Device device = devices?.GetDevice(deviceName);
+      if (device == null)
+        return;
+      string localCode = System.Globalization.CultureInfo.CurrentUICulture.Name;
+      foreach (var pinAssignment in device.GetDeviceParametersScopeable(AccessLevel.Get() ?? 0).GroupBy(p => p.PinAssignment))
+      {
+        var paramNames = new List<ScopeItems.ParamName>();
+        foreach (DeviceParameter parameter in pinAssignment)
+          paramNames.Add(parameter.ParamName, parameter.PinAssignment, parameter.ParamGroup, eventHandlerSelectEvent, eventHandlerUnSelectEvent,
+            parameter.AJ71_Index, null, parameter.TryGetDisplayName(localCode) ?? parameter.ParamName);
+        var item = new ScopeItems.PinAssignment { Identifier = pinAssignment.Key, ParamGroup = pinAssignment.First().ParamGroup, DisplayName = pinAssignment.Key };
+        paramNames.ForEach(p => item.Items.Add(p));
+        container.Items.Add(item);
+      }
     }
 
     protected override void ProcessUpdateEvent(
@@ -233,8 +295,15 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
       }
     }
 
-    private void RefreshParameters()
+    /// <summary>
+    /// The scope's parameters are those of the device's parts (base device and extensions).
+    /// </summary>
+    internal void RefreshParameters()
     {
+      Items.Clear();
+      PlvcBase.Init();
+      foreach (string deviceName in new[] { BaseDevice, Extension1, Extension2, Extension3 }.Where(p => !string.IsNullOrWhiteSpace(p)))
+        ProcessDevice(PlvcBase.Devices, this, deviceName, OnSelectEvent, OnUnSelectEvent);
     }
   }
 }

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using LANRITRO.ConfigurationData;
+using LANRITRO.Devices.Plvc;
+using LANRITRO.Devices.Plvc.Parameters;
+
+namespace LANRITRO.UI.ProjectOverview.Devices
+{
+    /// <summary>
+    /// The configuration of the device that the connection wizard (028) asks for with its message
+    /// "project id,newdevice_ok,textok=…,type=…,hardware=th|can,connection=…,baudrate=…[,deviceindex=…]":
+    /// the project id names the kind of device (plvc_object) and its number (plvc_oid), type the
+    /// catalogue's base device, hardware the link (th: serial, can: CAN).
+    /// </summary>
+    public static class NewDeviceMessage
+    {
+        private const string Ok = "newdevice_ok";
+
+        /// <summary>
+        /// The device's data (one Datum of the devices data type per value: id, type, name, link,
+        /// port, IP address, baud rate, index, adapter, base device and extensions, as the device
+        /// items read them); its id is the kind and the first number from plvc_oid on that no
+        /// configured device has, e.g. "plvc_001". Null for any other message (a cancel).
+        /// </summary>
+        public static Data GetData(string message, ConfigurationIo configuration)
+        {
+            string[] fields = message?.Split(',');
+            if (fields == null || fields.Length < 2 || fields[1] != Ok)
+                return null;
+            Dictionary<string, string> values = fields.Skip(2).Concat(fields[0].Split('&'))
+                .Select(f => f.Split(new[] { '=' }, 2)).Where(f => f.Length == 2)
+                .GroupBy(f => f[0]).ToDictionary(g => g.Key, g => g.First()[1]);
+
+            string kind = values.TryGetValue("plvc_object", out string o) ? o : "plvc";
+            int number = values.TryGetValue("plvc_oid", out string oid) && int.TryParse(oid, out int n) ? n : 1;
+            string id;
+            while (configuration[id = $"{kind}_{number:000}"].Count > 0)
+                number++;
+
+            values.TryGetValue("type", out string type);
+            PlvcBase.Init();
+            string deviceName = int.TryParse(type, out int value) ? PlvcBase.DeviceTypes?.GetByGroupAndValue(DeviceTypes.GroupIdBaseDevice, value)?.Name ?? type : type;
+            values.TryGetValue("hardware", out string hardware);
+
+            var data = new Data();
+            void Add(string datumId, string datumValue) => data.Add(TreeViewItemDeviceBase.cLANRITRO_Devices, datumId, datumValue ?? "");
+            Add(TreeViewItemDeviceBase.cFilter, id);
+            Add(TreeViewItemDeviceBase.cKeyType, kind);
+            Add(TreeViewItemDeviceBase.cName, deviceName);
+            Add(TreeViewItemDeviceBase.cConnectionType, hardware == "th" ? "Serial" : hardware == "can" ? "CAN" : null);
+            Add("PortName", null);
+            Add("IpAddress", null);
+            Add("ConnectionBaudrate", values.TryGetValue("baudrate", out string baudRate) ? baudRate : null);
+            Add("DeviceIndex", values.TryGetValue("deviceindex", out string deviceIndex) ? deviceIndex : null);
+            Add("DeviceHandle", null);
+            Add(LANRITRO.Devices.Key.DevicePart.BaseDevice, deviceName);
+            Add(LANRITRO.Devices.Key.DevicePart.Extension1, null);
+            Add(LANRITRO.Devices.Key.DevicePart.Extension2, null);
+            Add(LANRITRO.Devices.Key.DevicePart.Extension3, null);
+            return data;
+        }
+    }
+}
