@@ -18,6 +18,8 @@ using log4net.Appender;
 using LANRITRO.Configuration;
 using LANRITRO.Base;
 using LANRITRO.IO;
+using LANRITRO.IO.Environment;
+using LANRITRO.VisualTool.Processing;
 using LANRITRO.UI;
 using LANRITRO.UI.Base;
 using LANRITRO.UI.Base.Messages;
@@ -33,6 +35,7 @@ using MahApps.Metro.Controls.Dialogs;
 using LANRITRO.Devices.Plvc;
 using Microsoft.Win32;
 using ResourcesApp = LANRITRO.VisualTool.Resources.Main;
+using SettingsManager = LANRITRO.VisualTool.Properties.Settings;
 
 namespace LANRITRO.VisualTool
 {
@@ -142,6 +145,77 @@ namespace LANRITRO.VisualTool
         }
 
         /// <summary>
+        /// The start: one instance, a user of the valid domains, the configuration (settings,
+        /// culture, access level), the PCAN driver, the licence, the passwords and the saved
+        /// authentication; then the program joins the UI manager and shows its window. A failed
+        /// step ends the program.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            // Windows before the main window (the licence dialog) do not end the program.
+            this.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            // Relative paths of the program (the licence directory, the terminal) are those of its
+            // folder, wherever it was started from.
+            Environment.CurrentDirectory = AppContext.BaseDirectory;
+
+            string userName = Environment.UserName;
+            if (this.userNamesThatEnableLogging.Contains(userName, StringComparer.OrdinalIgnoreCase))
+                Helper.InitRollingFileAppender(Path.Combine(FileSystemManager.DefaultEnvironment.ConfigurationDirectory, SettingsManager.Default.LanritroVtBaseName + ".log"));
+
+            this.AppInstanceIsSingleton = App.GotMutex(5) || this.userNamesThatDisableSingletonCheck.Contains(userName, StringComparer.OrdinalIgnoreCase);
+            if (this.AppInstanceIsSingleton == false
+                || (this.validDomains.Contains(Environment.UserDomainName, StringComparer.OrdinalIgnoreCase) == false && this.userNamesThatDisableDomainCheck.Contains(userName, StringComparer.OrdinalIgnoreCase) == false)
+                || App.IsOperatingSystemValid() == false
+                || this.InitConfiguration() == false
+                || this.CheckPcanDriver() != null)
+            {
+                if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
+                    LANRITRO.VisualTool.App.log.Error("start refused: singleton " + this.AppInstanceIsSingleton + ", domain " + Environment.UserDomainName + ", user " + userName);
+                this.Shutdown();
+                return;
+            }
+
+            this.CheckLicense(out bool islicensed, out bool setpasswords, out string path);
+            if (islicensed == false)
+            {
+                this.Shutdown();
+                return;
+            }
+            // The passwords of the access levels come from the licence file: the one the dialog
+            // wrote, else the one found in the licence directory.
+            if (setpasswords || path != null)
+            {
+                string licenseFile = path ?? App.GetLicenseFileName(Environment.ExpandEnvironmentVariables(SettingsManager.Default.LanritroVtLicenseDirectory), "CustomVT.*.lic");
+                try
+                {
+                    App.SetPasswords(App.GetPasswordEngineer(licenseFile), App.GetPasswordMaintenance(licenseFile), App.GetPasswordOperator(licenseFile));
+                }
+                catch (Exception ex)
+                {
+                    if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
+                        LANRITRO.VisualTool.App.log.Error(ex.Message, ex);
+                }
+            }
+            if (SettingsManager.Default.AuthenticationLevel != "" && SettingsManager.Default.Authentication != "")
+                App.ProcessSavedAuthentication(SettingsManager.Default.AuthenticationLevel, SettingsManager.Default.Authentication, this.encryptionKey, this.encryptionInitVector);
+
+            this.Application_Startup();
+            UiManager.Default.SetEventPublisher((IUiOpenRequestedEventPublisher)this);
+            UiManager.Default.SetEventPublisher((IEventPublisherNewStatusMessage)Devices.Default);
+            UiManager.Default.ApplicationClosing += this.EventHandler_UiManager_ApplicationClosing;
+            UiManager.Default.ApplicationRestartRequested += this.EventHandler_UiManager_ApplicationRestartRequested;
+            UiManager.Default.CommandEvent += this.EventHandler_UiManager_CommandEvent;
+            AccessLevel.AccessLevelChanged += this.EventHandler_Configuration_AccessLevelChanged;
+
+            AppWindow appWindow = new AppWindow();
+            this.windows.Add(appWindow);
+            this.MainWindow = appWindow;
+            this.ShutdownMode = ShutdownMode.OnMainWindowClose;
+            appWindow.Show();
+        }
+
+        /// <summary>
         /// check the PCAN driver is properly installed and if the .NET assembly can be loaded
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -206,7 +280,7 @@ namespace LANRITRO.VisualTool
                     }
                     else
                     {
-                        using (LicenseDialog licenseDialog = new LicenseDialog())
+                        using (LicenseDialog.WPF.LicenseDialog licenseDialog = new LicenseDialog.WPF.LicenseDialog())
                         {
                             licenseDialog.Path = Path.Combine(((string)SettingsManager.Default.LanritroVtConfigurationDirectory).Replace("%LOCALAPPDATA%", Environment.GetEnvironmentVariable("LOCALAPPDATA")), SettingsManager.Default.LanritroVtBaseName + ".lic");
                             licenseDialog.AutoDetectIp = false;
@@ -298,13 +372,13 @@ namespace LANRITRO.VisualTool
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool InitAccessLevel()
         {
-                try
+            // The role of the setting (Engineer, Maintenance, Operator, Observer) sets its allowance.
+            switch (SettingsManager.Default.LanritroVtAccessLevel?.ToLowerInvariant())
             {
-                Configuration.AccessLevel = (AccessLevel)Enum.Parse(typeof(AccessLevel), SettingsManager.Default.LanritroVtAccessLevel, true);
-            }
-            catch (Exception ex)
-            {
-                Configuration.AccessLevel = AccessLevel.Maintenance;
+                case "engineer": AccessLevel.SetEngineer(); break;
+                case "operator": AccessLevel.SetOperator(); break;
+                case "observer": AccessLevel.SetObserver(); break;
+                default: AccessLevel.SetMaintenance(); break;
             }
             return true;
         }
@@ -334,7 +408,7 @@ namespace LANRITRO.VisualTool
             {
                 try
                 {
-                    this.RequestUi(((UiOpenRequestedEventArgs)e).Type);
+                    this.RequestUi((UiOpenRequestedEventArgs)e);
                 }
                 catch (Exception ex)
                 {
@@ -439,10 +513,11 @@ namespace LANRITRO.VisualTool
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EventHandler_UiManager_CommandEvent(object sender, EventArgs e)
         {
-            UiCommandEventArgs uiCommandEventArgs = (UiCommandEventArgs)e;
+            // A command comes as the UI core's dictionary (UiCommandEventArgs, a menu's CommandArgs).
+            string command = ((e as ObjectEventArgs)?.Object as Dictionary<string, object>)?.Get(LANRITRO.Base.Key.Command) as string;
             Action<EventArgs> action;
 
-            if (this.dictCommandAction.TryGetValue(uiCommandEventArgs.Command, out action))
+            if (command != null && this.dictCommandAction.TryGetValue(command, out action))
                 action(e);
         }
 
@@ -452,12 +527,13 @@ namespace LANRITRO.VisualTool
             EventHandler accessLevelChanged = this.AccessLevelChanged;
             if (accessLevelChanged != null)
                 accessLevelChanged(sender, new EventArgs());
-            switch (Configuration.AccessLevel)
+            // The role now in force: the operator's and the maintenance's (service) scans stop.
+            switch ((e as AccessLevelChangedEventArgs)?.AuthenticationLevel)
             {
-                case AccessLevel.Operator:
+                case "Operator":
                     Devices.Default.ScanForDevicesPlvcCan_Cancel("Visualization");
                     break;
-                case AccessLevel.Service:
+                case "Maintenance":
                     Devices.Default.ScanForDevicesPlvcCan_Cancel("Service");
                     break;
             }
@@ -494,7 +570,7 @@ namespace LANRITRO.VisualTool
         private void ProcessCommandScanForDevicesPlvcCan(EventArgs e)
         {
             Devices.Default.ScanForDevicesPlvcCan_Cancel("Visualization");
-            Devices.Default.ScanForDevicesPlvcCan_Execute("Visualization");
+            Devices.Default.ScanForDevicesPlvcCan_Execute("Visualization", (e as ObjectEventArgs)?.Object as Dictionary<string, object>);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -608,12 +684,12 @@ namespace LANRITRO.VisualTool
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RequestUi(string type)
+        private void RequestUi(UiOpenRequestedEventArgs request)
         {
             EventHandler eventHandler = this.UiOpenRequested;
             if (eventHandler == null)
                 return;
-            eventHandler((object)this, (EventArgs)new UiOpenRequestedEventArgs(type));
+            eventHandler((object)this, (EventArgs)new UiOpenRequestedEventArgs((Dictionary<string, object>)request.Object));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,6 +1,8 @@
 namespace LANRITRO.VisualTool
 {
 	using System;
+	using System.Collections.Generic;
+	using System.Collections.Specialized;
 	using System.ComponentModel;
 	using System.Diagnostics;
 	using System.Diagnostics.CodeAnalysis;
@@ -12,25 +14,44 @@ namespace LANRITRO.VisualTool
 	using System.Threading.Tasks;
 	using System.Windows;
 	using System.Windows.Controls;
+	using System.Windows.Data;
 	using System.Windows.Input;
+	using LANRITRO.Configuration;
+	using LANRITRO.ConfigurationData;
 	using LANRITRO.IO;
 	using LANRITRO.LicenseDialog.WPF.Models;
 	using LANRITRO.UI;
 	using LANRITRO.UI.Common;
-	using LANRITRO.UI.Devices.Plvc.Parameter;
-	using LANRITRO.UI.Devices.Plvc.Scope;
-	using LANRITRO.UI.Devices.Plvc.Terminal;
-	using LANRITRO.UI.Devices.Plvc.TransmitBinary;
+	using LANRITRO.UI.Connections;
+	using LANRITRO.UI.ConnectionWizard;
+	using LANRITRO.UI.DevicesInfo;
 	using LANRITRO.UI.Interfaces;
+	using LANRITRO.UI.Menu;
+	using LANRITRO.UI.Menu.Devices.Plvc;
+	using LANRITRO.UI.Menu.Projects;
 	using LANRITRO.UI.Plvc;
+	using LANRITRO.UI.Plvc.PinAssignments;
+	using LANRITRO.UI.Plvc.WatchControl;
 	using LANRITRO.UI.ProjectOverview;
+	using LANRITRO.UI.ProjectOverview.Connections;
+	using LANRITRO.UI.ProjectOverview.Devices;
+	using LANRITRO.UI.ProjectOverview.Project;
+	using LANRITRO.UI.Projects;
 	using log4net;
 	using MahApps.Metro.Controls;
 	using MahApps.Metro.Controls.Dialogs;
+	using Key = System.Windows.Input.Key;
+	using Settings = LANRITRO.VisualTool.Properties.Settings;
+	using UiKey = LANRITRO.UI.Key;
 
 	[SuppressMessage("Style", "IDE0053:Use expression body for lambdas", Justification = "<Pending>")]
-	public partial class AppWindow : MetroWindow, IApplicationCloseRequestedEventPublisher, IUpdateEventEventPublisher, IEventPublisherNewStatusMessage, IUiOpenRequestedEventPublisher
+	public partial class AppWindow : MetroWindow, IApplicationCloseRequestedEventPublisher, IUpdateEventEventPublisher, IEventPublisherNewStatusMessage, IUiOpenRequestedEventPublisher, INewDeviceRequestedEventPublisher
 	{
+		/// <summary>
+		/// The program as a device of the menus: the tabs that are no PLVC's (home, connections,
+		/// projects) are made for it.
+		/// </summary>
+		private const string ProgramDevice = "LANRITRO VisualTool";
 		/// <summary>
 		/// Logger is keyed by the declaring type, here AppWindow, so log4net configuration can
 		/// filter this window's output by that name.
@@ -59,6 +80,12 @@ namespace LANRITRO.VisualTool
 
 		private Tree treeProjects;
 		private Tree treeConnections;
+
+		/// <summary>
+		/// The connection of each PLVC the menus are made for ("Connected via: COMx :0xADDR"), by
+		/// device id: the tooltip of its menus.
+		/// </summary>
+		private readonly Dictionary<string, string> menuCaptions = new Dictionary<string, string>();
 
 		/// <summary>Get the app's connection status.</summary>
 		public ConnectionStatus StatusConnection
@@ -102,9 +129,61 @@ namespace LANRITRO.VisualTool
 			remove => eventHandler_UiOpenRequested_ -= value;
 		}
 
+		/// <summary>A new device: the menus and the devices tree make theirs.</summary>
+		public event EventHandler NewDeviceRequested;
+
+		/// <summary>
+		/// The window joins the UI manager (the screens it maps, the events it hears and tells),
+		/// shows the opened screens as tabs, starts the project overview's trees, loads the projects
+		/// file, makes the menus and asks for the disclaimer once shown.
+		/// </summary>
 		public AppWindow()
 		{
 			this.InitializeComponent();
+
+			this.Width = Settings.Default.WindowWidth;
+			this.Height = Settings.Default.WindowHeight;
+			this.ProjectSectionWidth = Settings.Default.ProjectSectionWidth;
+			this.LogSectionHeight = Settings.Default.LogSectionHeight;
+
+			this.uiManager = UI.UiManager.Default;
+			this.SetUiManagerMapping();
+			this.uiManager.SetEventPublisher((IApplicationCloseRequestedEventPublisher)this);
+			this.uiManager.SetEventPublisher((IEventPublisherNewStatusMessage)this);
+			this.uiManager.SetEventPublisher((INewDeviceRequestedEventPublisher)this);
+			this.uiManager.FocusChanged += this.EventHandler_UiManager_FocusChanged;
+			this.uiManager.ApplicationClosing += this.EventHandler_UiManager_ApplicationClosing;
+			this.uiManager.UpdateEvent += this.EventHandler_UiManager_UpdateEvent;
+			this.uiManager.CultureChanged += this.EventHandler_UiManager_CultureChanged;
+			this._TabControl.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(UI.UiManager.ListUIs)) { Source = this.uiManager });
+			((INotifyCollectionChanged)this.MenuManager.Menus).CollectionChanged += this.EventHandler_Menus_CollectionChanged;
+
+			this.treeProjects = new Tree(new TreeViewItemProjects());
+			this.treeConnections = new Tree(new ConnectionsRoot());
+			this.Start();
+			this.ProcessProjectsFile(Settings.Default.ProjectsFile);
+			this.SetMenuManagerMapping();
+
+			this.Loaded += this.EventHandler_Loaded;
+		}
+
+		/// <summary>
+		/// The disclaimer once the window shows: accepted, the work goes on; declined or closed, the
+		/// program ends.
+		/// </summary>
+		private async void EventHandler_Loaded(object sender, RoutedEventArgs e)
+		{
+			if ((this.ShowDisclaimerAsync() is Task<MessageDialogResult> task) && (await task is not (MessageDialogResult.Affirmative or MessageDialogResult.FirstAuxiliary)))
+				this.Close();
+		}
+
+		private void EventHandler_Menus_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			foreach (MenuTabBase menu in e.NewItems?.OfType<MenuTabBase>() ?? Enumerable.Empty<MenuTabBase>())
+			{
+				if (menu.IODevice is not null && this.menuCaptions.TryGetValue(menu.IODevice.ProcessName, out string caption))
+					menu.ToolTip = caption;
+			}
 		}
 
 		private static void OnLogSectionHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -267,21 +346,7 @@ namespace LANRITRO.VisualTool
 		{
 			if (ReferenceEquals(sender, this.AccountBtn)) // User account
 			{
-				// The account form opens only for a PLVC UI manager with a connection, a target
-				// and a user hierarchy; if any link is missing the click does nothing.
-				if ((this.uiManager is not UiManagerPlvc uiManagerPlvc) || (uiManagerPlvc.Connection is not Connection connectionPlvc) || (connectionPlvc.Target is not Target targetPlvc) || (targetPlvc.UserHierarchy is not UserManagement5.Users userHierarchy))
-				{
-					return;
-				}
-
-				UserManagement.UserRowViewModel userRowViewModel = userHierarchy.CurrentUser;
-
-				if ((userRowViewModel is null) || (userRowViewModel.Data is not UserManagement.User user))
-				{
-					return;
-				}
-
-				UserManagement.User.OpenUserAccountForm(user.uid);
+				new AccountDialog { Owner = this }.ShowDialog();
 			}
 			else if (ReferenceEquals(sender, this.FeedbackBtn))
 			{
@@ -352,7 +417,7 @@ PRODUCT INFO(section to be Completed)
 - APP NAME AND VERSION	:LANRITRO VisualTool " + aw + @"
 - CONFIGURATION LIB : " + bw + @"
 - CORE LIBRARY   : " + cw + @"
-- USER ACCESS LEVEL : " + ((this.StatusConnection is null) || (this.StatusConnection.accesslevel_parameter is not ulong accesslevel) ? "NULL" : accesslevel.ToString()) + @"
+- USER ACCESS LEVEL : " + ((AccessLevel.Get() is not ulong accesslevel) ? "NULL" : accesslevel.ToString()) + @"
 - OPERATING SYSTEM : " + operatingSystem + @"
 
 COMMENTS/NOTES
@@ -409,108 +474,12 @@ COMMENTS/NOTES
 		private void EventHandler_UiManager_FocusChanged(object sender, EventArgs e)
 		{
 			this.Focus();
+			this._TabControl.SelectedItem = sender;
 		}
 
 		private void EventHandler_UiManager_ApplicationClosing(object sender, EventArgs e)
 		{
 			this.Close();
-		}
-
-		private void EventHandler_UiManager_AccessLevelChanged(object sender, EventArgs e)
-		{
-			if (e is not ClientDataEvent clientDataEvent)
-			{
-				log.Warn(MethodBase.GetCurrentMethod()?.DeclaringType?.ToString() + @"." + System.Reflection.MethodBase.GetCurrentMethod()?.Name + @": e is not ClientDataEvent clientDataEvent");
-			}
-			else
-			{
-				// A missing message or UInt64 gives null, which is logged as a warning and changes
-				// no menu.
-				this.ProcessAccessLevelChanged(clientDataEvent.Message?.UInt64);
-			}
-		}
-
-		private void ProcessAccessLevelChanged(ulong? accesslevel)
-		{
-			AppWindow self = this;
-
-			if (accesslevel is null)
-			{
-				log.Warn(MethodBase.GetCurrentMethod()?.DeclaringType?.ToString() + @"." + System.Reflection.MethodBase.GetCurrentMethod()?.Name + @": accesslevel is null");
-			}
-			else
-			{
-				this.MenuManager?.MenuItemAdministrationHead?.InvokeAction((_1) =>
-				{
-					// Permission flags are masked off so only level bits remain, compared below.
-					// An item is shown when the user level is at least that value, and hidden
-					// otherwise; hidden items still take up layout space.
-					int accessmask = _1.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete | AccessType.Unchangedable);
-
-					ulong accesslevelReceived = (ulong)accessmask;
-
-					self.MenuManager.MenuItemAdministration.AccessLevelReceived = accesslevelReceived;
-					_1.AccessLevelReceived = accesslevelReceived;
-					_1.Visibility = (accesslevel.Value >= accesslevelReceived) ? Visibility.Visible : Visibility.Hidden;
-				});
-
-				self.MenuManager?.MenuItemProject?.InvokeAction((_1) =>
-				{
-					// The project menu level is ORed with each device item's own level, so a
-					// device needs the higher bits of both. For example, 0x10 | 0x04 gives 0x14.
-					int accessmask = _1.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete);
-					// The foreach casts every child to MenuPlvcDevice, so any other item type here
-					// throws InvalidCastException.
-					foreach (MenuPlvcDevice menuItem in _1.Items)
-					{
-						// display MenuItemDevices for DeviceType PLVC only
-						if (menuItem is IMenuPlvcDevice imenuPlvcDevice)
-						{
-							int menuItemAccessMask = menuItem.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete);
-
-							int finalAccessMask = accessmask | menuItemAccessMask;
-
-							ulong accesslevelReceived = (ulong)finalAccessMask;
-
-							menuItem.AccessLevelReceived = accesslevelReceived;
-							imenuPlvcDevice.MenuParameter.MenuItemDeviceInfoSystem.AccessLevelReceived = accesslevelReceived;
-							imenuPlvcDevice.MenuParameter.MenuItemDeviceInfoBoard.AccessLevelReceived = accesslevelReceived;
-							menuItem.Visibility = (accesslevel.Value >= accesslevelReceived) ? Visibility.Visible : Visibility.Hidden;
-						}
-					}
-				});
-
-				self.MenuManager?.MenuItemMonitorsTargetRegisterItem?.InvokeAction((_1) =>
-				{
-					// Same masking as the administration menu, including Unchangedable; this level
-					// is also copied to the target-register monitor menu.
-					int accessmaskItem = _1.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete | AccessType.Unchangedable);
-
-					ulong accesslevelReceivedItem = (ulong)accessmaskItem;
-
-					self.MenuManager.MenuItemMonitorTargetRegister.AccessLevelReceived = accesslevelReceivedItem;
-					_1.AccessLevelReceived = accesslevelReceivedItem;
-					_1.Visibility = (accesslevel.Value >= accesslevelReceivedItem) ? Visibility.Visible : Visibility.Hidden;
-				});
-
-				self.MenuManager?.MenuItemHelpStuff?.InvokeAction((_1) =>
-				{
-					// Unlike the administration and register menus, Unchangedable is not masked
-					// here, so it stays part of the level compared below.
-					int accessmask = _1.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete);
-					foreach (MenuItem menuItem in _1.Items)
-					{
-						int menuItemAccessMask = menuItem.accessmask.Value & ~(AccessType.ReadWrite | AccessType.Create | AccessType.Delete);
-
-						int finalAccessMask = accessmask | menuItemAccessMask;
-
-						ulong accesslevelReceived = (ulong)finalAccessMask;
-
-						menuItem.AccessLevelReceived = accesslevelReceived;
-						menuItem.Visibility = (accesslevel.Value >= accesslevelReceived) ? Visibility.Visible : Visibility.Hidden;
-					}
-				});
-			}
 		}
 
 		private void EventHandler_UiManager_UpdateEvent(object sender, EventArgs e)
@@ -519,12 +488,9 @@ COMMENTS/NOTES
 
 			if (self.eventHandler_UpdateEvent_ is EventHandler _1)
 			{
-				// The subscribers run on a thread-pool thread through BeginInvoke, not on the UI
-				// thread, so handlers must dispatch any UI access themselves.
-				_1.BeginInvoke(self, e, (asyncResult) =>
-				{
-					asyncResult?.AsyncWaitHandle?.WaitOne();
-				}, null);
+				// The subscribers run on a thread-pool thread, not on the UI thread, so handlers must
+				// dispatch any UI access themselves.
+				Task.Run(() => _1(self, e));
 			}
 		}
 
@@ -545,6 +511,7 @@ COMMENTS/NOTES
 			}
 
 			this.Stop();
+			Settings.Default.Save();
 		}
 
 		private void ProcessProjectsFile(string path)
@@ -565,11 +532,11 @@ COMMENTS/NOTES
 
 			// If the fallback file is also missing, or the tree content is not Projects, the
 			// method does nothing and logs nothing.
-			if (File.Exists(path) && (this.treeProjects.Content is UI.ProjectOverview.Projects projects))
+			if (File.Exists(path) && (this.treeProjects.RootElement is TreeViewItemProjects projects))
 			{
 				try
 				{
-					log.Info("Infos about Projects 	- NumberOfProjects: " + projects.NumberOfProjects + " " + projects.NumberOfProjectTreeItems);
+					log.Info("Infos about Projects 	- NumberOfProjects: " + projects.Items.Count);
 
 					// An empty project list loads in the mode that tracks created items; otherwise
 					// loaded items are tracked. All exceptions are caught and logged below.
@@ -580,7 +547,7 @@ COMMENTS/NOTES
 							Projects.ProjectsFile.LoadMode.LoadKeepTrackOfLoadedItems,
 						this.uiManager);
 
-					log.Info("Projects loaded 	- NumberOfProjects: " + projects.NumberOfProjects + " " + projects.NumberOfProjectTreeItems);
+					log.Info("Projects loaded 	- NumberOfProjects: " + projects.Items.Count);
 				}
 				catch (Exception exception)
 				{
@@ -608,139 +575,90 @@ COMMENTS/NOTES
 			// With no subscribers, no event args are created and the message is dropped.
 			if (self.eventHandler_NewStatusMessage_ is EventHandler eventHandler)
 			{
-				EventArgsContent eventArgsNewStatusMessage = EventArgsContent.Create(typeof(EventArgsContent), (email, identification) =>
-				{
-					EventArgsContent eventArgs = new EventArgsContent();
-
-					eventArgs.Content = level + ": " + content;
-
-					return eventArgs;
-				});
-
-				eventHandler.Invoke(self, eventArgsNewStatusMessage);
+				eventHandler.Invoke(self, new EventArgsStatus(level, thisType.ToString(), content));
 			}
 		}
 
+		/// <summary>
+		/// The window's size is kept in the settings, which closing the window saves.
+		/// </summary>
 		private void Window_SizeChanged(object sender, SizeChangedEventArgs e)
 		{
-			ControlCommon.SetFaderByConnectedProject(
-				this.Content is not null,
-				this.MenuManager is not null,
-				this.MenuManager?.MenuManagerDevice is not null,
-				this.MenuManager?.MenuManagerDevice?.MenuItemProject is not null,
-				this.MenuManager?.MenuManagerDevice?.MenuItemProject?.Items.Count ?? 0,
-				this.Content,
-				this.uiManager?.Culture?.IdUserInterface);
+			Settings.Default.WindowWidth = e.NewSize.Width;
+			Settings.Default.WindowHeight = e.NewSize.Height;
 		}
 
+		/// <summary>
+		/// The menus of each PLVC of the projects (the project overview's devices) and the program's
+		/// own tabs are registered with the menu manager; the devices then come as new devices.
+		/// </summary>
 		private void SetMenuManagerMapping()
 		{
-			if (this.uiManager is not UiManagerPlvc uiManagerPlvc)
+			Type[] menusPlvc = { typeof(MenuTabPlvcDeviceInfo), typeof(MenuTabPlvcParameter), typeof(MenuTabPlvcTerminal), typeof(MenuTabPlvcScope), typeof(MenuTabPlvcTransmitBinary), typeof(MenuTabPlvcBatchProcessor) };
+			Type[] menusProgram = { typeof(MenuTabHome), typeof(MenuTabProjects), typeof(MenuTabProject), typeof(MenuTabDevices), typeof(MenuTabComPorts), typeof(MenuTabComPort), typeof(MenuTabPcanUsbs), typeof(MenuTabPcanUsb) };
+
+			List<string> devices = new List<string> { ProgramDevice };
+			foreach (Type menuType in menusProgram)
+				this.MenuManager.InitDictUiType(ProgramDevice, menuType);
+
+			foreach (Data device in ProjectOverviewBase.Default.Configuration.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices))
 			{
-				return;
-			}
-
-			IDevicePlvc[] devices = uiManagerPlvc.DevicePlvc;
-
-			IMenuPlvcDevice[] menus = devices.Select((device1) =>
-			{
-				PlvcDeviceViewModel plvcDeviceVModel = device1.PlvcDeviceVModel;
-
-				// Each device's view model is pushed into every device, so the update runs n times
-				// n for n devices.
-				foreach (IDevicePlvc? device2 in devices)
-				{
-					// map device info here, because we are able to get installed modules now from device1 ...
-					device2.UpdateDeviceInfo(plvcDeviceVModel);
-				}
-
-				PlvcDeviceViewModel.ConnectionInfo connectionInfo = plvcDeviceVModel.Connection;
-
-				Status? deviceStatus = device1?.DeviceStatus;
-				PlvcAddress? address = deviceStatus?.address;
-
-				OpenConnectionViaSerialPort true_connection = plvcDeviceVModel.ConnectionObject as OpenConnectionViaSerialPort;
+				string deviceId = device[TreeViewItemDeviceBase.cFilter].Value;
+				string serial_port_name = device["PortName"].Value;
+				string address = device["DeviceIndex"].Value;
 				string com_port_and_address = @"No connection.";
 
 				// The caption names the COM port and address only for a serial connection with a
 				// known address; any other case shows "No connection.".
-				if (address is not null && true_connection is not null && true_connection.SerialPortName is string serial_port_name)
+				if (address is not null && serial_port_name is not null)
 					com_port_and_address = new StringBuilder
 						("Connected via: ").Append(serial_port_name)
-						.Append(" :0x").Append(deviceStatus.address)
+						.Append(" :0x").Append(address)
 						.ToString();
 
-				IMenuPlvcDevice imenuPlvcDevice = new MenuPlvcDevice(
-					com_port_and_address,
-					device1,
-					plvcDeviceVModel,
-					this.uiManager,
-					new UserRight(this.StatusConnection));
-				return imenuPlvcDevice;
-			})
-			.ToArray();
+				this.menuCaptions[deviceId] = com_port_and_address;
+				foreach (Type menuType in menusPlvc)
+					this.MenuManager.InitDictUiType(deviceId, menuType);
+				devices.Add(deviceId);
+			}
 
-			this.MenuManager.MenuManagerDevice.MenusDevice = menus;
+			// The menu manager's form of new devices: a button whose tag describes them.
+			this.NewDeviceRequested?.Invoke(new Button
+			{
+				Tag = devices.Select((device) => new Dictionary<string, object>
+				{
+					{ AssemblyChecksums.DeviceName, device },
+					{ AssemblyChecksums.ShallOpen, false },
+					{ AssemblyChecksums.IsSimultaneously, false },
+				}).ToList(),
+			}, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Each screen a menu or the project overview asks for by key (SCREENS.md) is mapped to its type.
+		/// </summary>
 		private void SetUiManagerMapping()
 		{
-			if (this.uiManager is UiManagerPlvc uiManagerPlvc && uiManagerPlvc.Connection is Connection)
-			{
-				IControlsPlvcParameter controlsPlvcParameter = (from x in uiManagerPlvc.DevicePlvc
-																  where x is not null && x.ControlsPlvc is IControlsPlvcParameter && x.Name.Equals("MyPLVC1")
-																  select (IControlsPlvcParameter)x.ControlsPlvc).FirstOrDefault();
-
-				// Register Tabs
-				foreach (MenuItemBasic menuItemMonitorsTargetRegisterItem in this.MenuManager.MenuManagerExtensionPlvcParameter.MenuItemMonitorsTargetRegisterItems)
-				{
-					if (UiUtils.GetTabItemContent(
-						controlsPlvcParameter,
-						true,
-						uiManagerPlvc.Devices.Where((p) => p.Type is IO.DeviceType.PLVC).ToArray(),
-						menuItemMonitorsTargetRegisterItem,
-						this.uiManager,
-						uiManagerPlvc.ClientGui,
-						this.MenuManager) is TabItem tabItemHead)
-					{
-						// A missing default TabItem style throws and stops building the remaining
-						// register tabs.
-						tabItemHead.Style = (Application.Current.FindResource(typeof(TabItem)) as Style) ?? throw new InvalidCastException(@"Application.Current.FindResource(typeof(TabItem) as Style) is null");
-
-                        menuItemMonitorsTargetRegisterItem.IsCheckedByHost = false;
-						menuItemMonitorsTargetRegisterItem.IsEnabled = true;
-
-						this.Flyouts.Items.Add(UiUtils.GenerateFlyout(tabItemHead));
-					}
-				}
-			}
-		}
-
-		private void SetTabControlHeaderStyle(ItemsControl itemscontrol, bool hideHeaders)
-		{
-			if (this.uiManager is not UiManagerPlvc uiManagerPlvc || uiManagerPlvc.Connection is not Connection)
-				return;
-
-			foreach (TabItem tabItem in this.MenuManager.MenuManagerExtensionPlvcParameter.MenuItemMonitorsTargetRegisterItems.Select((_) =>
-			{
-				TabItem tabItem = new TabItem();
-				if (hideHeaders)
-				{
-					// template style
-					Style style = itemscontrol.TryFindResource(new ComponentResourceKey(typeof(UserControlRegister), "Level1TabItemStyle")) as Style ?? throw new InvalidCastException(@"Application.Current.FindResource(typeof(TabItem) as Style) is null");
-
-
-					// hides level0 tabheader, leaving an tabitemcontrol with only the content (level1 header is also used as treeview item header)
-					tabItem.Style = style;
-				}
-
-				return tabItem;
-			}))
-			{
-				// Inserting each new item at index 0 puts them in reverse order of the register
-				// items.
-				itemscontrol.Items.Insert(0, tabItem);
-			}
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcBatchProcessor, typeof(PlvcBatchProcessor));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcScope, typeof(PlvcScope));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcTerminal, typeof(PlvcTerminal));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcTransmitBinary, typeof(PlvcTransmitBinary));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.WatchControl, typeof(WatchControlTable));
+			this.uiManager.SetUserInterfaceMappingForKey("PlvcDeviceInfo", typeof(PlvcDeviceInfo));
+			this.uiManager.SetUserInterfaceMappingForKey("PlvcInputModule", typeof(PlvcPinAssignmentDigitalInput));
+			this.uiManager.SetUserInterfaceMappingForKey("PlvcOutputModule", typeof(PlvcPinAssignmentDigitalPWMOutput));
+			this.uiManager.SetUserInterfaceMappingForKey("PlvcAnalogInputModule", typeof(PlvcPinAssignmentAnalogValuesViaCanBus));
+			this.uiManager.SetUserInterfaceMappingForKey("PlvcAnalogOutputModule", typeof(PlvcPinAssignmentPropValve));
+			this.uiManager.SetUserInterfaceMappingForKey("CommunicationSettings", typeof(PlvcUiParamGroup));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ConnectionWizardManual, typeof(ConnectionWizardManual));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.SystemInfo, typeof(SystemInfo));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ThreadsInfo, typeof(ThreadsInfo));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.Localization, typeof(LANRITRO.UI.Localization));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.Devices, typeof(DevicesInfoImpl));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ConnectionsInfoAll, typeof(ConnectionsInfoAll));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ConnectionInfoSerial, typeof(ConnectionInfoSerial));
+			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Projects, typeof(ProjectsUI));
+			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Project, typeof(ProjectInfoBase));
 		}
 
 		private void EventHandler_PreviewKeyDown(object sender, KeyEventArgs e)

@@ -63,11 +63,14 @@ namespace LANRITRO.IO.Environment
         }
 
         /// <summary>
-        /// Gathers the arrived event's properties into a dictionary keyed by property name.
+        /// Gathers the arrived event's properties into a dictionary keyed by property name, with
+        /// the event's class under __CLASS.
         /// </summary>
         private Dictionary<string, object> GetNewEventProperties(EventArrivedEventArgs e)
         {
-            return e.NewEvent.Properties.Cast<PropertyData>().ToDictionary(p => p.Name, p => p.Value);
+            var properties = e.NewEvent.Properties.Cast<PropertyData>().ToDictionary(p => p.Name, p => p.Value);
+            properties["__CLASS"] = e.NewEvent.ClassPath.ClassName;
+            return properties;
         }
     }
 }

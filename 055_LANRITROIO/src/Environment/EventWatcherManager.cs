@@ -36,8 +36,8 @@ namespace LANRITRO.IO.Environment
         }
 
         /// <summary>
-        /// A plug-and-play device was added, changed or removed; the event's properties come in an
-        /// ObjectEventArgs.
+        /// A plug-and-play device was added, changed or removed; the event's properties and the
+        /// device come in a Win32_PnpEventArgs.
         /// </summary>
         public event EventHandler InstanceOperationEvent_Win32_PnpEntity;
 
@@ -58,7 +58,7 @@ namespace LANRITRO.IO.Environment
                     string message = String.Format("{0} has fired at {1}", e.Query, DateTime.Now);
                     Log(message);
                     if (e.Query == QueryInstanceOperationWin32_PnpEntity)
-                        InstanceOperationEvent_Win32_PnpEntity?.Invoke(this, a);
+                        InstanceOperationEvent_Win32_PnpEntity?.Invoke(this, new LANRITRO.Devices.WMI.Win32_PnpEventArgs((Dictionary<string, object>)((ObjectEventArgs)a).Object));
                 };
 
                 // Close assumes every element has a watcher, so a failure here leaves later

@@ -110,5 +110,90 @@ namespace LANRITRO.VisualTool.Properties
 			get => ((bool)(this["IsDefault"]));
 			set => this["IsDefault"] = value;
 		}
+
+		/// <summary>
+		/// The directory of the licence files, relative to the program's folder: the build makes it,
+		/// empty, beside the program.
+		/// </summary>
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"License")]
+		public string LanritroVtLicenseDirectory
+		{
+			get => ((string)(this["LanritroVtLicenseDirectory"]));
+			set => this["LanritroVtLicenseDirectory"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"%LOCALAPPDATA%\LANRITRO\VisualTool")]
+		public string LanritroVtConfigurationDirectory
+		{
+			get => ((string)(this["LanritroVtConfigurationDirectory"]));
+			set => this["LanritroVtConfigurationDirectory"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"LanritroVt")]
+		public string LanritroVtBaseName
+		{
+			get => ((string)(this["LanritroVtBaseName"]));
+			set => this["LanritroVtBaseName"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"en-US")]
+		public string LanritroVtLanguageKey
+		{
+			get => ((string)(this["LanritroVtLanguageKey"]));
+			set => this["LanritroVtLanguageKey"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"Maintenance")]
+		public string LanritroVtAccessLevel
+		{
+			get => ((string)(this["LanritroVtAccessLevel"]));
+			set => this["LanritroVtAccessLevel"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"True")]
+		public bool SettingsUpgradeRequired
+		{
+			get => ((bool)(this["SettingsUpgradeRequired"]));
+			set => this["SettingsUpgradeRequired"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"")]
+		public string LanritroUmUserAccessLevelEngineer
+		{
+			get => ((string)(this["LanritroUmUserAccessLevelEngineer"]));
+			set => this["LanritroUmUserAccessLevelEngineer"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"")]
+		public string LanritroUmUserAccessLevelMaintenance
+		{
+			get => ((string)(this["LanritroUmUserAccessLevelMaintenance"]));
+			set => this["LanritroUmUserAccessLevelMaintenance"] = value;
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue(@"")]
+		public string LanritroUmUserAccessLevelOperator
+		{
+			get => ((string)(this["LanritroUmUserAccessLevelOperator"]));
+			set => this["LanritroUmUserAccessLevelOperator"] = value;
+		}
 	}
 }

@@ -1,0 +1,16 @@
+namespace LANRITRO.IO
+{
+	using System.IO;
+
+	public static class FileUtils
+	{
+		/// <summary>
+		/// The full path of the file (environment variables expanded) when it exists, else null.
+		/// </summary>
+		public static string GetExistingPath(string path)
+		{
+			string fullPath = Path.GetFullPath(System.Environment.ExpandEnvironmentVariables(path));
+			return File.Exists(fullPath) ? fullPath : null;
+		}
+	}
+}
