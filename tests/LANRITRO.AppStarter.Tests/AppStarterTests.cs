@@ -30,7 +30,8 @@ namespace LANRITRO.AppStarter.Tests
             using (var process = Process.Start(start))
                 Assert.True(process.WaitForExit(30000));
 
-            for (int i = 0; i < 100 && !File.Exists(marker); i++)
+            // The marker may be there before its text is written.
+            for (int i = 0; i < 100 && !(File.Exists(marker) && File.ReadAllText(marker) == "started"); i++)
                 Thread.Sleep(100);
             Assert.Equal("started", File.ReadAllText(marker));
             Directory.Delete(dir, true);
