@@ -644,7 +644,8 @@ COMMENTS/NOTES
 			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcTerminal, typeof(PlvcTerminal));
 			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcTransmitBinary, typeof(PlvcTransmitBinary));
 			this.uiManager.SetUserInterfaceMappingForKey(UiKey.WatchControl, typeof(WatchControlTable));
-			this.uiManager.SetUserInterfaceMappingForKey("PlvcDeviceInfo", typeof(PlvcDeviceInfo));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcDeviceInfo, typeof(PlvcDeviceInfo));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.PlvcPinAssignmentImpl, typeof(PlvcPinAssignmentImpl));
 			this.uiManager.SetUserInterfaceMappingForKey("PlvcInputModule", typeof(PlvcPinAssignmentDigitalInput));
 			this.uiManager.SetUserInterfaceMappingForKey("PlvcOutputModule", typeof(PlvcPinAssignmentDigitalPWMOutput));
 			this.uiManager.SetUserInterfaceMappingForKey("PlvcAnalogInputModule", typeof(PlvcPinAssignmentAnalogValuesViaCanBus));
@@ -659,6 +660,8 @@ COMMENTS/NOTES
 			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ConnectionInfoSerial, typeof(ConnectionInfoSerial));
 			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Projects, typeof(ProjectsUI));
 			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Project, typeof(ProjectInfoBase));
+			// A device the connection wizard adds gets the devices node's item of its kind.
+			LANRITRO.UI.ProjectOverview.Devices.TreeViewItemDevices.Init("plvc", typeof(LANRITRO.UI.ProjectOverview.Devices.Plvc.Device));
 		}
 
 		private void EventHandler_PreviewKeyDown(object sender, KeyEventArgs e)
