@@ -8,13 +8,13 @@ namespace LANRITRO.PlugIn
     /// </summary>
     public class VisualToolPlugInBase : IIsVisualToolPlugIn, IInitializeable
     {
-        public string FriendlyName => null;
-        public string Guid => null;
-        public string Version => null;
-        public DateTime? BuildDate => null;
-        public Type UserInterface => null;
-        public Type TreeItem => null;
-        public Type Menu => null;
+        public string FriendlyName => GetFriendlyName();
+        public string Guid => GetGuid();
+        public string Version => GetVersion();
+        public DateTime? BuildDate => GetBuildDate();
+        public Type UserInterface => GetUserInterface();
+        public Type TreeItem => GetTreeItem();
+        public Type Menu => GetMenu();
 
         public virtual string GetFriendlyName() { return null; }
         public virtual string GetGuid() { return null; }
@@ -29,6 +29,6 @@ namespace LANRITRO.PlugIn
         /// </summary>
         public virtual bool Init(object o) { return true; }
 
-        public override string ToString() { return null; }
+        public override string ToString() { return FriendlyName; }
     }
 }
