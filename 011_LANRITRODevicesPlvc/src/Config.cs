@@ -12,6 +12,14 @@ namespace LANRITRO.Configuration
         {
             public static string PlvcDeviceParameters = "PlvcDeviceParameters";
             public static string PlvcDeviceDescriptions = "PlvcDeviceDescriptions";
+
+            /// <summary>
+            /// Friendly names of texts in LocalizedStrings (the PCAN-USB logger's menu).
+            /// </summary>
+            public static string TextDongle = "TextDongle";
+            public static string TextBaudrate = "TextBaudrate";
+            public static string TextReset = "TextReset";
+            public static string TextExport = "TextExport";
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
-    using Base.ExtensionMethods;
+    using LANRITRO.Base.ExtensionMethods;
 
     /// <summary>
     /// Interaction logic for ListElement.xaml

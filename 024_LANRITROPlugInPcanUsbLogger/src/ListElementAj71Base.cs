@@ -8,7 +8,6 @@ using System.Windows.Media;
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
     using Configuration;
-    using IO.Base;
     using log4net;
 
     /// <summary>

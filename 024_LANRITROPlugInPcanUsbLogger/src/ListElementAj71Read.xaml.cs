@@ -5,7 +5,7 @@ using System.Windows.Media;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
-    using Base.ExtensionMethods;
+    using LANRITRO.Base.ExtensionMethods;
 
     /// <summary>
     /// Interaction logic for ListElementAj71Read.xaml

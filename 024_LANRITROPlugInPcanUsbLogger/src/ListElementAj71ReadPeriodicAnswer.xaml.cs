@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
-    using Base.ExtensionMethods;
+    using LANRITRO.Base.ExtensionMethods;
 
     /// <summary>
     /// Interaction logic for ListElementAj71ReadPeriodicAnswer.xaml

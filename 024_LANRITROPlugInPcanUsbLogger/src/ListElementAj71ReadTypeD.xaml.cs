@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using LANRITRO.UI.Element;
-using LANRITRO.IO.Can.Data;
 using LANRITRO.Base.ExtensionMethods;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using LANRITRO.UI.Element;
-using LANRITRO.IO.Can.Data;
 using LANRITRO.Base.ExtensionMethods;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger

@@ -10,7 +10,7 @@ using LANRITRO.UI.ValueConverter;
 using LANRITRO.UI;
 using LANRITRO.Configuration;
 using LANRITRO.Configuration.LocalizedData;
-using LANRITRO.UI.Key;
+using static LANRITRO.UI.Key;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
@@ -44,7 +44,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                     if (o != null)
                     {
                         if (o.SelectedIndex >= 0)
-                            DeviceHandle = (o.SelectedItem as HardwareInfo).Handle;
+                            DeviceHandle = ((o.SelectedItem as ComboBoxItem)?.Tag as HardwareInfo).Handle;
                         else DeviceHandle = 0;
                     }
                 },
@@ -54,7 +54,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                     if (o != null)
                     {
                         if (o.SelectedIndex >= 0)
-                            DeviceHandle = (o.SelectedItem as HardwareInfo).Handle;
+                            DeviceHandle = ((o.SelectedItem as ComboBoxItem)?.Tag as HardwareInfo).Handle;
                         else DeviceHandle = 0;
                     }
                 }));
@@ -72,7 +72,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                         // The selected item is converted back to an integer baud rate. No
                         // selection gives -1.
                         if (o.SelectedIndex >= 0)
-                            BaudRate = int.Parse(new IntegerBaudrateConverter().ConvertBack(o.SelectedItem, null, null, null).ToString());
+                            BaudRate = int.Parse(new IntegerBaudrateConverter().ConvertBack((o.SelectedItem as ComboBoxItem)?.Content, null, null, null).ToString());
                         else BaudRate = -1;
                     }
                 },
@@ -82,13 +82,13 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                     if (o != null)
                     {
                         if (o.SelectedIndex >= 0)
-                            BaudRate = int.Parse(new IntegerBaudrateConverter().ConvertBack(o.SelectedItem, null, null, null).ToString());
+                            BaudRate = int.Parse(new IntegerBaudrateConverter().ConvertBack((o.SelectedItem as ComboBoxItem)?.Content, null, null, null).ToString());
                         else BaudRate = -1;
                     }
                 }));
             MenuTabBase.AddGroup(this, content: grpBaudrate);
 
-            MenuTabBase.AddGroupForConnectDisconnect(this, null, (s, e) => OnCommandEvent(Command.Connect), (s, e) => OnCommandEvent(Command.DeConnect));
+            MenuTabBase.AddGroupForConnectDisconnect(this, null, (s, e) => OnCommandEvent(Command.Connect, GetParameter()), (s, e) => OnCommandEvent(Command.DeConnect));
 
             MenuTabBase.AddGroup(this, content: new object[]{
                 MenuTabBase.GetButton(LocalizedStrings.Get(Config.Key.TextReset), PackIconModernKind.Reset, (s, e) => OnCommandEvent(Key.LoggerCanReset), null, null, CanExecuteResetProperty.Name),
@@ -126,11 +126,12 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 
         /// <summary>
         /// Adds the current adapter handle and baud rate to the base parameters, overwriting
-        /// entries with the same keys. The values are those of the last selection event.
+        /// entries with the same keys. The values are those of the last selection event. They go
+        /// with the Connect command to the logger's screen.
         /// </summary>
         protected override Dictionary<string, object> GetParameter()
         {
-            var ret = base.GetParameter();
+            var ret = base.GetParameter() ?? new Dictionary<string, object>();
             ret[LANRITRO.Base.Key.DeviceHandle] = DeviceHandle;
             ret[LANRITRO.Base.Key.BaudRate] = BaudRate;
             return ret;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
@@ -12,6 +13,7 @@ using LANRITRO.Base.ExtensionMethods;
 using LANRITRO.UI;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.IO.Protocols;
+using LANRITRO.IO.Protocols.AJ71;
 using LANRITRO.PlugIn.Base;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
@@ -40,19 +42,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 		/// </summary>
 		private Dictionary<int, Visibility> dictVisibilityAj71;
 
-		public BindingList<ListElement> Data { get; set; }
-
 		#region IDataInEventPublisher
-
-		/// <summary>
-		/// Queued DataIn events
-		/// </summary>
-		private readonly Queue<EventHandlerWrapper> queueDataIn;
-
-		/// <summary>
-		/// DataIn signal
-		/// </summary>
-		private readonly Semaphore semaphoreDataIn;
 
 		/// <summary>
 		/// Turns one decoded message into a list element and appends it to the device list. Events
@@ -61,7 +51,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 		/// </summary>
 		private void EventHandler_ProtocolAj71_DataInEvent(object sender, EventArgs e)
 		{
-			var dict = e.GetDictionary();
+			var dict = GetDictionary(sender as ProtocolAj71, (e as ObjectEventArgs)?.Object as IFrame);
 
 			var deviceIndexTmp = dict.TryGetInt(Key.Device);
 			if (deviceIndexTmp.HasValue)
@@ -86,7 +76,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 							var elementType = (Command)dict[Key.Type];
 							switch (elementType)
 							{
-								case Command.WriteReadPeriodicRecord:
+								case Command.ReadTypeD:
 									{
 										// Each case builds its element the same way: optional
 										// timestamp, index and counter are copied only when
@@ -112,7 +102,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										// Device, address and length are stored as nullable or
 										// object values, so a missing key leaves them null instead
 										// of throwing.
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementReadAddress = dict.TryGetObject(Key.Address);
 										elem.ElementReadLength = dict.TryGetObject(Key.Length);
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
@@ -139,7 +129,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case Command.ReadMemory:
+								case Command.Read:
 									{
 										var elem = new ListElementAj71Read()
 										{
@@ -159,7 +149,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementReadAddress = dict.TryGetObject(Key.Address);
 										elem.ElementReadLength = dict.TryGetObject(Key.Length);
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
@@ -177,7 +167,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case Command.WriteMemory:
+								case Command.Write:
 									{
 										var elem = new ListElementAj71Write()
 										{
@@ -197,7 +187,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementWriteAddress = dict.TryGetObject(Key.Address);
 										elem.ElementWriteLength = dict.TryGetObject(Key.Length);
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
@@ -216,7 +206,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case Command.ReadPeriodicRecordStart:
+								case Command.ReadPeriodicStart:
 									{
 										var elem = new ListElementAj71ReadPeriodicStart()
 										{
@@ -236,7 +226,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 										elem.ElementAdresses = dict.AsListUShort(Key.Addresses);
 
@@ -247,7 +237,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case Command.ReadPeriodicRecordStop:
+								case Command.ReadPeriodicStop:
 									{
 										var elem = new ListElementAj71ReadPeriodicStop()
 										{
@@ -267,7 +257,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 
 										dictProtocolAj71[deviceIndex].Add(elem);
@@ -288,7 +278,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 							var elementType = (ResponseType)dict[Key.Type];
 							switch (elementType)
 							{
-								case ResponseType.WriteReadPeriodicRecordOkOrDataPointSelectionOk:
+								case ResponseType.AnswerTypeD:
 									{
 										var elem = new ListElementAj71AnswerTypeD()
 										{
@@ -308,7 +298,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 										elem.ElementData = dict.TryGetString(Key.Data);
 
@@ -334,7 +324,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case ResponseType.PeriodicReadOkOrDataPointOk:
+								case ResponseType.Answer:
 									{
 										var elem = new ListElementAj71Answer()
 										{
@@ -354,7 +344,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 										elem.ElementData = dict.AsListShort(Key.Data);
 
@@ -379,7 +369,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case ResponseType.HeaderOk:
+								case ResponseType.Acknowledged:
 									{
 										// The type column shows a fixed "Ack" label here rather
 										// than the raw ResponseType.
@@ -401,7 +391,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 
 										// Acknowledges, periodic answer points and error replies
@@ -410,7 +400,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case ResponseType.ReadPeriodicAnswerPoint:
+								case ResponseType.ReadPeriodicAnswer:
 									{
 										// The type column shows a fixed label here; the speed
 										// value is copied only when present.
@@ -436,7 +426,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (speed.HasValue)
 											elem.ElementSpeed = speed.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementData = dict.AsListShort(Key.Data);
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 
@@ -444,7 +434,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										dictVisibilityAj71[deviceIndex] = Visibility.Visible;
 										return;
 									}
-								case ResponseType.ErrorDataPointCommand:
+								case ResponseType.BytesNotProcessed:
 									{
 										var elem = new ListElementAj71NotProcessed()
 										{
@@ -464,7 +454,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 										if (counter.HasValue)
 											elem.ElementCounter = counter.Value;
 
-										elem.ElementDeviceIndex = dict.TryGetByte(Key.Device);
+										elem.ElementDeviceIndex = (byte?)deviceIndex;
 										elem.ElementValue = dict.AsListByte(Key.Bytes);
 
 										dictProtocolAj71[deviceIndex].Add(elem);
@@ -508,12 +498,27 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 			// The queue is not thread-safe, so both the producer and the consumer must lock it.
 			lock (queueDataIn)
 			{
-				queueDataIn.Enqueue(sender, e);
+				queueDataIn.Enqueue(sender, new ObjectEventArgs(DataInDictionary.Get(e, DateTime.Now)));
 			}
 
 			// Released after the lock is left, and once per queued item, so a consumer waiting on
 			// the semaphore always finds an item waiting.
 			semaphoreDataIn.Release();
+		}
+
+		/// <summary>
+		/// The dictionary of a frame that the AJ71 protocol of a device found, in the data the
+		/// device sent (its data-out id) or received (its data-in id); null for another protocol.
+		/// </summary>
+		private Dictionary<string, object> GetDictionary(ProtocolAj71 protocol, IFrame frame)
+		{
+			foreach (var p in dictPlvcDataOutIdDataProcessor.ToList())
+				if (p.Value == protocol?.IdDataProcessor)
+					return DataInDictionary.Get(frame, p.Key, CanIndexPlvcDataOut, DateTime.Now);
+			foreach (var p in dictPlvcDataInIdDataProcessor.ToList())
+				if (p.Value == protocol?.IdDataProcessor)
+					return DataInDictionary.Get(frame, p.Key, CanIndexPlvcDataInBase + (uint)p.Key, DateTime.Now);
+			return null;
 		}
 
 		#endregion

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Threading;
-using Device = LANRITRO.Devices.Plvc.Device;
 
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
@@ -16,8 +15,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
     using System.Windows.Controls.Primitives;
     using LANRITRO.Devices;
     using LANRITRO.Base;
-    using LANRITRO.Base.ExtensionMethods.Extensions;
-    using LANRITRO.Base.BaseTypes;
+    using LANRITRO.Base.ExtensionMethods;
     using LANRITRO.Devices.Plvc;
 
     public partial class UserInterface : BaseUserInterface, IDataInEventPublisher
@@ -25,15 +23,18 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
         /// <summary>
         /// Runs on every timer tick. The first five calls run on the timer's thread; the list work
         /// is marshalled to the UI thread, because ResetBindings and the Visibility and CanExecute
-        /// setters reach WPF bindings that must be touched from the dispatcher thread.
+        /// setters reach WPF bindings that must be touched from the dispatcher thread. Each signal
+        /// of a semaphore stands for one queued event, and every event queued is taken.
         /// </summary>
         protected override void OnTimeout()
         {
             // The base handling runs first, so anything it updates is in place before the events
             // below are raised.
             base.OnTimeout();
-            this.OnDataIn();
-            this.OnStatusChanged();
+            while (semaphoreDataIn.WaitOne(0))
+                this.OnDataIn();
+            while (semaphoreStatus.WaitOne(0))
+                this.OnStatusChanged();
             this.OnIsConnectedChanged();
             this.OnIsActiveChanged();
             // Invoke is synchronous: the timer thread waits until the whole block has run on the

@@ -14,6 +14,8 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
 
@@ -229,9 +231,9 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 				{
 					try
 					{
-						// Passing a file name to Process.Start opens it with the application
+						// Started through the shell, the file opens with the application
 						// associated with its extension.
-						Process.Start(filename);
+						System.Diagnostics.Process.Start(new ProcessStartInfo(filename) { UseShellExecute = true });
 					}
 					catch (Exception error)
 					{
@@ -399,6 +401,8 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 			IoManager.DataInEvent -= EventHandler_IoManager_DataInEvent;
 			IoManager.StatusChanged -= EventHandler_IoManager_StatusChanged;
 			IoManager.Stop(Id, IdIoEndPoint);
+			// No status of the end point comes any more, so a later Connect is not refused.
+			IsConnected = false;
 			Log.Debug($"Id({Id}) end");
 		}
 
@@ -413,8 +417,15 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 		}
 
 		/// <summary>
+		/// The check boxes of the CAN ids to log.
+		/// </summary>
+		private ComboBox ComboBoxIndices;
+
+		/// <summary>
 		/// Eight byte boxes get Tag 0 to 7, matching data-byte positions in the byte filter. Their
-		/// order in the panel follows that index.
+		/// order in the panel follows that index. Below the filter stand the lists: every CAN
+		/// message (one row per id in overview mode, all while AddNewData logs), then a tab per
+		/// PLVC with its messages and one with its AJ71 frames, shown once they hold any.
 		/// </summary>
 		public void InitializeComponent()
 		{
@@ -435,7 +446,34 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 			textBoxIndexAj71.LostFocus += TextBox_IndexAj71_LostFocus;
 			panel.Children.Add(textBoxIndexAj71);
 
-			Content = panel;
+			var checkBoxAddNewData = new CheckBox { Content = "Log" };
+			checkBoxAddNewData.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(AddNewData)) { Mode = BindingMode.TwoWay });
+			panel.Children.Add(checkBoxAddNewData);
+
+			var tabControl = new TabControl();
+			tabControl.SetBinding(Selector.SelectedIndexProperty, new Binding(nameof(TabControlSelectedIndex)) { Mode = BindingMode.TwoWay });
+			tabControl.Items.Add(GetTabItem("CAN", nameof(Data), null));
+			for (int i = 0; i <= 16; i++)
+				tabControl.Items.Add(GetTabItem($"PLVC {i}", $"DataPlvc{i:D2}", $"VisibilityPlvc{i:D2}"));
+			for (int i = 0; i <= 16; i++)
+				tabControl.Items.Add(GetTabItem($"AJ71 {i}", $"DataPlvcAj71_{i:D2}", $"VisibilityPlvcAj71_{i:D2}"));
+
+			DockPanel.SetDock(panel, Dock.Top);
+			Content = new DockPanel { Children = { panel, tabControl } };
+		}
+
+		/// <summary>
+		/// A tab listing the elements of the list property named data, visible as the property named
+		/// visibility says (always without one).
+		/// </summary>
+		private static TabItem GetTabItem(string header, string data, string visibility)
+		{
+			var listBox = new ListBox();
+			listBox.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(data));
+			var tabItem = new TabItem { Header = header, Content = listBox };
+			if (visibility != null)
+				tabItem.SetBinding(VisibilityProperty, new Binding(visibility));
+			return tabItem;
 		}
 	}
 }

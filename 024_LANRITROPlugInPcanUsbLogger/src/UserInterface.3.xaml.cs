@@ -2,7 +2,6 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 {
     using LANRITRO.Base;
     using LANRITRO.Base.ExtensionMethods;
-    using LANRITRO.Event;
     using LANRITRO.IO;
     using LANRITRO.IO.Interfaces;
     using LANRITRO.IO.Protocols.AJ71;
@@ -25,15 +24,20 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
         protected override void InitDictCommandAction()
         {
             base.InitDictCommandAction();
-            this.DictCommandAction[Key.LoggerCanExport] = this.ProcessCommandEventExport;
-            this.DictCommandAction[Key.LoggerCanReset] = this.ProcessCommandEventReset;
+            // Commands come on a worker; export and reset read and change the lists and the tab,
+            // which belong to the UI thread.
+            this.DictCommandAction[Key.LoggerCanExport] = e => this.Dispatcher.Invoke(() => this.ProcessCommandEventExport(e));
+            this.DictCommandAction[Key.LoggerCanReset] = e => this.Dispatcher.Invoke(() => this.ProcessCommandEventReset(e));
             this.DictCommandAction[LANRITRO.UI.Key.Command.Connect] = this.ProcessCommandConnect;
             this.DictCommandAction[LANRITRO.UI.Key.Command.DeConnect] = this.ProcessCommandDeConnect;
         }
 
+        /// <summary>
+        /// The menu's Connect carries the adapter and baud rate chosen as the command's value.
+        /// </summary>
         private void ProcessCommandConnect(EventArgs e)
         {
-            var dict = e.GetDictionary();
+            var dict = e.GetDictionary().TryGetObject(LANRITRO.Base.Key.Value) as Dictionary<string, object>;
             var baudRate = dict.TryGetInt(LANRITRO.Base.Key.BaudRate);
             var deviceHandle = dict.TryGetByte(LANRITRO.Base.Key.DeviceHandle);
             if ((deviceHandle != null) && (baudRate != null)) {
@@ -52,7 +56,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 
         private void ProcessDataInAj71(Dictionary<string, Object> dict)
         {
-            var id = dict.TryGetInt(LANRITRO.Base.Key.Id);
+            var id = dict.TryGetUInt(LANRITRO.Base.Key.Id);
             var len = dict.TryGetByte(LANRITRO.Base.Key.Length);
             var data = dict.AsListByte(LANRITRO.Base.Key.RawData);
             if ((id != null) && (data != null) && (len != null)) {
@@ -85,18 +89,14 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                     if (this.dictPlvcDataOutProtocolAj71.ContainsKey(devAddr) == false) {
                         var protocolAj71 = new ProtocolAj71();
                         protocolAj71.IdDataProcessor = this.dictPlvcDataOutIdDataProcessor[devAddr];
-                        protocolAj71.SetEventPublisher(this);
+                        protocolAj71.SetEventPublisher((IDataInEventPublisher)this);
                         protocolAj71.DataInEvent += this.EventHandler_ProtocolAj71_DataInEvent;
                         protocolAj71.Start();
                         this.dictPlvcDataOutProtocolAj71[devAddr] = protocolAj71;
                     }
-                    // The incoming dictionary is rewritten in place, so subscribers see the
-                    // stripped payload and the device address rather than the raw frame.
-                    dict[LANRITRO.Base.Key.IdDataProcessor] = this.dictPlvcDataOutIdDataProcessor[devAddr];
-                    dict[LANRITRO.Base.Key.RawData] = newData.ToArray();
-                    dict[LANRITRO.Base.Key.Length] = newData.Count;
-                    dict[LANRITRO.Base.Key.Device] = devAddr;
-                    Event.Publish(this.DataInEvent, this, dict);
+                    // The data processor of the device and direction sends the stripped
+                    // payload, in order, to the protocol that takes its data.
+                    this.DataInEvent?.Invoke(new DataProcessorId(this.dictPlvcDataOutIdDataProcessor[devAddr]), new EventArgsDataInOut(this, newData.ToArray()));
 
 
                 } else if ((((int)id) >= this.CanIndexPlvcDataInBase) &&
@@ -121,18 +121,14 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                     if (this.dictPlvcDataInProtocolAj71.ContainsKey(devAddr) == false) {
                         var protocolAj71 = new ProtocolAj71();
                         protocolAj71.IdDataProcessor = this.dictPlvcDataInIdDataProcessor[devAddr];
-                        protocolAj71.SetEventPublisher(this);
+                        protocolAj71.SetEventPublisher((IDataInEventPublisher)this);
                         protocolAj71.DataInEvent += this.EventHandler_ProtocolAj71_DataInEvent;
                         protocolAj71.Start();
                         this.dictPlvcDataInProtocolAj71[devAddr] = protocolAj71;
                     }
                     // Data-in and data-out keep separate id and decoder maps, so the same device
                     // address gets two distinct processor ids.
-                    dict[LANRITRO.Base.Key.IdDataProcessor] = this.dictPlvcDataInIdDataProcessor[devAddr];
-                    dict[LANRITRO.Base.Key.RawData] = newData.ToArray();
-                    dict[LANRITRO.Base.Key.Length] = newData.Count;
-                    dict[LANRITRO.Base.Key.Device] = devAddr;
-                    Event.Publish(this.DataInEvent, this, dict);
+                    this.DataInEvent?.Invoke(new DataProcessorId(this.dictPlvcDataInIdDataProcessor[devAddr]), new EventArgsDataInOut(this, newData.ToArray()));
 
                 }
 

@@ -1,16 +1,13 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using LANRITRO.PlugIn.PcanUsbLogger.Properties;
 using LANRITRO.UI.Base;
-using LANRITRO.Utility;
 using LANRITRO.IO;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.Devices;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.UI;
 using System.Dynamic;
-using System.Runtime.InteropServices.WindowsRuntime;
 using log4net.Plugin;
 using LANRITRO.UI.Menu;
 

@@ -46,16 +46,6 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
         /// </summary>
         private List<uint> indicesSelected;
 
-        /// <summary>
-        /// The value null means no serial-protocol channel is selected for filtering.
-        /// </summary>
-        private short? indexAj71Selected = null;
-        /// <summary>
-        /// This counter stays null until a header counter needs confirming for the selected
-        /// serial-protocol channel.
-        /// </summary>
-        private byte? indexAj71SelectedHeaderCounterToConfirm = null;
-
         // data
         public BindingList<ListElement> Data
         {
@@ -599,13 +589,6 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
                 SetValue(DataPlvcAj71_16Property, value);
             }
         }
-
-        /// <summary>
-        /// These maps are keyed by int. The shown code only creates them empty, so lookups by key
-        /// need a ContainsKey or TryGetValue guard until they are filled.
-        /// </summary>
-        private Dictionary<int, BindingList<ListElementAj71Base>> dictProtocolAj71 = new Dictionary<int, BindingList<ListElementAj71Base>>();
-        private Dictionary<int, Visibility> dictVisibilityAj71 = new Dictionary<int, Visibility>();
 
         public Visibility VisibilityPlvc00
         {

@@ -53,15 +53,13 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
             var idIoEndPoint = dict.TryGetString(Key.IdIoEndPoint);
             var indexElement = dict.TryGetUInt(Key.Id);
             var timestampMillis = dict.TryGetUInt(Key.TimestampMillis);
-            var timestampMicros = dict.TryGetUShort(Key.TimestampMicros);
-            var timestampMillisOverflow = dict.TryGetUShort(Key.TimestampMillisOverflow);
 
             var data = dict.AsArrayByte(Key.RawData);
 
             // The frame must have every field, a DateTime receive stamp, and an endpoint id equal
             // to this screen's IdIoEndPoint. Frames from other endpoints are ignored here.
             if (indexElement != null && data != null &&
-                timestampMillis != null && timestampMicros != null && timestampMillisOverflow != null &&
+                timestampMillis != null &&
                 length != null && type != null && dict.Check(Key.DateTimeDataIn, typeof(DateTime)) && idIoEndPoint == IdIoEndPoint)
             {
                 Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)delegate
@@ -405,14 +403,14 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
         /// </summary>
         private void EventHandler_IoManager_StatusChanged(object sender, EventArgs e)
         {
-            var dict = e.GetDictionary();
-            var id = dict.TryGetString(Key.IdIoEndPoint);
+            var dict = DataInDictionary.Get(e, DateTime.Now);
+            var id = dict?.TryGetString(Key.IdIoEndPoint);
 
             // The non-empty check stops an empty id from matching when IdIoEndPoint is itself
             // empty.
             if (id == IdIoEndPoint && id.IsNotNullOrEmpty())
             {
-                var eventHandlerWrapper = new EventHandlerWrapper(sender, e);
+                var eventHandlerWrapper = new EventHandlerWrapper(sender, new ObjectEventArgs(dict));
 
                 lock (queueStatus)
                 {

@@ -338,7 +338,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger {
                 {
                     // The publisher link and the event handler are removed before Stop, so nothing
                     // raised while a handler shuts down reaches this control.
-                    keyValuePair.Value.RemoveEventPublisher(this);
+                    keyValuePair.Value.RemoveEventPublisher((LANRITRO.IO.Interfaces.IDataInEventPublisher)this);
                     keyValuePair.Value.DataInEvent -= this.EventHandler_ProtocolAj71_DataInEvent;
 
                     // Stop runs for every entry; an exception here ends the loop and leaves the
@@ -360,7 +360,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger {
                 {
                     // The publisher link and the event handler are removed before Stop, for the
                     // same reason as with the input handlers.
-                    keyValuePair.Value.RemoveEventPublisher(this);
+                    keyValuePair.Value.RemoveEventPublisher((LANRITRO.IO.Interfaces.IDataInEventPublisher)this);
                     keyValuePair.Value.DataInEvent -= this.EventHandler_ProtocolAj71_DataInEvent;
 
                     keyValuePair.Value.Stop();

@@ -4,7 +4,7 @@ namespace LANRITRO.Base
     /// Keys of the dictionaries that travel in ObjectEventArgs (see GetDictionary), shared by the
     /// parts that publish them and the parts that read them.
     /// </summary>
-    public static partial class Key
+    public partial class Key
     {
         /// <summary>
         /// Id of the one the answer is for.
@@ -35,5 +35,15 @@ namespace LANRITRO.Base
         public static readonly string Type = nameof(Type);
 
         public static readonly string DisplayName = nameof(DisplayName);
+
+        /// <summary>
+        /// A CAN message as a logger reads it: its id, data and data length, and the adapter and
+        /// baud rate it is read with.
+        /// </summary>
+        public static readonly string Id = nameof(Id);
+        public static readonly string RawData = nameof(RawData);
+        public static readonly string Length = nameof(Length);
+        public static readonly string DeviceHandle = nameof(DeviceHandle);
+        public static readonly string BaudRate = nameof(BaudRate);
     }
 }

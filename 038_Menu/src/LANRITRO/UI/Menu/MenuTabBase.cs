@@ -807,7 +807,7 @@ namespace LANRITRO.UI.Menu
         }
 
         protected static void AddGroupForConnectDisconnect(ToolBar ribbontab, ulong? accesslevel, RoutedEventHandler connectHandler, RoutedEventHandler deconnetHandler,
-            string png_connectsmall, string png_connectlarge, string png_disconnectsmall, string png_disconnectlarge)
+            string png_connectsmall = null, string png_connectlarge = null, string png_disconnectsmall = null, string png_disconnectlarge = null)
         {
 
             var buttonconnect = GetButton(GlobalSyntax.Ui_Global_Connect, PackIconModernKind.DevicesPower3, connectHandler,
@@ -817,6 +817,14 @@ namespace LANRITRO.UI.Menu
                 accesslevel, "","", null);
 
             AddGroup(ribbontab, accesslevel, "", buttonconnect, buttondisconnect);
+        }
+
+        /// <summary>
+        /// A group of one element (a panel, a button) or of the elements of an array.
+        /// </summary>
+        protected static void AddGroup(ToolBar toolbar, object content)
+        {
+            AddGroup(toolbar, null, "", content as object[] ?? new[] { content });
         }
 
         /// <summary>
