@@ -17,9 +17,9 @@ namespace LANRITRO.PlugIn.UiCustomDesigner
 			// the button press is silently ignored.
 			AddGroup(this, null, null, new object?[]
 			{
-				GetButton("Add UserInterface", PackIconModernKind.AdobeDreamweaver, (_, __) => OnCommandEvent("UiCustomDesignerAddUserInterfaceCommand")),
-				GetButton("Load Layout", PackIconModernKind.DiskDownload, (_, __) => OnCommandEvent("UiCustomDesignerLoadProjectCommand")),
-				GetButton("Save LAYOUT", PackIconModernKind.Save, (_, __) => OnCommandEvent("UiCustomDesignerSaveProjectCommand")),
+				GetButton("Add UserInterface", PackIconModernKind.AdobeDreamweaver, (_, __) => OnCommandEvent("UiCustomDesignerAddUserInterfaceCommand"), null, null, null),
+				GetButton("Load Layout", PackIconModernKind.DiskDownload, (_, __) => OnCommandEvent("UiCustomDesignerLoadProjectCommand"), null, null, null),
+				GetButton("Save LAYOUT", PackIconModernKind.Save, (_, __) => OnCommandEvent("UiCustomDesignerSaveProjectCommand"), null, null, null),
 			});
 		}
 	}

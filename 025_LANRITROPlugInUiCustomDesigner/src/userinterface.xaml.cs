@@ -71,23 +71,28 @@ namespace LANRITRO.PlugIn.UiCustomDesigner
 		private void UIManager_CommandEvent(object? sender, EventArgs e)
 		{
 			var cmd = e.GetDictionary()?.TryGetString(LANRITRO.Base.Key.Command);
-			switch (cmd)
+			// The menu tells its commands on a worker thread; they and their file dialogs run on
+			// this view's thread.
+			Dispatcher.Invoke(() =>
 			{
-                case "UiCustomDesignerLoadProjectCommand":
-					// Checking CanExecute here keeps the menu path under the same gate as a bound
-					// button, for example Save needing a selected device.
-					if (LoadProjectCommand.CanExecute(null))
-						LoadProjectCommand.Execute(null);
-					break;
-				case "UiCustomDesignerAddUserInterfaceCommand":
-					if (AddUserInterfaceCommand.CanExecute(null))
-						AddUserInterfaceCommand.Execute(null);
-					break;
-				case "UiCustomDesignerSaveProjectCommand":
-					if (SaveProjectCommand.CanExecute(null))
-						SaveProjectCommand.Execute(null);
-					break;
-			}
+				switch (cmd)
+				{
+					case "UiCustomDesignerLoadProjectCommand":
+						// Checking CanExecute here keeps the menu path under the same gate as a bound
+						// button, for example Save needing a selected device.
+						if (LoadProjectCommand.CanExecute(null))
+							LoadProjectCommand.Execute(null);
+						break;
+					case "UiCustomDesignerAddUserInterfaceCommand":
+						if (AddUserInterfaceCommand.CanExecute(null))
+							AddUserInterfaceCommand.Execute(null);
+						break;
+					case "UiCustomDesignerSaveProjectCommand":
+						if (SaveProjectCommand.CanExecute(null))
+							SaveProjectCommand.Execute(null);
+						break;
+				}
+			});
 		}
 		#endregion
 		#region Protected Methods

@@ -1,5 +1,4 @@
 using LANRITRO.Base;
-using LANRITRO.Tools;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,15 +8,15 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Controls.Primitives;
 using System.IO;
-using LANRITRO.Base.DatabaseNew;
 using LANRITRO.PlugIn;
+using LANRITRO.UI.Menu;
 
 namespace LANRITRO.UI
 {
     /// <summary>
     /// Interaction logic for Tools.xaml
     /// </summary>
-    public partial class Tools : BaseUserInterfaceSimple
+    public partial class Tools : BaseUserInterfaceSimple, Interfaces.INewDeviceRequestedEventPublisher
     {
         /// <summary>
         /// Must precede PlugInsProperty, which reads it during static initialization.
@@ -26,6 +25,20 @@ namespace LANRITRO.UI
 
         static DependencyProperty PlugInsProperty = DependencyProperty.Register("PlugIns", typeof(ObservableCollection<IIsVisualToolPlugIn>), thisType, new PropertyMetadata(OnPlugInsChanged));
         public ObservableCollection<IIsVisualToolPlugIn> PlugIns { get { return (ObservableCollection<IIsVisualToolPlugIn>)GetValue(PlugInsProperty); } set { SetValue(PlugInsProperty, value); } }
+
+        /// <summary>
+        /// The plug-ins of the folder Tools beside the program, where the VisualTool's build puts
+        /// them, found once: the program maps their screens and menu tabs by their Guid, the list
+        /// shows them.
+        /// </summary>
+        public static IReadOnlyList<IIsVisualToolPlugIn> Found => found.Value;
+
+        private static readonly Lazy<List<IIsVisualToolPlugIn>> found = new Lazy<List<IIsVisualToolPlugIn>>(() => Init(System.IO.Path.Combine(AppContext.BaseDirectory, "Tools")));
+
+        /// <summary>
+        /// The menus' form of a new device (a button whose tag describes it): the plug-in's menu tab.
+        /// </summary>
+        public event EventHandler NewDeviceRequested;
 
         private static void OnPlugInsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -40,6 +53,7 @@ namespace LANRITRO.UI
         {
             base.Init(o);
 
+            PlugIns = new ObservableCollection<IIsVisualToolPlugIn>(Found);
             return true;
         }
 
@@ -57,20 +71,24 @@ namespace LANRITRO.UI
             if (pitem == null)
                 return;
 
-            // The plug-in is initialized before its window is built; the window receives only the
-            // plug-in's type, not this instance.
-            pitem?.ToolMInit(null);
-
-            UserInterfaceToolWindow w = new UserInterfaceToolWindow(pitem.GetType());
+            // The plug-in's screen, mapped by its Guid (its UserInterfaceType), opens once; its
+            // menu tab comes as the menus' device of that name.
+            UiManager.Open(new Dictionary<string, object> { { Constants.TYPE, pitem.Guid }, { Constants.ID, pitem.Guid } });
+            NewDeviceRequested?.Invoke(new Button
+            {
+                Tag = new List<Dictionary<string, object>>
+                {
+                    new Dictionary<string, object> { { AssemblyChecksums.DeviceName, pitem.Guid }, { AssemblyChecksums.ShallOpen, true }, { AssemblyChecksums.IsSimultaneously, false } },
+                },
+            }, EventArgs.Empty);
         }
 
         /// <summary>
-        /// Path overload, separate from Init(object); the name filter is rooted in the same folder
-        /// as path.
+        /// Path overload, separate from Init(object): the plug-ins of the folder (023's Discovery).
         /// </summary>
-        private IEnumerable<IIsVisualToolPlugIn> Init(String path)
+        private static List<IIsVisualToolPlugIn> Init(String path)
         {
-            return LANRITRO.PlugIn.BaseBoot.INIT<IIsVisualToolPlugIn>(path, System.IO.Path.Combine(path, PlugInFilter.NAMEFILTERVIRTUALALL)); 
+            return Discovery.Get(new[] { path });
         }
     }
 }

@@ -9,6 +9,8 @@ using LANRITRO.Projects;
 using LANRITRO.Configuration;
 using LANRITRO.Devices.Plvc.Parameters;
 using LANRITRO.ConfigurationData;
+using Device = LANRITRO.Projects.Device;
+using RelayCommand = LANRITRO.UI.MVVM.Commands.Generic.CommandBase;
 
 namespace LANRITRO.PlugIn.UiCustomDesigner.ViewModels
 {

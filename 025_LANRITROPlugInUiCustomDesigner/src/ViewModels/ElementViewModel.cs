@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using RelayCommand = LANRITRO.UI.MVVM.Commands.Generic.CommandBase;
 
 namespace LANRITRO.PlugIn.UiCustomDesigner.ViewModels
 {
@@ -29,7 +30,7 @@ namespace LANRITRO.PlugIn.UiCustomDesigner.ViewModels
 
         public Element Element { get; set; }
 
-        public ElementViewModel(Element element, ICommand deleteCommand)
+        public ElementViewModel(Element element, ICommand deleteCommand = null)
         {
             // Set before the null check, so the list of types is always the full list of four.
             types = new ObservableCollection<string>(Key.Type.Get());

@@ -20,6 +20,7 @@ namespace LANRITRO.VisualTool
 	using LANRITRO.ConfigurationData;
 	using LANRITRO.IO;
 	using LANRITRO.LicenseDialog.WPF.Models;
+	using LANRITRO.PlugIn;
 	using LANRITRO.UI;
 	using LANRITRO.UI.Common;
 	using LANRITRO.UI.Connections;
@@ -622,6 +623,11 @@ COMMENTS/NOTES
 				devices.Add(deviceId);
 			}
 
+			// A plug-in's menu tab (its TreeItem) is made for the device of its Guid, which the tools
+			// list asks for when it opens the plug-in.
+			foreach (IIsVisualToolPlugIn plugIn in Tools.Found.Where((plugIn) => plugIn.TreeItem is not null))
+				this.MenuManager.InitDictUiType(plugIn.Guid, plugIn.TreeItem);
+
 			// The menu manager's form of new devices: a button whose tag describes them.
 			this.NewDeviceRequested?.Invoke(new Button
 			{
@@ -660,6 +666,10 @@ COMMENTS/NOTES
 			this.uiManager.SetUserInterfaceMappingForKey(UiKey.ConnectionInfoSerial, typeof(ConnectionInfoSerial));
 			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Projects, typeof(ProjectsUI));
 			this.uiManager.SetUserInterfaceMappingForKey(LANRITRO.UI.Projects.Key.Project, typeof(ProjectInfoBase));
+			this.uiManager.SetUserInterfaceMappingForKey(UiKey.Tools, typeof(Tools));
+			// The screen of each plug-in the tools list finds, by the plug-in's Guid.
+			foreach (IIsVisualToolPlugIn plugIn in Tools.Found.Where((plugIn) => plugIn.UserInterface is not null))
+				this.uiManager.SetUserInterfaceMappingForKey(plugIn.Guid, plugIn.UserInterface);
 			// A device the connection wizard adds gets the devices node's item of its kind.
 			LANRITRO.UI.ProjectOverview.Devices.TreeViewItemDevices.Init("plvc", typeof(LANRITRO.UI.ProjectOverview.Devices.Plvc.Device));
 		}

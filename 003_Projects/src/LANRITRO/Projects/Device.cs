@@ -43,6 +43,26 @@ namespace LANRITRO.Projects
         }
 
         /// <summary>
+        /// The device as ToXElement writes it: its attributes and port, and the items of its groups
+        /// (an item without id, such as the device error, is left out).
+        /// </summary>
+        public static Device FromXElement(XElement element)
+        {
+            var device = new Device();
+            var attributes = new[] { ("id", "DeviceData", "DeviceId"), ("devicename", "DeviceData", "DeviceName"), ("Devicetype", "DeviceData", "DeviceType"),
+                ("BaseDevice", "DeviceData", "BaseDevice"), ("Extension1", "DeviceData", "Extension1"), ("Extension2", "DeviceData", "Extension2"), ("Extension3", "DeviceData", "Extension3"),
+                ("PortName", "ConnectionData", "PortName"), ("Baudrate", "ConnectionData", "ConnectionBaudrate"), ("IpDuino", "ConnectionData", "IpAddress") };
+            foreach (var (name, type, id) in attributes)
+                if (element.Attribute(name) is XAttribute attribute)
+                    device.Data.Set(type, id, attribute.Value);
+            if (element.Element("Port")?.Attribute("Value") is XAttribute port)
+                device.Data.Set("ConnectionData", "ConnectionType", port.Value);
+            foreach (var item in element.Elements().Elements("Item").Where(k => k.Attribute("id") != null))
+                device.Data.Add(new Datum((string)item.Attribute("type"), (string)item.Attribute("id"), (string)item.Attribute("value"), (string)item.Attribute("status")));
+            return device;
+        }
+
+        /// <summary>
         /// Serializing changes the device: missing address entries are added to the passed Data, so
         /// a second call finds them and adds nothing.
         /// </summary>

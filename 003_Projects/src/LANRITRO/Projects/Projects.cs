@@ -38,7 +38,7 @@ namespace LANRITRO.Projects
 
         /// <summary>
         /// Reads every Datum at any depth under the element, device data included, into the
-        /// project's own Data; Devices stays empty.
+        /// project's own Data, and the devices of its DevicesList as ToXElement writes them.
         /// </summary>
         public static Project Load(XElement xelement)
         {
@@ -46,6 +46,8 @@ namespace LANRITRO.Projects
 
             foreach (var element in xelement.Descendants("Datum"))
                 project.Data.Add(new Datum(element));
+            foreach (var element in xelement.Elements("DevicesList").Elements("Device"))
+                project.Devices.Add(Device.FromXElement(element));
 
             return project;
         }

@@ -35,5 +35,15 @@ namespace LANRITRO.Base
         public static readonly string Type = nameof(Type);
 
         public static readonly string DisplayName = nameof(DisplayName);
+
+        /// <summary>
+        /// The further entries of a custom user interface in a device's data: the entry it belongs
+        /// to, its place in the grid, the parameter it shows and whether that may be edited.
+        /// </summary>
+        public static readonly string Reference = nameof(Reference);
+        public static readonly string PositionX = nameof(PositionX);
+        public static readonly string PositionY = nameof(PositionY);
+        public static readonly string Id = nameof(Id);
+        public static readonly string IsEditable = nameof(IsEditable);
     }
 }
