@@ -37,13 +37,22 @@ namespace LANRITRO.Base
         public static readonly string DisplayName = nameof(DisplayName);
 
         /// <summary>
-        /// A CAN message as a logger reads it: its id, data and data length, and the adapter and
+        /// A CAN message as a logger reads it: its Id, data and data length, and the adapter and
         /// baud rate it is read with.
         /// </summary>
-        public static readonly string Id = nameof(Id);
         public static readonly string RawData = nameof(RawData);
         public static readonly string Length = nameof(Length);
         public static readonly string DeviceHandle = nameof(DeviceHandle);
         public static readonly string BaudRate = nameof(BaudRate);
+
+        /// <summary>
+        /// The further entries of a custom user interface in a device's data: the entry it belongs
+        /// to, its place in the grid, the parameter it shows and whether that may be edited.
+        /// </summary>
+        public static readonly string Reference = nameof(Reference);
+        public static readonly string PositionX = nameof(PositionX);
+        public static readonly string PositionY = nameof(PositionY);
+        public static readonly string Id = nameof(Id);
+        public static readonly string IsEditable = nameof(IsEditable);
     }
 }
