@@ -42,8 +42,6 @@ public class SwitchingOutputViewModel : ViewModelBase
 
 	public IoddVariableRecord VariableRecordObservedParameter => ObservedParameterItem.ObservedParameter.Model.RecordModel;
 
-	public string NameStatus => VariableRecordStatus.ParameterName;
-
 	public object ValueStatus => VariableRecordStatus.ParameterValue;
 
 	/// <summary>Takes the output's variables from the IODD of the current device, in its language.</summary>
@@ -57,7 +55,6 @@ public class SwitchingOutputViewModel : ViewModelBase
 		var observedParameter = ObservedParameterItem.ObservedParameter;
 		observedParameter.Model.Initialize(NumberOfOutput);
 		observedParameter.VariableIsOk = observedParameter.Model.VariableIsOk;
-		RaisePropertyChanged(nameof(NameStatus));
 	}
 
 	private void RefreshStatus((int Number, string Reason, IoddVariableRecord Record) recTuple)
