@@ -1,19 +1,20 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Data;
+using LANRITRO.Base.ExtensionMethods;
 
 namespace LANRITRO.UI.ValueConverter
 {
     /// <summary>
-    /// Converter from DateTime values to strings, in the format the parameter gives, else
-    /// "yyyy-MM-dd HH:mm:ss.fff"; back, text the culture reads as a date.
+    /// Converter from DateTime values to strings, as the project shows a time (ToStringExt,
+    /// "HH:mm:ss.fff"); back, text the culture reads as a date.
     /// </summary>
     public class DateTimeToStringExtConverter : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return value is DateTime dateTime ? dateTime.ToString(parameter as string ?? "yyyy-MM-dd HH:mm:ss.fff", culture) : null;
+            return value is DateTime dateTime ? dateTime.ToStringExt() : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
