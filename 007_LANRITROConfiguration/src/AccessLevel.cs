@@ -213,13 +213,7 @@ namespace LANRITRO.Configuration
             if (accesslevelCurrent == null)
                 return false;
 
-            ulong bits = accesslevelCurrent.Value & accesslevel.Value;
-            foreach (int offset in new[] { Index.Engineer, Index.Maintenance, Index.Operator, Index.Observer })
-            {
-                if ((bits & (1UL << (offset + index))) != 0)
-                    return true;
-            }
-            return false;
+            return (accesslevelCurrent.Value & accesslevel.Value & GetAccessLevel(true, true, true, true, index)) != 0;
         }
 
         public static void SetEngineer(bool storePassword = false)
