@@ -389,7 +389,6 @@ namespace LANRITRO.VisualTool
                 this.dictCommandAction = new Dictionary<string, Action<EventArgs>>(StringComparer.CurrentCultureIgnoreCase);
                 this.dictCommandAction.Add(XmlCommandType.DevicesScanStart.ToString(), (e) => { ProcessCommandScanForDevicesPlvcCan(e); });
                 this.dictCommandAction.Add(XmlCommandType.IoHwScanStart.ToString(), (e) => { ProcessCommandScanForIoEndpointsSerial(e); });
-                this.dictCommandAction.Add(LANRITRO.UI.Menu.PlvcViewModelCommand.UiShowTab.AtDevice.General.TabPortInfo.UpdateConnection, (e) => { ProcessCommandUpdateConnection(e); });
         }
 
 
@@ -579,22 +578,6 @@ namespace LANRITRO.VisualTool
         {
             IoManager.Default.ScanForIoEndpointsSerial_Cancel();
             IoManager.Default.ScanForIoEndpointsSerial_Execute();
-        }
-
-        /// <summary>
-        /// A device's new connection (the menu's DeviceId, PortName, IpAddress, BaudRate,
-        /// ConnectionType) goes into its configuration, which the project overview reads.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ProcessCommandUpdateConnection(EventArgs e)
-        {
-            Dictionary<string, object> connection = ((e as ObjectEventArgs)?.Object as Dictionary<string, object>)?.Get(LANRITRO.Base.Key.Value) as Dictionary<string, object>;
-            if (connection?.Get("DeviceId") is not string deviceId)
-                return;
-            LANRITRO.ConfigurationData.Data data = LANRITRO.UI.ProjectOverview.ProjectOverviewBase.Default.Configuration[deviceId];
-            foreach (string key in new[] { "PortName", "IpAddress", "BaudRate", "ConnectionType" })
-                data.Set("ConnectionData", key, connection.Get(key)?.ToString());
-            LANRITRO.UI.ProjectOverview.ProjectOverviewBase.Default.Configuration[deviceId] = data;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
