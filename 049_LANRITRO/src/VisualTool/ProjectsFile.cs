@@ -2,7 +2,6 @@ namespace LANRITRO.Projects
 {
 	using System;
 	using System.Xml.Linq;
-	using LANRITRO.ConfigurationData;
 	using LANRITRO.UI;
 	using LANRITRO.UI.ProjectOverview;
 	using LANRITRO.VisualTool.Processing;
@@ -32,16 +31,10 @@ namespace LANRITRO.Projects
 			if (!projects.Load(path))
 				throw new FormatException(path);
 
-			// A device of the file (Device.ToXElement) gives its id, name, type and port.
+			// A device of the file (Device.ToXElement) gives its data as 003 reads it: its id, name,
+			// type, connection and address (DeviceIndex) and the items of its groups.
 			foreach (XElement element in XElement.Load(path).Descendants("Device"))
-			{
-				var data = new Data();
-				data.Add("DeviceData", "DeviceId", (string)element.Attribute("id"));
-				data.Add("DeviceData", "DeviceName", (string)element.Attribute("devicename"));
-				data.Add("DeviceData", "DeviceType", (string)element.Attribute("Devicetype"));
-				data.Add("ConnectionData", "PortName", (string)element.Attribute("PortName"));
-				ProjectOverviewBase.Default.Configuration[(string)element.Attribute("id")] = data;
-			}
+				ProjectOverviewBase.Default.Configuration[(string)element.Attribute("id")] = Device.FromXElement(element).Data;
 
 			ProcessingManager.DefaultEnvironment.ExceptionData = projects.ToXElement();
 			return projects;
