@@ -52,7 +52,8 @@ namespace LANRITRO.PlugIn.UiCustomDesigner
 			// The plug-in Guid marks which plug-in this view belongs to.
 			UserInterfaceType = new VisualToolPlugIn().Guid;
 			// Unsubscribed in the Unloaded handler, so a discarded view stops receiving menu
-			// commands.
+			// commands; a view unloaded when another tab is chosen takes them again when it is
+			// loaded again.
 			Singleton<UiManager>.Instance.CommandEvent += UIManager_CommandEvent;
 
 			// The binding paths below are property names on this view model. Renaming either side
@@ -103,6 +104,13 @@ namespace LANRITRO.PlugIn.UiCustomDesigner
 		{
 		}
 		#endregion
+
+		private void BaseUserInterfaceSimple_Loaded(object sender, RoutedEventArgs e)
+		{
+			// Once: the constructor has subscribed already when the view is loaded the first time.
+			Singleton<UiManager>.Instance.CommandEvent -= UIManager_CommandEvent;
+			Singleton<UiManager>.Instance.CommandEvent += UIManager_CommandEvent;
+		}
 
 		private void BaseUserInterfaceSimple_Unloaded(object sender, RoutedEventArgs e)
 		{
