@@ -41,8 +41,8 @@ namespace LANRITRO.Wpf.Tests.PlugIn
             {
                 var baudRate = Helper.GetBaudRatePeak(50_000);
                 var logger = Start(io, new ConfigurationPcanUsb { ClientName = "LANRITRO-VT-Log", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate });
-                var node = Start(io, new ConfigurationPcanUsb { ClientName = "node", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate });
                 Assert.Equal(logger, Take(connected, p => p == logger));
+                var node = Start(io, new ConfigurationPcanUsb { ClientName = "node", DeviceHandle = CanApi2.CanApiAPI.PCAN_USBBUS1, BaudRate = baudRate });
                 Assert.True(SpinWait.SpinUntil(() => io.GetStatus(node) == LANRITRO.IO.States.Running, 5000), $"{node} does not run");
 
                 io.DataOut(this, new DataPublisherEventArgs(0x007, new byte[] { 0x05, 0x30, 0x36, 0x33 }, (byte)1) { DeviceId = node });
