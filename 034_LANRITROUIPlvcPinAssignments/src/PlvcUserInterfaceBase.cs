@@ -473,7 +473,6 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 return;
             PlvcManager.DeviceIdentified += EventHandler_PlvcManager_DeviceIdentified;
             PlvcManager.DeviceDataChanged += EventHandler_PlvcManager_DeviceDataChanged;
-            PlvcManager.DeviceDatumValueChanged += EventHandler_PlvcManager_DeviceDatumValueChanged;
             PlvcManager.StatusChanged += EventHandler_PlvcManager_StatusChanged;
             if (PlvcManager.DeviceData.IdPlvc != null)
                 EventHandler_PlvcManager_DeviceIdentified(PlvcManager, EventArgs.Empty);
@@ -485,7 +484,6 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             {
                 PlvcManager.DeviceIdentified -= EventHandler_PlvcManager_DeviceIdentified;
                 PlvcManager.DeviceDataChanged -= EventHandler_PlvcManager_DeviceDataChanged;
-                PlvcManager.DeviceDatumValueChanged -= EventHandler_PlvcManager_DeviceDatumValueChanged;
                 PlvcManager.StatusChanged -= EventHandler_PlvcManager_StatusChanged;
             }
             if (DeviceData != null)
@@ -671,6 +669,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             if (data != null)
             {
                 Debug.Log(630, "EventHandler_DeviceData_ValueChanged(" + data.ParamName + "," + data.ParamValue + ")");
+                // The watch shows the new value.
+                DeviceViewModel?.SetParameterValueComputed(data.ParamName, data.Value, data.ValueComputed, data.DateTime);
                 // Each parameter the screens show by kind has its handler.
                 if (GetProcessParams().TryGetValue(data.ParamType ?? data.ParamName ?? "", out Action processParam))
                     processParam();
@@ -1036,16 +1036,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
         }
 
-        /// <summary>
-        /// New values: the watch shows them.
-        /// </summary>
         private void EventHandler_PlvcManager_DeviceDatumValueChanged(object sender, EventArgs e)
         {
-            var deviceViewModel = DeviceViewModel;
-            if (deviceViewModel == null || DeviceData == null)
-                return;
-            foreach (DeviceDatum datum in DeviceData.PlvcData.ToList())
-                deviceViewModel.SetParameterValueComputed(datum.ParamName, datum.Value, datum.ValueComputed, datum.DateTime);
         }
 
         private void EventHandler_PlvcManager_DeviceIdentified(object sender, EventArgs e)
