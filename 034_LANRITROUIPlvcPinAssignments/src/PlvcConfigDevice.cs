@@ -4,22 +4,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 {
     /// <summary>
     /// The configuration blocks of the device by their id (45: the pin mapping of the older
-    /// firmware, 61: that of V3). A block that was not read is an empty one.
+    /// firmware, 61: that of V3). A block that was not read is an empty one, and nothing here
+    /// reads them from the device.
     /// </summary>
     public static class PlvcConfigDevice
     {
-        private static readonly Dictionary<int, object> blocks = new Dictionary<int, object>();
-
         public static object GetWithId(int id)
         {
-            lock (blocks)
-                return blocks.TryGetValue(id, out object block) ? block : new PlvcConfigPinMapping();
-        }
-
-        public static void Set(int id, object block)
-        {
-            lock (blocks)
-                blocks[id] = block;
+            return new PlvcConfigPinMapping();
         }
     }
 
