@@ -317,6 +317,13 @@ namespace LANRITRO.UI.Plvc
         protected override void ProcessDeviceTypeChange(string basedevice, string extension1, string extension2, string extension3)
         {
             base.ProcessDeviceTypeChange(basedevice, extension1, extension2, extension3);
+        }
+
+        /// <summary>
+        /// Once the device's model is known (and whenever it changes) its type is shown.
+        /// </summary>
+        protected override void ProcessDeviceModelChanged(List<LANRITRO.Devices.Plvc.Parameters.DeviceParameter> parameters)
+        {
             ProcessParamBaseDevice();
             ProcessParamExtension1();
         }
