@@ -502,8 +502,7 @@ namespace LANRITRO.UI.Plvc
                         new DataItemForDisplay(string.Empty,-1)
                     }));
 
-                // The unboxing cast to ulong throws KeyNotFoundException when the key is missing,
-                // and InvalidCastException when the boxed value is any other type, even an int.
+                // A missing key throws KeyNotFoundException; any whole number is taken.
                 ProcessAccessLevelChanged(Convert.ToUInt64(dict[LANRITRO.UI.Constants.ACCESSLEVEL]));
                 UiAccessLevel = Convert.ToUInt64(dict[LANRITRO.UI.Constants.ACCESSLEVEL]);
                 // Permissions are set before the items are updated, and sorting comes last so it
@@ -539,7 +538,7 @@ namespace LANRITRO.UI.Plvc
 
         private void EventHandler_DeviceName_TextChanged(object sender, EventArgs e)
         {
-            // An "as" cast gives null for a sender that is not a TextBlock, and the next line
+            // An "as" cast gives null for a sender that is not a TextBox, and the next line
             // would then throw.
             TextBox textBlock = sender as TextBox;
             UsageText = textBlock.Text;
@@ -551,9 +550,9 @@ namespace LANRITRO.UI.Plvc
         protected override void EventHandler_Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // The connect runs through the dispatcher because Timer.Elapsed fires on a worker
-            // thread. Only a count of zero starts a try, and the count goes up after ConnectAsync
+            // thread. Only a count of zero starts a try, and the count goes up after ConnectToIoEndpoint
             // is called, so each tick before that increment could queue another connect. A null
-            // PlcProgramExecutionEnabled passes the "!= false" check, and a null IsConnected
+            // IsEnabledPlcProgrammExcution passes the "!= false" check, and a null IsConnected
             // passes the "!= true" check.
             if ((IsEnabledPlcProgrammExcution != false) && (IsConnected != true) && (ConnectionTryCount == 0) && (IdPlvc != null)) { DispatcherEnqueue(() => { PlvcManager.ConnectToIoEndpoint(IdPlvc); ++ConnectionTryCount; }); }
             // The device's state and type are checked as on every screen.
