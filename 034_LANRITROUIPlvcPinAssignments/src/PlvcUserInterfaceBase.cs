@@ -662,6 +662,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #endregion
 
         #region EventHandler – DeviceData.ValueChanged
+        /// <summary>
+        /// The parameters the screens treat by name, by their name in the catalogue.
+        /// </summary>
+        private static readonly Dictionary<string, PlvcParameter> plvcParametersByName = Enum.GetValues<PlvcParameter>().ToDictionary(p => p.GetDescription());
+
         protected virtual void EventHandler_DeviceData_ValueChanged(object sender, EventArgs e)
         {
             // The data hand on the datum that changed.
@@ -675,7 +680,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 if (GetProcessParams().TryGetValue(data.ParamType ?? data.ParamName ?? "", out Action processParam))
                     processParam();
                 // Process Parameters
-                switch (Enum.GetValues<PlvcParameter>().FirstOrDefault(p => p.GetDescription() == data.ParamName, PlvcParameter.WatchWindowColumnWidth))
+                switch (plvcParametersByName.TryGetValue(data.ParamName ?? "", out PlvcParameter plvcParameter) ? plvcParameter : PlvcParameter.WatchWindowColumnWidth)
                 {
                     // Device Type Change
                     case PlvcParameter.BaseDevice:
