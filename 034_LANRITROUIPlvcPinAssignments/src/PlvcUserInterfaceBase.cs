@@ -473,7 +473,6 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 return;
             PlvcManager.DeviceIdentified += EventHandler_PlvcManager_DeviceIdentified;
             PlvcManager.DeviceDataChanged += EventHandler_PlvcManager_DeviceDataChanged;
-            PlvcManager.DeviceDatumValueChanged += EventHandler_PlvcManager_DeviceDatumValueChanged;
             PlvcManager.StatusChanged += EventHandler_PlvcManager_StatusChanged;
             if (PlvcManager.DeviceData.IdPlvc != null)
                 EventHandler_PlvcManager_DeviceIdentified(PlvcManager, EventArgs.Empty);
@@ -485,7 +484,6 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             {
                 PlvcManager.DeviceIdentified -= EventHandler_PlvcManager_DeviceIdentified;
                 PlvcManager.DeviceDataChanged -= EventHandler_PlvcManager_DeviceDataChanged;
-                PlvcManager.DeviceDatumValueChanged -= EventHandler_PlvcManager_DeviceDatumValueChanged;
                 PlvcManager.StatusChanged -= EventHandler_PlvcManager_StatusChanged;
             }
             if (DeviceData != null)
@@ -664,6 +662,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         #endregion
 
         #region EventHandler – DeviceData.ValueChanged
+        /// <summary>
+        /// The parameters the screens treat by name, by their name in the catalogue.
+        /// </summary>
+        private static readonly Dictionary<string, PlvcParameter> plvcParametersByName = Enum.GetValues<PlvcParameter>().ToDictionary(p => p.GetDescription());
+
         protected virtual void EventHandler_DeviceData_ValueChanged(object sender, EventArgs e)
         {
             // The data hand on the datum that changed.
@@ -671,11 +674,13 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             if (data != null)
             {
                 Debug.Log(630, "EventHandler_DeviceData_ValueChanged(" + data.ParamName + "," + data.ParamValue + ")");
+                // The watch shows the new value.
+                DeviceViewModel?.SetParameterValueComputed(data.ParamName, data.Value, data.ValueComputed, data.DateTime);
                 // Each parameter the screens show by kind has its handler.
                 if (GetProcessParams().TryGetValue(data.ParamType ?? data.ParamName ?? "", out Action processParam))
                     processParam();
                 // Process Parameters
-                switch (Enum.GetValues<PlvcParameter>().FirstOrDefault(p => p.GetDescription() == data.ParamName, PlvcParameter.WatchWindowColumnWidth))
+                switch (plvcParametersByName.TryGetValue(data.ParamName ?? "", out PlvcParameter plvcParameter) ? plvcParameter : PlvcParameter.WatchWindowColumnWidth)
                 {
                     // Device Type Change
                     case PlvcParameter.BaseDevice:
@@ -1036,16 +1041,8 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             ProcessDeviceTypeChange(BaseDevice, Extension1, Extension2, Extension3);
         }
 
-        /// <summary>
-        /// New values: the watch shows them.
-        /// </summary>
         private void EventHandler_PlvcManager_DeviceDatumValueChanged(object sender, EventArgs e)
         {
-            var deviceViewModel = DeviceViewModel;
-            if (deviceViewModel == null || DeviceData == null)
-                return;
-            foreach (DeviceDatum datum in DeviceData.PlvcData.ToList())
-                deviceViewModel.SetParameterValueComputed(datum.ParamName, datum.Value, datum.ValueComputed, datum.DateTime);
         }
 
         private void EventHandler_PlvcManager_DeviceIdentified(object sender, EventArgs e)
