@@ -308,7 +308,7 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     /// <summary>
     /// Returns false without setting any fields when base initialisation fails. On success, the
     /// new-value fields are seeded from the tab's device so that Check only reacts to real changes,
-    /// and the combo boxes offer the ports, connection types and baud rates.
+    /// and the combo boxes offer the ports, connection types and baud rates, showing the device's.
     /// </summary>
     public override bool Init(object o)
     {
@@ -330,6 +330,7 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
             ComboBoxPortName.Items.Add(new ComboBoxItem { Content = portName });
         ComboBoxPortName.Text = PortNameNew;
         InitComboBoxConnectionType(ComboBoxConnectionType);
+        ComboBoxConnectionType.Text = ConnectionTypeNew;
         InitComboBoxSerialDeviceBaudRate(ComboBoxBaudRate);
         ComboBoxBaudRate.Text = BaudRateNew?.ToString();
         ComboBoxIpAddress.Text = IpAddressNew;

@@ -598,7 +598,7 @@ COMMENTS/NOTES
 			Type[] menusPlvc = { typeof(MenuTabPlvcDeviceInfo), typeof(MenuTabPlvcParameter), typeof(MenuTabPlvcTerminal), typeof(MenuTabPlvcScope), typeof(MenuTabPlvcTransmitBinary), typeof(MenuTabPlvcBatchProcessor) };
 			Type[] menusProgram = { typeof(MenuTabHome), typeof(MenuTabProjects), typeof(MenuTabProject), typeof(MenuTabDevices), typeof(MenuTabComPorts), typeof(MenuTabComPort), typeof(MenuTabPcanUsbs), typeof(MenuTabPcanUsb) };
 
-			List<string> devices = new List<string> { ProgramDevice };
+			Dictionary<string, Dictionary<string, object>> devices = new Dictionary<string, Dictionary<string, object>> { { ProgramDevice, new Dictionary<string, object>() } };
 			foreach (Type menuType in menusProgram)
 				this.MenuManager.InitDictUiType(ProgramDevice, menuType);
 
@@ -620,7 +620,14 @@ COMMENTS/NOTES
 				this.menuCaptions[deviceId] = com_port_and_address;
 				foreach (Type menuType in menusPlvc)
 					this.MenuManager.InitDictUiType(deviceId, menuType);
-				devices.Add(deviceId);
+				// The device's tabs start from its connection (MenuTabPlvcBase takes its values by name).
+				devices.Add(deviceId, new Dictionary<string, object>
+				{
+					{ nameof(MenuTabPlvcBase.PortName), serial_port_name },
+					{ nameof(MenuTabPlvcBase.IpAddress), device["IpAddress"].Value },
+					{ nameof(MenuTabPlvcBase.BaudRate), int.TryParse(device["ConnectionBaudrate"].Value, out int baudRate) ? baudRate : null },
+					{ nameof(MenuTabPlvcBase.ConnectionType), device[TreeViewItemDeviceBase.cConnectionType].Value },
+				});
 			}
 
 			// A plug-in's menu tab (its TreeItem) is made for the device of its Guid, which the tools
@@ -631,9 +638,9 @@ COMMENTS/NOTES
 			// The menu manager's form of new devices: a button whose tag describes them.
 			this.NewDeviceRequested?.Invoke(new Button
 			{
-				Tag = devices.Select((device) => new Dictionary<string, object>
+				Tag = devices.Select((device) => new Dictionary<string, object>(device.Value)
 				{
-					{ AssemblyChecksums.DeviceName, device },
+					{ AssemblyChecksums.DeviceName, device.Key },
 					{ AssemblyChecksums.ShallOpen, false },
 					{ AssemblyChecksums.IsSimultaneously, false },
 				}).ToList(),

@@ -227,13 +227,14 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
         {
             // Tag must be a sequence of dictionaries with DeviceName, ShallOpen and
             // IsSimultaneously keys. A non-sequence Tag makes the query throw
-            // ArgumentNullException, and a repeated DeviceName makes ToDictionary throw.
+            // ArgumentNullException, and a repeated DeviceName makes ToDictionary throw. A
+            // device's menus get its dictionary, with what else it tells (its connection).
             CreateNewMenu((from dictValue in button.Tag as IEnumerable<Dictionary<string, object>>
                           let DeviceName = (string)dictValue[AssemblyChecksums.DeviceName]
                           let ShallOpen = (bool)dictValue[AssemblyChecksums.ShallOpen]
                           let IsSimultaneously = (bool)dictValue[AssemblyChecksums.IsSimultaneously]
-                          select (DeviceName, ShallOpen, IsSimultaneously))
-                          .ToDictionary(t => t.DeviceName, t => (object)t));
+                          select (DeviceName, dictValue))
+                          .ToDictionary(t => t.DeviceName, t => (object)t.dictValue));
         }
     }
     private void EventHandler_UiCloseRequested(object? sender, EventArgs e)
@@ -447,9 +448,9 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
                     }
                 }
 
-                // Only IDictionary parameters can select the new tab. The tuples from
-                // NewDeviceRequested and UiOpened, and the anonymous objects from
-                // AccessLevelChanged, stop here.
+                // Only IDictionary parameters (NewDeviceRequested's) can select the new tab. The
+                // tuples from UiOpened and the anonymous objects from AccessLevelChanged stop
+                // here.
                 if (dict[ioDevice.ProcessName] is not IDictionary<string, object> dictMenuParameter)
                 { continue; }
 
