@@ -295,6 +295,7 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     public MenuTabPlvcDeviceInfo()
     {
         InitializeComponent();
+        ComboBoxConnectionType.SelectionChanged += (sender, e) => ConnectionTypeChanged((ComboBoxConnectionType.SelectedItem as ComboBoxItem)?.Content as string);
     }
 
     /// <summary>
@@ -371,17 +372,17 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
     }
 
     /// <summary>
-    /// Only the serial type has a port to choose, the others an IP address; a network device has no
-    /// baud rate.
+    /// Only the serial type has a port to type, the others an IP address; a network device has no
+    /// baud rate to type. A read-only box still offers its list (a port with "Automatic").
     /// </summary>
     private void MakeUiChangesForProcessConnectionStatusChanged()
     {
         Dispatcher.Invoke(() =>
         {
             var connectionType = (ComboBoxConnectionType.SelectedItem as ComboBoxItem)?.Content as string ?? ConnectionTypeNew;
-            ComboBoxPortName.IsEnabled = connectionType == ConnectionTypes.SERIAL;
-            ComboBoxIpAddress.IsEnabled = connectionType != ConnectionTypes.SERIAL;
-            ComboBoxBaudRate.IsEnabled = connectionType != ConnectionTypes.NETWORK;
+            ComboBoxPortName.IsReadOnly = connectionType != ConnectionTypes.SERIAL;
+            ComboBoxIpAddress.IsReadOnly = connectionType == ConnectionTypes.SERIAL;
+            ComboBoxBaudRate.IsReadOnly = connectionType == ConnectionTypes.NETWORK;
         });
     }
 
