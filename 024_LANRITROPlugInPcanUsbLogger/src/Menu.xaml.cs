@@ -96,6 +96,16 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
             });
         }
 
+        /// <summary>
+        /// The tab's commands are for the plug-in's screen, which the tools list opens under the
+        /// plug-in's Guid, the tab's device.
+        /// </summary>
+        public override bool Init(object o)
+        {
+            IdUserInterface = IODevice?.ProcessName;
+            return base.Init(o);
+        }
+
         private Label GetLabel(string content) => new Label
         {
             Content = content,

@@ -933,8 +933,9 @@ namespace LANRITRO.UI
                         {
                             if ((ucontrol as IUiId).Id == dict[Constants.ID]?.ToString())
                             {
-                                // The parameters asked for must match the screen's own (an open
-                                // request without PARAMETER matches any).
+                                // The parameters asked for must match the screen's own where the
+                                // screen compares them (an open request without PARAMETER matches
+                                // any).
                                 var requested = dict.ContainsKey(Constants.PARAMETER) ? (Dictionary<string, object>)dict[Constants.PARAMETER] : new Dictionary<string, object>();
                                 var own = (ucontrol as IHasGetParameterForComparison)?.GetParameterForComparison() ?? new Dictionary<string, object>();
                                 if (CheckParameterMatch(requested, own))
@@ -949,9 +950,10 @@ namespace LANRITRO.UI
 
 
         /// <summary>
-        /// Every key in dictA must also exist in dictB. A null value in dictB counts as a match for
-        /// that key. Otherwise the values are compared by their ToString() text, so 1 and "1" are
-        /// equal. A null dictA gives false, and an empty dictA gives true.
+        /// Every key of dictA that dictB also holds must match; a key dictB lacks is not compared
+        /// (a menu tab's MenuTabSender, which no screen compares). A null value in dictB counts as
+        /// a match for that key. Otherwise the values are compared by their ToString() text, so 1
+        /// and "1" are equal. A null dictA gives false, and an empty dictA gives true.
         /// </summary>
         private bool CheckParameterMatch(Dictionary<string, object> dictA, Dictionary<string, object> dictB)
         {
@@ -959,9 +961,9 @@ namespace LANRITRO.UI
             {
                 foreach (var item in dictA)
                 {
-                    //no key, so no match
+                    //no key, nothing to compare
                     if (dictB.ContainsKey(item.Key) == false)
-                        return false;
+                        continue;
 
                     // check value for key(if null - no match)
                     if (dictB[item.Key] != null)

@@ -90,7 +90,9 @@ namespace LANRITRO.UI.Menu
         /// <returns> Operation success. </returns>
         public override bool Init(object o)
         {
-            // Ignores o and always reports success.
+            // Ignores o and always reports success. The tab's commands (connect, disconnect,
+            // reset) are for the adapter's connection screen, which Button2 asks for.
+            IdUserInterface = LANRITRO.UI.Key.ConnectionInfoCan + "_" + DeviceType;
             return true;
         }
 

@@ -105,8 +105,16 @@ namespace LANRITRO.UI.Menu
         }
 
         /// <summary>
+        /// The key of the device's screen that the tab's commands are for: the device
+        /// information's, unless the tab has a screen of its own.
+        /// </summary>
+        protected virtual string UserInterfaceKey => Key.PlvcDeviceInfo;
+
+        /// <summary>
         /// Takes the connection and device values the parameter gives (a dictionary by property
-        /// name), then initializes the tab as every tab.
+        /// name) and, as the screen its commands are for, the one of its key for its device (its Id
+        /// as the project overview opens it, e.g. "PlvcScope_plvc_001"), then initializes the tab
+        /// as every tab.
         /// </summary>
         public override bool Init(object o)
         {
@@ -114,6 +122,7 @@ namespace LANRITRO.UI.Menu
                 foreach (var property in typeof(MenuTabPlvcBase).GetProperties(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
                     if (dict.TryGetValue(property.Name, out object value))
                         property.SetValue(this, value);
+            IdUserInterface = UserInterfaceKey + "_" + IODevice?.ProcessName;
             return base.Init(o);
         }
         /// <summary>

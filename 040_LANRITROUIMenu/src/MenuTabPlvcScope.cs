@@ -275,6 +275,8 @@ namespace LANRITRO.UI.Menu
 
         protected override string GetHeader() => HEADER;
 
+        protected override string UserInterfaceKey => Key.PlvcScope;
+
         /// <summary>
         /// A cursor's drop-down closes after its choice.
         /// </summary>

@@ -107,5 +107,7 @@ namespace LANRITRO.UI.Menu
         private const string HEADER = "Terminal";
 
         protected override string GetHeader() => HEADER;
+
+        protected override string UserInterfaceKey => Key.PlvcTerminal;
     }
 }

@@ -219,5 +219,7 @@ namespace LANRITRO.UI.Menu
         {
             return string.Empty;
         }
+
+        protected override string UserInterfaceKey => LANRITRO.UI.Key.PlvcTransmitBinary;
     }
 }

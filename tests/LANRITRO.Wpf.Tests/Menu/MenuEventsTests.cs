@@ -14,14 +14,17 @@ namespace LANRITRO.Wpf.Tests.Menu
         [Fact]
         public void ATabsCommandAndScreenRequestAreTheUiCoresDictionaries()
         {
-            var command = new AdtEventArgs<CommandArgs>(new CommandArgs(Key.Command.Scope.ScopeAutoScale, "plvc-1", "MenuTabPlvcScope")).GetDictionary();
+            var command = new AdtEventArgs<CommandArgs>(new CommandArgs(Key.Command.Scope.ScopeAutoScale, "plvc-1", "MenuTabPlvcScope", "PlvcScope_plvc-1")).GetDictionary();
             Assert.Equal(Key.Command.Scope.ScopeAutoScale, command[LANRITRO.Base.Key.Command]);
             Assert.Equal("plvc-1", command[LANRITRO.Base.Key.Value]);
+            Assert.Equal("PlvcScope_plvc-1", command[LANRITRO.Base.Key.Target]);
 
-            var parameters = new Dictionary<string, object> { { "DeviceId", "plvc-1" } };
+            // The screen asked for has the id the project overview's leaf gives it: key and device.
+            var parameters = new Dictionary<string, object> { { "MenuTabSender", new object() }, { "DeviceId", "plvc-1" }, { "Manager", new object() } };
             var request = new UiOpenRequestedEventArgs(new AdtEventArgs<ViewTransitionRequest>(new ViewTransitionRequest(Key.PlvcTerminal, parameters)).GetDictionary());
             Assert.Equal(Key.PlvcTerminal, request.Type);
             Assert.Same(parameters, request.GetDictionary()[Constants.PARAMETER]);
+            Assert.Equal("PlvcTerminal_plvc-1", request.GetDictionary()[Constants.ID]);
         }
 
         private class Owner

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using LANRITRO.Base;
@@ -64,15 +65,17 @@ namespace LANRITRO.UI.Menu
 
     /// <summary>
     /// A command of a tab for the screens: the UI core's command dictionary (Key.Command), with the
-    /// command's value and the tab it comes from.
+    /// command's value, the tab it comes from and the screen it is for (Key.Target; without one,
+    /// every screen that knows the command runs it).
     /// </summary>
     public class CommandArgs : Dictionary<string, object>
     {
-        public CommandArgs(string command, object value, string source)
+        public CommandArgs(string command, object value, string source, string target = null)
         {
             this[LANRITRO.Base.Key.Command] = command;
             this[LANRITRO.Base.Key.Value] = value;
             this[nameof(Source)] = source;
+            this[LANRITRO.Base.Key.Target] = target;
         }
 
         public string Command => (string)this[LANRITRO.Base.Key.Command];
@@ -83,8 +86,10 @@ namespace LANRITRO.UI.Menu
     }
 
     /// <summary>
-    /// A request for a screen, as the UI manager opens it: its key (Constants.TYPE) and the
-    /// properties it gets (Constants.PARAMETER).
+    /// A request for a screen, as the UI manager opens it: its key (Constants.TYPE), the
+    /// properties it gets (Constants.PARAMETER) and its id (Constants.ID), the key with the texts
+    /// of the properties as the project overview's leaves name theirs (e.g. "PlvcScope_plvc_001"),
+    /// so that a screen asked for again is found open.
     /// </summary>
     public class ViewTransitionRequest : Dictionary<string, object>
     {
@@ -92,6 +97,7 @@ namespace LANRITRO.UI.Menu
         {
             this[Constants.TYPE] = key;
             this[Constants.PARAMETER] = parameters;
+            this[Constants.ID] = string.Join("_", new[] { key }.Concat(parameters.Values.OfType<string>()));
         }
     }
 

@@ -30,6 +30,9 @@ namespace LANRITRO.UI.Menu
 
         public string Id { get; }
 
+        /// <summary>
+        /// The Id of the screen the tab's commands are for (Key.Target); null: every screen.
+        /// </summary>
         public string IdUserInterface { get; set; }
 
         /// <summary>
@@ -548,13 +551,14 @@ namespace LANRITRO.UI.Menu
         }
 
         /// <summary>
-        /// Raises CommandEvent asynchronously with the command, an optional value and this tab's
-        /// short type name as origin; the sender is null here as well.
+        /// Raises CommandEvent asynchronously with the command, an optional value, this tab's
+        /// short type name as origin and its screen (IdUserInterface) as target; the sender is null
+        /// here as well.
         /// </summary>
         protected void OnCommandEvent(string command, object value = null)
         {
             TaskHelper.RunAsync(() =>
-                CommandEvent?.Invoke(null, new AdtEventArgs<CommandArgs>(new CommandArgs(command, value, typeName)))
+                CommandEvent?.Invoke(null, new AdtEventArgs<CommandArgs>(new CommandArgs(command, value, typeName, IdUserInterface)))
             );
         }
 
