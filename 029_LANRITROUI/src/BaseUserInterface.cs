@@ -121,42 +121,54 @@ namespace LANRITRO.UI
         public bool CanExecuteConnect
         {
             get { return canExecuteConnect; }
-            protected set { canExecuteConnect = value; }
+            protected set { SetCanExecute(ref canExecuteConnect, value); }
         }
 
         private bool canExecuteDisconnect = false;
         public bool CanExecuteDisconnect
         {
             get { return canExecuteDisconnect; }
-            protected set { canExecuteDisconnect = value; }
+            protected set { SetCanExecute(ref canExecuteDisconnect, value); }
         }
 
         private bool canExecuteExport = false;
         public bool CanExecuteExport
         {
             get { return canExecuteExport; }
-            protected set { canExecuteExport = value; }
+            protected set { SetCanExecute(ref canExecuteExport, value); }
         }
 
         private bool canExecuteReset = false;
         public bool CanExecuteReset
         {
             get { return canExecuteReset; }
-            protected set { canExecuteReset = value; }
+            protected set { SetCanExecute(ref canExecuteReset, value); }
         }
 
         private bool canExecuteStart = false;
         public bool CanExecuteStart
         {
             get { return canExecuteStart; }
-            protected set { canExecuteStart = value; }
+            protected set { SetCanExecute(ref canExecuteStart, value); }
         }
 
         private bool canExecuteStop = false;
         public bool CanExecuteStop
         {
             get { return canExecuteStop; }
-            protected set { canExecuteStop = value; }
+            protected set { SetCanExecute(ref canExecuteStop, value); }
+        }
+
+        /// <summary>
+        /// A change of what the screen can execute is told (UpdateEvent), so that its menu tab,
+        /// whose properties of the same names enable its buttons, follows it.
+        /// </summary>
+        private void SetCanExecute(ref bool canExecute, bool value)
+        {
+            if (canExecute == value)
+                return;
+            canExecute = value;
+            PublishUpdateEvent(this, EventArgs.Empty);
         }
 
         private string userInterfaceType;

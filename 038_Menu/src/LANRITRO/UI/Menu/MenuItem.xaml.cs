@@ -29,13 +29,13 @@ public partial class MenuItem
         { Visibility = Visibility.Visible; }
         else
         {
-            // FindAncestor starts at the parent. The path therefore resolves on the enclosing
-            // UserControl, not on this MenuItem, even though it is a UserControl too.
+            // The path resolves on the enclosing menu tab, whose properties (CanExecute...) its
+            // buttons follow.
             Binding binding = new(visibilityBinding)
             {
                 Mode = BindingMode.OneWay,
                 Converter = new ValueConverter.BoolVisibilityConverter(),
-                RelativeSource = new(RelativeSourceMode.FindAncestor, typeof(UserControl), 1)
+                RelativeSource = new(RelativeSourceMode.FindAncestor, typeof(MenuTabBase), 1)
             };
 
             SetBinding(VisibilityProperty, binding);
@@ -48,7 +48,7 @@ public partial class MenuItem
             Binding binding = new(isEnabledBinding)
             {
                 Mode = BindingMode.OneWay,
-                RelativeSource = new(RelativeSourceMode.FindAncestor, typeof(UserControl), 1)
+                RelativeSource = new(RelativeSourceMode.FindAncestor, typeof(MenuTabBase), 1)
             };
 
             SetBinding(IsEnabledProperty, binding);

@@ -279,7 +279,8 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
     }
     private void EventHandler_UpdateEvent(object? sender, EventArgs e)
     {
-        EventHandlerUi<EventHandler> method = (UpdateEvent) => UpdateEvent!(this, e);
+        // The tabs get the screen that tells its update as sender.
+        EventHandlerUi<EventHandler> method = (UpdateEvent) => UpdateEvent!(sender, e);
 
         lock (Subscribers)
         { Subscribers.RaiseEvent<IUpdateEventEventSubscriber>(method); }

@@ -450,6 +450,18 @@ namespace LANRITRO.UI.Menu
 
         protected void EventHandler_UpdateEvent(object sender, EventArgs e)
         {
+            // The tab's buttons follow what its screen (IdUserInterface) can execute.
+            if (sender is BaseUserInterface screen && screen.Id == IdUserInterface)
+                Dispatcher.BeginInvoke((Action)(() =>
+                {
+                    CanExecuteConnect = screen.CanExecuteConnect;
+                    CanExecuteDisconnect = screen.CanExecuteDisconnect;
+                    CanExecuteExport = screen.CanExecuteExport;
+                    CanExecuteReset = screen.CanExecuteReset;
+                    CanExecuteStart = screen.CanExecuteStart;
+                    CanExecuteStop = screen.CanExecuteStop;
+                }));
+
             // ProcessUpdateEvent runs on a background task and sets Header through
             // PropertyChanged; that write touches a WPF property and needs the dispatcher thread.
             TaskHelper.RunAsync(() => ProcessUpdateEvent(sender, e));
