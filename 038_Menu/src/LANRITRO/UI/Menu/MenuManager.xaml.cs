@@ -455,10 +455,10 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
                 if (dict[ioDevice.ProcessName] is not IDictionary<string, object> dictMenuParameter)
                 { continue; }
 
-                // Add inserts through the dispatcher, so the menus created above are not yet
-                // counted in Menus when this is read.
+                // Add inserts through the dispatcher, so the menus created above are not yet in
+                // Menus here: the device's tab is chosen after them, where it stands.
                 if (dictMenuParameter.TryGetValue(AssemblyChecksums.ShallOpen, out object val) && (bool)val)
-                { MenusSelectedIndex = Menus.Count - 1; }
+                { Dispatcher.BeginInvoke((Action)(() => MenusSelectedIndex = Menus.IndexOf(Menus.FirstOrDefault(m => m.IODevice == ioDevice)!))); }
             }
 
             if (log.IsTraceEnabled)
