@@ -156,6 +156,7 @@ namespace LANRITRO.VisualTool
 			this.uiManager.ApplicationClosing += this.EventHandler_UiManager_ApplicationClosing;
 			this.uiManager.UpdateEvent += this.EventHandler_UiManager_UpdateEvent;
 			this.uiManager.CultureChanged += this.EventHandler_UiManager_CultureChanged;
+			MenuTabHome.FeedbackRequested += (sender, e) => this.SendFeedBackEmail();
 			this._TabControl.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(UI.UiManager.ListUIs)) { Source = this.uiManager });
 			((INotifyCollectionChanged)this.MenuManager.Menus).CollectionChanged += this.EventHandler_Menus_CollectionChanged;
 

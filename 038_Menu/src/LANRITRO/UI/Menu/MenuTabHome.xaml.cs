@@ -42,11 +42,16 @@ namespace LANRITRO.UI.Menu
         }
 
         /// <summary>
-        /// Opens a feedback e-mail to the support in the mail program.
+        /// The program's feedback e-mail, the window's (AppWindow), which SendMail opens.
+        /// </summary>
+        public static event EventHandler FeedbackRequested;
+
+        /// <summary>
+        /// Opens the program's feedback e-mail to the support in the mail program.
         /// </summary>
         public static void SendMail()
         {
-            Process.Start(new ProcessStartInfo("mailto:feedback@support.example?subject=" + Uri.EscapeDataString("LANRITRO VisualTool feedback")) { UseShellExecute = true });
+            FeedbackRequested?.Invoke(null, EventArgs.Empty);
         }
     }
 }
