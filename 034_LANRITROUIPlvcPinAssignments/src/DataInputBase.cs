@@ -336,9 +336,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
     public DeviceData Data { get; private set; }
 
     /// <summary>
-    /// The watch that hosts the editor, if any.
+    /// The screen that made the editor and hosts it with its others (GetDataInput).
     /// </summary>
-    public WatchControlTable WatchControlTable { get; set; }
+    public PlvcUserInterfaceBase WatchControlTable { get; set; }
 
     public FeedbackResult FeedbackResult { get; set; }
 

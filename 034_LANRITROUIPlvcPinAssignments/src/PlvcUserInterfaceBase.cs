@@ -829,6 +829,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
             try
             {
+                ItemDataInput.WatchControlTable = this;
                 ItemDataInput.DeviceParameters = deviceparameters;
                 ItemDataInput.IsRealtimeData = isrealtimedate;
                 ItemDataInput.ParamName = paramname;
@@ -935,6 +936,25 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             }
         }
         public DataInputs ListDataInput { get; set; }
+
+        /// <summary>
+        /// The data the screen shows (the device's), and the editors it hosts, which are checked
+        /// together on each time-out.
+        /// </summary>
+        public object DataObject => DeviceData;
+
+        public DataInputs WatchControlInputsList => ListDataInput ?? new DataInputs();
+
+        protected override void OnTimeout()
+        {
+            base.OnTimeout();
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                DataInputs inputs = WatchControlInputsList;
+                foreach (DataInputBase input in inputs)
+                    input.Check(inputs.Count);
+            }));
+        }
 
         /// <summary>
         /// Returns null when no datum has the type or its value does not fit a short. For example,

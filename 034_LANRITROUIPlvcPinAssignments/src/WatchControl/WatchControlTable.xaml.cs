@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using LANRITRO.UI.Plvc.PinAssignments;
 
@@ -22,25 +20,10 @@ namespace LANRITRO.UI.Plvc.WatchControl
             };
         }
 
-        /// <summary>
-        /// The data the watch shows (the device's data).
-        /// </summary>
-        public object DataObject => DeviceData;
-
-        /// <summary>
-        /// The editors the watch hosts; they are checked with it.
-        /// </summary>
-        public List<DataInputBase> WatchControlInputsList { get; } = new List<DataInputBase>();
-
         protected override void OnTimeout()
         {
             base.OnTimeout();
             DeviceViewModel?.Check(0);
-            Dispatcher.BeginInvoke(new System.Action(() =>
-            {
-                foreach (DataInputBase input in WatchControlInputsList.ToList())
-                    input.Check(WatchControlInputsList.Count);
-            }));
         }
 
         private void CheckBoxIsVisibleUnSelected_Changed(object sender, RoutedEventArgs e)
