@@ -70,7 +70,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 ListDataInput.Add(GetDataInput(parameters, parameter.ParamName, false, DeviceData.AccessLevel));
             GridParamGroup.Children.Clear();
             if (element != null)
-                GridParamGroup.Children.Add(Get(GridParamGroup, element, ListDataInput));
+                GridParamGroup.Children.Add(Get(GridParamGroup, element, ListDataInput, 0, Data));
         }
 
         /// <summary>

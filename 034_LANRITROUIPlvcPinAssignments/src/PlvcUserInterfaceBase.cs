@@ -104,8 +104,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         public override Dictionary<string, object> GetParameterForComparison()
         {
-            return new Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager }, { nameof(ParamGroup), ParamGroup } };
+            return new Dictionary<string, object> { { nameof(DeviceId), DeviceId }, { nameof(Manager), Manager }, { nameof(ParamGroup), ParamGroup }, { nameof(Data), Data } };
         }
+
+        /// <summary>
+        /// The device's data in the project, which keep the state of the watch elements (see
+        /// WatchElementData); the item that opens the screen hands them.
+        /// </summary>
+        public Data Data { get; set; }
 
         private string _idPlvc;
         public string IdPlvc
