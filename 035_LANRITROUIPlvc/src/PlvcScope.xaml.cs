@@ -1462,7 +1462,8 @@ public bool CursorHorizontalLocked { get; private set; } = true;
 
         /// <summary>
         /// Removes the brush from the color lists of every selected view model and every listed
-        /// watch element with that name.
+        /// watch element with that name; an element without a list (drawn in its SolidColorBrush
+        /// alone, as OnUpdateScope reads it) has none to remove.
         /// </summary>
         private void UpdateParamName(string paramName, SolidColorBrush brush)
         {
@@ -1470,7 +1471,7 @@ public bool CursorHorizontalLocked { get; private set; } = true;
             {
                 if (we.ParameterAndWatchElement.Parameter.Name == paramName)
                 {
-                    if (we.ParameterAndWatchElement.ParameterColors.Contains(brush))
+                    if (we.ParameterAndWatchElement.ParameterColors?.Contains(brush) == true)
                         we.ParameterAndWatchElement.ParameterColors.Remove(brush);
                 }
             }
@@ -1479,7 +1480,7 @@ public bool CursorHorizontalLocked { get; private set; } = true;
             {
                 if (we.Parameter.Name == paramName)
                 {
-                    if (we.ParameterColors.Contains(brush))
+                    if (we.ParameterColors?.Contains(brush) == true)
                         we.ParameterColors.Remove(brush);
                 }
             }
