@@ -40,9 +40,10 @@ namespace Steema.TeeChart.WPF
         public ExportSettings ExportTeeChartSettings { get; } = new ExportSettings();
 
         /// <summary>
-        /// Tells the subscribers that a property of the chart changed (e.g. after a zoom).
+        /// Tells the subscribers that a property of the chart changed: an axis' range (as a zoom
+        /// changes it).
         /// </summary>
-        protected void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        internal void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
     }
 
     /// <summary>
@@ -86,6 +87,7 @@ namespace Steema.TeeChart.WPF
         {
             minimum = min;
             maximum = max;
+            chart.OnPropertyChanged(nameof(TChart.Axes));
         }
 
         /// <summary>
@@ -100,6 +102,7 @@ namespace Steema.TeeChart.WPF
                 {
                     minimum = null;
                     maximum = null;
+                    chart.OnPropertyChanged(nameof(TChart.Axes));
                 }
             }
         }
