@@ -20,10 +20,11 @@ namespace LANRITRO.UI.Base.Properties
         }
 
         /// <summary>
-        /// Name of the culture the user chose (Localization), for the next start.
+        /// Name of the culture the user chose (Localization), which the VisualTool starts in
+        /// (its LanritroVtLanguageKey); en-US until one is chosen.
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("en-US")]
         public string Culture
         {
             get { return (string)this["Culture"]; }

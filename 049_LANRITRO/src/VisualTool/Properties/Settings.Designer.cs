@@ -142,14 +142,11 @@ namespace LANRITRO.VisualTool.Properties
 			set => this["LanritroVtBaseName"] = value;
 		}
 
-		[UserScopedSetting]
-		[DebuggerNonUserCode]
-		[DefaultSettingValue(@"en-US")]
-		public string LanritroVtLanguageKey
-		{
-			get => ((string)(this["LanritroVtLanguageKey"]));
-			set => this["LanritroVtLanguageKey"] = value;
-		}
+		/// <summary>
+		/// The language the program starts in: the culture the Localization screen (028) keeps in
+		/// the UI core's settings (029).
+		/// </summary>
+		public string LanritroVtLanguageKey => LANRITRO.UI.Base.Properties.Settings.Default.Culture;
 
 		[UserScopedSetting]
 		[DebuggerNonUserCode]
