@@ -116,7 +116,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         {
             UiLayoutElement element = GetElement("CommunicationViaCAN", ParamGroupDisplayName ?? "CAN");
             element.Elements.Add(ProcessPlvcCommunicationCanSettingsCommunication(deviceParameters));
-            element.Elements.Add(ProcessPlvcCommunicationCanSettingsAnalog(deviceParameters));
+            UiLayoutElement analog = ProcessPlvcCommunicationCanSettingsAnalog(deviceParameters);
+            if (analog.Elements.Count > 0)
+                element.Elements.Add(analog);
             return element;
         }
         private UiLayoutElement GetUiLayoutElementConfig()
@@ -190,7 +192,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         /// </summary>
         private UiLayoutElement ProcessPlvcCommunicationCanSettingsAnalog(List<DeviceParameter> deviceparameters)
         {
-            return GetUiLayoutElements(InGroup(deviceparameters, "CommunicationViaCAN").Where(p => p.ParamGroup == "AnalogInput").ToList());
+            return GetUiLayoutElements(InGroup(deviceparameters, "CommunicationCanAnalog"));
         }
 
         private UiLayoutElement ProcessPlvcCommunicationCanSettingsCommunication(List<DeviceParameter> deviceparameters)
