@@ -1,7 +1,10 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
+using LANRITRO.Devices.Plvc.Parameters;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel;
+using LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel.WatchElement;
 using LANRITRO.UI.Plvc.PinAssignments;
+using WatchElement = LANRITRO.UI.Plvc.PinAssignments.Constants.Layout.Data.WatchElement;
 
 namespace LANRITRO.UI.Plvc.WatchControl
 {
@@ -15,32 +18,31 @@ namespace LANRITRO.UI.Plvc.WatchControl
         public WatchControlTable()
         {
             InitializeComponent();
-            PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == nameof(DeviceViewModel))
-                    Dispatcher.BeginInvoke(new System.Action(() => DeviceViewModel?.SetIsVisibleUnSelected(CheckBoxIsVisibleUnSelected.IsChecked == true)));
-            };
         }
 
         /// <summary>
-        /// The data the watch shows (the device's data).
+        /// A model shown anew takes the state of the watch that the device's data keep: its groups
+        /// and pin assignments expanded or collapsed, unselected parameters shown or not.
         /// </summary>
-        public object DataObject => DeviceData;
+        protected override void ProcessDeviceModelChanged(List<DeviceParameter> parameters)
+        {
+            if (bool.TryParse(Data?.Find(d => d.Type == Key.Command.UpdateWatchElementIsVisibleUnSelected)?.Value, out bool isVisibleUnSelected))
+                CheckBoxIsVisibleUnSelected.IsChecked = isVisibleUnSelected;
+            DeviceViewModel.SetIsVisibleUnSelected(CheckBoxIsVisibleUnSelected.IsChecked == true);
+            foreach (ParamGroupViewModel group in DeviceViewModel.ParamGroupViewModels)
+            {
+                group.IsExpanded = IsExpanded(WatchElement.GROUP_PATH_COMPONENT_NAME, group.Name) ?? group.IsExpanded;
+                foreach (PinAssignmentViewModel pin in group.PinAssignmentViewModels)
+                    pin.IsExpanded = IsExpanded(WatchElement.PIN_ASSIGNMENT_PATH_COMPONENT_NAME, pin.Name) ?? pin.IsExpanded;
+            }
+        }
 
-        /// <summary>
-        /// The editors the watch hosts; they are checked with it.
-        /// </summary>
-        public List<DataInputBase> WatchControlInputsList { get; } = new List<DataInputBase>();
+        private bool? IsExpanded(string kind, string name) => Data?.Find(d => d.Type == kind && d.Id == name)?.IsExpanded;
 
         protected override void OnTimeout()
         {
             base.OnTimeout();
             DeviceViewModel?.Check(0);
-            Dispatcher.BeginInvoke(new System.Action(() =>
-            {
-                foreach (DataInputBase input in WatchControlInputsList.ToList())
-                    input.Check(WatchControlInputsList.Count);
-            }));
         }
 
         private void CheckBoxIsVisibleUnSelected_Changed(object sender, RoutedEventArgs e)
