@@ -287,7 +287,10 @@ namespace LANRITRO.VisualTool
                             licenseDialog.ValidateBeforeClose = false;
                             licenseDialog.RelaxedComputerNameCheck = true;
 
-                            licenseDialog.Owner = (Window)this.MainWindow;
+                            // At the start the dialog is the program's first window, which WPF makes
+                            // its MainWindow: a window cannot own itself.
+                            if (this.MainWindow != licenseDialog)
+                                licenseDialog.Owner = (Window)this.MainWindow;
                             int num = licenseDialog.ShowDialog() == true ? 1 : 0;
 
                             islicensed = (num != 0) && licenseDialog.SizeHasChanged == true;
