@@ -135,8 +135,8 @@ namespace LANRITRO.VisualTool
 
 		/// <summary>
 		/// The window joins the UI manager (the screens it maps, the events it hears and tells),
-		/// shows the opened screens as tabs, starts the project overview's trees, loads the projects
-		/// file, makes the menus and asks for the disclaimer once shown.
+		/// shows the opened screens as tabs, loads the projects file, makes the menus, starts the
+		/// project overview's trees and asks for the disclaimer once shown.
 		/// </summary>
 		public AppWindow()
 		{
@@ -162,9 +162,12 @@ namespace LANRITRO.VisualTool
 
 			this.treeProjects = new Tree(new TreeViewItemProjects());
 			this.treeConnections = new Tree(new ConnectionsRoot());
-			this.Start();
 			this.ProcessProjectsFile(Settings.Default.ProjectsFile);
+			// The menus' devices come before the trees start: the trees' items take each new device
+			// of the UI manager as one the connection wizard adds (a device in its event), and the
+			// connections' network item throws on one without.
 			this.SetMenuManagerMapping();
+			this.Start();
 
 			this.Loaded += this.EventHandler_Loaded;
 		}
