@@ -46,28 +46,35 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         }
 
         /// <summary>
-        /// Walks every configuration entry of the devices data type: a device without an item gets
-        /// one of the type registered for its device type, which takes its configuration (Init).
+        /// Walks every configuration entry of the devices data type (AddItem).
         /// </summary>
         protected override void ProcessUpdateConfiguration(object sender, EventArgs e)
         {
             foreach (var d in ViewModel.ConfigurationPlus.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices))
+                AddItem(d);
+        }
+
+        /// <summary>
+        /// A device without an item gets one of the type registered for its device type, which
+        /// takes its configuration (Init); false when no type is registered for it.
+        /// </summary>
+        public bool AddItem(Data d)
+        {
+            string uniqueIndex = d[TreeViewItemDeviceBase.cFilter].Value;
+            if (!dictDeviceTypeTreeViewItemType.TryGetValue(d[TreeViewItemDeviceBase.cKeyType].Value ?? "", out Type type))
+                return false;
+            Dispatcher.Invoke(() =>
             {
-                string uniqueIndex = d[TreeViewItemDeviceBase.cFilter].Value;
-                if (!dictDeviceTypeTreeViewItemType.TryGetValue(d[TreeViewItemDeviceBase.cKeyType].Value ?? "", out Type type))
-                    continue;
-                Dispatcher.Invoke(() =>
-                {
-                    if (Children.OfType<TreeViewItemDeviceBase>().Any(p => p.UniqueIndex == uniqueIndex))
-                        return;
-                    var item = (TreeViewItemDeviceBase)Activator.CreateInstance(type);
-                    item.DeviceType = d[TreeViewItemDeviceBase.cKeyType].Value;
-                    item.DeviceName = d[TreeViewItemDeviceBase.cName].Value;
-                    item.UniqueIndex = uniqueIndex;
-                    AddChild(item);
-                    item.Init(d);
-                });
-            }
+                if (Children.OfType<TreeViewItemDeviceBase>().Any(p => p.UniqueIndex == uniqueIndex))
+                    return;
+                var item = (TreeViewItemDeviceBase)Activator.CreateInstance(type);
+                item.DeviceType = d[TreeViewItemDeviceBase.cKeyType].Value;
+                item.DeviceName = d[TreeViewItemDeviceBase.cName].Value;
+                item.UniqueIndex = uniqueIndex;
+                AddChild(item);
+                item.Init(d);
+            });
+            return true;
         }
     }
 }

@@ -99,6 +99,14 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			}
 		}
 
+		/// <summary>
+		/// The projects loaded (the program's projects file), each with its devices.
+		/// </summary>
+		public void ShowProjects(IList<Project> projects)
+		{
+			ProcessUpdateEvent_Projects(this, projects);
+		}
+
 		private void ProcessUpdateEvent_Projects(TreeViewItemProjects treeViewItemProjects, IList<Project> projects)
 		{
 			treeViewItemProjects.Root.Items.Clear();
@@ -151,7 +159,9 @@ namespace LANRITRO.UI.ProjectOverview.Project
 
 		private void ProcessUpdateEvent_Device(TreeViewItemDevices devices, Device device)
 		{
-			if (device != null)
+			// A device of a type the devices node has an item for (a PLVC) gets that item, which
+			// takes the device's configuration and starts it.
+			if (device != null && !devices.AddItem(ViewModel.Configuration[device.DeviceId]))
 			{
 				string text = Resource.Ha45V + device.BaseDevice + Resource.vJ9IK + device.Extension1 + "]";
 				TreeViewItemDevice treeViewItemDevice = new TreeViewItemDevice();

@@ -542,12 +542,12 @@ COMMENTS/NOTES
 
 					// An empty project list loads in the mode that tracks created items; otherwise
 					// loaded items are tracked. All exceptions are caught and logged below.
-					Projects.ProjectsFile.ExecProjectsFile(
+					projects.ShowProjects(Projects.ProjectsFile.ExecProjectsFile(
 						Path.GetFullPath(path),
 						((projects.Items is null) || (0 == projects.Items.Count)) ?
 							Projects.ProjectsFile.LoadMode.LoadKeepTrackOfCreatedItems :
 							Projects.ProjectsFile.LoadMode.LoadKeepTrackOfLoadedItems,
-						this.uiManager);
+						this.uiManager).ProjectsAsList);
 
 					log.Info("Projects loaded 	- NumberOfProjects: " + projects.Items.Count);
 				}
