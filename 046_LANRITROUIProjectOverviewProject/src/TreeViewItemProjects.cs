@@ -183,6 +183,11 @@ namespace LANRITRO.UI.ProjectOverview.Project
 					ProcessCommandProjectsSave();
 				}
 			}
+			// The project menu's Export all (a command from a thread of its own; the dialogs are the tree's).
+			else if (Equals(((e as ObjectEventArgs)?.Object as Dictionary<string, object>)?.Get(LANRITRO.Base.Key.Command), LANRITRO.UI.Key.Command.Project.ProjectsSaveProjectTree))
+			{
+				Dispatcher.Invoke(ProcessCommandProjectsSave);
+			}
 		}
 
 		private void ProcessCommandProjectsSave()
