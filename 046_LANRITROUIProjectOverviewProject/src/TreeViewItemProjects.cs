@@ -99,6 +99,14 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			}
 		}
 
+		/// <summary>
+		/// The projects loaded (the program's projects file), each with its devices.
+		/// </summary>
+		public void ShowProjects(IList<Project> projects)
+		{
+			ProcessUpdateEvent_Projects(this, projects);
+		}
+
 		private void ProcessUpdateEvent_Projects(TreeViewItemProjects treeViewItemProjects, IList<Project> projects)
 		{
 			treeViewItemProjects.Root.Items.Clear();
@@ -151,7 +159,9 @@ namespace LANRITRO.UI.ProjectOverview.Project
 
 		private void ProcessUpdateEvent_Device(TreeViewItemDevices devices, Device device)
 		{
-			if (device != null)
+			// A device of a type the devices node has an item for (a PLVC) gets that item, which
+			// takes the device's configuration and starts it.
+			if (device != null && !devices.AddItem(ViewModel.Configuration[device.DeviceId]))
 			{
 				string text = Resource.Ha45V + device.BaseDevice + Resource.vJ9IK + device.Extension1 + "]";
 				TreeViewItemDevice treeViewItemDevice = new TreeViewItemDevice();
@@ -172,6 +182,11 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				{
 					ProcessCommandProjectsSave();
 				}
+			}
+			// The project menu's Export all (a command from a thread of its own; the dialogs are the tree's).
+			else if (Equals(((e as ObjectEventArgs)?.Object as Dictionary<string, object>)?.Get(LANRITRO.Base.Key.Command), LANRITRO.UI.Key.Command.Project.ProjectsSaveProjectTree))
+			{
+				Dispatcher.Invoke(ProcessCommandProjectsSave);
 			}
 		}
 
