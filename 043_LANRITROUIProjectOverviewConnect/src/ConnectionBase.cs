@@ -32,7 +32,7 @@ public partial class ConnectionBase :
   protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
   {
     base.EventHandler_NewDeviceAdded(sender, e);
-    if (e.GetInstance() is object device)
+    if (e.GetInstance() is TreeViewItemBase device)
       Devices.Add(device);
   }
 

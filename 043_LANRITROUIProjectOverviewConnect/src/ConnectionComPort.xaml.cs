@@ -42,7 +42,7 @@ public partial class ConnectionComPort : ConnectionBase
       base.EventHandler_NewDeviceAdded(sender, e);
       // Skip devices that are not ICom. Also skip when a device under the parent already has every
       // parameter key equal to this connection's values. A device with no keys counts as equal.
-      if (!e.GetInstance().GetType().IsAssignableTo<ICom>() || ((IEnumerable<TreeViewItemBase>) this.getDevicesFromParent()).Any<TreeViewItemBase>((Func<TreeViewItemBase, bool>) (d => d.ParameterKeys.All<string>((Func<string, bool>) (k => d.Parameter.ContainsKey(k) && this.Parameter.ContainsKey(k) && object.Equals(this.Parameter[k], d.Parameter[k]))))))
+      if (!(e.GetInstance() is ICom) || ((IEnumerable<TreeViewItemBase>) this.getDevicesFromParent()).Any<TreeViewItemBase>((Func<TreeViewItemBase, bool>) (d => d.ParameterKeys.All<string>((Func<string, bool>) (k => d.Parameter.ContainsKey(k) && this.Parameter.ContainsKey(k) && object.Equals(this.Parameter[k], d.Parameter[k]))))))
         return;
       TreeViewItemBase instance = (TreeViewItemBase) e.GetInstance();
       // Every key in ParameterKeys must exist in this connection's Parameter, or the lookup

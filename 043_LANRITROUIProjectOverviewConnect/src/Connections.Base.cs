@@ -21,12 +21,14 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         public System.Collections.ObjectModel.ObservableCollection<TreeViewItemCanNetwork> CanNetworkTreeViewItems { get; } = new System.Collections.ObjectModel.ObservableCollection<TreeViewItemCanNetwork>();
 
         /// <summary>
-        /// The base handler runs first, so the newly added device is expected to be the last entry
-        /// in Devices.
+        /// The base handler runs first, so the newly added device is the last entry in Devices; an
+        /// event without a device item (the wizard's message, the menus' devices) adds none.
         /// </summary>
         protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
         {
             base.EventHandler_NewDeviceAdded(sender, e);
+            if (e.GetInstance() is not TreeViewItemBase)
+                return;
             var device = Devices.Last();
 
             // The number of items for this device type decides the path: zero creates a new tree
