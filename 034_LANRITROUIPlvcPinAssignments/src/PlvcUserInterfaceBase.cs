@@ -423,9 +423,14 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     if (_deviceViewModel != null)
                     {
                         // The newly attached device gets this view as its parent and the watch
-                        // control's localizer and culture; the view hears what the user does.
-                        _deviceViewModel.OnIsSelectedChanged = ProcessWatchElementIsSelectedChanged;
-                        _deviceViewModel.OnIsExpandedChanged = ProcessWatchElementIsExpandedChanged;
+                        // control's localizer and culture. The view model is the controller's one
+                        // (ViewModelPool), shared by its screens: the watch, which shows its tree,
+                        // hears what the user does there, also after another screen closed.
+                        if (this is LANRITRO.UI.Plvc.WatchControl.WatchControlTable)
+                        {
+                            _deviceViewModel.OnIsSelectedChanged = ProcessWatchElementIsSelectedChanged;
+                            _deviceViewModel.OnIsExpandedChanged = ProcessWatchElementIsExpandedChanged;
+                        }
                         _deviceViewModel.Device.Parent = this;
                         _deviceViewModel.Localizer = LocalizerWatchControl;
                         _deviceViewModel.CultureInfo = CultureInfoWatchControl;
