@@ -456,8 +456,10 @@ namespace LANRITRO.UI.Plvc
 
         private void ProcessCommandMenuShow(EventArgs e)
         {
-            // Showing the menu is done by sending the controller to its home screen.
+            // Showing the menu is done by sending the controller to its home screen; the key
+            // menu that MenuHide put away shows again.
             SendHome();
+            Dispatcher.Invoke(() => SetValue(RowHeightUserMenuProperty, RowHeightUserMenuDefault));
         }
 
         private void ProcessCommandMenuHide(EventArgs e)
