@@ -323,6 +323,17 @@ namespace LANRITRO.Devices.Plvc
         }
 
         /// <summary>
+        /// Waits, at most timeoutInMs, until the device has done what it was asked before (e.g. a
+        /// terminal stop or the cancel of a transfer), so that it may be stopped.
+        /// </summary>
+        internal void WaitForMessagesDone(int timeoutInMs)
+        {
+            var done = new ManualResetEventSlim();
+            if (PutMessage((sender, e) => done.Set(), null))
+                done.Wait(timeoutInMs);
+        }
+
+        /// <summary>
         /// Sends the named data (parameter values, bytes or text, a file to transfer) to the
         /// device as its protocol does.
         /// </summary>

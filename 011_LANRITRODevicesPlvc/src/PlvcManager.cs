@@ -83,6 +83,21 @@ namespace LANRITRO.Devices.Plvc
     }
 
     /// <summary>
+    /// The device implementation of the protocol (one of Key.ProtocolType) takes the link over, as
+    /// a screen's session needs it (the terminal, a binary transfer) and the periodic read after
+    /// it: once the device running has done what it was asked, the link of the configuration kept
+    /// is connected anew and the device of the protocol started.
+    /// </summary>
+    public void SetProtocol(string deviceid, string type)
+    {
+      DeviceCall(d => (d as PlvcBase)?.WaitForMessagesDone(1000));
+      DisconnectFromIoEndpoint(deviceid);
+      GetId(sender, type, null, base.EventHandler);
+      ConnectToIoEndpoint(deviceid);
+      Start(deviceid, sender);
+    }
+
+    /// <summary>
     /// Returns without doing anything if any device implementation already exists. The predicates
     /// here accept every device, not just this id. Start also refuses to go on until both the rx
     /// and the tx pipeline for "PLVC_MANAGER" exist. The caller is expected to retry later.

@@ -92,8 +92,13 @@ namespace LANRITRO.UI.Plvc
         protected override void Open()
         {
             base.Open();
+            // The controller's terminal is reached through the manager's terminal device while the
+            // screen is open.
             if (Manager != null)
+            {
                 Manager.DataInEvent += EventHandler_DataInEvent_PlvcManager;
+                Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.BaseProtocol);
+            }
             General.TriggerPressRequested += EventHandler_TriggerPressRequested;
             Dispatcher.Invoke(() =>
             {
@@ -110,8 +115,13 @@ namespace LANRITRO.UI.Plvc
 
         protected override void Close()
         {
+            // The controller leaves its terminal, and the periodic device takes the link back.
             if (Manager != null)
+            {
                 Manager.DataInEvent -= EventHandler_DataInEvent_PlvcManager;
+                Manager.StopTerminal(DeviceId);
+                Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
+            }
             General.TriggerPressRequested -= EventHandler_TriggerPressRequested;
             Dispatcher.Invoke(() =>
             {

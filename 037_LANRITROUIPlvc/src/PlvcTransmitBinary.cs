@@ -419,6 +419,8 @@ namespace LANRITRO.UI.Plvc
             AddProtocol("Transfer canceled");
             IsWorkInProgress = false;
           }
+          if (!IsWorkInProgress)
+            Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
         }
       });
     }
@@ -437,12 +439,15 @@ namespace LANRITRO.UI.Plvc
     protected override void ProcessCultureChanged(CultureInfo cultrureInfo) { Dispatcher.Invoke(() => InitSettings()); }
 
     /// <summary>
-    /// A running transfer is canceled.
+    /// A running transfer is canceled; a write gives the link back to the periodic device.
     /// </summary>
     private void DeInitPlvc()
     {
       if (IsWorkInProgress && TransferDirectionIsAppToPlvc && Manager != null)
+      {
         Manager.SendRawData(DeviceId, new List<Tuple<string, object>> { Tuple.Create("Command", (object)Command.PLVC_WRITE_DONE_CAN) });
+        Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
+      }
       if (IsWorkInProgress && TransferDirectionIsPlvcToApp && Manager != null)
         Manager.SetDeviceDatumValue(DeviceId, PlvcDownload, 0);
       IsWorkInProgress = false;
@@ -496,7 +501,7 @@ namespace LANRITRO.UI.Plvc
     }
 
     /// <summary>
-    /// Sends the file chosen to the device, once it has the size of its content.
+    /// Sends the file chosen to the device by XModem, once it has the size of its content.
     /// </summary>
     private void ProcessCommandAppToPlvcStart(EventArgs d)
     {
@@ -517,6 +522,7 @@ namespace LANRITRO.UI.Plvc
       TransferAppToDeviceTotalLength = writeData.Length;
       IsWorkInProgress = true;
       AddProtocol($"Writing {Path.GetFileName(path)} ({writeData.Length} bytes)");
+      Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.XModem);
       Manager.SendRawData(DeviceId, new List<Tuple<string, object>> { Tuple.Create("DataAppToDevice", (object)writeData) });
     }
 

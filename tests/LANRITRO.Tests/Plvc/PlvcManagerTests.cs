@@ -124,7 +124,10 @@ namespace LANRITRO.Tests.Plvc
         [Fact]
         public void AUserParameterBinaryIsDownloadedByXModem()
         {
-            using var link = new PlvcLink(Key.ProtocolType.XModem);
+            // The transfer screen takes the link from the periodic device and gives it back.
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic);
+            link.WaitIdentified();
+            link.Manager.SetProtocol(PlvcLink.DeviceId, Key.ProtocolType.XModem);
             var bytes = Enumerable.Range(0, 4352).Select(i => (byte)(i * 7)).ToArray();
 
             link.Manager.SendRawData(PlvcLink.DeviceId, new List<Tuple<string, object>> { Tuple.Create("DataAppToDevice", (object)bytes) });
@@ -137,6 +140,31 @@ namespace LANRITRO.Tests.Plvc
             Assert.Equal(bytes.Take(104), received.Take(104));
             Assert.Equal(bytes.Skip(108), received.Skip(108));
             Assert.InRange(BitConverter.ToUInt32(received, 104), (uint)(DateTime.UtcNow.AddMinutes(-1) - DateTime.UnixEpoch).TotalSeconds, (uint)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds);
+
+            link.Manager.SetProtocol(PlvcLink.DeviceId, Key.ProtocolType.Aj71RequestPeriodic);
+            Assert.True(PlvcLink.WaitFor(() => link.Manager.DeviceData.DeviceNames.Length == 2), "periodic device not back");
+        }
+
+        [Fact]
+        public void TheTerminalTalksToTheControllerOnItsOwnProtocol()
+        {
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic);
+            link.WaitIdentified();
+            link.Manager.SetProtocol(PlvcLink.DeviceId, Key.ProtocolType.BaseProtocol);
+
+            link.Manager.SendRawData(PlvcLink.DeviceId, new List<Tuple<string, object>> { Tuple.Create("DataAppToDevice", (object)"help\r"u8.ToArray()) });
+            var echo = new List<byte>();
+            using var timeout = new CancellationTokenSource(5000);
+            while (echo.Count < 5)
+                echo.AddRange((link.DataIn.Take(timeout.Token) as LANRITRO.IO.EventArgsDataInOut)?.Data ?? new byte[0]);
+            Assert.Equal("help\r", System.Text.Encoding.ASCII.GetString(echo.ToArray()));
+
+            // The screen's session ends with the controller's terminal stopped, then the periodic
+            // device comes back.
+            link.Manager.StopTerminal(PlvcLink.DeviceId);
+            link.Manager.SetProtocol(PlvcLink.DeviceId, Key.ProtocolType.Aj71RequestPeriodic);
+            Assert.Equal("terminal stop", link.Request(r => r == "terminal stop"));
+            Assert.True(PlvcLink.WaitFor(() => link.Manager.DeviceData.DeviceNames.Length == 2), "periodic device not back");
         }
 
         [Fact]
