@@ -9,7 +9,8 @@ namespace LANRITRO.UI.Plvc
     /// controller's DeviceId as PARAMETER. While the screen is open it hears the manager: an
     /// identified device (EventHandler_PlvcManager_GetDeviceId), changed device data
     /// (ProcessStatus) and new values (ProcessDataIn, then OnDataOut); with ConnectOnOpen it starts
-    /// the device on Open and stops it on Close.
+    /// the device on Open when none runs. The device is shared by the controller's screens, so a
+    /// screen closed leaves it running.
     /// </summary>
     public class BaseUserInterfacePlvc : BaseUserInterface
     {
@@ -69,8 +70,6 @@ namespace LANRITRO.UI.Plvc
                 Manager.DeviceIdentified -= EventHandler_PlvcManager_GetDeviceId;
                 Manager.DeviceDataChanged -= EventHandler_PlvcManager_DeviceDataChanged;
                 Manager.DeviceDatumValueChanged -= EventHandler_PlvcManager_DeviceDatumValueChanged;
-                if (ConnectOnOpen && DeviceId != null)
-                    Manager.Stop(DeviceId, Id);
             }
             base.Close();
         }
