@@ -86,7 +86,8 @@ namespace LANRITRO.Devices.Plvc
     /// The device implementation of the protocol (one of Key.ProtocolType) takes the link over, as
     /// a screen's session needs it (the terminal, a binary transfer) and the periodic read after
     /// it: once the device running has done what it was asked, the link of the configuration kept
-    /// is connected anew and the device of the protocol started.
+    /// is connected anew and the device of the protocol started; it returns once that device is
+    /// ready (its link connected), so that what is sent next is not lost, or after 2 s.
     /// </summary>
     public void SetProtocol(string deviceid, string type)
     {
@@ -95,6 +96,7 @@ namespace LANRITRO.Devices.Plvc
       GetId(sender, type, null, base.EventHandler);
       ConnectToIoEndpoint(deviceid);
       Start(deviceid, sender);
+      SpinWait.SpinUntil(() => DeviceImplementationCreated((IDevicePlvc d) => d.Id == id && d.Ready), 2000);
     }
 
     /// <summary>
