@@ -386,7 +386,20 @@ namespace LANRITRO.UI.Plvc
     protected override void ProcessDataIn(Object sender, EventArgs e)
     {
       if (!((e as ObjectEventArgs)?.Object is Dictionary<string, Object> dict))
+      {
+        // The device took a read's transfer command (its value came back): what the controller
+        // sends then comes through the XModem device.
+        if (Manager?.DeviceData.Get(PlvcDownload)?.Value is short download && download != 0)
+          Dispatcher.BeginInvoke(new Action(() =>
+          {
+            if (IsWorkInProgress && TransferDirectionIsPlvcToApp && !readOnXModem)
+            {
+              readOnXModem = true;
+              Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.XModem);
+            }
+          }));
         return;
+      }
       Dispatcher.Invoke(() =>
       {
         if (dict.TryGetValue("DataDeviceToApp", out Object bytes) && bytes is Byte[] data && IsWorkInProgress && TransferDirectionIsPlvcToApp)
@@ -449,7 +462,7 @@ namespace LANRITRO.UI.Plvc
         Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
       }
       if (IsWorkInProgress && TransferDirectionIsPlvcToApp && Manager != null)
-        Manager.SetDeviceDatumValue(DeviceId, PlvcDownload, 0);
+        StopRead();
       IsWorkInProgress = false;
     }
 
@@ -580,7 +593,8 @@ namespace LANRITRO.UI.Plvc
     private void CompleteRead()
     {
       Byte[] data = readData.ToArray();
-      Manager?.SetDeviceDatumValue(DeviceId, PlvcDownload, 0);
+      if (Manager != null)
+        StopRead();
       IsWorkInProgress = false;
       TransferDataInRead = data;
       TransferDataInReadLength = data.Length;
@@ -595,6 +609,29 @@ namespace LANRITRO.UI.Plvc
         ProcessDataIn_Read_Plc_IsComplete_DataOkay(data);
       else
         ProcessDataIn_Read_Plc_IsComplete_DataNotOkay(data);
+    }
+
+    /// <summary>
+    /// The device's transfer command ends (PlvcDownload 0) through the AJ71 periodic device: after
+    /// a read on the XModem device, once that device has the link back and is identified.
+    /// </summary>
+    private void StopRead()
+    {
+      if (!readOnXModem)
+      {
+        Manager.SetDeviceDatumValue(DeviceId, PlvcDownload, 0);
+        return;
+      }
+      readOnXModem = false;
+      LANRITRO.Devices.Plvc.PlvcManager manager = Manager;
+      EventHandler stop = null;
+      stop = (sender, e) =>
+      {
+        manager.DeviceIdentified -= stop;
+        manager.SetDeviceDatumValue(DeviceId, PlvcDownload, 0);
+      };
+      manager.DeviceIdentified += stop;
+      manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
     }
 
     private void ProcessDataIn_Read_IsComplete(Byte[] data, String text)
@@ -622,6 +659,7 @@ namespace LANRITRO.UI.Plvc
     private const String FileFilter = "Binary files (*.bin)|*.bin|All files (*.*)|*.*";
     private const Int32 ReadTimeoutInMs = 2000;
     private readonly List<Byte> readData = new List<Byte>();
+    private Boolean readOnXModem;
     private Byte[] writeData;
     private Int32 lastReadCount;
     private DateTime lastReadDateTime;

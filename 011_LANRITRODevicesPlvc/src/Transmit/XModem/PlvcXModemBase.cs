@@ -78,7 +78,8 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 
 		/// <summary>
 		/// Each byte from the controller answers the frame sent last: ACK, NAK, CAN, EOT or STX
-		/// run that frame's reaction; anything else is data.
+		/// run that frame's reaction; anything else, and every byte while no frame waits for its
+		/// answer (what the controller sends for a read), is data.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ProcessDataIn(object sender, EventArgs e)
@@ -93,7 +94,7 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 				Datum datum = datumCurrent;
 				if (datum != null && datum.Reactions.TryGetValue(responseType, out Action<EventArgs> reaction))
 					reaction(e);
-				else if (responseType == ResponseType.Data)
+				else if (datum == null || responseType == ResponseType.Data)
 					ActionDataReceived(new ObjectEventArgs(new[] { b }));
 				else
 					ActionIgnore(e);
