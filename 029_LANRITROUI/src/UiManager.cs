@@ -196,7 +196,11 @@ namespace LANRITRO.UI
                 RequestFocus(id, dict);
                 return id;
             }
-            return CreateNewUserInterface(dict);
+            // A screen opened is brought to the front as one found open is.
+            id = CreateNewUserInterface(dict);
+            if (id != null)
+                RequestFocus(id, dict);
+            return id;
         }
 
         private void RequestFocus(string id, Dictionary<string, object> dict)
