@@ -176,7 +176,7 @@ namespace LANRITRO.IOLink.Tool.Modules.FirmwareFlasher.ViewModels
             }
 
             //Get fileName of firmware file
-            string firmwareFileExtension = "ioflw";
+            string firmwareFileExtension = "iolfw";
             string firmwareFileFilter = "Firmware files (*.iolfw)| *.iolfw";
             string fileName = DialogHelper.GetReadFileNameOrNullByDialog("Select Firmware File", firmwareFileExtension, firmwareFileFilter);
             // A cancelled dialog gives null or empty. That is reported as an error and nothing is
