@@ -136,7 +136,7 @@ namespace LANRITRO.UI.Menu
             return new Dictionary<string, object>
             {
                 { "DeviceId", IODevice?.ProcessName },
-                { "Manager", Singleton<PlvcManager>.Instance },
+                { "Manager", PlvcManager.Of(IODevice?.ProcessName) },
             };
         }
 

@@ -121,7 +121,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         protected override void EventHandler_DeviceIdentified(object sender, EventArgs e)
         {
             base.EventHandler_DeviceIdentified(sender, e);
-            DeviceData data = Singleton<PlvcManager>.Instance.DeviceData;
+            DeviceData data = PlvcManager.Of(DeviceId).DeviceData;
             if (UniqueIndex == null || data.IdPlvc != UniqueIndex)
                 return;
             string[] parts = new[] { PlvcParameter.BaseDevice, PlvcParameter.Extension1, PlvcParameter.Extension2, PlvcParameter.Extension3 }
@@ -187,7 +187,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         private LANRITRO.Devices.Plvc.Parameters.Devices GetDevices()
         {
             PlvcBase.Init();
-            return Singleton<PlvcManager>.Instance.DeviceConfiguration.GetDevType(DeviceId);
+            return PlvcManager.Of(DeviceId).DeviceConfiguration.GetDevType(DeviceId);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
             ConfigurationPlvc configuration = GetConfiguration();
             if (configuration == null)
                 return;
-            PlvcManager manager = Singleton<PlvcManager>.Instance;
+            PlvcManager manager = PlvcManager.Of(DeviceId);
             manager.DeviceIdentified -= EventHandler_DeviceIdentified;
             manager.DeviceIdentified += EventHandler_DeviceIdentified;
             manager.DisconnectFromIoEndpoint(DeviceId);

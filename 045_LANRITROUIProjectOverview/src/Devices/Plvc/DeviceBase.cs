@@ -236,7 +236,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         /// </summary>
         public override Dictionary<string, object> GetParameter()
         {
-            return new Dictionary<string, object> { { "DeviceId", DeviceId }, { "Manager", Singleton<PlvcManager>.Instance } };
+            return new Dictionary<string, object> { { "DeviceId", DeviceId }, { "Manager", PlvcManager.Of(DeviceId) } };
         }
 
         protected override void ProcessUiOpened(object sender, EventArgs e)
