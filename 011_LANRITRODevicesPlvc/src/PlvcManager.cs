@@ -19,21 +19,11 @@ namespace LANRITRO.Devices.Plvc
   {
     #region Public members
 
-    private static readonly Dictionary<string, PlvcManager> managers = new Dictionary<string, PlvcManager>();
-
     /// <summary>
     /// The manager of the PLVC of the device id (one per PLVC, made when first asked for), which
     /// its device item starts and its screens and menus use.
     /// </summary>
-    public static PlvcManager Of(string deviceid)
-    {
-      lock (managers)
-      {
-        if (!managers.TryGetValue(deviceid ?? string.Empty, out PlvcManager manager))
-          managers[deviceid ?? string.Empty] = manager = new PlvcManager();
-        return manager;
-      }
-    }
+    public static PlvcManager Of(string deviceid) => LANRITRO.Base.Pool<PlvcManager>.Get(deviceid);
 
     /// <summary>
     /// Traffic-counter events are re-raised with this manager as sender. Each raise is first logged

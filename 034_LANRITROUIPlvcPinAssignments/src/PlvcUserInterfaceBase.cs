@@ -424,7 +424,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     {
                         // The newly attached device gets this view as its parent and the watch
                         // control's localizer and culture. The view model is the controller's one
-                        // (ViewModelPool), shared by its screens: the watch, which shows its tree,
+                        // (Pool), shared by its screens: the watch, which shows its tree,
                         // hears what the user does there, also after another screen closed.
                         if (this is LANRITRO.UI.Plvc.WatchControl.WatchControlTable)
                         {
@@ -734,7 +734,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
             Identifier = IdPlvc;
 
             // Set DeviceViewModel accordingly
-            var deviceViewModel = ViewModelPool<DeviceViewModel>.Get(Identifier);
+            var deviceViewModel = Pool<DeviceViewModel>.Get(Identifier);
             // Update device model in case the device model changed due to opening a PLVC of a different type
             var deviceModel = GetDevice(basedevice, extension1, extension2, extension3, DeviceData.AccessLevel, DeviceData.LocalCode);
             deviceViewModel.Device = deviceModel;

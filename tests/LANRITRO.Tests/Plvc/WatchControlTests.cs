@@ -64,13 +64,13 @@ namespace LANRITRO.Tests.Plvc
             };
             var selected = new List<Tuple<string, bool>>();
             var expanded = new List<string>();
-            var viewModel = ViewModelPool<DeviceViewModel>.Get("plvc-watch");
+            var viewModel = LANRITRO.Base.Pool<DeviceViewModel>.Get("plvc-watch");
             viewModel.Device = device;
             viewModel.OnIsSelectedChanged = (name, isSelected) => selected.Add(Tuple.Create(name, isSelected));
             viewModel.OnIsExpandedChanged = (kind, name, isExpanded) => expanded.Add($"{kind} {name} {isExpanded}");
             viewModel.Localizer = name => name == "Info" ? "Information" : null;
 
-            Assert.Same(viewModel, ViewModelPool<DeviceViewModel>.Get("plvc-watch"));
+            Assert.Same(viewModel, LANRITRO.Base.Pool<DeviceViewModel>.Get("plvc-watch"));
             Assert.Equal(new[] { "AnalogInput", "Information" }, viewModel.ParamGroupViewModels.Select(g => g.DisplayName));
             Assert.True(viewModel.SetParameterValueComputed("Voltage2", (short)500, 5.0, DateTime.Now));
             Assert.False(viewModel.SetParameterValueComputed("Voltage9", (short)1, 0.01, null));

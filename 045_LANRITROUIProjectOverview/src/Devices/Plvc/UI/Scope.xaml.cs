@@ -160,7 +160,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
       {
         if (!watchElements.TryGetValue(paramName.Identifier, out BaseWatchElementGridViewModel element))
         {
-          ParameterViewModel viewModel = ViewModelPool<DeviceViewModel>.Get(DeviceId).ParamGroupViewModels
+          ParameterViewModel viewModel = Pool<DeviceViewModel>.Get(DeviceId).ParamGroupViewModels
             .SelectMany(g => g.PinAssignmentViewModels).SelectMany(a => a.ParameterViewModels).FirstOrDefault(p => p.Name == paramName.Identifier);
           DeviceParameter parameter = PlvcBase.DeviceParameters?.Get().FirstOrDefault(p => p.ParamName == paramName.Identifier);
           if (viewModel == null && parameter != null)

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 
-namespace LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel
+namespace LANRITRO.Base
 {
 	/// <summary>
-	/// One view model per key (the controller's identifier), so a screen opened again for the same
-	/// controller shows the same tree with its selection and expansion.
+	/// One instance per key, made when first asked for: e.g. a controller's view model, so a screen
+	/// opened again for the same controller shows the same tree with its selection and expansion,
+	/// or the manager of a PLVC.
 	/// </summary>
-	public static class ViewModelPool<T>
+	public static class Pool<T>
 		where T : new()
 	{
 		private static readonly Dictionary<string, T> pool = new Dictionary<string, T>();
