@@ -226,6 +226,10 @@ namespace LANRITRO.UI
         public Localization()
         {
             InitializeComponent();
+            // The program's languages (those the title bar's Language switches between); the
+            // restart is offered once one is chosen.
+            CultureInfos = new ObservableCollection<CultureInfo> { new CultureInfo("en-US"), new CultureInfo("de-DE") };
+            IsVisibleRestart = true;
         }
 
         #endregion

@@ -191,6 +191,8 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
                 image.BeginInit();
                 image.CacheOption = BitmapCacheOption.OnLoad;
                 image.StreamSource = description.GetEntryMemoryStream(entryName);
+                // The entry's stream is left at its end; the picture is decoded from its start.
+                image.StreamSource.Position = 0;
                 image.EndInit();
                 image.Freeze();
                 return image;

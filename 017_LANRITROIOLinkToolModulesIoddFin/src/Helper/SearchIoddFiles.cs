@@ -123,9 +123,8 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
             {
                 logger.LogDebug("AskAndDownloadIodd:" + logText1.Replace("\n", " "));
                 // The download is only attempted after the user confirms. On a no, the method
-                // returns false without touching the dictionary. The search runs on the UI thread
-                // (its awaits come back there), so the Yes/No dialog is awaited, not waited for.
-                result = await DialogHelper.MessageDialogConfirmCancelAsync(false,
+                // returns false without touching the dictionary.
+                result = DialogHelper.MessageDialogResultDispatcher(
                                     Properties.Resources.IoLinkTool_IoddFinderDP,
                                     logText1 + "\n\n\n" + Properties.Resources.IoLinkTool_DownloadDeviceDescription);
                 logger.LogDebug($"AskAndDownloadIodd:Question User Answer: {result}");

@@ -18,6 +18,12 @@ namespace LANRITRO.UI.Menu
             InitializeComponent();
             feedbackButton.Click += (sender, e) => ShowFeedback();
             changelogButton.Click += (sender, e) => ShowChangelog();
+            // The program's own screens, opened through the UI manager by their keys.
+            toolsButton.Click += (sender, e) => RequestUi(LANRITRO.UI.Key.Tools);
+            systemInfoButton.Click += (sender, e) => RequestUi(LANRITRO.UI.Key.SystemInfo);
+            threadsInfoButton.Click += (sender, e) => RequestUi(LANRITRO.UI.Key.ThreadsInfo);
+            devicesButton.Click += (sender, e) => RequestUi(LANRITRO.UI.Key.Devices);
+            localizationButton.Click += (sender, e) => RequestUi(LANRITRO.UI.Key.Localization);
         }
 
         private void ShowFeedback()
