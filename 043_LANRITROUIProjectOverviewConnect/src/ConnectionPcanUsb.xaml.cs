@@ -77,6 +77,11 @@ public partial class ConnectionPcanUsb : ConnectionBase
 
     }
 
+  /// <summary>
+  /// The monitor's report the item is made from, which came before the item heard the monitor.
+  /// </summary>
+  internal void Tell(DevicePcanUsbMonitorManager monitor) => this.EventHandler_ConnectionDeviceStatusChanged(monitor, EventArgs.Empty);
+
     protected override void EventHandler_ConnectionDeviceStatusChanged(object sender, EventArgs e)
   {
       base.EventHandler_ConnectionDeviceStatusChanged(sender, e);

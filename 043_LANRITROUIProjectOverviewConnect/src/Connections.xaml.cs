@@ -17,13 +17,23 @@ using System.Windows.Media.Animation;
 
 namespace LANRITRO.UI.ProjectOverview.Connections
 {
-    public partial class ConnectionsPcanUsb : ConnectionsBase
+    public partial class ConnectionsPcanUsb : ConnectionsBase, ITreeViewItem
     {
         public string DeviceType => null;
         public ConnectionsPcanUsb() : base()
         {
             InitializeComponent();
             DevicesCondition.ItemsSource = deviceCollection;
+        }
+
+        /// <summary>
+        /// Joining the tree, the item asks for the adapters present: the monitor tells them when
+        /// they change, and told those at the program's start before the tree heard it.
+        /// </summary>
+        void ITreeViewItem.InitTree()
+        {
+            InitTree();
+            LANRITRO.IO.IoManager.Default.ScanForIoEndpointsPcanUsb_Execute();
         }
 
         /// <summary>
@@ -66,7 +76,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                     }
                 }
                 CheckDeviceExists(handlers.ToArray());
-                UpdateItems(handlers);
+                UpdateItems(handlers, monitor);
             }
             else
             {
@@ -81,10 +91,10 @@ namespace LANRITRO.UI.ProjectOverview.Connections
         private readonly Devices deviceCollection = new Devices();
 
         /// <summary>
-        /// One item per adapter plugged in: new adapters get theirs, the items of adapters gone
-        /// leave.
+        /// One item per adapter plugged in: new adapters get theirs, made from the monitor's report,
+        /// the items of adapters gone leave.
         /// </summary>
-        private void UpdateItems(List<byte> handles)
+        private void UpdateItems(List<byte> handles, DevicePcanUsbMonitorManager monitor)
         {
             this.Dispatcher.Invoke(() =>
             {
@@ -95,6 +105,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                     var item = new ConnectionPcanUsb { DeviceHandle = handle, ConnectionType = "PCAN-USB" };
                     item.Parameter["DeviceHandle"] = handle;
                     AddChild(item);
+                    item.Tell(monitor);
                 }
                 DevicesCondition.Items.Refresh();
             });

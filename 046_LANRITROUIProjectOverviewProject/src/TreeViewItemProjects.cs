@@ -202,19 +202,17 @@ namespace LANRITRO.UI.ProjectOverview.Project
 				}
 			}
 			string filename = GetFilename(Resource.vJhgx);
-			if (!string.IsNullOrEmpty(filename) && base.Root.Items.OfType<TreeViewItemProject>().FirstOrDefault() is TreeViewItemProject treeViewItemProject && treeViewItemProject.LanritroProject != null)
+			// Every project of the tree, in the projects file's format (LANRITRO.Projects.Projects).
+			List<TreeViewItemProject> treeViewItemProjects = base.Root.Items.OfType<TreeViewItemProject>().Where(p => p.LanritroProject != null).ToList();
+			if (!string.IsNullOrEmpty(filename) && treeViewItemProjects.Count > 0)
 			{
 				try
 				{
-					XElement xElement = treeViewItemProject.LanritroProject.ToXElement();
-					if (xElement != null)
-					{
-						XDocument xDocument = new XDocument(new XDeclaration("1.0", "utf-8", null));
-						xDocument.Add(xElement);
-						xDocument.Save(filename);
-						treeViewItemProject.ConfigurationChangeKeeper.isDirty = false;
-						OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
-					}
+					LANRITRO.Projects.Projects projects = new LANRITRO.Projects.Projects();
+					projects.ProjectsAsList.AddRange(treeViewItemProjects.Select(p => p.LanritroProject));
+					projects.Save(filename);
+					treeViewItemProjects.ForEach(p => p.ConfigurationChangeKeeper.isDirty = false);
+					OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
 				}
 				catch (Exception value)
 				{

@@ -234,6 +234,15 @@ namespace LANRITRO.IO
         }
 
         /// <summary>
+        /// Has the PCAN-USB adapters told again (ConnectionDeviceStatusChanged, with the adapters'
+        /// monitor as sender), so that a subscriber that came after their last report hears them.
+        /// </summary>
+        public void ScanForIoEndpointsPcanUsb_Execute()
+        {
+            devicePcanUsbMonitorManager?.RequestScan();
+        }
+
+        /// <summary>
         /// When the request cannot be queued, the callback still runs once with empty args, so the
         /// caller is never left waiting.
         /// </summary>

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using LANRITRO.UI.Base;
 using LANRITRO.Base;
+using LANRITRO.UI.Projects;
 
 namespace LANRITRO.UI.Menu
 {
@@ -32,11 +35,20 @@ namespace LANRITRO.UI.Menu
 		}
 
 		/// <summary>
-		/// Opens the project's information.
+		/// Opens the project's information, with the values of the projects editor's project.
 		/// </summary>
 		private void SettingsButton_Click(object sender, RoutedEventArgs e)
 		{
-			RequestUi(LANRITRO.UI.Projects.Key.Project);
+			LANRITRO.Projects.Project project = UiManager.Default.ListUIs?.OfType<ProjectsUI>().FirstOrDefault()?.ProjectList?.FirstOrDefault();
+			RequestUi(LANRITRO.UI.Projects.Key.Project, new Dictionary<string, object>
+			{
+				[nameof(ProjectInfoBase.ProjectId)] = project?.ProjectId,
+				[nameof(ProjectInfoBase.ProjectFormat)] = project?.ProjectFormat,
+				[nameof(ProjectInfoBase.CreatedBy)] = project?.ProjectCreatedBy,
+				[nameof(ProjectInfoBase.CreatedAt)] = project?.ProjectCreatedAt,
+				[nameof(ProjectInfoBase.ModifiedBy)] = project?.ProjectModifiedBy,
+				[nameof(ProjectInfoBase.ModifiedAt)] = project?.ProjectModifiedAt,
+			}.ToArray());
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace LANRITRO.UI.Projects
         {
             // Builds the root node for a list of projects; a project whose node comes back null is
             // skipped rather than added.
-            ProjectTreeViewItemProjects treeViewItem = new ProjectTreeViewItemProjects();
+            ProjectTreeViewItemProjects treeViewItem = new ProjectTreeViewItemProjects { Header = Key.Projects, IsExpanded = true };
 
             foreach (Project project in list)
             {

@@ -84,10 +84,11 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
     public event EventHandler ConnectionDeviceStatusChanged;
 
     /// <summary>
-    /// The adapters are looked at again at the next interval tick.
+    /// The adapters are looked at again at the next interval tick and told, changed or not.
     /// </summary>
     public void RequestScan()
     {
+        hardwareInfosTold = null;
         dateTimeLastCheck = default(System.DateTime);
     }    
 }
