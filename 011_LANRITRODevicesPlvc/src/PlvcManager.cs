@@ -396,9 +396,11 @@ namespace LANRITRO.Devices.Plvc
       Write(PlcProcessingPipelineData.Create(IOProtocol).CreateRequestSetCyclicUidOn());
     }
     /// <summary>
-    /// Indicates read periodic start requested
+    /// Indicates read periodic start requested: the parameters the client (idsender, as it
+    /// starts the device) reads periodically, in place of those it asked for before; the device
+    /// reads those of all clients.
     /// </summary>
-    public void ReadPeriodicStart(string deviceid, List<string> paramnames, int? speed)
+    public void ReadPeriodicStart(string deviceid, List<string> paramnames, int? speed, string idsender = null)
     {
       Tuple<string, object>[] array = new Tuple<string, object>[3]
       {
@@ -419,18 +421,45 @@ namespace LANRITRO.Devices.Plvc
       }
       array[2] = new Tuple<string, object>("speed", num);
       ((IFunctionLoggingConsoleInformation)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleInformation("ReadPeriodicStart called", array);
-      OnReadPeriodicStart(paramnames, speed);
+      lock (periodicReads)
+        periodicReads[idsender ?? ""] = Tuple.Create(paramnames, speed);
+      OnReadPeriodic();
     }
     /// <summary>
-    /// Indicates read periodic stop requested
+    /// Indicates read periodic stop requested: the client's periodic read ends, those of the
+    /// other clients go on.
     /// </summary>
-    public void ReadPeriodicStop(string deviceid)
+    public void ReadPeriodicStop(string deviceid, string idsender = null)
     {
       ((IFunctionLoggingConsoleInformation)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleInformation("ReadPeriodicStop called", new Tuple<string, object>[1]
       {
         new Tuple<string, object>("deviceid", deviceid)
       });
-      OnReadPeriodicStop();
+      lock (periodicReads)
+        periodicReads.Remove(idsender ?? "");
+      OnReadPeriodic();
+    }
+    /// <summary>
+    /// The parameters and speed of each client's periodic read, by client.
+    /// </summary>
+    private readonly Dictionary<string, Tuple<List<string>, int?>> periodicReads = new Dictionary<string, Tuple<List<string>, int?>>();
+    /// <summary>
+    /// The device reads the parameters of all clients at the fastest speed asked for; with none
+    /// it stops.
+    /// </summary>
+    private void OnReadPeriodic()
+    {
+      List<string> paramnames;
+      int? speed;
+      lock (periodicReads)
+      {
+        paramnames = periodicReads.Values.SelectMany(p => p.Item1 ?? new List<string>()).Distinct().ToList();
+        speed = periodicReads.Values.Min(p => p.Item2);
+      }
+      if (paramnames.Count > 0)
+        OnReadPeriodicStart(paramnames, speed);
+      else
+        OnReadPeriodicStop();
     }
     /// <summary>
     /// Indicates disable PLVC PLC program execution requested
@@ -469,6 +498,10 @@ namespace LANRITRO.Devices.Plvc
     public event EventHandler DeviceIdentified;
     private void EventHandler_DeviceIdentified(object sender, EventArgs e)
     {
+      // A device identified (anew, as after SetProtocol, or with its data built anew) reads what
+      // the clients ask for.
+      if (periodicReads.Count > 0)
+        OnReadPeriodic();
       OnDeviceIdentified();
     }
     private void OnDeviceIdentified()
@@ -720,6 +753,9 @@ namespace LANRITRO.Devices.Plvc
     /// </summary>
     protected override void ProcessTimeout()
     {
+      // A client's periodic read running is a client using the manager.
+      if (periodicReads.Count > 0)
+        return;
       // ClientTimeoutCounter is an integer count of calls, compared against a floating-point
       // quotient, so a limit that is not a whole number rounds up in effect.
       ClientTimeoutCounter++;

@@ -752,6 +752,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                     .Where(p => (ParamGroup == null || p.ParamGroup == ParamGroup) && p.IsVisible(DeviceData.AccessLevel)).ToList();
                 paramNamesRead = parameters.Select(p => p.ParamName).ToList();
                 GetDataStart();
+                // The values read before are shown at once (a read that brings a value again
+                // tells nobody).
+                foreach (DeviceDatum datum in DeviceData.ToList().Where(d => d.Value != null))
+                    EventHandler_DeviceData_ValueChanged(datum, EventArgs.Empty);
                 Dispatcher.BeginInvoke(new Action(() => ProcessDeviceModelChanged(parameters)));
             }
         }
@@ -1122,7 +1126,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         private void GetDataStart()
         {
             if (PlvcManager != null && IdPlvc != null && paramNamesRead.Count > 0)
-                PlvcManager.ReadPeriodicStart(IdPlvc, paramNamesRead, null);
+                PlvcManager.ReadPeriodicStart(IdPlvc, paramNamesRead, null, Id);
         }
         #endregion
 
@@ -1130,7 +1134,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
         private void GetDataStop()
         {
             if (PlvcManager != null && IdPlvc != null && paramNamesRead.Count > 0)
-                PlvcManager.ReadPeriodicStop(IdPlvc);
+                PlvcManager.ReadPeriodicStop(IdPlvc, Id);
         }
 
         /// <summary>

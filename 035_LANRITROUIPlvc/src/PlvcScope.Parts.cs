@@ -131,7 +131,7 @@ namespace LANRITRO.UI.Plvc
                 if (key == started)
                     return;
                 started = key;
-                scope.Manager?.ReadPeriodicStart(scope.DeviceId, paramnames.ToList(), speed);
+                scope.Manager?.ReadPeriodicStart(scope.DeviceId, paramnames.ToList(), speed, scope.Id);
             }
 
             public void Reset() => started = null;

@@ -294,7 +294,7 @@ namespace LANRITRO.UI.Plvc
         protected override void Close()
         {
             if (Manager != null && _device.IsReading)
-                Manager.ReadPeriodicStop(DeviceId);
+                Manager.ReadPeriodicStop(DeviceId, Id);
             base.Close();
         }
 
@@ -376,7 +376,7 @@ namespace LANRITRO.UI.Plvc
         protected override void ProcessCommandStopWork(EventArgs e)
         {
             if (Manager != null)
-                Manager.ReadPeriodicStop(DeviceId);
+                Manager.ReadPeriodicStop(DeviceId, Id);
             _device.Reset();
         }
 

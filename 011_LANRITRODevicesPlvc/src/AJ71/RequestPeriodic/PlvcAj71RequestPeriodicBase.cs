@@ -184,7 +184,12 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
                     if (request?.Values != null)
                         for (int i = 0; i < request.Datums.Count; i++)
                             if (DeviceData.Contains(request.Datums[i]))
+                            {
+                                // A write acknowledged is told also when the data held its value.
+                                bool isHeld = Equals(request.Datums[i].Value, request.Values[i]);
                                 SetValueRead(request.Datums[i], request.Values[i]);
+                                request.Datums[i].Change(isHeld);
+                            }
                     break;
                 default:
                     log.Debug($"{Id}: {frame.GetType().Name} not taken: {frame}");
