@@ -381,14 +381,15 @@ namespace LANRITRO.UI.Plvc
     protected override void ProcessStatus(Object sender, EventArgs e) { Dispatcher.Invoke(UpdateCanExecute); }
 
     /// <summary>
-    /// What the device sent: read bytes are collected, the end of a write is reported.
+    /// What the device sent: read bytes are collected and saved at the read's end, a write's
+    /// progress follows the bytes acknowledged, its end is reported.
     /// </summary>
     protected override void ProcessDataIn(Object sender, EventArgs e)
     {
       if (!((e as ObjectEventArgs)?.Object is Dictionary<string, Object> dict))
       {
-        // The device took a read's transfer command (its value came back): what the controller
-        // sends then comes through the XModem device.
+        // The device took a read's transfer command (its value came back): the XModem device
+        // asks the controller for what it holds (STX) and receives it.
         if (Manager?.DeviceData.Get(PlvcDownload)?.Value is short download && download != 0)
           Dispatcher.BeginInvoke(new Action(() =>
           {
@@ -396,13 +397,14 @@ namespace LANRITRO.UI.Plvc
             {
               readOnXModem = true;
               Manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.XModem);
+              Manager.SendRawData(DeviceId, new List<Tuple<string, object>> { Tuple.Create("Command", (object)Command.STX) });
             }
           }));
         return;
       }
       Dispatcher.Invoke(() =>
       {
-        if (dict.TryGetValue("DataDeviceToApp", out Object bytes) && bytes is Byte[] data && IsWorkInProgress && TransferDirectionIsPlvcToApp)
+        if (PlvcXModemHelper.IsTransferingDataDeviceToApp(dict) && dict.TryGetValue("DataDeviceToApp", out Object bytes) && bytes is Byte[] data && IsWorkInProgress && TransferDirectionIsPlvcToApp)
         {
           readData.AddRange(data);
           TransferDeviceToAppBytesReceived = readData.Count;
@@ -410,8 +412,18 @@ namespace LANRITRO.UI.Plvc
             ProcessDataIn_Read_UserParameter_TransferProtocol_Update(dict);
           else
             ProcessDataIn_Read_Plc_TransferProtocol_Update(dict);
-          if (TransferContentIsUserParameter && readData.Count >= UserParameterLength)
+        }
+        else if (dict.TryGetValue("Command", out Object end) && IsWorkInProgress && TransferDirectionIsPlvcToApp)
+        {
+          // EOT ends the read, CAN (refused, or not answered) gives it up.
+          if (Command.EOT.Equals(end))
             CompleteRead();
+          else
+          {
+            AddProtocol("Read canceled by the PLVC");
+            StopRead();
+            IsWorkInProgress = false;
+          }
         }
         else if (dict.ContainsKey("Command") && IsWorkInProgress && TransferDirectionIsAppToPlvc)
         {
@@ -419,9 +431,10 @@ namespace LANRITRO.UI.Plvc
             ProcessDataIn_Write_UserParameter_TransferProtocol_Update(dict);
           else
             ProcessDataIn_Write_Plc_TransferProtocol_Update(dict);
+          if (dict.TryGetValue("DataAppToDevice", out Object done) && done is Int32 count)
+            TransferAppToDeviceCounter = count;
           if (PlvcXModemHelper.IsTransferingDataAppToDevice(dict))
           {
-            TransferAppToDeviceCounter = TransferAppToDeviceTotalLength;
             if (TransferContentIsUserParameter)
               ProcessDataIn_Write_UserParameter_IsComplete(writeData);
             else

@@ -51,6 +51,25 @@ namespace PlvcController
         public byte[] Download { get; private set; }
 
         /// <summary>
+        /// What the controller holds by download mode (PlvcDownload): 2 the user parameters, 1 the
+        /// PLC program. A download of UserParameterLength bytes is the user parameters, any other
+        /// the PLC program.
+        /// </summary>
+        public ConcurrentDictionary<short, byte[]> Memory { get; } = new ConcurrentDictionary<short, byte[]>();
+
+        public const int UserParameterLength = 4352;
+
+        /// <summary>
+        /// The AJ71 address of the download mode (PlvcDownload).
+        /// </summary>
+        public const ushort DownloadMode = 0x54;
+
+        /// <summary>
+        /// The next this many blocks of an upload are sent with a wrong check sum.
+        /// </summary>
+        public int BadBlocks { get; set; }
+
+        /// <summary>
         /// What the controller did, one line per request, e.g. "read 0010", "write 0030=3",
         /// "periodic start 0010 0011", "block 1 ack", "eot", "terminal stop".
         /// </summary>
@@ -64,6 +83,8 @@ namespace PlvcController
         private volatile bool stopped;
         private readonly object writeLocker = new object();
         private Timer periodic;
+        private byte[] upload;
+        private int uploadIndex;
 
         private Controller(Stream stream, Func<bool> isOpen)
         {
@@ -177,7 +198,11 @@ namespace PlvcController
             if (first == SOH)
                 return TakeBlock();
             buffer.RemoveAt(0);
-            if (first == WriteInitializer)
+            if (first == STX && Values.TryGetValue(DownloadMode, out short mode) && mode != 0 || upload != null && (first == ACK || first == NAK))
+            {
+                Upload(first);
+            }
+            else if (first == WriteInitializer)
             {
                 download.Clear();
                 Requests.Add("write initializer");
@@ -186,6 +211,7 @@ namespace PlvcController
             else if (first == EOT)
             {
                 Download = download.ToArray();
+                Memory[Download.Length == UserParameterLength ? (short)2 : (short)1] = Download;
                 Requests.Add("eot");
                 Write(new[] { ACK });
             }
@@ -229,6 +255,50 @@ namespace PlvcController
             Requests.Add($"block {counter} {(ok ? "ack" : "nak")}");
             Write(new[] { ok ? ACK : NAK });
             return true;
+        }
+
+        /// <summary>
+        /// An XModem upload of what the controller holds for its download mode: STX starts it with
+        /// the first block, or is refused with CAN when nothing is held; ACK sends the next block,
+        /// after the last one EOT; NAK sends the same again; the ACK of EOT ends it.
+        /// </summary>
+        private void Upload(byte first)
+        {
+            if (first == STX)
+            {
+                Memory.TryGetValue(Values[DownloadMode], out upload);
+                uploadIndex = 0;
+                Requests.Add(upload == null ? "upload refused" : "upload");
+                if (upload == null)
+                {
+                    Write(new[] { CAN });
+                    return;
+                }
+            }
+            else
+            {
+                int blocks = upload.Length / 128;
+                Requests.Add($"upload {(uploadIndex < blocks ? $"block {uploadIndex + 1}" : "eot")} {(first == ACK ? "ack" : "nak")}");
+                if (first == ACK && ++uploadIndex > blocks)
+                {
+                    upload = null;
+                    return;
+                }
+            }
+            if (uploadIndex == upload.Length / 128)
+            {
+                Write(new[] { EOT });
+                return;
+            }
+            byte counter = (byte)(uploadIndex + 1);
+            byte[] data = upload.Skip(128 * uploadIndex).Take(128).ToArray();
+            byte sum = (byte)data.Sum(b => b);
+            if (BadBlocks > 0)
+            {
+                BadBlocks--;
+                sum++;
+            }
+            Write(new byte[] { SOH, counter, (byte)~counter }.Concat(data).Concat(new[] { sum }).ToArray());
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using System.Threading;
 using LANRITRO.Base;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Configuration;
+using LANRITRO.Devices.Plvc.Transmit.XModem;
 using LANRITRO.IO.Can.Peak.PcanUsb;
 using LANRITRO.IO.Serial;
 using PlvcController;
@@ -106,12 +107,19 @@ namespace LANRITRO.Tests.Plvc
             }
         }
 
-        public Dictionary<string, object> Transfer()
+        /// <summary>
+        /// Takes the transfer's messages until its end (EOT or CAN); the others go to steps.
+        /// </summary>
+        public Dictionary<string, object> Transfer(List<Dictionary<string, object>> steps = null)
         {
             using var timeout = new CancellationTokenSource(15000);
             for (;;)
-                if ((DataIn.Take(timeout.Token) as ObjectEventArgs)?.Object is Dictionary<string, object> dict && dict.ContainsKey("Command"))
-                    return dict;
+                if ((DataIn.Take(timeout.Token) as ObjectEventArgs)?.Object is Dictionary<string, object> dict && dict.TryGetValue("Command", out object command))
+                {
+                    if (command is Command.EOT or Command.PLVC_WRITE_DONE_CAN)
+                        return dict;
+                    steps?.Add(dict);
+                }
         }
 
         public void Dispose()

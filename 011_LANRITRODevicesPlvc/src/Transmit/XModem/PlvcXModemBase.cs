@@ -50,6 +50,11 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 
 		private int transferDataAppToDeviceTotalLength;
 
+		/// <summary>
+		/// The block of a read arriving.
+		/// </summary>
+		private readonly List<byte> block = new List<byte>();
+
 		#endregion
 
 		#region Properties
@@ -79,7 +84,8 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		/// <summary>
 		/// Each byte from the controller answers the frame sent last: ACK, NAK, CAN, EOT or STX
 		/// run that frame's reaction; anything else, and every byte while no frame waits for its
-		/// answer (what the controller sends for a read), is data.
+		/// answer, is data. During a read (the frame sent last STX, ACK or NAK) a block runs from
+		/// SOH over its length.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ProcessDataIn(object sender, EventArgs e)
@@ -92,7 +98,13 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 			{
 				ResponseType responseType = GetResponseType(b);
 				Datum datum = datumCurrent;
-				if (datum != null && datum.Reactions.TryGetValue(responseType, out Action<EventArgs> reaction))
+				if (datum?.Command is Command.STX or Command.PLVC_WRITE_DONE_ACK or Command.PLVC_WRITE_DONE_NAK && (block.Count > 0 || b == (byte)Command.WRITE_FRAME))
+				{
+					block.Add(b);
+					if (block.Count == 4 + BlockLength)
+						ActionBlockReceived();
+				}
+				else if (datum != null && datum.Reactions.TryGetValue(responseType, out Action<EventArgs> reaction))
 					reaction(e);
 				else if (datum == null || responseType == ResponseType.Data)
 					ActionDataReceived(new ObjectEventArgs(new[] { b }));
@@ -129,7 +141,7 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		/// Starts the transfer of the bytes under "DataAppToDevice" (e.g. a user parameter binary):
 		/// stamped with the time at DataAppToPlvcTimestampOffset, sent in blocks after the write
 		/// initializer and ended by EOT. A "Command" of PLVC_WRITE_DONE_CAN cancels a running
-		/// transfer.
+		/// transfer. A "Command" of STX starts a read: the controller sends what it holds.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void SetData(Dictionary<string, object> dict)
@@ -137,6 +149,13 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 			if (dict.TryGetValue("Command", out object command) && command is Command c && c == Command.PLVC_WRITE_DONE_CAN)
 			{
 				ActionCanceled(EventArgs.Empty);
+				return;
+			}
+			if (Command.STX.Equals(command))
+			{
+				Error = DeviceError.NoError;
+				block.Clear();
+				SendReceiveDatum(new DatumStartOfTransmission());
 				return;
 			}
 			byte[] bytes = dict.Where(i => Datums[index: i.Key].ToString().ToLowerInvariant() == "data-app-to-device").Select(i => i.Value as byte[]).FirstOrDefault(b => b != null);
@@ -175,10 +194,15 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		}
 
 
+		/// <summary>
+		/// The bytes acknowledged so far go to the subscribers with "Command" WRITE_FRAME.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReportCommandWriteQueueSendDataLength(int length)
 		{
-			log.Debug($"{Id}: {transferDataAppToDeviceTotalLength - length} of {transferDataAppToDeviceTotalLength} bytes sent");
+			int done = Math.Max(0, transferDataAppToDeviceTotalLength - length);
+			log.Debug($"{Id}: {done} of {transferDataAppToDeviceTotalLength} bytes sent");
+			Publish(new Dictionary<string, object> { { "Command", Command.WRITE_FRAME }, { "DataAppToDevice", done } });
 		}
 
 
@@ -265,9 +289,9 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 				ActionFinished(e);
 				return;
 			}
+			ReportCommandWriteQueueSendDataLength(GetTransferDataAppToDeviceTotalLengthToDo(queueDatum));
 			datumCurrent = queueDatum.Dequeue();
 			datumCurrent.Retries = 0;
-			ReportCommandWriteQueueSendDataLength(GetTransferDataAppToDeviceTotalLengthToDo(queueDatum));
 			SendDatum(datumCurrent);
 		}
 
@@ -330,7 +354,25 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionSendNegativeAcknowledgement(EventArgs e = null)
 		{
-			SendDatum(new DatumNegativeAcknowledgement());
+			SendReceiveDatum(new DatumNegativeAcknowledgement());
+		}
+
+
+		/// <summary>
+		/// A block of a read: one that holds together is acknowledged and its data go to the
+		/// subscribers ("Command" ACK); one that does not is refused (NAK) and comes again.
+		/// </summary>
+		private void ActionBlockReceived()
+		{
+			FrameBlock frame = FrameBlock.Get(block.ToArray());
+			block.Clear();
+			if (frame.ResponseType != ResponseType.Data)
+			{
+				ActionSendNegativeAcknowledgement();
+				return;
+			}
+			SendReceiveDatum(new DatumAcknowledgement());
+			StoreInProtocolDataIn(new Dictionary<string, object> { { "Command", Command.PLVC_WRITE_DONE_ACK }, { "DataDeviceToApp", frame.Data } });
 		}
 
 
@@ -400,6 +442,18 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		private void Publish(Dictionary<string, object> dict)
 		{
 			Publish(this, new ObjectEventArgs(dict));
+		}
+
+		/// <summary>
+		/// A frame of a read waits for the controller's next block, its EOT (acknowledged, the read
+		/// ends) or its CAN (the read is refused).
+		/// </summary>
+		private void SendReceiveDatum(Datum datum)
+		{
+			datum.Reactions[ResponseType.EndOfTransmission] = e => { SendDatum(new DatumAcknowledgement()); ActionFinished(e); };
+			datum.Reactions[ResponseType.Canceled] = ActionCanceled;
+			datumCurrent = datum;
+			SendDatum(datum);
 		}
 
 		private void SendDatum(Datum datum)
