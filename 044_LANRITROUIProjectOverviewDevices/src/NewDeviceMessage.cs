@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using LANRITRO.Base;
 using LANRITRO.ConfigurationData;
 using LANRITRO.Devices.Plvc;
 using LANRITRO.Devices.Plvc.Parameters;
@@ -15,6 +18,24 @@ namespace LANRITRO.UI.ProjectOverview.Devices
     public static class NewDeviceMessage
     {
         private const string Ok = "newdevice_ok";
+
+        /// <summary>
+        /// The event of the message last configured (Configure).
+        /// </summary>
+        private static EventArgs configured;
+
+        /// <summary>
+        /// Every devices node hears the message, in the same event (the UI manager's
+        /// NewDeviceAdded): the first to ask has the device configured (GetData) and gets its
+        /// data, to give it its item; the others, and any other event, get null.
+        /// </summary>
+        public static Data Configure(EventArgs e, ConfigurationIo configuration)
+        {
+            if (!((e as ObjectEventArgs)?.Object is string message) || ReferenceEquals(Interlocked.Exchange(ref configured, e), e) || !(GetData(message, configuration) is Data data))
+                return null;
+            configuration[data[TreeViewItemDeviceBase.cFilter].Value] = data;
+            return data;
+        }
 
         /// <summary>
         /// The device's data (one Datum of the devices data type per value: id, type, name, link,

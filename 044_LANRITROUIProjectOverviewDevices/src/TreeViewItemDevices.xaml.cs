@@ -30,14 +30,13 @@ namespace LANRITRO.UI.ProjectOverview.Devices
             return true;
         }
         /// <summary>
-        /// A device the connection wizard adds (its new-device message) is configured, then the
-        /// same configuration pass gives it its item.
+        /// A device the connection wizard adds (its new-device message) is configured once and
+        /// gets its item in the first devices node that hears it.
         /// </summary>
         protected override void EventHandler_NewDeviceAdded(object sender, EventArgs e)
         {
-            if ((e as ObjectEventArgs)?.Object is string message && NewDeviceMessage.GetData(message, ViewModel.Configuration) is Data data)
-                ViewModel.Configuration[data[TreeViewItemDeviceBase.cFilter].Value] = data;
-            ProcessUpdateConfiguration(sender, e);
+            if (NewDeviceMessage.Configure(e, ViewModel.Configuration) is Data data)
+                AddItem(data);
         }
 
         public override XElement ToXElement()

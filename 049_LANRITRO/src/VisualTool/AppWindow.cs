@@ -156,6 +156,7 @@ namespace LANRITRO.VisualTool
 			this.uiManager.ApplicationClosing += this.EventHandler_UiManager_ApplicationClosing;
 			this.uiManager.UpdateEvent += this.EventHandler_UiManager_UpdateEvent;
 			this.uiManager.CultureChanged += this.EventHandler_UiManager_CultureChanged;
+			this.uiManager.NewDeviceAdded += this.EventHandler_UiManager_NewDeviceAdded;
 			MenuTabHome.FeedbackRequested += (sender, e) => this.SendFeedBackEmail();
 			this._TabControl.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(UI.UiManager.ListUIs)) { Source = this.uiManager });
 			((INotifyCollectionChanged)this.MenuManager.Menus).CollectionChanged += this.EventHandler_Menus_CollectionChanged;
@@ -499,6 +500,17 @@ COMMENTS/NOTES
 			}
 		}
 
+		/// <summary>
+		/// A PLVC the connection wizard adds (its message, which a devices node configures as the UI
+		/// manager hands it on) gets its menus as a PLVC of the projects file does, once the node
+		/// has it.
+		/// </summary>
+		private void EventHandler_UiManager_NewDeviceAdded(object sender, EventArgs e)
+		{
+			if ((e as LANRITRO.Base.ObjectEventArgs)?.Object is string)
+				this.Dispatcher.BeginInvoke(new Action(() => this.SetMenuManagerMappingPlvc(new Dictionary<string, Dictionary<string, object>>())));
+		}
+
 		private void EventHandler_UiManager_CultureChanged(
 			[SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] object sender,
 			[SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] EventArgs e)
@@ -599,14 +611,30 @@ COMMENTS/NOTES
 		/// </summary>
 		private void SetMenuManagerMapping()
 		{
-			Type[] menusPlvc = { typeof(MenuTabPlvcDeviceInfo), typeof(MenuTabPlvcParameter), typeof(MenuTabPlvcTerminal), typeof(MenuTabPlvcScope), typeof(MenuTabPlvcTransmitBinary), typeof(MenuTabPlvcBatchProcessor) };
 			Type[] menusProgram = { typeof(MenuTabHome), typeof(MenuTabProjects), typeof(MenuTabProject), typeof(MenuTabDevices), typeof(MenuTabComPorts), typeof(MenuTabComPort), typeof(MenuTabPcanUsbs), typeof(MenuTabPcanUsb) };
 
 			Dictionary<string, Dictionary<string, object>> devices = new Dictionary<string, Dictionary<string, object>> { { ProgramDevice, new Dictionary<string, object>() } };
 			foreach (Type menuType in menusProgram)
 				this.MenuManager.InitDictUiType(ProgramDevice, menuType);
 
-			foreach (Data device in ProjectOverviewBase.Default.Configuration.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices))
+			// A plug-in's menu tab (its TreeItem) is made for the device of its Guid, which the tools
+			// list asks for when it opens the plug-in.
+			foreach (IIsVisualToolPlugIn plugIn in Tools.Found.Where((plugIn) => plugIn.TreeItem is not null))
+				this.MenuManager.InitDictUiType(plugIn.Guid, plugIn.TreeItem);
+
+			this.SetMenuManagerMappingPlvc(devices);
+		}
+
+		/// <summary>
+		/// The menus of each PLVC of the projects (the project overview's devices) that has none yet
+		/// are registered with the menu manager; these devices and those given then come as new
+		/// devices.
+		/// </summary>
+		private void SetMenuManagerMappingPlvc(Dictionary<string, Dictionary<string, object>> devices)
+		{
+			Type[] menusPlvc = { typeof(MenuTabPlvcDeviceInfo), typeof(MenuTabPlvcParameter), typeof(MenuTabPlvcTerminal), typeof(MenuTabPlvcScope), typeof(MenuTabPlvcTransmitBinary), typeof(MenuTabPlvcBatchProcessor) };
+
+			foreach (Data device in ProjectOverviewBase.Default.Configuration.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices).Where((device) => !this.menuCaptions.ContainsKey(device[TreeViewItemDeviceBase.cFilter].Value)))
 			{
 				string deviceId = device[TreeViewItemDeviceBase.cFilter].Value;
 				string serial_port_name = device["PortName"].Value;
@@ -633,11 +661,6 @@ COMMENTS/NOTES
 					{ nameof(MenuTabPlvcBase.ConnectionType), device[TreeViewItemDeviceBase.cConnectionType].Value },
 				});
 			}
-
-			// A plug-in's menu tab (its TreeItem) is made for the device of its Guid, which the tools
-			// list asks for when it opens the plug-in.
-			foreach (IIsVisualToolPlugIn plugIn in Tools.Found.Where((plugIn) => plugIn.TreeItem is not null))
-				this.MenuManager.InitDictUiType(plugIn.Guid, plugIn.TreeItem);
 
 			// The menu manager's form of new devices: a button whose tag describes them.
 			this.NewDeviceRequested?.Invoke(new Button

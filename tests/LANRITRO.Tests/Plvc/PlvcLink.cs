@@ -52,7 +52,11 @@ namespace LANRITRO.Tests.Plvc
         /// </summary>
         public string IdAtIdentification { get; private set; }
 
-        public PlvcLink(string protocol, int clientTimeoutInMs = 60000, bool overCan = false)
+        /// <summary>
+        /// Without start, the link is the controller and its port (Configuration) alone, for a
+        /// manager that the program starts.
+        /// </summary>
+        public PlvcLink(string protocol, int clientTimeoutInMs = 60000, bool overCan = false, bool start = true)
         {
             if (overCan)
             {
@@ -77,6 +81,8 @@ namespace LANRITRO.Tests.Plvc
             Configuration.ClientTimeoutInMs = clientTimeoutInMs;
             Manager.DeviceIdentified += (s, e) => { IdAtIdentification ??= Manager.DeviceData.IdPlvc; identified.Set(); };
             Manager.DataInEvent += (s, e) => DataIn.Add(e);
+            if (!start)
+                return;
             Manager.GetId("test", protocol, Configuration, null);
             Manager.ConnectToIoEndpoint(DeviceId);
             Manager.Start(DeviceId, "test");

@@ -11,7 +11,7 @@ namespace LANRITRO.Wpf.Tests.ProjectOverview
     /// </summary>
     public class NewDeviceMessageTests
     {
-        private const string ProjectId = "plvc_moduleGroup=UID001&plvc_oid=001&plvc_mode=new&plvc_object=plvc";
+        internal const string ProjectId = "plvc_moduleGroup=UID001&plvc_oid=001&plvc_mode=new&plvc_object=plvc";
 
         [Fact]
         public void ANewDeviceIsConfiguredWithItsTypeAndLinkUnderAFreeId()

@@ -275,62 +275,78 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         }
 
         /// <summary>
+        /// Starts the device's PLVC (DeviceHelper.StartPlvc), which tells this device when it is
+        /// identified.
+        /// </summary>
+        private void StartPlvc()
+        {
+            DeviceHelper.StartPlvc(DeviceId, DeviceConfiguration, EventHandler_DeviceIdentified);
+        }
+    }
+
+    public static partial class DeviceHelper
+    {
+        /// <summary>
         /// The PLVC's link as the device's configuration names it: a serial port with its baud
         /// rate, a network address ("address" or "address:port"), or a PCAN-USB adapter (the one
         /// configured, else the first found) with the baud rate in kBit/s; on CAN and the network
         /// the device index is the controller's on the bus. Null while the port or address is not
         /// given, or for another link.
         /// </summary>
-        private ConfigurationPlvc GetConfiguration()
+        public static ConfigurationPlvc GetConfiguration(string deviceId, Data device)
         {
+            string Value(string name) => device.Find(p => p.Id == name)?.Value;
+            string portName = Value("PortName"), ipAddress = Value("IpAddress");
+            int? baudRate = GetValue<int?>(Value("ConnectionBaudrate"));
+            byte? deviceIndex = GetValue<byte?>(Value("DeviceIndex")), deviceHandle = GetValue<byte?>(Value("DeviceHandle"));
             ConfigurationPlvc configuration;
-            switch (GetParameterByName(cConnectionType)?.Value)
+            switch (Value(TreeViewItemDeviceBase.cConnectionType))
             {
-                case "Serial" when !string.IsNullOrEmpty(PortName):
+                case "Serial" when !string.IsNullOrEmpty(portName):
                     configuration = new ConfigurationPlvcSerial
                     {
-                        ConfigurationSerial = new ConfigurationSerial { PortName = PortName, BaudRate = BaudRate ?? 115200, DataBits = 8, Parity = Parity.None, StopBits = StopBits.One, Handshake = Handshake.None },
+                        ConfigurationSerial = new ConfigurationSerial { PortName = portName, BaudRate = baudRate ?? 115200, DataBits = 8, Parity = Parity.None, StopBits = StopBits.One, Handshake = Handshake.None },
                     };
                     break;
-                case "Network" when !string.IsNullOrEmpty(IpAddress):
-                    string[] address = IpAddress.Split(':');
+                case "Network" when !string.IsNullOrEmpty(ipAddress):
+                    string[] address = ipAddress.Split(':');
                     configuration = new ConfigurationPlvcNetwork
                     {
                         ConfigurationNetwork = new ConfigurationNetwork { IPAddress = address[0], Port = address.Length > 1 && ushort.TryParse(address[1], out ushort port) ? port : (ushort)0 },
-                        PlvcIndex = DeviceIndex ?? 0,
+                        PlvcIndex = deviceIndex ?? 0,
                     };
                     break;
                 case "CAN":
                 case "USB":
                     configuration = new ConfigurationPlvcCanPeak
                     {
-                        ConfigurationPcanUsb = new ConfigurationPcanUsb { ClientName = DeviceId, DeviceHandle = DeviceHandle ?? Helper.GetHardwareHandles()?.FirstOrDefault() ?? (byte)0, BaudRate = Helper.GetBaudRatePeak((BaudRate ?? 1000) * 1000) },
-                        PlvcIndex = DeviceIndex ?? 0,
+                        ConfigurationPcanUsb = new ConfigurationPcanUsb { ClientName = deviceId, DeviceHandle = deviceHandle ?? Helper.GetHardwareHandles()?.FirstOrDefault() ?? (byte)0, BaudRate = Helper.GetBaudRatePeak((baudRate ?? 1000) * 1000) },
+                        PlvcIndex = deviceIndex ?? 0,
                     };
                     break;
                 default:
                     return null;
             }
-            configuration.Id = DeviceId;
+            configuration.Id = deviceId;
             return configuration;
         }
 
         /// <summary>
-        /// Starts the PLVC of the configuration through the PLVC manager (anew, when it ran on
-        /// another link), which tells this device when it is identified.
+        /// Starts the PLVC of the device's configuration through its PLVC manager (anew, when it
+        /// ran on another link), which tells the handler when it is identified.
         /// </summary>
-        private void StartPlvc()
+        public static void StartPlvc(string deviceId, Data device, EventHandler identified)
         {
-            ConfigurationPlvc configuration = GetConfiguration();
+            ConfigurationPlvc configuration = GetConfiguration(deviceId, device);
             if (configuration == null)
                 return;
-            PlvcManager manager = PlvcManager.Of(DeviceId);
-            manager.DeviceIdentified -= EventHandler_DeviceIdentified;
-            manager.DeviceIdentified += EventHandler_DeviceIdentified;
-            manager.DisconnectFromIoEndpoint(DeviceId);
-            manager.GetId(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic, configuration, null);
-            manager.ConnectToIoEndpoint(DeviceId);
-            manager.Start(DeviceId, DeviceId);
+            PlvcManager manager = PlvcManager.Of(deviceId);
+            manager.DeviceIdentified -= identified;
+            manager.DeviceIdentified += identified;
+            manager.DisconnectFromIoEndpoint(deviceId);
+            manager.GetId(deviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic, configuration, null);
+            manager.ConnectToIoEndpoint(deviceId);
+            manager.Start(deviceId, deviceId);
         }
     }
 }

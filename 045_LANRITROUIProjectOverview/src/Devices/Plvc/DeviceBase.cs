@@ -367,7 +367,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
 
 namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
 {
-    public static class DeviceHelper
+    public static partial class DeviceHelper
     {
         /// <summary>
         /// The value of the device's configuration datum of the name as T; the default of T when
@@ -375,7 +375,11 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         /// </summary>
         public static T GetParameterValue<T>(DeviceBase device, string name)
         {
-            string value = device.GetParameterByName(name)?.Value;
+            return GetValue<T>(device.GetParameterByName(name)?.Value);
+        }
+
+        private static T GetValue<T>(string value)
+        {
             if (string.IsNullOrEmpty(value))
                 return default(T);
             try
