@@ -967,7 +967,10 @@ namespace LANRITRO.Devices.Plvc
                         value = null;
                     }
                 }
-                if (!(value is short) || datum.CheckRangeValue(value) != true)
+                // A part of the word (a PWM ratio, the node id) is checked as computed, the rest of
+                // the word aside.
+                object ranged = value != null && datum.ValueConverter is ConverterBase { RangeIsComputed: true } ? Convert.ToInt16(datum.ValueConverter.Convert(value, datum.ValueConverterParameter)) : value;
+                if (!(value is short) || datum.CheckRangeValue(ranged) != true)
                 {
                     log.Warn($"{Id}: {item.Key} = {item.Value} out of range [{datum.MinValueComputed}, {datum.MaxValueComputed}]");
                     Error = DeviceError.Range;

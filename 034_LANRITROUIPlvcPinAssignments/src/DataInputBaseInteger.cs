@@ -1,5 +1,4 @@
 using LANRITRO.Base;
-using LANRITRO.Devices.Plvc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,21 +45,13 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 			return index >= 0 && index < list.Count ? list[index] : null;
 		}
 		/// <summary>
-		/// The value entered is a whole number; the valid ones are the device's values from its
-		/// minimum to its maximum, as shown.
+		/// The value entered is a whole number; the valid ones are the datum's range as computed
+		/// (PlvcValueConversion.ValidValuesComputed).
 		/// </summary>
 		public override bool Init(object o)
 		{
 			Init(o, typeof(Int32));
-			DeviceDatum datum = DeviceDatum;
-			if (datum != null && datum.MinValue != null && datum.MaxValue != null)
-			{
-				var min = Convert.ToInt32(datum.MinValue);
-				var max = Convert.ToInt32(datum.MaxValue);
-				ListValueComputedEnteredByUserValidValues = Enumerable.Range(min, max - min + 1)
-					.Select(raw => datum.ValueConverter == null ? raw : Convert.ToInt32(Math.Round(Convert.ToDouble(datum.ValueConverter.Convert((short)raw, datum.ValueConverterParameter) ?? 0))))
-					.Distinct().OrderBy(v => v).ToList();
-			}
+			ListValueComputedEnteredByUserValidValues = PlvcValueConversion.ValidValuesComputed(DeviceDatum);
 			return true;
 		}
 

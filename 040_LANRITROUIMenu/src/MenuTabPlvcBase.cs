@@ -132,11 +132,13 @@ namespace LANRITRO.UI.Menu
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override Dictionary<string, object> GetParameter()
         {
-            // The PLVC screens' parameters: the device (its name) and the PLVC manager.
+            // The PLVC screens' parameters: the device (its name), the PLVC manager and, as the
+            // project overview's items hand them, the device's data, which keep the watch's state.
             return new Dictionary<string, object>
             {
                 { "DeviceId", IODevice?.ProcessName },
                 { "Manager", PlvcManager.Of(IODevice?.ProcessName) },
+                { "Data", LANRITRO.UI.ProjectOverview.ProjectOverviewBase.Default.Configuration[IODevice?.ProcessName] },
             };
         }
 

@@ -339,7 +339,23 @@ public partial class MenuTabPlvcDeviceInfo : MenuTabPlvcBase, IHasSupportsUpdate
         // The control is its own binding source, so the XAML binds directly to the dependency
         // properties and the *New properties above.
         DataContext = this;
+        ProcessAccessLevelChanged();
+        AccessLevel.AccessLevelChanged += (sender, e) => Dispatcher.Invoke(ProcessAccessLevelChanged);
         return true;
+    }
+
+    /// <summary>
+    /// The screens' buttons follow the access level in force.
+    /// </summary>
+    private void ProcessAccessLevelChanged()
+    {
+        ulong? accesslevel = AccessLevel.Get();
+        CanExecuteUiShowPlvcBatchProcessor = PlvcViewModelCommand.CanExecute(Key.PlvcBatchProcessor, accesslevel);
+        CanExecuteUiShowPlvcCyclicMessageReceiver = PlvcViewModelCommand.CanExecute(Key.PlvcCyclicMessageReceiver, accesslevel);
+        CanExecuteUiShowPlvcScope = PlvcViewModelCommand.CanExecute(Key.PlvcScope, accesslevel);
+        CanExecuteUiShowPlvcTerminal = PlvcViewModelCommand.CanExecute(Key.PlvcTerminal, accesslevel);
+        CanExecuteUiShowPlvcTransmitBinary = PlvcViewModelCommand.CanExecute(Key.PlvcTransmitBinary, accesslevel);
+        CanExecuteUiShowPlvcVisualizer = PlvcViewModelCommand.CanExecute(Key.PlvcVisualizer, accesslevel);
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Data;
+using LANRITRO.UI.Plvc.Base.Param;
 
 namespace LANRITRO.UI.Menu
 {
@@ -31,6 +33,25 @@ namespace LANRITRO.UI.Menu
                 }
             }
         }
+
+        /// <summary>
+        /// The access level each screen of the device tab needs (by its command), as the device
+        /// information's actions (AccessLevelValues).
+        /// </summary>
+        private static readonly Dictionary<string, ulong> accessLevels = new Dictionary<string, ulong>
+        {
+            { Key.PlvcBatchProcessor, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWPLVCBATCHPROCESSOR },
+            { Key.PlvcCyclicMessageReceiver, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWPLVCCYCLICMESSAGERECEIVER },
+            { Key.PlvcScope, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWPLVCSCOPE },
+            { Key.PlvcTerminal, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWPLVCTERMINAL },
+            { Key.PlvcTransmitBinary, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWLVCTRANSMITBINARY },
+            { Key.PlvcVisualizer, AccessLevelValues.VALUE_PARAM_AL_ACCESS_LEVEL_TO_EXECUTE_UISHOWPLVCVISUALIZER },
+        };
+
+        /// <summary>
+        /// Whether the access level (none: nothing) allows the screen of the command.
+        /// </summary>
+        public static bool CanExecute(string command, ulong? accesslevel) => accesslevel >= accessLevels[command];
     }
 }
 

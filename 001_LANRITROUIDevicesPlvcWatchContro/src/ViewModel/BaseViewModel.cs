@@ -82,6 +82,11 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel
 			get { return isSelected || isVisibleUnSelected; }
 		}
 
+		protected bool IsVisibleUnSelectedViewModel
+		{
+			get { return isVisibleUnSelected; }
+		}
+
 		#endregion
 
 		#region Public

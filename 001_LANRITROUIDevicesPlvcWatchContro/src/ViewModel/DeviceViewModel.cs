@@ -153,6 +153,8 @@ namespace LANRITRO.UI.Devices.Plvc.WatchControl.ViewModel
 			{
 				OnIsExpandedChanged = (kind, name, isExpanded) => OnIsExpandedChanged?.Invoke(kind, name, isExpanded),
 			};
+			// A tree built anew shows unselected parameters as the device does.
+			viewModel.SetIsVisibleUnSelected(IsVisibleUnSelectedViewModel);
 			foreach (var item in viewModel.PinAssignmentViewModels)
 			{
 				item.OnIsSelectedChanged = (name, isSelected) => OnIsSelectedChanged?.Invoke(name, isSelected);

@@ -17,6 +17,12 @@ namespace LANRITRO.Devices.Plvc.Converters
             Log = LogManager.GetLogger(GetType());
         }
 
+        /// <summary>
+        /// True for a value held in a part of the raw word (ConvertBack keeps the rest of the word
+        /// read): the parameter's Min and Max bound that value as computed, not the raw word.
+        /// </summary>
+        public virtual bool RangeIsComputed => false;
+
         #region IMultiValueConverter Members
         /// <summary>
         /// Default conversion yields null for any input; subclasses override it.

@@ -5,6 +5,8 @@ namespace LANRITRO.Devices.Plvc.Converters
 {
     public class NodeIdConverter : ConverterBase
     {
+        public override bool RangeIsComputed => true;
+
         #region IMultiValueConverter Members
 
         /// <summary>

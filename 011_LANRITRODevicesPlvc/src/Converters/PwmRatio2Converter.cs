@@ -7,6 +7,8 @@ namespace LANRITRO.Devices.Plvc.Converters
 {
     public class PwmRatio2Converter : ConverterBase
     {
+        public override bool RangeIsComputed => true;
+
         #region IMultiValueConverter Members
 
         /// <summary>
