@@ -171,10 +171,10 @@ namespace LANRITRO.UI.Plvc
         public double CursorWidth { get; set; }
 
         /// <summary>
-        /// This is the Y value plotted for a true digital value; ValueForDigitalFalse is used for
-        /// false.
+        /// This is the Y value plotted for a true digital value (1 unless set); ValueForDigitalFalse
+        /// (0 unless set) is used for false.
         /// </summary>
-        public int ValueForDigitalTrue { get; set; }
+        public int ValueForDigitalTrue { get; set; } = 1;
 
         public int ValueForDigitalFalse { get; set; }
 
@@ -334,8 +334,9 @@ namespace LANRITRO.UI.Plvc
 
             if (count == 0)
             {
-                // The element is drawn in the next default colour unless it has one.
-                model.ParameterAndWatchElement.SolidColorBrush ??= new SolidColorBrush(GetDefaultColor(_listParameters.Count));
+                // The element is drawn in the next default colour unless it has one; frozen, as it is
+                // made here on a pool thread and read on the UI thread.
+                model.ParameterAndWatchElement.SolidColorBrush ??= (SolidColorBrush)new SolidColorBrush(GetDefaultColor(_listParameters.Count)).GetAsFrozen();
 
                 // A limit of 0 means no limit. At the limit, the new selection is undone on the
                 // watch element and the scope is not updated.

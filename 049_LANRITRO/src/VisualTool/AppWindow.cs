@@ -515,6 +515,9 @@ COMMENTS/NOTES
 				log.Debug(MethodBase.GetCurrentMethod()?.ReflectedType?.ToString() + @"." + System.Reflection.MethodBase.GetCurrentMethod()?.Name);
 			}
 
+			// The open screens are closed, so each ends its work (the terminal gives the link back).
+			foreach (IUiId screen in this.uiManager.ListUIs?.OfType<IUiId>().ToList() ?? new List<IUiId>())
+				this.uiManager.Close(screen.Id);
 			this.Stop();
 			Settings.Default.Save();
 		}

@@ -480,12 +480,9 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
         #region GetLevelIndex
 
-        /// <summary>
-        /// The level (counted from 1) a menu index stands for; past the last level the last one.
-        /// </summary>
         private byte GetLevelIndex(byte index)
         {
-            return (byte)Math.Max(1, Math.Min(index + 1, levels.Count));
+            return IndexHelper.GetLevelIndex(index, levels.Count);
         }
 
         private int GetCurrentLevelIndex(List<Level> levels)
@@ -659,7 +656,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
             lastIndex = index;
 
             // With once set, the next click that is not on the last entry of the level sends its
-            // byteValue.
+            // byteValues.
             once = true;
 
             this.OnDataOut(levels[lastIndex - 1].CommandLevel0);
@@ -749,7 +746,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
                 enableTimer.Start(200);
                 
                 // once alternates between clicks. Only a click with once set, on an entry other
-                // than the last in the level, also sends the entry's byteValue. Any other click
+                // than the last in the level, also sends the entry's byteValues. Any other click
                 // clears... sets once back to true and sends nothing extra.
                 if (indextt < levels[lastIndex - 1].Sequences.Count() - 1 && once)
                 {
@@ -757,7 +754,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                     Sendekommando(sDisplay != "" ? sDisplay : (String)(myMenuButtons[positionXCurrent, positionYCurrent].Content));
 
-                    this.OnDataOut(((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).byteValue);
+                    this.OnDataOut(((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).byteValues);
 
                     tb0.Value = (string)tb0.Value;
                 }
@@ -963,7 +960,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                                 this.SetMenu(lastIndex - 1);
 
-                                index = this.GetLevelIndex((byte)(lastIndex - 1));
+                                index = this.GetLevelIndex((byte)lastIndex);
 
                                 break;
 
@@ -972,7 +969,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                                 this.SetMenu(lastIndex - 1);
 
-                                index = this.GetLevelIndex((byte)(lastIndex - 1));
+                                index = this.GetLevelIndex((byte)lastIndex);
 
                                 break;
 
@@ -981,7 +978,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                                 this.SetMenu(lastIndex - 1);
 
-                                index = this.GetLevelIndex((byte)(lastIndex - 1));
+                                index = this.GetLevelIndex((byte)lastIndex);
 
                                 break;
 
@@ -990,7 +987,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                                 this.SetMenu(lastIndex - 1);
 
-                                index = this.GetLevelIndex((byte)(lastIndex - 1));
+                                index = this.GetLevelIndex((byte)lastIndex);
 
                                 break;
 

@@ -91,5 +91,12 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
     public static class IndexHelper
     {
         public static int GetIntFromByte(byte index) => index;
+
+        /// <summary>
+        /// The level (counted from 1) a menu index stands for: the index itself, counted from 1 as
+        /// the menu starts it at its first level and a key moves it on by its step; past the last
+        /// level the last one.
+        /// </summary>
+        public static byte GetLevelIndex(byte index, int levelCount) => (byte)Math.Max(1, Math.Min(index, levelCount));
     }
 }

@@ -576,10 +576,16 @@ namespace LANRITRO.UI.Menu
 
         /// <summary>
         /// Derived tabs that override Init must call the base, or DictCommandAction never gets set
-        /// up.
+        /// up. A tab for a screen (IdUserInterface) gets a Close button that asks the UI manager to
+        /// close that screen.
         /// </summary>
         public virtual bool Init(object o)
-        { InitDictCommandAction(); return true; }
+        {
+            InitDictCommandAction();
+            if (IdUserInterface != null)
+            { AddGroupForCloseButton(this, null, (sender, e) => OnUiCloseRequested(this, new ObjectEventArgs(new Dictionary<string, object> { { Constants.ID, IdUserInterface } })), null, null); }
+            return true;
+        }
 
         protected virtual void InitDictCommandAction()
         { DictCommandAction = new Dictionary<string, Action<bool>>(); }
