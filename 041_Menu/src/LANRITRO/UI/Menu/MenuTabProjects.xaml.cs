@@ -35,11 +35,14 @@ namespace LANRITRO.UI.Menu
 		}
 
 		/// <summary>
-		/// Opens the project's information, with the values of the projects editor's project.
+		/// Opens the project's information, with the values of the projects editor's project, else
+		/// of the projects tree's selected, else first, project (the projects file's, shown at start).
 		/// </summary>
 		private void SettingsButton_Click(object sender, RoutedEventArgs e)
 		{
-			LANRITRO.Projects.Project project = UiManager.Default.ListUIs?.OfType<ProjectsUI>().FirstOrDefault()?.ProjectList?.FirstOrDefault();
+			LANRITRO.Projects.Project project = UiManager.Default.ListUIs?.OfType<ProjectsUI>().FirstOrDefault()?.ProjectList?.FirstOrDefault()
+				?? (ProjectOverview.Project.OverviewWindow.Configuration.GetAdapterItem(typeof(ProjectOverview.Project.TreeViewItemProjects).FullName) as ProjectOverview.Project.TreeViewItemProjects)?
+					.Items.OfType<ProjectOverview.Project.TreeViewItemProject>().OrderByDescending(p => p.IsSelected).FirstOrDefault()?.LanritroProject;
 			RequestUi(LANRITRO.UI.Projects.Key.Project, new Dictionary<string, object>
 			{
 				[nameof(ProjectInfoBase.ProjectId)] = project?.ProjectId,
