@@ -63,9 +63,12 @@ namespace LANRITRO.UI
             
             //.. ControlDevice Items
             var plvcbase = BaseDevices.GET<PlvcBase>().FirstOrDefault();
-            // Without a running PLVC device the tree keeps its previous source.
+            // Without a running PLVC device the tree shows the system and its resources.
             if (plvcbase == null)
+            {
+                tvSystemTree.ItemsSource = dsystem;
                 return;
+            }
             ControlDeviceMemoryType memorytype = ControlDeviceMemoryType.DATALOG;
             string devicecollectionid = memorytype.ToString();
 

@@ -183,8 +183,9 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
         {
             logger.LogDebug("Search IODD in Lokal Files: " + message);
             // The filter text shows the vendor and device ids so the user can pick the matching
-            // archive.
-            string? path = DialogHelper.GetReadFileNameOrNullByDialog(Properties.Resources.IoLinkTool_SearchDeviceDescription, ".zip", $" {device.VendorID}  {device.DeviceID} {zipFileHandler.IoddTag} (*.zip)|*.zip");
+            // archive. The search goes on on a pool thread after the catalogue's answer, so the
+            // dialog is shown on the UI thread.
+            string? path = System.Windows.Application.Current?.Dispatcher.Invoke(() => DialogHelper.GetReadFileNameOrNullByDialog(Properties.Resources.IoLinkTool_SearchDeviceDescription, ".zip", $" {device.VendorID}  {device.DeviceID} {zipFileHandler.IoddTag} (*.zip)|*.zip"));
             if (path != null)
             {
                 // The file is read and registered before it is copied. A failed copy therefore

@@ -27,6 +27,7 @@ namespace LANRITRO.Wpf.Tests.PlugIn
             IIsVisualToolPlugIn designer = Discovery.Get(new[] { toolsDirectory }).Single(p => p.FriendlyName == "UiCustomDesigner");
             Assert.Equal("9f371821-c99c-4300-9e6d-90589be7ce7d", designer.Guid);
             Assert.Equal("UiCustomDesigner", designer.ToString());
+            Assert.Equal("72c49e38-93cd-48ad-9739-3de64379c978", Discovery.Get(new[] { toolsDirectory }).Single(p => p.FriendlyName == "Pcan USB Logger").Guid);
 
             string folder = Directory.CreateTempSubdirectory().FullName;
             try

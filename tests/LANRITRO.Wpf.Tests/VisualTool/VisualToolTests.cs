@@ -31,6 +31,12 @@ namespace LANRITRO.Wpf.Tests.VisualTool
             // The launcher's path bin\Lanritro.VisualTool.exe, as Windows reads it.
             Assert.True(File.Exists(Path.Combine(launcherDirectory, "bin", "Lanritro.VisualTool.exe")));
             Assert.True(File.Exists(Path.Combine(launcherDirectory, "bin", "Lanritro.VisualTool.dll")));
+            // Beside it, what the title bar's Terminal starts and the home tab's Changelog opens
+            // (the program's version).
+            Assert.True(File.Exists(Path.Combine(launcherDirectory, "bin", "PLVCTerminal.exe")));
+            Assert.True(File.Exists(Path.Combine(launcherDirectory, "bin", "PLVCTerminal.runtimeconfig.json")));
+            Version version = AssemblyName.GetAssemblyName(Path.Combine(launcherDirectory, "bin", "Lanritro.VisualTool.dll")).Version;
+            Assert.Contains(version.ToString(), File.ReadAllText(Path.Combine(launcherDirectory, "bin", "Changelog.txt")));
         }
 
         /// <summary>
