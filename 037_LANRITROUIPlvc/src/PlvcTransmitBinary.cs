@@ -647,11 +647,16 @@ namespace LANRITRO.UI.Plvc
       manager.SetProtocol(DeviceId, LANRITRO.Devices.Plvc.Key.ProtocolType.Aj71RequestPeriodic);
     }
 
+    /// <summary>
+    /// The file to save to is asked for once the device's message is handled, so that the
+    /// manager, which waits for that, goes on (the AJ71 device identified, PlvcDownload 0, the
+    /// other screens' values) while the dialog is open.
+    /// </summary>
     private void ProcessDataIn_Read_IsComplete(Byte[] data, String text)
     {
       AddProtocol($"{text} ({data.Length} bytes)");
       TransferDataInReadSaveIsEnabled = true;
-      ProcessDataIn_Read_SaveData(SelectFileTransferPlvcToApp(), data);
+      Dispatcher.BeginInvoke(new Action(() => ProcessDataIn_Read_SaveData(SelectFileTransferPlvcToApp(), data)));
     }
 
     private void ButtonSave_Click(Object sender, RoutedEventArgs e)
