@@ -231,12 +231,13 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         public string DeviceId => UniqueIndex ?? (ParentItem as DeviceBase)?.DeviceId;
 
         /// <summary>
-        /// What the item's screen takes (see UiManager.Open): the device's id and the PLVC
-        /// manager.
+        /// What the item's screen takes (see UiManager.Open): the device's id, the PLVC manager
+        /// and, as the device's menu tabs hand them, the device's data, which keep the watch's
+        /// state (groups expanded, unselected parameters shown).
         /// </summary>
         public override Dictionary<string, object> GetParameter()
         {
-            return new Dictionary<string, object> { { "DeviceId", DeviceId }, { "Manager", PlvcManager.Of(DeviceId) } };
+            return new Dictionary<string, object> { { "DeviceId", DeviceId }, { "Manager", PlvcManager.Of(DeviceId) }, { "Data", DeviceConfiguration } };
         }
 
         protected override void ProcessUiOpened(object sender, EventArgs e)

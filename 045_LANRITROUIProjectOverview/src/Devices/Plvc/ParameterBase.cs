@@ -84,14 +84,12 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         }
 
         /// <summary>
-        /// What the group's screen takes: the device's, the group and the device's data, which
-        /// keep the groups expanded in the watch.
+        /// What the group's screen takes: the device's and the group.
         /// </summary>
         public override Dictionary<string, object> GetParameter()
         {
             Dictionary<string, object> parameter = base.GetParameter();
             parameter[nameof(ParamGroup)] = ParamGroup;
-            parameter["Data"] = DeviceConfiguration;
             return parameter;
         }
 

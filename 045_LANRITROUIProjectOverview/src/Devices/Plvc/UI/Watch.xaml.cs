@@ -26,16 +26,6 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
     }
 
     /// <summary>
-    /// The watch takes the device's data, which keep its state.
-    /// </summary>
-    public override Dictionary<string, object> GetParameter()
-    {
-      Dictionary<string, object> parameter = base.GetParameter();
-      parameter["Data"] = DeviceConfiguration;
-      return parameter;
-    }
-
-    /// <summary>
     /// The device's watch tells what the user changed of it: the device's data keep a group or pin
     /// assignment expanded or collapsed (its kind as Type, its name as Id, see WatchElementData),
     /// and whether unselected parameters show.
