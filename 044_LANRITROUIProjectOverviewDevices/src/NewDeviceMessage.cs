@@ -38,10 +38,11 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         }
 
         /// <summary>
-        /// The device's data (one Datum of the devices data type per value: id, type, name, link,
-        /// port, IP address, baud rate, index, adapter, base device and extensions, as the device
-        /// items read them); its id is the kind and the first number from plvc_oid on that no
-        /// configured device has, e.g. "plvc_001". Null for any other message (a cancel).
+        /// The device's data (one Datum per value: id, type, name, link, port, IP address, baud
+        /// rate, index, adapter, base device and extensions, as the device items read them, of the
+        /// type a project's device (003) has them, so a project saves them); its id is the kind and
+        /// the first number from plvc_oid on that no configured device has, e.g. "plvc_001". Null
+        /// for any other message (a cancel).
         /// </summary>
         public static Data GetData(string message, ConfigurationIo configuration)
         {
@@ -64,16 +65,16 @@ namespace LANRITRO.UI.ProjectOverview.Devices
             values.TryGetValue("hardware", out string hardware);
 
             var data = new Data();
-            void Add(string datumId, string datumValue) => data.Add(TreeViewItemDeviceBase.cLANRITRO_Devices, datumId, datumValue ?? "");
+            void Add(string datumId, string datumValue, string type = TreeViewItemDeviceBase.cLANRITRO_Devices) => data.Add(type, datumId, datumValue ?? "");
             Add(TreeViewItemDeviceBase.cFilter, id);
             Add(TreeViewItemDeviceBase.cKeyType, kind);
             Add(TreeViewItemDeviceBase.cName, deviceName);
-            Add(TreeViewItemDeviceBase.cConnectionType, hardware == "th" ? "Serial" : hardware == "can" ? "CAN" : null);
-            Add("PortName", null);
-            Add("IpAddress", null);
-            Add("ConnectionBaudrate", values.TryGetValue("baudrate", out string baudRate) ? baudRate : null);
-            Add("DeviceIndex", values.TryGetValue("deviceindex", out string deviceIndex) ? deviceIndex : null);
-            Add("DeviceHandle", null);
+            Add(TreeViewItemDeviceBase.cConnectionType, hardware == "th" ? "Serial" : hardware == "can" ? "CAN" : null, "ConnectionData");
+            Add("PortName", null, "ConnectionData");
+            Add("IpAddress", null, "ConnectionData");
+            Add("ConnectionBaudrate", values.TryGetValue("baudrate", out string baudRate) ? baudRate : null, "ConnectionData");
+            Add("DeviceIndex", values.TryGetValue("deviceindex", out string deviceIndex) ? deviceIndex : null, "AddressData");
+            Add("DeviceHandle", null, "AddressData");
             Add(LANRITRO.Devices.Key.DevicePart.BaseDevice, deviceName);
             Add(LANRITRO.Devices.Key.DevicePart.Extension1, null);
             Add(LANRITRO.Devices.Key.DevicePart.Extension2, null);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
+using LANRITRO.ConfigurationData;
 using LANRITRO.IO;
 using LANRITRO.UI.ProjectOverview.Devices;
 
@@ -48,6 +50,22 @@ namespace LANRITRO.UI.ProjectOverview.Project
         public static MessageBoxResult ShowMessageBox(string text, string caption, MessageBoxButton button)
         {
             return MessageBox.Show(text, caption, button);
+        }
+
+        /// <summary>
+        /// The project's devices become those of the data given (as its devices node holds them),
+        /// each a list of its own, so that saving the project adds nothing to the data.
+        /// </summary>
+        public static void SetDevices(LANRITRO.Projects.Project project, IEnumerable<Data> devices)
+        {
+            List<Data> list = devices.ToList();
+            project.Devices.Clear();
+            foreach (Data data in list)
+            {
+                var device = new LANRITRO.Projects.Device();
+                device.Data.AddRange(data);
+                project.Devices.Add(device);
+            }
         }
     }
 

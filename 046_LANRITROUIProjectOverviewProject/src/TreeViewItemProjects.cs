@@ -208,6 +208,10 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			{
 				try
 				{
+					// Each project with its devices as its devices node holds them now: a PLVC's data of
+					// the configuration (the wizard's, a port chosen in its tab), another's as loaded.
+					treeViewItemProjects.ForEach(p => OverviewWindow.SetDevices(p.LanritroProject, p.Items.OfType<TreeViewItemDevices>().SelectMany(d => d.Items.OfType<TreeViewItemDeviceBase>())
+						.Select(d => d.Tag is Device device ? device.Data : ViewModel.Configuration[d.UniqueIndex])));
 					LANRITRO.Projects.Projects projects = new LANRITRO.Projects.Projects();
 					projects.ProjectsAsList.AddRange(treeViewItemProjects.Select(p => p.LanritroProject));
 					projects.Save(filename);

@@ -481,6 +481,11 @@ COMMENTS/NOTES
 		{
 			this.Focus();
 			this._TabControl.SelectedItem = sender;
+			// The devices screen, as it is opened, shows the devices of the projects (the project
+			// overview's): a line each with its id, name, type and connection with port or address.
+			if (sender is DevicesInfoImpl devicesInfo)
+				devicesInfo.TextDevices = string.Join(Environment.NewLine, ProjectOverviewBase.Default.Configuration.GetDataOfType(TreeViewItemDeviceBase.cLANRITRO_Devices).Select((device) => string.Join("  ",
+					new[] { TreeViewItemDeviceBase.cFilter, TreeViewItemDeviceBase.cName, TreeViewItemDeviceBase.cKeyType, TreeViewItemDeviceBase.cConnectionType, "PortName", "IpAddress", "DeviceIndex" }.Select((id) => device[id].Value).Where((value) => !string.IsNullOrEmpty(value)))));
 		}
 
 		private void EventHandler_UiManager_ApplicationClosing(object sender, EventArgs e)
@@ -645,8 +650,8 @@ COMMENTS/NOTES
 				string com_port_and_address = @"No connection.";
 
 				// The caption names the COM port and address only for a serial connection with a
-				// known address; any other case shows "No connection.".
-				if (address is not null && serial_port_name is not null)
+				// known address; any other case (none, or empty as the wizard's) shows "No connection.".
+				if (!string.IsNullOrEmpty(address) && !string.IsNullOrEmpty(serial_port_name))
 					com_port_and_address = new StringBuilder
 						("Connected via: ").Append(serial_port_name)
 						.Append(" :0x").Append(address)

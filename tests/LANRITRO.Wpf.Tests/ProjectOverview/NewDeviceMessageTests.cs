@@ -25,7 +25,6 @@ namespace LANRITRO.Wpf.Tests.ProjectOverview
             Assert.Equal("Plvc 4", serial["BaseDevice"].Value);
             Assert.Equal("Serial", serial["ConnectionType"].Value);
             Assert.Equal("115200", serial["ConnectionBaudrate"].Value);
-            Assert.All(serial, d => Assert.Equal("DeviceData", d.Type));
             configuration["plvc_001"] = serial;
 
             Data can = NewDeviceMessage.GetData(ProjectId + ",newdevice_ok,textok=OK,type=16,hardware=can,connection=CanNodePeak,baudrate=1000,deviceindex=3", configuration);
