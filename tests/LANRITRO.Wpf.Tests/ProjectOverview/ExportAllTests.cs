@@ -30,14 +30,15 @@ namespace LANRITRO.Wpf.Tests.ProjectOverview
                 File.WriteAllText(path, ProjectsXml);
                 var configuration = new ConfigurationIo();
                 var projects = Load(path, configuration).ProjectsAsList;
-                // The wizard's PLVC, which the second project's devices node takes, and the ports
-                // chosen in the device tabs (DeviceBase.PortName).
+                // The wizard's PLVCs (serial; CAN with its baud rate and index), which the second
+                // project's devices node takes, and the ports chosen in the device tabs (DeviceBase.PortName).
                 var added = NewDeviceMessage.Configure(new LANRITRO.Base.ObjectEventArgs(NewDeviceMessageTests.ProjectId + ",newdevice_ok,textok=OK,type=4,hardware=th,connection=Plvc485,baudrate=115200"), configuration);
                 added["PortName"].Value = "COM7";
+                var can = NewDeviceMessage.Configure(new LANRITRO.Base.ObjectEventArgs(NewDeviceMessageTests.ProjectId + ",newdevice_ok,textok=OK,type=16,hardware=can,connection=CanNodePeak,baudrate=500,deviceindex=3"), configuration);
                 configuration["plvc_010"]["PortName"].Value = "COM5";
 
                 OverviewWindow.SetDevices(projects[0], new[] { configuration["plvc_010"] });
-                OverviewWindow.SetDevices(projects[1], new[] { added });
+                OverviewWindow.SetDevices(projects[1], new[] { added, can });
                 var export = new LANRITRO.Projects.Projects();
                 export.ProjectsAsList.AddRange(projects);
                 export.Save(exported);
@@ -45,8 +46,9 @@ namespace LANRITRO.Wpf.Tests.ProjectOverview
                 LANRITRO.Projects.Projects loaded = Load(exported, new ConfigurationIo());
                 Assert.Equal(new[] { "P-1", "P-2" }, loaded.GetProjectIds());
                 Assert.Equal("COM5", Assert.Single(loaded.GetProject("P-1").Devices).PortName);
-                Device device = Assert.Single(loaded.GetProject("P-2").Devices);
+                Device device = loaded.GetProject("P-2").Devices[0], canDevice = loaded.GetProject("P-2").Devices[1];
                 Assert.Equal((added["DeviceId"].Value, "Serial", "COM7", 115200), (device.DeviceId, device.ConnectionType, device.PortName, device.ConnectionBaudrate));
+                Assert.Equal(("CAN", 500, (byte?)3), (canDevice.ConnectionType, canDevice.ConnectionBaudrate, canDevice.DeviceIndex));
             }
             finally
             {

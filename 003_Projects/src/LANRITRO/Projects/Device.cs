@@ -94,8 +94,9 @@ namespace LANRITRO.Projects
             {
                 element.SetAttributeValue("BaseDevice", BaseDevice);
                 element.SetAttributeValue("PortName", PortName);
-                element.SetAttributeValue("Baudrate", ConnectionBaudrate);
             }
+            // The baud rate goes with every link that has one (a CAN PLVC's as the wizard gives it).
+            element.SetAttributeValue("Baudrate", ConnectionBaudrate);
             if (ConnectionType == "LAN")
             {
                 element.SetAttributeValue("IpDuino", IpAddress);
