@@ -97,7 +97,12 @@ namespace LANRITRO.Devices.Plvc
     /// </summary>
     public void SetProtocol(string deviceid, string type)
     {
+      // The controller stops its periodic answers, and the AJ71 device takes the stop's
+      // acknowledge, before the device gives up the link.
+      if (periodicReads.Count > 0)
+        OnReadPeriodicStop();
       DeviceCall(d => (d as PlvcBase)?.WaitForMessagesDone(1000));
+      SpinWait.SpinUntil(() => !DeviceImplementationCreated(d => d is AJ71.RequestPeriodic.PlvcAj71RequestPeriodicBase { IsAnswered: false }), 1000);
       DisconnectFromIoEndpoint(deviceid);
       GetId(sender, type, null, base.EventHandler);
       ConnectToIoEndpoint(deviceid);
@@ -445,7 +450,7 @@ namespace LANRITRO.Devices.Plvc
     private readonly Dictionary<string, Tuple<List<string>, int?>> periodicReads = new Dictionary<string, Tuple<List<string>, int?>>();
     /// <summary>
     /// The device reads the parameters of all clients at the fastest speed asked for; with none
-    /// it stops.
+    /// it stops. The union is sent under the lock, so that the one sent last is the latest.
     /// </summary>
     private void OnReadPeriodic()
     {
@@ -455,11 +460,11 @@ namespace LANRITRO.Devices.Plvc
       {
         paramnames = periodicReads.Values.SelectMany(p => p.Item1 ?? new List<string>()).Distinct().ToList();
         speed = periodicReads.Values.Min(p => p.Item2);
+        if (paramnames.Count > 0)
+          OnReadPeriodicStart(paramnames, speed);
+        else
+          OnReadPeriodicStop();
       }
-      if (paramnames.Count > 0)
-        OnReadPeriodicStart(paramnames, speed);
-      else
-        OnReadPeriodicStop();
     }
     /// <summary>
     /// Indicates disable PLVC PLC program execution requested

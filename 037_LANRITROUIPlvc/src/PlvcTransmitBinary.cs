@@ -347,24 +347,6 @@ namespace LANRITRO.UI.Plvc
       DictCommandAction[Key.Command.WritePlc] = e => Dispatcher.Invoke(() => { TransferContentIsUserParameter = false; TransferContentIsPlc = true; ProcessCommandAppToPlvcStart(e); });
     }
 
-    /// <summary>
-    /// A read that gets no byte for a while is complete (the PLC program has no fixed length).
-    /// </summary>
-    protected override void OnTimeout()
-    {
-      base.OnTimeout();
-      Dispatcher.Invoke(() =>
-      {
-        if (IsWorkInProgress && TransferDirectionIsPlvcToApp && TransferDeviceToAppBytesReceived > 0 && readData.Count == lastReadCount && (DateTime.Now - lastReadDateTime).TotalMilliseconds > ReadTimeoutInMs)
-          CompleteRead();
-        if (readData.Count != lastReadCount)
-        {
-          lastReadCount = readData.Count;
-          lastReadDateTime = DateTime.Now;
-        }
-      });
-    }
-
     protected override void ProcessCommandStartWork(EventArgs e)
     {
       Dispatcher.Invoke(() =>
@@ -482,7 +464,6 @@ namespace LANRITRO.UI.Plvc
     private void ResetCounter()
     {
       readData.Clear();
-      lastReadCount = 0;
       TransferCounter = 0;
       TransferDeviceToAppBytesReceived = 0;
       TransferDeviceToAppBytesReceivedDateTime = null;
@@ -521,7 +502,6 @@ namespace LANRITRO.UI.Plvc
       TransferDirectionIsAppToPlvc = false;
       ResetCounter();
       IsWorkInProgress = true;
-      lastReadDateTime = DateTime.Now;
       AddProtocol(TransferContentIsUserParameter ? "Reading the user parameters" : "Reading the PLC program");
       Manager.SetDeviceDatumValue(DeviceId, PlvcDownload, (short)(TransferContentIsUserParameter ? 2 : 1));
     }
@@ -675,11 +655,8 @@ namespace LANRITRO.UI.Plvc
     /// </summary>
     private const String PlvcDownload = "PlvcDownload";
     private const String FileFilter = "Binary files (*.bin)|*.bin|All files (*.*)|*.*";
-    private const Int32 ReadTimeoutInMs = 2000;
     private readonly List<Byte> readData = new List<Byte>();
     private Boolean readOnXModem;
     private Byte[] writeData;
-    private Int32 lastReadCount;
-    private DateTime lastReadDateTime;
   } //PlvcTransmitBinary
 }

@@ -25,5 +25,7 @@ namespace LANRITRO.UI.Menu
         {
             return "Batch Processor";
         }
+
+        protected override string UserInterfaceKey => Key.PlvcBatchProcessor;
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using LANRITRO.Devices.Plvc;
+using LANRITRO.Devices.Plvc.Transmit.XModem;
 using Xunit;
 
 namespace LANRITRO.Tests.Plvc
@@ -81,6 +83,57 @@ namespace LANRITRO.Tests.Plvc
             Assert.Equal("periodic start 0010", link.Request(r => r.StartsWith("periodic start")));
             link.Controller.Values[0x10] = 500;
             Assert.True(PlvcLink.WaitFor(() => Equals(link.Datum("Voltage1")?.ValueComputed, 5.0)));
+        }
+
+        /// <summary>
+        /// Answers of an earlier start, still arriving after a client's list left the union, set
+        /// no value of the new list.
+        /// </summary>
+        [Fact]
+        public void OnlyTheAnswersOfTheCurrentStartSetValues()
+        {
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic);
+            link.WaitIdentified();
+            var told = new ConcurrentQueue<string>();
+            link.Manager.DeviceData.ValueChanged += (s, e) => told.Enqueue($"{(s as DeviceDatum)?.ParamName}={(s as DeviceDatum)?.Value}");
+
+            link.Manager.ReadPeriodicStart(PlvcLink.DeviceId, new List<string> { "CAN_BAUD" }, 1, "group");
+            link.Manager.ReadPeriodicStart(PlvcLink.DeviceId, new List<string> { "Voltage1" }, 1, "scope");
+            for (int i = 0; i < 10; i++)
+            {
+                Thread.Sleep(30);
+                link.Manager.ReadPeriodicStop(PlvcLink.DeviceId, "group");
+                Thread.Sleep(30);
+                link.Manager.ReadPeriodicStart(PlvcLink.DeviceId, new List<string> { "CAN_BAUD" }, 1, "group");
+            }
+
+            Assert.Contains("Voltage1=1234", told);
+            Assert.DoesNotContain(told, t => t is "Voltage1=3" or "CAN_BAUD=1234");
+        }
+
+        /// <summary>
+        /// The controller's periodic answers stop before the XModem device takes the link: the
+        /// line stays quiet and a read gets all the controller holds.
+        /// </summary>
+        [Fact]
+        public void AReadWhileAPeriodicReadRunsGetsAllTheControllerHolds()
+        {
+            using var link = new PlvcLink(Key.ProtocolType.Aj71RequestPeriodic);
+            link.WaitIdentified();
+            link.Controller.Values[PlvcController.Controller.DownloadMode] = 2;
+            link.Controller.Memory[2] = Enumerable.Range(0, PlvcController.Controller.UserParameterLength).Select(i => (byte)(i * 3)).ToArray();
+            link.Manager.ReadPeriodicStart(PlvcLink.DeviceId, new List<string> { "Voltage1" }, 4, "scope");
+            Assert.Equal("periodic start 0010", link.Request(r => r.StartsWith("periodic")));
+
+            link.Manager.SetProtocol(PlvcLink.DeviceId, Key.ProtocolType.XModem);
+            Thread.Sleep(200);
+            Assert.Empty(link.DataIn);
+            var steps = new List<Dictionary<string, object>>();
+            link.Manager.SendRawData(PlvcLink.DeviceId, new List<Tuple<string, object>> { Tuple.Create("Command", (object)Command.STX) });
+
+            Assert.Equal(Command.EOT, link.Transfer(steps)["Command"]);
+            Assert.Equal(link.Controller.Memory[2], steps.Where(PlvcXModemHelper.IsTransferingDataDeviceToApp).SelectMany(s => (byte[])s["DataDeviceToApp"]).ToArray());
+            Assert.Equal("periodic stop", link.Request(r => r.StartsWith("periodic") || r == "upload"));
         }
     }
 }

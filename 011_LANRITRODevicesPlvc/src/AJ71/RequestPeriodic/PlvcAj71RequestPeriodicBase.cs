@@ -43,6 +43,12 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
         private List<DeviceDatum> periodicDatums = new List<DeviceDatum>();
         private byte periodicSpeed;
 
+        /// <summary>
+        /// The header counter of the last periodic start or stop; the periodic answers carry the
+        /// counter of the start they answer.
+        /// </summary>
+        private byte periodicCounter;
+
         protected PlvcAj71RequestPeriodicBase(ConfigurationPlvc configuration)
         {
             SetConfiguration(configuration);
@@ -60,6 +66,18 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
                 return headerCounter = headerCounter < ProtocolAj71.HeaderCounterMin || headerCounter >= ProtocolAj71.HeaderCounterMax
                     ? ProtocolAj71.HeaderCounterMin
                     : (byte)(headerCounter + 1);
+        }
+
+        /// <summary>
+        /// Whether every request sent (a periodic stop too) has its answer or was given up.
+        /// </summary>
+        internal bool IsAnswered
+        {
+            get
+            {
+                lock (requests)
+                    return requests.Count == 0;
+            }
         }
 
         private void Send(IFrame frame, Request request, byte counter)
@@ -149,11 +167,11 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
         /// </summary>
         protected override void ProcessReadPeriodicStart(List<string> paramnames, int? speed)
         {
-            byte counter = NextHeaderCounter();
+            byte counter = periodicCounter = NextHeaderCounter();
             if (paramnames == null || paramnames.Count == 0)
             {
                 periodicDatums = new List<DeviceDatum>();
-                Send(new FrameReadPeriodicStop(counter), null, counter);
+                Send(new FrameReadPeriodicStop(counter), new Request { Datums = new List<DeviceDatum>(), TimeoutInMs = AnswerTimeoutInMs }, counter);
                 return;
             }
             periodicDatums = GetDatums(paramnames);
@@ -162,7 +180,8 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
         }
 
         /// <summary>
-        /// Answers: values of a read or of the periodic read, acknowledges of writes.
+        /// Answers: values of a read or of the periodic read (those of the current start only),
+        /// acknowledges of writes.
         /// </summary>
         protected override void ProcessDataIn(object sender, EventArgs e)
         {
@@ -175,7 +194,7 @@ namespace LANRITRO.Devices.Plvc.AJ71.RequestPeriodic
                 case FrameAnswer answer:
                     ProcessAnswer(answer.HeaderCounter, answer.Data);
                     break;
-                case FrameReadPeriodicAnswer periodic:
+                case FrameReadPeriodicAnswer periodic when periodic.Bytes[FrameBase.IndexByteHeaderCounter] == periodicCounter:
                     for (int i = 0; i < periodic.Data.Count && i < periodicDatums.Count; i++)
                         SetValueRead(periodicDatums[i], periodic.Data[i]);
                     break;
