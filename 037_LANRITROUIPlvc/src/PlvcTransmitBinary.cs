@@ -347,6 +347,8 @@ namespace LANRITRO.UI.Plvc
       DictCommandAction[Key.Command.WritePlc] = e => Dispatcher.Invoke(() => { TransferContentIsUserParameter = false; TransferContentIsPlc = true; ProcessCommandAppToPlvcStart(e); });
     }
 
+    protected override void OnTimeout() { }
+
     protected override void ProcessCommandStartWork(EventArgs e)
     {
       Dispatcher.Invoke(() =>
