@@ -454,12 +454,10 @@ namespace LANRITRO.Devices.Plvc
     /// </summary>
     private void OnReadPeriodic()
     {
-      List<string> paramnames;
-      int? speed;
       lock (periodicReads)
       {
-        paramnames = periodicReads.Values.SelectMany(p => p.Item1 ?? new List<string>()).Distinct().ToList();
-        speed = periodicReads.Values.Min(p => p.Item2);
+        List<string> paramnames = periodicReads.Values.SelectMany(p => p.Item1 ?? new List<string>()).Distinct().ToList();
+        int? speed = periodicReads.Values.Min(p => p.Item2);
         if (paramnames.Count > 0)
           OnReadPeriodicStart(paramnames, speed);
         else
