@@ -389,14 +389,11 @@ namespace Briderix.Emulation
 						// prompt is not treated as a failure; whatever was read before the timeout
 						// is kept instead. Any other socket error is rethrown.
 						SocketException ex = e.InnerException.InnerException as SocketException;
-						if (ex != null)
+						if (ex == null || ex.ErrorCode != 10060)
 						{
-							if (ex.ErrorCode != 10060)
-							{
-								throw;
-							}
-							data = e.DataRead;
+							throw;
 						}
+						data = e.DataRead;
 					}
 					memoryStream.Write(data.Buffer, 0, data.Count);
 					result = new Data(memoryStream.ToArray(), 0, (int)memoryStream.Length, Encoding, data.Delimiter, DataDirection.In);
