@@ -16,7 +16,7 @@ namespace Briderix.Emulation
 			set { checkCertificateRevocation = value; }
 		}
 
-		[System.ComponentModel.DefaultValue( SslProtocols.Default )]
+		[System.ComponentModel.DefaultValue( SslProtocols.Tls12 )]
 		[System.ComponentModel.Description( "Gets or sets the SSLProtocols available for authentication." )]
 		public SslProtocols Protocols
 		{
@@ -30,7 +30,7 @@ namespace Briderix.Emulation
 		public RemoteCertificateValidationCallback ValidationCallback;
 
 		private bool						checkCertificateRevocation;
-		private SslProtocols				protocols = SslProtocols.Default;
+		private SslProtocols				protocols = SslProtocols.Tls12;
 	}
 
 	[Serializable]
