@@ -142,7 +142,7 @@ namespace Briderix.Emulation
 			{
 				if (owner.socket!=null)
 				{
-					return (bool)this.owner.socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress);
+					return (int)this.owner.socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress) != 0;
 				}
 				return reuseAddress;
 			}
