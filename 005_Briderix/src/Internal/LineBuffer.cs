@@ -280,6 +280,10 @@ namespace Briderix.Internal
 			{
 				count *= 2;
 			}
+			if( count + start > Chr.Length )
+			{
+				count = Chr.Length - start;
+			}
 			// Copies from the right end backwards so that source cells are read before they are
 			// overwritten.
 			for( int col = Chr.Length - 1; col >= start + count; col-- )
