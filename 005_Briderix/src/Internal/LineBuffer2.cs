@@ -72,6 +72,11 @@ namespace Briderix.Internal
 				RemoveAt(y);
 				x--;
 
+				if (y < origin)
+				{
+					origin--;
+				}
+
 				if (Origin == Count)
 				{
 					Origin = 0;
@@ -92,9 +97,9 @@ namespace Briderix.Internal
 
 		public void InsertAt(int r, LineBuffer x)
 		{
-			int y = (r + Origin) % Count;
+			int y = Count == 0 ? 0 : (r + Origin) % Count;
 
-			if (y == origin)
+			if (y < origin || (y == origin && r > 0))
 			{
 				origin++;
 			}
