@@ -129,9 +129,10 @@ namespace Briderix.Internal
 					throw new ProtocolViolationException( "Telnet command sequence exceeds the receive buffer" );
 				}
 
-				readCount += base.Read( readBuffer, readCount, readBuffer.Length - readCount );
-				// A zero-byte read with nothing held back means the connection closed.
-				if( readCount == 0 )
+				int bytesRead = base.Read( readBuffer, readCount, readBuffer.Length - readCount );
+				readCount += bytesRead;
+				// A zero-byte read means the connection closed.
+				if( bytesRead == 0 )
 				{
 					return 0;
 				}
