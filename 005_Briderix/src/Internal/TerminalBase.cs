@@ -83,6 +83,7 @@ namespace Briderix.Internal
 			// The new bytes go at the current end, and the read position is put back so parsing
 			// resumes at the first unread byte.
 			long position = buffer.Position;
+			buffer.Seek( 0, SeekOrigin.End );
 			buffer.Write( b, index, count );
 			buffer.Position = position;
 
@@ -257,19 +258,12 @@ namespace Briderix.Internal
 				}
 
 				// With ASCII encoding, each byte is returned as it is without going through the
-				// decoder.
+				// decoder; so is a C1 code or ESC that does not fall inside a multi-byte character.
 				if( ( ( b >= 0x84 && b <= 0x9f ) || b == 0x1b ) &&
-					stream.Length - stream.Position + 1 == 0 ||
+					stream.Length == 0 ||
 					Encoding.CodePage == Encoding.ASCII.CodePage )
 				{
 					break;
-				}
-
-				// Once the decoder has used up everything in stream, stream is emptied so it holds
-				// only the bytes of the current character.
-				if( stream.Position == stream.Length )
-				{
-					stream.SetLength( 0 );
 				}
 
 				long position = stream.Position;
@@ -280,6 +274,9 @@ namespace Briderix.Internal
 				// bytes are fed one at a time until a character comes out.
 				if( !sr.EndOfStream )
 				{
+					// Once a character comes out, stream is emptied so it holds only the bytes of
+					// a character not yet complete.
+					stream.SetLength( 0 );
 					b = sr.Read();
 					break;
 				}
