@@ -14,6 +14,16 @@ namespace Briderix.Internal
 		/// byte.
 		/// </summary>
 		private bool _inEscape = false;
+
+		/// <summary>
+		/// Set while a direct cursor address still waits for its row or column byte.
+		/// </summary>
+		private bool _inDirectAddress = false;
+
+		/// <summary>
+		/// Row byte already read for a pending direct cursor address, or -1 if none.
+		/// </summary>
+		private int _pendingRow = -1;
 		
 		public Vt52Parser(System.Text.Encoding encoding, CursorKeys cursorKeys, KeyPad keyPad, string answer, NationalCharSet charset)
 			: base(encoding, cursorKeys, keyPad, answer, charset)
@@ -49,6 +59,15 @@ namespace Briderix.Internal
 				{
 					// A -1 here leaves _inEscape set, so the next call reads the pending command
 					// byte first.
+					if (_inDirectAddress)
+					{
+						VT52_DirectCursorAddress();
+						if (_inDirectAddress)
+							return -1;
+						_inEscape = false;
+						continue;
+					}
+
 					ch = ReadCharacter();
 					if (ch == -1)
 						break;
@@ -101,7 +120,10 @@ namespace Briderix.Internal
 						case 'Y':	// direct cursor address
 							// Reads two more bytes directly; the row and column arrive after 'Y',
 							// not as parameters.
+							_inDirectAddress = true;
 							VT52_DirectCursorAddress();
+							if (_inDirectAddress)
+								return -1;
 							break;
 						case 'Z':	// Identify
 							if (WriteResponse != null)
@@ -166,8 +188,18 @@ namespace Briderix.Internal
 
 		private void VT52_DirectCursorAddress()
 		{
-			int row = ReadCharacter();
+			if (_pendingRow == -1)
+				_pendingRow = ReadCharacter();
+			if (_pendingRow == -1)
+				return;
+
+			int row = _pendingRow;
 			int column = ReadCharacter();
+			if (column == -1)
+				return;
+
+			_pendingRow = -1;
+			_inDirectAddress = false;
 
 			// Each coordinate byte is offset by 32 and the result is 1-based; a row byte of 32
 			// gives row 1, and 41 gives row 10.
