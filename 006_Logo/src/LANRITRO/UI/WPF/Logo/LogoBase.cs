@@ -34,11 +34,11 @@ namespace LANRITRO.UI.WPF.Logo
 		public static readonly DependencyProperty XProperty = DependencyProperty.Register("X", typeof(int), typeof(LogoBase), new UIPropertyMetadata(0));
 		public static readonly DependencyProperty YProperty = DependencyProperty.Register("Y", typeof(int), typeof(LogoBase), new UIPropertyMetadata(0));
 		/// <summary>
-		/// Built with an object initializer and no A set, so alpha is 0. The default colour is
-		/// fully transparent until the host sets Color.
+		/// Built with an object initializer and A set to 255, so alpha is full. The default colour is
+		/// fully opaque until the host sets Color.
 		/// </summary>
 		public static readonly DependencyProperty ColorProperty = DependencyProperty.Register("Color", typeof(Color), typeof(LogoBase), new UIPropertyMetadata(
-			new Color { R = 221, G = 11, B = 47 },
+			new Color { A = 255, R = 221, G = 11, B = 47 },
 			ColorPropertyChanged));
 		public int ShadowDirection
 		{
