@@ -116,7 +116,12 @@ namespace LANRITRO.Configuration.Error
 
         public override string ToString()
         {
-            string stringCurrentCulture = this.Get(CultureInfo.CurrentCulture, null);
+            object[] placeholders = new object[this.NumberOfParameters];
+            for (int i = 0; i < placeholders.Length; i++)
+            {
+                placeholders[i] = "{" + i.ToString(CultureInfo.InvariantCulture) + "}";
+            }
+            string stringCurrentCulture = this.Get(CultureInfo.CurrentCulture, placeholders);
 
             return stringCurrentCulture;
         }
