@@ -372,7 +372,6 @@ namespace LANRITRO.Configuration.Error
         public static bool Init(XElement xElement)
         {
             bool success = false;
-            int count = ErrorMessages.listErrorMessages.Count;
 
             if (xElement == null)
             {
@@ -407,6 +406,7 @@ namespace LANRITRO.Configuration.Error
                     ++num;
                 }
             }
+            num = 0;
 
 
 
@@ -426,9 +426,9 @@ namespace LANRITRO.Configuration.Error
                 }
             }
 
-            // num reaches the element count only if all elements share no FriendlyName, because
-            // each entry counts twice.
-            bool flag2 = num == source.Where(predicate).Count<XElement>() && count < ErrorMessages.listErrorMessages.Count;
+            // num is reset before the second pass, so it counts each element once; success needs every
+            // element filled and a non-empty table, also on a reload of the same codes.
+            bool flag2 = num == source.Where(predicate).Count<XElement>() && 0 < ErrorMessages.listErrorMessages.Count;
             if (flag2)
             {
                 success = true;
