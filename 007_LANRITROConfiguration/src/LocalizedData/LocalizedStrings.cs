@@ -174,15 +174,12 @@ namespace LANRITRO.Configuration.LocalizedData
 
         /// <summary>
         /// The first pass creates one entry per distinct name; the second fills culture values. num
-        /// counts both, so success needs as many distinct names as elements, e.g. 2 distinct names
-        /// from 2 elements give 4 ≠ 2.
+        /// counts the elements filled in the second pass, so success needs every element filled and
+        /// a non-empty table.
         /// </summary>
         public static bool Init(XElement xElement)
         {
             bool success = false;
-            // Count before clearing, so success also requires the new table to exceed the old
-            // size.
-            int count = LocalizedStrings.listLocalizedStrings.Count;
 
             if (xElement == null)
             {
@@ -216,7 +213,7 @@ namespace LANRITRO.Configuration.LocalizedData
                 }
             }
             
-            
+            num = 0;
             foreach (var xelement in source.Where(predicate))
             {
                 Predicate<LocalizedString> match = delegate (LocalizedString p)
@@ -233,7 +230,7 @@ namespace LANRITRO.Configuration.LocalizedData
                     ++num;
                 }
             }
-            bool flag2 = num == source.Where(predicate).Count<XElement>() && count < LocalizedStrings.listLocalizedStrings.Count;
+            bool flag2 = num == source.Where(predicate).Count<XElement>() && 0 < LocalizedStrings.listLocalizedStrings.Count;
             if (flag2)
             {
                 success = true;
