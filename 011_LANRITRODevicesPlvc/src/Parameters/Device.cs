@@ -168,7 +168,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 device.DictParamGroupNamePinAssignmentNames = new Dictionary<string, string[]>();
                 foreach (string paramGroupName in device.DistinctParamGroupNames)
                 {
-                    l = deviceParameters.FindAll(p => p.ParamGroup.Equals(paramGroupName))
+                    l = deviceParameters.FindAll(p => p.ParamGroup.Trim().Equals(paramGroupName))
                         .ConvertAll(p => p.PinAssignmentName);
 
                     device.DictParamGroupNamePinAssignmentNames.Add(paramGroupName, l.Distinct().ToArray());
@@ -211,7 +211,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                             // Pin assignment already exist, add it with old param group name
                             else
                             {
-                                if (!deviceParameter.ParamGroup.Equals(paramGroupName1))
+                                if (!deviceParameter.ParamGroup.Trim().Equals(paramGroupName1))
                                 {
                                     paramGroupName1 = deviceParameter.ParamGroup.Trim();
                                     device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, paramGroupName1);
