@@ -646,9 +646,9 @@ namespace LANRITRO.Devices.Plvc.Parameters
         private static ulong GetAccessLevelMaintenance(bool? iswriteable, bool? isscopeable, bool? isreadable,
             bool? isvisible)
         {
-            // Maintenance passes index 3 three times, so scope, read and visible each add 8. With
-            // all four rights granted the result is 2^33 + 24 = 8589934616, and the three lower
-            // rights cannot be told apart in the sum.
+            // Maintenance passes index 3 three times, so scope, read and visible all set bit 3. With
+            // all four rights granted the result is 2^33 + 8 = 8589934600, and the three lower
+            // rights cannot be told apart in the mask.
             return GetAccessLevel(iswriteable, isscopeable, isreadable, isvisible, 33, 3, 3, 3);
         }
 
@@ -699,13 +699,13 @@ namespace LANRITRO.Devices.Plvc.Parameters
             // Math.Pow works in double, but powers of two up to 2^52 are exact, so the cast to
             // ulong loses nothing for the indices passed here.
             if (iswriteable == true || iswriteable == null)
-                accesslevel += (ulong) Math.Pow(2, iswriteableindex);
+                accesslevel |= (ulong) Math.Pow(2, iswriteableindex);
             if (isscopeable == true || isscopeable == null)
-                accesslevel += (ulong) Math.Pow(2, isscopeableindex);
+                accesslevel |= (ulong) Math.Pow(2, isscopeableindex);
             if (isreadable == true || isreadable == null)
-                accesslevel += (ulong) Math.Pow(2, isreadableindex);
+                accesslevel |= (ulong) Math.Pow(2, isreadableindex);
             if (isvisible == true || isvisible == null)
-                accesslevel += (ulong) Math.Pow(2, isvisibleindex);
+                accesslevel |= (ulong) Math.Pow(2, isvisibleindex);
             return accesslevel;
         }
 
