@@ -603,9 +603,9 @@ namespace LANRITRO.Devices.Plvc.Parameters
         public static string GetName(this DeviceTypes deviceTypes, string group, int value)
         {
             // Returns the Name for the pair. GetByGroupAndValue yields null when nothing matches,
-            // and GetName then reads Name from that null result.
+            // and GetName then returns null as well.
             var name = deviceTypes.GetByGroupAndValue(group, value);
-            return name.GetName();
+            return name != null ? name.GetName() : null;
         }
 
         /// <summary>
