@@ -206,7 +206,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
 
             iList.Add(deviceAnalogInputType);
 
-            return Add(list: iList);
+            return base.Add(iList);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)] // Obfuscator pattern
