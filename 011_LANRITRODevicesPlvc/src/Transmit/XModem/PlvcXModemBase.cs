@@ -30,7 +30,7 @@ namespace LANRITRO.Devices.Plvc.Transmit.XModem
 		/// <summary>
 		/// Reference instant that outgoing timestamps are measured from, kept in UTC.
 		/// </summary>
-		private static readonly DateTime DataAppToPlvcTimestampRelativeDateTime = new DateTime(1970, 1, 1, 0, 0, 0).ToUniversalTime();
+		private static readonly DateTime DataAppToPlvcTimestampRelativeDateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 		/// <summary>
 		/// Data blocks carry this many bytes; a shorter last block is filled with SUB (0x1A).
