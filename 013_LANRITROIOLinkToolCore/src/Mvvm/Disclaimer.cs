@@ -40,11 +40,11 @@ namespace LANRITRO.IOLink.Tool.Core.Mvvm
             // Ids are matched by exact, case-sensitive string equality, so "de-DE" does not match
             // "de".
             RegionalDisclaimer = disclaimerModel.LANRITRODisclaimers.FirstOrDefault(d => d.Id == language);
-            // This second lookup repeats the same query with the same language, so it cannot find
-            // anything the first missed.
+            // This second lookup falls back to the neutral language, e.g. "de" for "de-DE".
             if (RegionalDisclaimer?.Id == null)
             {
-                RegionalDisclaimer = disclaimerModel.LANRITRODisclaimers.FirstOrDefault(d => d.Id == language);
+                var neutralLanguage = language?.Split('-')[0];
+                RegionalDisclaimer = disclaimerModel.LANRITRODisclaimers.FirstOrDefault(d => d.Id == neutralLanguage);
             }
             // If "en-US" is also absent, RegionalDisclaimer stays null and callers must check it.
             if (RegionalDisclaimer?.Id == null)
