@@ -318,9 +318,11 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
                     {
                         sleepingTime = 990;
 
-                        // Enumerates the UI-bound collection from this worker thread. Only devices
-                        // whose status is visible and that are themselves visible are polled.
-                        foreach (var device in DevicesCollection.Where(d => (d is DeviceViewModel) && (d as DeviceViewModel).DeviceStatusIsVisible && (d as DeviceViewModel).IsVisible))
+                        // Copies the UI-bound collection on the UI thread, so this worker thread
+                        // enumerates a snapshot. Only devices whose status is visible and that are
+                        // themselves visible are polled.
+                        var visibleDevices = System.Windows.Application.Current?.Dispatcher?.Invoke(() => DevicesCollection.Where(d => (d is DeviceViewModel) && (d as DeviceViewModel).DeviceStatusIsVisible && (d as DeviceViewModel).IsVisible).ToList()) ?? new List<ISidePanelListItemBase>();
+                        foreach (var device in visibleDevices)
                         {
                             var dev = device as DeviceViewModel;
                             currentDevice = dev;
@@ -354,7 +356,7 @@ namespace LANRITRO.IOLink.Tool.Modules.DeviceConnections.ViewModels
                     {
                         // currentDevice is the device being polled when the exception was thrown.
                         // It is null if the exception came before any device was reached.
-                        if (currentDevice.IsPresent)
+                        if (currentDevice == null || currentDevice.IsPresent)
                         {
                             logger.LogError($"InnerReadAllStatusOfDevices:  " + exc.Message);
                         }
