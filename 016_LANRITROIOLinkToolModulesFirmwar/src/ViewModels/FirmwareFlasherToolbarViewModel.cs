@@ -37,7 +37,7 @@ namespace LANRITRO.IOLink.Tool.Modules.FirmwareFlasher.ViewModels
             // text without a restart.
             eventAggregator.GetEvent<RefreshComandsAndTableEvent>().Subscribe(RefreshCanNavigateToCommand);
             eventAggregator.GetEvent<RefreshNavigateCommandsEvent>().Subscribe(RefreshCmd);
-            NavigateCommand = new DelegateCommand(NavigateToFirmwareFlasher, () => true);
+            NavigateCommand = new DelegateCommand(NavigateToFirmwareFlasher, CanNavigateToFirmware);
         }
 
         private void RefreshCmd(string obj)
