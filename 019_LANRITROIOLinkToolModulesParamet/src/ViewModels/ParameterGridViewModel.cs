@@ -339,8 +339,15 @@ namespace LANRITRO.IOLink.Tool.Modules.Parameterise.ViewModels
             if (!fileName.IsNullOrEmpty())
             {
                 logger.LogInformation("ReadParameterFile: " + fileName);
-                string buffer = File.ReadAllText(fileName);
-                ReadParameterFile(buffer);
+                try
+                {
+                    string buffer = File.ReadAllText(fileName);
+                    ReadParameterFile(buffer);
+                }
+                catch (Exception e)
+                {
+                    logger.LogError("Failed to read ParameterFile: " + e.Message);
+                }
             }
         }
         /// <summary>
