@@ -257,9 +257,8 @@ namespace LANRITRO.PlugIn.PcanUsbLogger {
                     // This runs after the lists exist and the views are hidden.
                     this.ComboBoxIndicesInit();
                 
-                    // The table is built only while it is null, so a later Open keeps the list
-                    // references stored the first time.
-                    if (this.dictProtocolAj71 == null)
+                    // The table is built on every Open, so it holds the lists just created above
+                    // and not those of an earlier Open.
                     { 
                         // Keys 0 to 16 match the suffixes _00 to _16, giving 17 entries; an index
                         // outside that range is not in the table.
