@@ -178,7 +178,7 @@ namespace LANRITRO.PlugIn.UiCustomDesigner.ViewModels
 		}
 		private void RemoveAllCustomUIsFromDevice(Device device)
 		{
-			var customIds = GetCustomUIIdsFromDevice(device);
+			var customIds = new HashSet<string>(GetCustomUIIdsFromDevice(device));
 			// Removes every entry with a custom UI Id, not only the entries of that Type.
 			device.Data.RemoveAll(i => customIds.Contains(i.Id));
 		}
