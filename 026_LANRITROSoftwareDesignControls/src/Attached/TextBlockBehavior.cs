@@ -80,7 +80,7 @@ public class TextBlockBehavior : Behavior<FrameworkElement> {
             return;
         }
         
-        _internalTextBlock.MaxHeight = MaxLines == 0 ? double.NaN : GetLineHeight(_internalTextBlock) * MaxLines;
+        _internalTextBlock.MaxHeight = MaxLines == 0 ? double.PositiveInfinity : GetLineHeight(_internalTextBlock) * MaxLines;
         // With a 16-unit line, MinLines 2 gives MinHeight 32. A value of 0 sets MinHeight to 0.
         _internalTextBlock.MinHeight = MinLines == 0 ? 0 : GetLineHeight(_internalTextBlock) * MinLines;
     }
