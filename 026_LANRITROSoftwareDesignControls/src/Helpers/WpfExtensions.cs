@@ -91,10 +91,14 @@ public static class WpfExtensions
         for (var childIndex = 0; childIndex < VisualTreeHelper.GetChildrenCount(startingPoint); childIndex++)
         {
             var currentChild = VisualTreeHelper.GetChild(startingPoint, childIndex);
-            // A child of type T is checked by name without searching its subtree, so a named match
-            // inside a differently named T is not found.
-            var child = currentChild as T ?? FindChildByName<T>(currentChild, childName);
+            // A child of type T is checked by name before its subtree is searched.
+            var child = currentChild as T;
             if (child is FrameworkElement element && element.Name == childName)
+            {
+                return child;
+            }
+
+            if ((child = FindChildByName<T>(currentChild, childName)) != null)
             {
                 return child;
             }
