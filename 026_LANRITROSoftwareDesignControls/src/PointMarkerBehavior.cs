@@ -35,8 +35,18 @@ namespace LANRITRO.SoftwareDesign.Controls
     {
       if (d is not PointMarkerBehavior behavior) return;
 
-      // This needs AssociatedObject to be attached; a change before attachment would fail.
+      // This needs AssociatedObject to be attached; a change before attachment is applied in OnAttached.
+      if (behavior.AssociatedObject == null) return;
       behavior.ChangeVisibilityOfMarkers((bool) e.NewValue);
+    }
+
+    /// <summary>
+    /// Applies the current value once the behavior is attached.
+    /// </summary>
+    protected override void OnAttached()
+    {
+      base.OnAttached();
+      if (IsEnabled) ChangeVisibilityOfMarkers(true);
     }
 
     /// <summary>
