@@ -174,14 +174,18 @@ namespace LANRITRO.SoftwareDesign.Controls
         {
             base.OnSelectionChanged(e);
 
-            if (e.AddedItems.Count == 0)
+            if (e.AddedItems.Count == 0 || _scrollViewer == null || _tabOverflowLeft == null || _tabOverflowRight == null)
             {
                 return;
             }
 
-            // Assumes every selected item is an SfTab container. Its position is measured relative
+            // The selected item's container is used. Its position is measured relative
             // to the whole bar.
-            var item = (SfTab)e.AddedItems[0];
+            var item = e.AddedItems[0] as SfTab ?? ItemContainerGenerator.ContainerFromItem(e.AddedItems[0]) as FrameworkElement;
+            if (item == null)
+            {
+                return;
+            }
             var point = item.TranslatePoint(new Point(), this);
             // A tab partly hidden under the left button scrolls left by the overlap. Example: X =
             // 10 with a 30-wide button scrolls by -20.
