@@ -30,8 +30,8 @@ namespace LANRITRO.SoftwareDesign.Controls
     /// <param name="e">The ModifierMouseArgs containing details of the mouse event.</param>
     public override void OnModifierMouseDown(ModifierMouseArgs e)
     {
-      // Only the first renderable series can be edited; with no series, the event is passed
-      // through.
+      // The first renderable series is used until a point is selected; with no series, the event is
+      // passed through.
       var selectedSeries = ParentSurface.RenderableSeries.FirstOrDefault();
       _lastMousePoint = e.MousePoint;
       if (selectedSeries == null)
@@ -64,6 +64,7 @@ namespace LANRITRO.SoftwareDesign.Controls
     {
       var info = _dataPointSelectionModifier.SelectedPointMarkers.FirstOrDefault();
       if (info is null) return;
+      if (info.RenderableSeries != null) _selectedSeries = info.RenderableSeries;
       _pointBeingEdited = new PointEditInfo
       {
         DataPointInfo = info,
