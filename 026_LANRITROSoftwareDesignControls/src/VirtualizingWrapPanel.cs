@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -482,7 +483,7 @@ public class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
                 ChildLayouts.Add(child, new Rect(childLeft, childTop, ItemWidth, ItemHeight));
 
                 // Determine where the next child should be
-                if ((childLeft + (ItemWidth * 2)) >= availableSize.Width)
+                if ((childLeft + (ItemWidth * 2)) > availableSize.Width)
                 {
                     // We can't fit another item in this row, so move down to the next line
                     childTop += ItemHeight;
@@ -514,6 +515,23 @@ public class VirtualizingWrapPanel : VirtualizingPanel, IScrollInfo
     protected override void OnItemsChanged(object sender, ItemsChangedEventArgs args)
     {
         base.OnItemsChanged(sender, args);
+
+        switch (args.Action)
+        {
+            case NotifyCollectionChangedAction.Remove:
+            case NotifyCollectionChangedAction.Replace:
+                if (args.ItemUICount > 0)
+                {
+                    RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
+                }
+                break;
+            case NotifyCollectionChangedAction.Move:
+                if (args.ItemUICount > 0)
+                {
+                    RemoveInternalChildRange(args.OldPosition.Index, args.ItemUICount);
+                }
+                break;
+        }
 
         // Re-measure to account for the new items
         InvalidateMeasure();
