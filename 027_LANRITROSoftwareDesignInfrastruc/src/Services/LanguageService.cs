@@ -45,6 +45,9 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Services
         /// <summary>Indicates whether it is the first change to the _language property.</summary>
         private bool _isFirstChange = true;
 
+        /// <summary>Indicates whether the culture has already been set by any instance.</summary>
+        private static bool _isCultureSet;
+
         /// <summary>Field for holding the current language</summary>
         private Language _language = Settings.UserSettings.Default.Language;
 
@@ -116,9 +119,9 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Services
             // setting, while the running culture stays as it was.
             if (_isFirstChange == false)
             {
-                _toasterService.ToastSingle(LANGUAGESERVICE_TOASTER_KEY, string.Format(Infrastructure.i18n.Strings.LanguageService_Toast_LanguageChanged, Infrastructure.i18n.Strings.ResourceManager.Translate(language)), Enums.ToastStyle.Default);
+                _toasterService?.ToastSingle(LANGUAGESERVICE_TOASTER_KEY, string.Format(Infrastructure.i18n.Strings.LanguageService_Toast_LanguageChanged, Infrastructure.i18n.Strings.ResourceManager.Translate(language)), Enums.ToastStyle.Default);
             }
-            else
+            else if (!_isCultureSet)
             {
                 // Culture is set once on purpose: OverrideMetadata on
                 // FrameworkElement.LanguageProperty may be called only once per type, and a second
@@ -130,6 +133,7 @@ namespace LANRITRO.SoftwareDesign.Infrastructure.Services
 
                 // Then set Culture for wpf
                 FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(cultureInfo.IetfLanguageTag)));
+                _isCultureSet = true;
             }
 
             // Save Language for futher call.
