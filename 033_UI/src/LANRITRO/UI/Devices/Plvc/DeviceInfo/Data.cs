@@ -14,7 +14,7 @@ namespace LANRITRO.UI.Devices.Plvc.DeviceInfo
             uint itemIndex = result?.Index ?? index;
             if (result == null)
             {
-                result = new Datum { Name = name };
+                result = new Datum { Name = name, Index = itemIndex };
                 // The value 0xFFFFFFFF means "append". Any other index is cast to int, so Insert
                 // throws if the index is larger than Count.
                 if (itemIndex == 0xFFFFFFFF) { Add(result); }
