@@ -69,10 +69,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 				var value = GetValue(ListValueComputedEnteredByUserValidValues, ValueComputedEnteredByUser, 0);
 				if(value == null)
 				{
-					// A value not in the list is clamped. Anything below the minimum becomes
-					// Min(), and every other value becomes Max(), including values that fall
-					// between two list entries.
-					value = (((Int32)ValueComputedEnteredByUser) < ListValueComputedEnteredByUserValidValues.Min()? ListValueComputedEnteredByUserValidValues.Min() : ListValueComputedEnteredByUserValidValues.Max());
+					// A value not in the list is replaced by the nearest list entry. Anything below
+					// the minimum becomes Min(), anything above the maximum becomes Max(), and a
+					// value between two list entries becomes the closer of the two.
+					value = ListValueComputedEnteredByUserValidValues.OrderBy(v => Math.Abs((long)v - (Int32)ValueComputedEnteredByUser)).First();
 				}
 				ValueComputedEnteredByUser = value;
 			}
