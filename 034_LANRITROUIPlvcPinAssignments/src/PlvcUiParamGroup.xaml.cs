@@ -34,7 +34,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 
         #region " -=# Properties #=- "
 
-        public string ParamGroupDisplayName { get; set; }
+        public string ParamGroupDisplayName
+        {
+            get => (string)GetValue(ParamGroupDisplayNameProperty);
+            set => SetValue(ParamGroupDisplayNameProperty, value);
+        }
         public static readonly DependencyProperty ParamGroupDisplayNameProperty;
 
         private static void OnParamGroupDisplayNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
