@@ -594,6 +594,11 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
             {
                 rownumber = 0;
 
+                for (int k = 0; k < length; k++)
+                {
+                    myMenuButtons[0, k].Tag = null;
+                }
+
                 foreach (SequenceElement p in levels[lastIndex - 1].Sequences)
                 {
                     // Non-UMM entries fill row 0 from column 0 onward in order. A UMM entry is
@@ -791,8 +796,8 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
 
                     // After a byte was sent, row 1 shows the chosen entry's name in its own
                     // column. Next to it, the name from the neighbouring sequence is shown: k when
-                    // rownumber is k+1, and k-2 when rownumber is k-1.
-                    if (!once)
+                    // rownumber is k+1, and k-2 when rownumber is k-1 and k is at least 2.
+                    if (!once && myMenuButtons[positionXCurrent, positionYCurrent].Tag != null)
                     {
                         for (int k = 0; k < length; k++)
                         {
@@ -807,7 +812,7 @@ namespace LANRITRO.UI.Plvc.Terminal.Base
                                     myMenuButtons[1, k].Content = levels[lastIndex - 1].Sequences.ElementAt(k).Name;
                                 }
                                 else
-                                if ((int)((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).rownumber < k && (int)((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).rownumber > k - 2)
+                                if (k >= 2 && (int)((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).rownumber < k && (int)((SequenceElement)myMenuButtons[positionXCurrent, positionYCurrent].Tag).rownumber > k - 2)
                                 {
                                     myMenuButtons[1, k].Content = levels[lastIndex - 1].Sequences.ElementAt(k - 2).Name;
                                 }
