@@ -463,13 +463,13 @@ namespace LANRITRO.UI.Menu
                 }));
 
             // ProcessUpdateEvent runs on a background task and sets Header through
-            // PropertyChanged; that write touches a WPF property and needs the dispatcher thread.
+            // PropertyChanged; that write touches a WPF property, so it is posted to the dispatcher thread.
             TaskHelper.RunAsync(() => ProcessUpdateEvent(sender, e));
         }
 
         protected void ProcessUpdateEvent(object sender, EventArgs e)
         {
-            PropertyChanged();
+            Dispatcher.BeginInvoke(new Action(PropertyChanged));
         }
 
         public void SetEventPublisher(IConnectionDeviceStatusChangedEventPublisher publisher)
