@@ -325,16 +325,15 @@ namespace LANRITRO.UI.Menu
         }
 
         /// <summary>
-        /// Items are shown by their "Value" and selected by their "Key", so those names must exist
-        /// on the items the combo box receives. A bare int has neither, so the source elements must
-        /// provide them.
+        /// Items are bare ints, so the combo box shows each int itself and uses it as the selected
+        /// value.
         /// </summary>
         private static ComboBox GetComboBox(EventHandler dropdownclosed, IEnumerable<int> itemsSource)
         {
             var combobox = new ComboBox
             {
-                DisplayMemberPath = "Value",
-                SelectedValuePath = "Key",
+                DisplayMemberPath = "",
+                SelectedValuePath = "",
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(4, 0, 0, 0),
                 Margin = new Thickness(0, -2, 0, -2),
