@@ -55,6 +55,7 @@ namespace LANRITRO.UI.ProjectOverview
         public string Id
         {
             get;
+            protected set;
         }
 
         private bool isConnected;
@@ -205,8 +206,13 @@ namespace LANRITRO.UI.ProjectOverview
                 // mirrors the attached property. Fractional values are cut toward zero here but
                 // rounded to even by Convert.ToInt32 on the returned value: a Top of 12.5 stores
                 // 12 and returns 12, a Top of 13.5 stores 13 but returns 14.
-                position = (int)((double)this.GetValue(Canvas.TopProperty));
-                return Convert.ToInt32((double)this.GetValue(Canvas.TopProperty));
+                double top = (double)this.GetValue(Canvas.TopProperty);
+                if(double.IsNaN(top))
+                {
+                    return position;
+                }
+                position = (int)top;
+                return Convert.ToInt32(top);
             }
             set
             {
@@ -277,6 +283,11 @@ namespace LANRITRO.UI.ProjectOverview
             if(popup == null || popup.IsOpen == false)
             {
                 ContextMenu contextmenu = this.ContextMenu;
+
+                if(popup != null)
+                {
+                    popup.Child = null;
+                }
 
                 popup = new Popup();
 
