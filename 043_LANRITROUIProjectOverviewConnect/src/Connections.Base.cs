@@ -39,7 +39,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                 CanNetworkTreeViewItems.Add(new TreeViewItemCanNetwork(device) { DeviceType = device.GetType() });
                 return;
             }
-            CanNetworkTreeViewItems[index - 1].AddDevice(device);
+            CanNetworkTreeViewItems.Last(p => p.DeviceType == device.GetType()).AddDevice(device);
         }
     }
 }
