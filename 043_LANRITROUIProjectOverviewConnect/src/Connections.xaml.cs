@@ -140,15 +140,13 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                 else if (devicehandle.Length > devicesNum)//如果设备数量大于之前的数量，判断为插了新设备
                 {
                     DevicesNum.Items.Clear();
-                    int vari = 0;
                     for (int i = 0; i < devicehandle.Length; i++)//遍历
                     {
                         // flagWhileTrue is set once the first batch of handles has been copied in;
-                        // after that, new handles overwrite existing entries.
-                        if (flagWhileTrue == true && deviceIndex < deviceCollection.Count)
+                        // after that, handles not yet listed are added to the collection.
+                        if (flagWhileTrue == true)
                         {
-                            deviceCollection[vari].DeviceHandle = devicehandle[deviceIndex];//将设备标识赋值给设备
-                            deviceIndex++;
+                            deviceCollection.Add(devicehandle[i]);//将设备标识赋值给设备
                         }
                         DevicesNum.Items.Add((i + 1).ToString());//不管里面设备是什么，都先增加新的设备数
                     }
