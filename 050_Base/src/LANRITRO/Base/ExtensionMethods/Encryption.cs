@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text;
 using System.IO;
@@ -44,11 +45,11 @@ namespace LANRITRO.Base.ExtensionMethods
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Encrypt(this string value, byte[] key, byte[] initVector)
-            => Encoding.Unicode.GetString(Encoding.Unicode.GetBytes(value).Encrypt(key, initVector));
+            => Convert.ToBase64String(Encoding.Unicode.GetBytes(value).Encrypt(key, initVector));
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Decrypt(this string value, byte[] key, byte[] initVector)
-            => Encoding.Unicode.GetString(Encoding.Unicode.GetBytes(value).Decrypt(key, initVector));
+            => Encoding.Unicode.GetString(Convert.FromBase64String(value).Decrypt(key, initVector));
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Rijndael GetRijndael(byte[] key, byte[] initVector)
