@@ -63,7 +63,7 @@ namespace LANRITRO.Base.Extensions.Object
                 if (kvp.Value is Dictionary<string, object>)
                     AppendKeyValue(sb, new KeyValuePair<string, Dictionary<string, object>>(kvp.Key, (Dictionary<string, object>)kvp.Value));
                 else
-                    AppendDictValue(sb, kvp.Key + "=" + kvp.Value.ToString() + ";");
+                    AppendDictValue(sb, kvp.Key + "=" + Convert.ToString(kvp.Value) + ";");
             }
 
             int endPos = sb.Length;
@@ -273,8 +273,8 @@ namespace LANRITRO.Base.Extensions.Object
 
             foreach (object item in values)
             {
-                // A null item throws here.
-                AppendValueBlank(sb, item.ToString());
+                // A null item prints as an empty value.
+                AppendValueBlank(sb, Convert.ToString(item));
                 if (i < 256) sb.Append(" ");
                 if (++i >= 255) break;
             }
@@ -304,7 +304,7 @@ namespace LANRITRO.Base.Extensions.Object
 
         private static void AppendValueBlank(StringBuilder sb, string value)
         {
-            sb.Append(value.ToString());
+            sb.Append(value);
         }
     }
 }
