@@ -6,8 +6,8 @@ using System.Threading;
 namespace LANRITRO.Base
 {
     /// <summary>
-    /// Ordered set of actions keyed by index; handle-backed entries get their position in the list
-    /// as index.
+    /// Ordered set of actions keyed by index; handle-backed entries get their position among the
+    /// handle-backed entries as index.
     /// </summary>
     [DebuggerDisplay("Count={_list.Count}")]
     public class WaitHandles
@@ -26,9 +26,9 @@ namespace LANRITRO.Base
         /// <param name="action"></param>
         public void Add(WaitHandle waitHandle, System.Action action)
         {
-            // The index is the list count before adding, so it matches the position of this handle
-            // in GetWaitHandles only while no handle-less entries were added earlier.
-            list.Add(new WaitHandleWrapper(waitHandle, action, list.Count));
+            // The index is the number of handle-backed entries before adding, so it matches the
+            // position of this handle in GetWaitHandles.
+            list.Add(new WaitHandleWrapper(waitHandle, action, list.Count(l => l.WaitHandle != null)));
         }
 
         /// <summary>
