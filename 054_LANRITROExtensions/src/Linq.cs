@@ -1186,10 +1186,8 @@ namespace LANRITRO.Extensions
 			if (Generics.IsNull(predicate))
 				throw new ArgumentNullException(nameof(predicate), "Angegebenes Predicate ist Null");
 
-			// Enumerable.Except returns a distinct set, so duplicates in source come out only
-			// once. Items equal to an item that matches predicate are removed as well. source is
-			// enumerated twice.
-			return Enumerable.Except(source, source.Where(predicate));
+			// Every item that does not match predicate is kept, duplicates and order included.
+			return source.Where(x => !predicate(x));
 		}
 
 		/// <summary>
@@ -1205,9 +1203,8 @@ namespace LANRITRO.Extensions
 			if (Generics.IsNull(source))
 				throw new ArgumentNullException(nameof(source), "Angegebene Quell IEnumerable ist Null");
 
-			// Because Enumerable.Except works on sets, this also removes duplicate items, not only
-			// value.
-			return Enumerable.Except(source, new T[] { value });
+			// Only items equal to value are removed; other duplicates and the order are kept.
+			return source.Where(x => !EqualityComparer<T>.Default.Equals(x, value));
 		}
 
 		/// <summary>
