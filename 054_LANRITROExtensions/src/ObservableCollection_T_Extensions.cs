@@ -21,10 +21,15 @@ namespace LANRITRO.Extensions
             // notifications and keeps its identity instead of being replaced.
             List<T> sorted = new(collection);
             sorted.Sort(comparison);
-            // After step i, positions 0..i hold the sorted prefix; IndexOf makes this quadratic in
+            // After step i, positions 0..i hold the sorted prefix; the linear search makes this quadratic in
             // the item count.
             for (int i = 0; i < sorted.Count; i++)
-                collection.Move(collection.IndexOf(sorted[i]), i);
+            {
+                int j = i;
+                while (!EqualityComparer<T>.Default.Equals(collection[j], sorted[i]))
+                    j++;
+                collection.Move(j, i);
+            }
         }
 
         /// <summary>
