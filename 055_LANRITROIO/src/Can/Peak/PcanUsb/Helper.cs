@@ -618,19 +618,21 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
             }
             if (!exists)
             {
-                // The result of creating the net is ignored; the loop below takes the last net
-                // mapped to this hardware, which may be an older net at another rate or the
-                // illegal handle if none exists.
-                SetNewConnectionWithHardwareHandle(hardwareHandle, baudRate);
+                // If creating the net fails the illegal handle is returned; otherwise the loop
+                // below takes the last net mapped to this hardware at the requested rate.
+                if (!SetNewConnectionWithHardwareHandle(hardwareHandle, baudRate))
+                {
+                    return CanApiAPI.PCAN_OBJECT_ILLEGAL_HANDLE;
+                }
                 byte netHandle = CanApiAPI.PCAN_OBJECT_ILLEGAL_HANDLE;
-                Dictionary<byte, byte> hardwareHandles = CanApiAPI.GetHardwareHandlesForNetHandles();
+                Dictionary<byte, Pair<byte, int>> hardwareHandles = CanApiAPI.GetHardwareAndBaudrateForNetHandle();
                 if (hardwareHandles == null)
                 {
                     return netHandle;
                 }
                 foreach (var item in hardwareHandles)
                 {
-                    if (item.Value == hardwareHandle)
+                    if (item.Value.First == hardwareHandle && item.Value.Second == baudRate)
                     {
                         netHandle = item.Key;
                     }
