@@ -48,12 +48,14 @@ namespace LANRITRO.IO.Protocols.AJ71
         }
 
         /// <summary>
-        /// The speed argument is not stored, and Bytes stays null, so Speed throws for frames built
-        /// this way.
+        /// The speed argument is stored in a header-sized Bytes list so Speed can be read for frames
+        /// built this way.
         /// </summary>
         private FrameReadPeriodicAnswer(byte speed, List<short> data)
         {
             this.data = data;
+            bytes = new List<byte>(new byte[FrameLengthMin]);
+            bytes[SpeedByteIndex] = speed;
         }
 
         private FrameReadPeriodicAnswer(List<byte> bytes)
