@@ -102,8 +102,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 for (int i = 0; i < addressesCount; i++)
                 {
                     // Stops when the frame is too short to hold the address of entry i, whose last
-                    // character is at index 28 + i*6.
-                    if (bytes.Count < 29 + i * 6)
+                    // character is at index 24 + i*6.
+                    if (bytes.Count < 25 + i * 6)
                     {
                         break;
                     }
@@ -112,7 +112,7 @@ namespace LANRITRO.IO.Protocols.AJ71
                     // are skipped.
                     if (num.Value == 0)
                     {
-                        ushort? num4 = ParseUShort(bytes[25 + i * 6], bytes[26 + i * 6], bytes[27 + i * 6], bytes[28 + i * 6]);
+                        ushort? num4 = ParseUShort(bytes[21 + i * 6], bytes[22 + i * 6], bytes[23 + i * 6], bytes[24 + i * 6]);
                         list.Add(num4.Value);
                     }
                 }
