@@ -139,6 +139,11 @@ namespace LANRITRO.IO.Protocols.VT100
                 PublishLevel();
                 return;
             }
+            List<Trigger> triggers;
+            lock (locker)
+            {
+                triggers = this.triggers.ToList();
+            }
             foreach (Trigger trigger in triggers)
             {
                 // This result is only logged; activation below is decided by re-matching each
