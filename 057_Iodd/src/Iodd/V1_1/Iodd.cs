@@ -718,7 +718,7 @@ namespace Iodd.V1_1
         [System.Runtime.Serialization.DataMemberAttribute()]
         public IOLinkCommNetworkProfileTCompatibleWith compatibleWith {
             get {
-                return this._compatibleWith.Value;
+                return this._compatibleWith.GetValueOrDefault();
             }
             set {
                 this._compatibleWith = value;
