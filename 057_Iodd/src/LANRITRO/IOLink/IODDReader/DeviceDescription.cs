@@ -157,12 +157,12 @@ namespace LANRITRO.IOLink.IODDReader
             Collection<VariableT> varlist = new Collection<VariableT>();
 
             // Standard variable references are resolved first, so standard variables come before
-            // device variables in the returned list; an unresolved reference adds a null entry.
+            // device variables in the returned list; an unresolved reference is skipped.
             foreach (StdVariableRefT stdref in ioDevice?.ProfileBody?.DeviceFunction?.VariableCollection?.StdVariableRef)
             {
                 var stdvar = standardDefinitions?.VariableCollection?.Variable?.ToArray()
                                .FirstOrDefault(v => v.id == stdref.id);
-                varlist.Add(stdvar);
+                if (stdvar != null) varlist.Add(stdvar);
             }
 
             var vars = ioDevice?.ProfileBody?.DeviceFunction?.VariableCollection?.Variable.ToArray();
