@@ -49,5 +49,14 @@ namespace LANRITRO.Tests.Base
             Assert.Null(dict.TryGetString("missing"));
             Assert.Equal(new Dictionary<string, object> { ["x"] = 2 }, dict.ExtractAndRename(Tuple.Create("a", "x")));
         }
+
+        [Fact]
+        public void Encrypt_RoundTripsAString()
+        {
+            byte[] key = new byte[16], initVector = new byte[16];
+            for (int i = 0; i < key.Length; i++) key[i] = (byte)i;
+
+            Assert.Equal("password", "password".Encrypt(key, initVector).Decrypt(key, initVector));
+        }
     }
 }
