@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LANRITRO.Base;
 using LANRITRO.Base.ExtensionMethods;
+using LANRITRO.Base.Extensions.Object;
 using Xunit;
 
 namespace LANRITRO.Tests.Base
@@ -57,6 +58,12 @@ namespace LANRITRO.Tests.Base
             for (int i = 0; i < key.Length; i++) key[i] = (byte)i;
 
             Assert.Equal("password", "password".Encrypt(key, initVector).Decrypt(key, initVector));
+        }
+
+        [Fact]
+        public void Dump_ShowsANullValueOfADictionaryAsEmpty()
+        {
+            Assert.Equal("{a=1;b=}", new Dictionary<string, object> { ["a"] = 1, ["b"] = null }.Dump());
         }
     }
 }
