@@ -56,6 +56,15 @@ namespace LANRITRO.Tests.Configuration
         }
 
         [Fact]
+        public void ErrorMessage_text_shows_its_placeholders_when_given_no_arguments()
+        {
+            var message = new ErrorMessage();
+            message.Set(0x30000001, "ValueOutOfRange", "en-US", "Value {0} is out of range", 1);
+
+            Assert.Equal("Value {0} is out of range", message.ToString());
+        }
+
+        [Fact]
         public void LocalizedStrings_are_looked_up_by_name_and_exact_culture()
         {
             LocalizedStrings.Init(Resource("LocalizedStrings"));
