@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Iodd.V1_1;
@@ -95,6 +96,26 @@ namespace LANRITRO.Tests.Iodd
             var status = new IoddVariableRecord();
             Assert.True(status.InitializeWithId(iodd, "V_DetailedDeviceStatus"));
             Assert.Equal(((ushort)37, "ArrayT", "Detaillierter Gerätestatus"), (status.Index, status.ParameterDataTypeName, status.ParameterName));
+        }
+
+        [Fact]
+        public void StandardVariableReference_UnknownToTheStandardDefinitions_IsPassedOver()
+        {
+            string zip = TestIodd.WriteZip(TestIodd.NewDirectory());
+            using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Update))
+            {
+                ZipArchiveEntry entry = archive.GetEntry("LANRITRO-TestDevice-IODD1.1.xml");
+                string xml;
+                using (var reader = new StreamReader(entry.Open()))
+                    xml = reader.ReadToEnd();
+                entry.Delete();
+                using (var writer = new StreamWriter(archive.CreateEntry("LANRITRO-TestDevice-IODD1.1.xml").Open()))
+                    writer.Write(xml.Replace("<StdVariableRef id=\"V_ProductName\"/>", "<StdVariableRef id=\"V_ProductName\"/><StdVariableRef id=\"V_NotInTheStandardDefinitions\"/>"));
+            }
+            var iodd = new DeviceDescription(zip, "en");
+
+            Assert.Equal("V_Pressure", iodd.GetVariableOrNullByIndex(64).id);
+            Assert.Equal(new[] { "V_Pressure", "V_Offset" }, iodd.GetAllWriteableVariables().Select(v => v.id));
         }
 
         [Fact]
