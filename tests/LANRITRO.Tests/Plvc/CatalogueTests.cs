@@ -66,6 +66,17 @@ namespace LANRITRO.Tests.Plvc
         }
 
         [Fact]
+        public void AGroupNameWithSpacesKeepsItsPinAssignments()
+        {
+            var parameters = PlvcBase.DeviceParameters.Get().Where(p => p.DeviceName == "Plvc 4").Select(p => DeviceParameter.FromDictionary(p.ToDictionary())).ToList();
+            parameters.ForEach(p => p.ParamGroup += " ");
+
+            Device device = Device.GetDevice("plvc 4", PlvcBase.DeviceDescriptions.Get(), parameters, PlvcBase.DeviceParamGroups.Get(), PlvcBase.DeviceTypes.Get(), PlvcBase.DeviceConverters.Get());
+
+            Assert.Contains("AI1", device.GetDistinctPinAssignments("AnalogInput"));
+        }
+
+        [Fact]
         public void TheRoleIsTheAccessLevelModuloFour()
         {
             DeviceParameter current = PlvcBase.DeviceParameters.First(p => p.ParamName == "PWM_Curr");
