@@ -77,6 +77,12 @@ namespace LANRITRO.Tests.Plvc
         }
 
         [Fact]
+        public void AnUnknownDeviceTypeHasNoName()
+        {
+            Assert.Null(PlvcBase.DeviceTypes.GetName(DeviceTypes.GroupIdExtension1, 999));
+        }
+
+        [Fact]
         public void TheRoleIsTheAccessLevelModuloFour()
         {
             DeviceParameter current = PlvcBase.DeviceParameters.First(p => p.ParamName == "PWM_Curr");
