@@ -116,9 +116,8 @@ namespace LANRITRO.Configuration
         {
             Element element = Mapping.GetFirst(predicate);
 
-            bool flag = element != null;
             string result;
-            if (flag)
+            if (element != null)
             {
                 result = element.ToValue;
             }
@@ -162,8 +161,7 @@ namespace LANRITRO.Configuration
         /// </summary>
         public static void Add(string fromtype, string fromvalue, string totype, string tovalue)
         {
-            bool flag = fromtype == "ProjectTypeLanritroVisualToolPre2012";
-            if (flag)
+            if (fromtype == "ProjectTypeLanritroVisualToolPre2012")
             {
                 Mapping.elements.Add(new Element
                 {
@@ -180,8 +178,7 @@ namespace LANRITRO.Configuration
         /// </summary>
         public static void Add(Element element)
         {
-            bool flag = element.FromType == "ProjectTypeLanritroVisualToolPre2012";
-            if (flag)
+            if (element.FromType == "ProjectTypeLanritroVisualToolPre2012")
             {
                 Mapping.elements.Add(element);
             }
@@ -193,8 +190,7 @@ namespace LANRITRO.Configuration
         /// </summary>
         public static void Add(Dictionary<string, object> dict)
         {
-            bool flag = dict.ContainsKey("ProjectTypeLanritroVisualToolPre2012");
-            if (flag)
+            if (dict.ContainsKey("ProjectTypeLanritroVisualToolPre2012"))
             {
                 Mapping.Element element = new Element();
                 element.FromType = "ProjectTypeLanritroVisualToolPre2012";
@@ -222,14 +218,12 @@ namespace LANRITRO.Configuration
         /// </summary>
         private static List<Dictionary<string, object>> Parse(XElement xElement)
         {
-            List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
-            bool flag = xElement.Element("Type").Value.Equals("Mapping");
-            if (flag)
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
+            if (xElement.Element("Type").Value.Equals("Mapping"))
             {
-                List<Dictionary<string, object>> list2 = Operation.Int.Parse.MultiDictionaryFromMultiLine(xElement.Element("ListOfKeyAndValues").Value);
-                list = list2;
+                rows = Operation.Int.Parse.MultiDictionaryFromMultiLine(xElement.Element("ListOfKeyAndValues").Value);
             }
-            return list;
+            return rows;
         }
     }
 }
