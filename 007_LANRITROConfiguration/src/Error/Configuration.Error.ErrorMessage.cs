@@ -34,18 +34,15 @@ namespace LANRITRO.Configuration.Error
         public bool Set(int code, string friendlyName, string culture, string value, int numberOfParameters)
         {
             bool success = true;
-            bool flag = this.Code == 0;
-            if (flag)
+            if (this.Code == 0)
             {
                 this.Code = code;
             }
-            bool flag2 = this.FriendlyName == null;
-            if (flag2)
+            if (this.FriendlyName == null)
             {
                 this.FriendlyName = friendlyName;
             }
-            bool flag3 = this.NumberOfParameters == 0;
-            if (flag3)
+            if (this.NumberOfParameters == 0)
             {
                 this.NumberOfParameters = numberOfParameters;
             }
@@ -61,7 +58,7 @@ namespace LANRITRO.Configuration.Error
         {
             checked
             {
-                string str;
+                string message;
 
                 string value;
                 if (!this.dict.TryGetValue("en-US", out value))
@@ -93,24 +90,24 @@ namespace LANRITRO.Configuration.Error
                 // Format args with en-US conventions whenever the text came from a fallback.
                 if (args != null && args.Length > 0 && !this.dict.ContainsKey(culture.Name))
                 {
-                    str = string.Format(LANRITRO.Configuration.Error.ErrorMessage.CultureInfoDefault, format, args);
+                    message = string.Format(LANRITRO.Configuration.Error.ErrorMessage.CultureInfoDefault, format, args);
                 }
                 else 
                 {
                     // Throws FormatException when the text has more placeholders than args.
-                    str = string.Format(culture, format, args);
+                    message = string.Format(culture, format, args);
                 }
                 // Positive codes from 0x40000001 log as errors; negative codes up to 0x1FFFFFFF
                 // log as warnings. Codes 0x20000000–0x40000000 are not logged.
                 if (log.IsErrorEnabled && 0x40000001 <= this.Code && this.Code <= 0x7FFFFFFF)
                 {
-                    log.Error(str);
+                    log.Error(message);
                 }
                 if (log.IsWarnEnabled && unchecked(-2147483648 <= this.Code && this.Code <= 0x1FFFFFFF))
                 {
-                    log.Warn(str);
+                    log.Warn(message);
                 }
-                return str;
+                return message;
             }
         }
 
