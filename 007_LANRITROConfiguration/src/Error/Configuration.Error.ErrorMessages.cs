@@ -89,26 +89,26 @@ namespace LANRITRO.Configuration.Error
         {
             bool success = true;
 
-            Predicate<ErrorMessage> predicate = delegate (ErrorMessage p)
+            Predicate<ErrorMessage> hasName = delegate (ErrorMessage p)
             {
                 return p.FriendlyName.Equals(friendlyName);
             };
 
-            Predicate<ErrorMessage> predicate2 = delegate (ErrorMessage p)
+            Predicate<ErrorMessage> hasCode = delegate (ErrorMessage p)
             {
                 return p.Code == code;
             };
 
-            List<ErrorMessage> list = ErrorMessages.listErrorMessages.FindAll(predicate);
-            List<ErrorMessage> list2 = ErrorMessages.listErrorMessages.FindAll(predicate2);
+            List<ErrorMessage> sameName = ErrorMessages.listErrorMessages.FindAll(hasName);
+            List<ErrorMessage> sameCode = ErrorMessages.listErrorMessages.FindAll(hasCode);
 
-            if (list.Count > 1 || list2.Count > 1)
+            if (sameName.Count > 1 || sameCode.Count > 1)
             {
                 success = false;
             }
             else
             {
-                if ((list.Count == 0 && list2.Count == 0) && success)
+                if ((sameName.Count == 0 && sameCode.Count == 0) && success)
                 {
                     ErrorMessage errorMessage = new ErrorMessage();
 
@@ -123,11 +123,11 @@ namespace LANRITRO.Configuration.Error
                 }
                 else
                 {
-                    if ((list.Count == 1 && list2.Count == 1) && success)
+                    if ((sameName.Count == 1 && sameCode.Count == 1) && success)
                     {
                         // Both lists hold one item each; an empty Except means the name and code
                         // belong to the same entry, so nothing is added.
-                        if (!list.Except(list2).Any<ErrorMessage>())
+                        if (!sameName.Except(sameCode).Any<ErrorMessage>())
                         {
                             success = true;
                         }
@@ -166,8 +166,8 @@ namespace LANRITRO.Configuration.Error
                 return p.Code == code;
             };
 
-            List<ErrorMessage> list = ErrorMessages.listErrorMessages.FindAll(criterium);
-            if (list.Count == 0 && success)
+            List<ErrorMessage> matches = ErrorMessages.listErrorMessages.FindAll(criterium);
+            if (matches.Count == 0 && success)
             {
                 ErrorMessage errorMessage = new ErrorMessage();
                 if (errorMessage.Set(code, friendlyName, culture, value, numberOfParameters))
@@ -182,13 +182,13 @@ namespace LANRITRO.Configuration.Error
             }
             else
             {
-                if (list.Count == 1 && success)
+                if (matches.Count == 1 && success)
                 {
-                    if (list[0].Set(code, friendlyName, culture, value, numberOfParameters)) // success
+                    if (matches[0].Set(code, friendlyName, culture, value, numberOfParameters)) // success
                     {
-                        if (!ErrorMessages.listErrorMessages.Contains(list[0]))
+                        if (!ErrorMessages.listErrorMessages.Contains(matches[0]))
                         {
-                            ErrorMessages.listErrorMessages.Add(list[0]);
+                            ErrorMessages.listErrorMessages.Add(matches[0]);
                         }
                     }
                     else
@@ -216,17 +216,17 @@ namespace LANRITRO.Configuration.Error
                 return p.Code == code;
             };
 
-            List<ErrorMessage> list = ErrorMessages.listErrorMessages.FindAll(match);
+            List<ErrorMessage> matches = ErrorMessages.listErrorMessages.FindAll(match);
 
-            if (list.Count == 1)
+            if (matches.Count == 1)
             {
                 if (culture != null)
                 {
-                    errorMessage = list[0].Get(culture, objects);
+                    errorMessage = matches[0].Get(culture, objects);
                 }
                 else
                 {
-                    errorMessage = list[0].Get(CultureInfo.CurrentCulture, objects);
+                    errorMessage = matches[0].Get(CultureInfo.CurrentCulture, objects);
                 }
             }
             else
@@ -248,10 +248,10 @@ namespace LANRITRO.Configuration.Error
                 return p.Code == code;
             };
 
-            List<ErrorMessage> list = ErrorMessages.listErrorMessages.FindAll(match);
-            if (list.Count == 1)
+            List<ErrorMessage> matches = ErrorMessages.listErrorMessages.FindAll(match);
+            if (matches.Count == 1)
             {
-                friendlyName = list[0].FriendlyName;
+                friendlyName = matches[0].FriendlyName;
             }
             return friendlyName;
         }
@@ -269,15 +269,15 @@ namespace LANRITRO.Configuration.Error
                 return p.Code;
             };
 
-            var main = ErrorMessages.listErrorMessages.GroupBy(keySelector).SelectMany(g => g.Skip(1));
+            var duplicates = ErrorMessages.listErrorMessages.GroupBy(keySelector).SelectMany(g => g.Skip(1));
 
-            if (main.Count<ErrorMessage>() == 0)
+            if (duplicates.Count<ErrorMessage>() == 0)
             {
                 unique = true;
             }
             else
             {
-                foreach (ErrorMessage errorMessage in main)
+                foreach (ErrorMessage errorMessage in duplicates)
                 {
                     ErrorMessages.log.Error(String.Format("Error message code must be unique: FriendlyName: {0} has duplicate code: 0x{1:X}", errorMessage.FriendlyName, errorMessage.Code));
                 }
@@ -386,7 +386,7 @@ namespace LANRITRO.Configuration.Error
                 return p.HasAttributes && p.Attribute("Code") != null;
             };
 
-            int num = 0;
+            int filled = 0;
             foreach (var xelement in source.Where(predicate))
             {
                 Predicate<ErrorMessage> match = delegate (ErrorMessage p)
@@ -395,18 +395,17 @@ namespace LANRITRO.Configuration.Error
                 };
 
                 ErrorMessage errorMessage = ErrorMessages.listErrorMessages.Find(match);
-                bool flag = errorMessage == null;
-                if (flag)
+                if (errorMessage == null)
                 {
                     errorMessage = new ErrorMessage();
                     // The explicit int cast of the attribute throws FormatException on non-decimal
                     // text such as "0x20000001".
                     errorMessage.Set((int)xelement.Attribute("Code"), xelement.Attribute("FriendlyName").Value, xelement.Attribute("Culture").Value, xelement.Value, int.Parse(xelement.Attribute("NumberOfParameters").Value));
                     ErrorMessages.listErrorMessages.Add(errorMessage);
-                    ++num;
+                    ++filled;
                 }
             }
-            num = 0;
+            filled = 0;
 
 
 
@@ -418,18 +417,16 @@ namespace LANRITRO.Configuration.Error
                 };
 
                 ErrorMessage errorMessage = ErrorMessages.listErrorMessages.Find(match);
-                bool flag = errorMessage != null;
-                if (flag)
+                if (errorMessage != null)
                 {
                     errorMessage.Set((int)xelement.Attribute("Code"), xelement.Attribute("FriendlyName").Value, xelement.Attribute("Culture").Value, xelement.Value, int.Parse(xelement.Attribute("NumberOfParameters").Value));
-                    ++num;
+                    ++filled;
                 }
             }
 
-            // num is reset before the second pass, so it counts each element once; success needs every
+            // filled is reset before the second pass, so it counts each element once; success needs every
             // element filled and a non-empty table, also on a reload of the same codes.
-            bool flag2 = num == source.Where(predicate).Count<XElement>() && 0 < ErrorMessages.listErrorMessages.Count;
-            if (flag2)
+            if (filled == source.Where(predicate).Count<XElement>() && 0 < ErrorMessages.listErrorMessages.Count)
             {
                 success = true;
             }
