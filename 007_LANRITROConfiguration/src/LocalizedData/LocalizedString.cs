@@ -31,8 +31,7 @@ namespace LANRITRO.Configuration.LocalizedData
         public bool Set(string friendlyName, string culture, string value)
         {
             bool success = true;
-            bool flag = this.FriendlyName == null;
-            if (flag)
+            if (this.FriendlyName == null)
             {
                 this.FriendlyName = friendlyName;
             }
@@ -46,14 +45,11 @@ namespace LANRITRO.Configuration.LocalizedData
         public string Get(CultureInfo culture)
         {
             string friendlyName = this.FriendlyName;
-            bool flag = this.dictCultureString.ContainsKey(culture.Name);
-            string result;
-            if (flag)
+            if (this.dictCultureString.ContainsKey(culture.Name))
             {
                 friendlyName = this.dictCultureString[culture.Name];
             }
-            result = friendlyName;
-            return result;
+            return friendlyName;
         }
 
         public override string ToString()
