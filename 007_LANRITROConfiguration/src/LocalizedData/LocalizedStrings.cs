@@ -27,20 +27,17 @@ namespace LANRITRO.Configuration.LocalizedData
                 // Throws NullReferenceException if any stored entry has a null FriendlyName.
                 return p.FriendlyName.Equals(friendlyName);
             };
-            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
-            bool flag = list.Count > 1;
-            if (flag)
+            List<LocalizedString> matches = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            if (matches.Count > 1)
             {
                 success = false;
             }
             else
             {
-                bool flag2 = list.Count == 0 && success;
-                if (flag2)
+                if (matches.Count == 0 && success)
                 {
                     LocalizedString localizedStr = new LocalizedString();
-                    bool flag3 = localizedStr.Set(friendlyName);
-                    if (flag3)
+                    if (localizedStr.Set(friendlyName))
                     {
                         LocalizedStrings.listLocalizedStrings.Add(localizedStr);
                     }
@@ -64,13 +61,11 @@ namespace LANRITRO.Configuration.LocalizedData
             {
                 return p.FriendlyName.Equals(friendlyName);
             };
-            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
-            bool flag = list.Count == 0 && success;
-            if (flag)
+            List<LocalizedString> matches = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            if (matches.Count == 0 && success)
             {
                 LocalizedString localizedStr = new LocalizedString();
-                bool flag2 = localizedStr.Set(friendlyName, culture, value);
-                if (flag2)
+                if (localizedStr.Set(friendlyName, culture, value))
                 {
                     LocalizedStrings.listLocalizedStrings.Add(localizedStr);
                 }
@@ -81,17 +76,14 @@ namespace LANRITRO.Configuration.LocalizedData
             }
             else
             {
-                bool flag3 = list.Count == 1 && success;
-                if (flag3)
+                if (matches.Count == 1 && success)
                 {
-                    bool flag4 = list[0].Set(friendlyName, culture, value);
-                    if (flag4)
+                    if (matches[0].Set(friendlyName, culture, value))
                     {
-                        // list[0] came from the table, so this branch does not add it again.
-                        bool flag5 = !LocalizedStrings.listLocalizedStrings.Contains(list[0]);
-                        if (flag5)
+                        // matches[0] came from the table, so this branch does not add it again.
+                        if (!LocalizedStrings.listLocalizedStrings.Contains(matches[0]))
                         {
-                            LocalizedStrings.listLocalizedStrings.Add(list[0]);
+                            LocalizedStrings.listLocalizedStrings.Add(matches[0]);
                         }
                     }
                     else
@@ -117,11 +109,10 @@ namespace LANRITRO.Configuration.LocalizedData
             {
                 return p.FriendlyName.Equals(friendlyName);
             };
-            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
-            bool flag = list.Count == 1;
-            if (flag)
+            List<LocalizedString> matches = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            if (matches.Count == 1)
             {
-                strValue = list[0].Get(culture);
+                strValue = matches[0].Get(culture);
             }
             return strValue;
         }
@@ -133,11 +124,10 @@ namespace LANRITRO.Configuration.LocalizedData
             {
                 return p.FriendlyName.Equals(friendlyName);
             };
-            List<LocalizedString> list = LocalizedStrings.listLocalizedStrings.FindAll(match);
-            bool flag = list.Count == 1;
-            if (flag)
+            List<LocalizedString> matches = LocalizedStrings.listLocalizedStrings.FindAll(match);
+            if (matches.Count == 1)
             {
-                strValue = list[0].Get(CultureInfo.CurrentCulture);
+                strValue = matches[0].Get(CultureInfo.CurrentCulture);
             }
             return strValue;
         }
@@ -149,8 +139,7 @@ namespace LANRITRO.Configuration.LocalizedData
         {
             bool success = false;
             LocalizedStrings.listLocalizedStrings.Clear();
-            bool flag = LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings");
-            if (flag)
+            if (LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings"))
             {
                 success = true;
             }
@@ -164,8 +153,7 @@ namespace LANRITRO.Configuration.LocalizedData
         {
             bool success = false;
             LocalizedStrings.listLocalizedStrings.Clear();
-            bool flag = LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings");
-            if (flag)
+            if (LocalizedStrings.Set("ErrorMessages") && LocalizedStrings.Set("LocalizedStrings"))
             {
                 success = true;
             }
@@ -173,7 +161,7 @@ namespace LANRITRO.Configuration.LocalizedData
         }
 
         /// <summary>
-        /// The first pass creates one entry per distinct name; the second fills culture values. num
+        /// The first pass creates one entry per distinct name; the second fills culture values. filled
         /// counts the elements filled in the second pass, so success needs every element filled and
         /// a non-empty table.
         /// </summary>
@@ -194,7 +182,7 @@ namespace LANRITRO.Configuration.LocalizedData
                 return p.HasAttributes && p.Attribute("FriendlyName") != null;
             };
 
-            int num = 0;
+            int filled = 0;
             foreach (var xelement in source.Where(predicate))
             {
                 Predicate<LocalizedString> match = delegate (LocalizedString p)
@@ -203,17 +191,16 @@ namespace LANRITRO.Configuration.LocalizedData
                 };
 
                 LocalizedString localizedString = LocalizedStrings.listLocalizedStrings.Find(match);
-                bool flag = localizedString == null;
-                if (flag)
+                if (localizedString == null)
                 {
                     localizedString = new LocalizedString();
                     localizedString.Set(xelement.Attribute("FriendlyName").Value);
                     LocalizedStrings.listLocalizedStrings.Add(localizedString);
-                    ++num;
+                    ++filled;
                 }
             }
             
-            num = 0;
+            filled = 0;
             foreach (var xelement in source.Where(predicate))
             {
                 Predicate<LocalizedString> match = delegate (LocalizedString p)
@@ -222,16 +209,14 @@ namespace LANRITRO.Configuration.LocalizedData
                 };
 
                 LocalizedString localizedString = LocalizedStrings.listLocalizedStrings.Find(match);
-                bool flag = localizedString != null;
-                if (flag)
+                if (localizedString != null)
                 {
                     // Throws NullReferenceException if an element lacks the Culture attribute.
                     localizedString.Set(xelement.Attribute("FriendlyName").Value, xelement.Attribute("Culture").Value, xelement.Value);
-                    ++num;
+                    ++filled;
                 }
             }
-            bool flag2 = num == source.Where(predicate).Count<XElement>() && 0 < LocalizedStrings.listLocalizedStrings.Count;
-            if (flag2)
+            if (filled == source.Where(predicate).Count<XElement>() && 0 < LocalizedStrings.listLocalizedStrings.Count)
             {
                 success = true;
             }
