@@ -15,7 +15,7 @@ namespace LANRITRO.Configuration.Operation.Int
         /// </summary>
         public static List<Dictionary<string, object>> MultiDictionaryFromMultiLine(string content)
         {
-            List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
 
             foreach (string line in content.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -34,10 +34,10 @@ namespace LANRITRO.Configuration.Operation.Int
                 }
                 if (dict.Count > 0)
                 {
-                    list.Add(dict);
+                    rows.Add(dict);
                 }
             }
-            return list;
+            return rows;
         }
     }
 }
