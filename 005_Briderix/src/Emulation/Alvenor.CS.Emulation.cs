@@ -283,19 +283,19 @@ namespace Briderix.Emulation
 			{
 				Option option = this.telnetStream.ClientOptions.Find(OptionCode.TerminalType);
 				byte[] bytes = Encoding.GetBytes(value);
-				byte[] array = new byte[bytes.Length + 1];
-				Array.Copy(bytes, 0, array, 1, bytes.Length);
+				byte[] subOption = new byte[bytes.Length + 1];
+				Array.Copy(bytes, 0, subOption, 1, bytes.Length);
 				// An empty string removes the option entirely rather than storing a lone zero
 				// byte.
 				if (value != "")
 				{
-					array[0] = 0;
+					subOption[0] = 0;
 					if (option == null)
 					{
-						this.telnetStream.ClientOptions.Add(new Option(OptionCode.TerminalType, array));
+						this.telnetStream.ClientOptions.Add(new Option(OptionCode.TerminalType, subOption));
 						return;
 					}
-					option.SubOption = array;
+					option.SubOption = subOption;
 					return;
 				}
 				else if (option != null)
@@ -320,7 +320,7 @@ namespace Briderix.Emulation
 				{
 					return new Size(0, 0);
 				}
-				return new Size((int)option.SubOption[1], (int)option.SubOption[3]);
+				return new Size(option.SubOption[1], option.SubOption[3]);
 			}
 			set
 			{
@@ -332,16 +332,16 @@ namespace Briderix.Emulation
 					this.telnetStream.ClientOptions.Remove(option);
 					return;
 				}
-				byte[] array = new byte[4];
-				array[0] = (array[2] = 0);
-				array[1] = Convert.ToByte(value.Width);
-				array[3] = Convert.ToByte(value.Height);
+				byte[] subOption = new byte[4];
+				subOption[0] = (subOption[2] = 0);
+				subOption[1] = Convert.ToByte(value.Width);
+				subOption[3] = Convert.ToByte(value.Height);
 				if (option == null)
 				{
-					this.telnetStream.ClientOptions.Add(new Option(OptionCode.WindowSize, array));
+					this.telnetStream.ClientOptions.Add(new Option(OptionCode.WindowSize, subOption));
 					return;
 				}
-				option.SubOption = array;
+				option.SubOption = subOption;
 			}
 		}
 
@@ -367,10 +367,10 @@ namespace Briderix.Emulation
 				MemoryStream memoryStream = new MemoryStream();
 				Data data = base.ReadToDelimiter(usernamePrompt);
 				memoryStream.Write(data.Buffer, 0, data.Count);
-				base.Write(username + "\r\n");
+				base.Write(username + Crlf);
 				data = base.ReadToDelimiter(passwordPrompt);
 				memoryStream.Write(data.Buffer, 0, data.Count);
-				base.Write(password + "\r\n");
+				base.Write(password + Crlf);
 				// With no command prompt, the method returns right after sending the password and
 				// does not wait for any further output.
 				if (commandPrompt.Length == 0)
@@ -388,8 +388,8 @@ namespace Briderix.Emulation
 						// A receive timeout (socket error 10060) while waiting for the command
 						// prompt is not treated as a failure; whatever was read before the timeout
 						// is kept instead. Any other socket error is rethrown.
-						SocketException ex = e.InnerException.InnerException as SocketException;
-						if (ex == null || ex.ErrorCode != 10060)
+						SocketException socketError = e.InnerException.InnerException as SocketException;
+						if (socketError == null || socketError.ErrorCode != 10060)
 						{
 							throw;
 						}
