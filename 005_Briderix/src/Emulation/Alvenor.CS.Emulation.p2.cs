@@ -104,31 +104,31 @@ namespace Briderix.Emulation
 		public void Login(string username, string clientUsername)
 		{
 			ThreadPool.QueueUserWorkItem(new WaitCallback(this.ReceiveWindowSizeRequest), null);
-			int num = 0;
+			int offset = 0;
 			// The handshake is a zero byte, then the client user name, the server user name and
 			// the terminal type/speed, each followed by a zero byte. The buffer length counts
 			// characters, so it assumes the encoding produces one byte per character.
-			byte[] array = new byte[4 + clientUsername.Length + username.Length + this.terminalTypeSpeed.Length];
-			array[num++] = 0;
-			Array.Copy(Encoding.GetBytes(clientUsername), 0, array, num, clientUsername.Length);
-			num += clientUsername.Length;
-			array[num++] = 0;
-			Array.Copy(Encoding.GetBytes(username), 0, array, num, username.Length);
-			num += username.Length;
-			array[num++] = 0;
-			Array.Copy(Encoding.GetBytes(this.terminalTypeSpeed), 0, array, num, this.terminalTypeSpeed.Length);
-			num += this.terminalTypeSpeed.Length;
-			array[num++] = 0;
-			base.Write(array, 0, array.Length);
+			byte[] buffer = new byte[4 + clientUsername.Length + username.Length + this.terminalTypeSpeed.Length];
+			buffer[offset++] = 0;
+			Array.Copy(Encoding.GetBytes(clientUsername), 0, buffer, offset, clientUsername.Length);
+			offset += clientUsername.Length;
+			buffer[offset++] = 0;
+			Array.Copy(Encoding.GetBytes(username), 0, buffer, offset, username.Length);
+			offset += username.Length;
+			buffer[offset++] = 0;
+			Array.Copy(Encoding.GetBytes(this.terminalTypeSpeed), 0, buffer, offset, this.terminalTypeSpeed.Length);
+			offset += this.terminalTypeSpeed.Length;
+			buffer[offset++] = 0;
+			base.Write(buffer, 0, buffer.Length);
 			// The server replies with one byte. An empty read means the connection was closed, and
 			// a reply of 1 means the rest of the stream is an error message, which becomes the
 			// IOException text.
-			Data data = base.Read(array, 0, 1);
+			Data data = base.Read(buffer, 0, 1);
 			if (data.Count == 0)
 			{
 				throw new IOException("Connection dropped by server with no error code");
 			}
-			if (array[0] == 1)
+			if (buffer[0] == 1)
 			{
 				throw new IOException(base.ReadToEnd().ToString());
 			}
@@ -143,22 +143,22 @@ namespace Briderix.Emulation
 		{
 			try
 			{
-				byte[] array = new byte[1];
-				int num = base.Socket.Receive(array, SocketFlags.OutOfBand);
-				if (num == 1 && array[0] == 128)
+				byte[] urgent = new byte[1];
+				int received = base.Socket.Receive(urgent, SocketFlags.OutOfBand);
+				if (received == 1 && urgent[0] == 128)
 				{
-					byte[] array2 = new byte[12];
-					array2[0] = (array2[1] = byte.MaxValue);
-					array2[2] = (array2[3] = 115);
-					array2[4] = (byte)(this.displayCharacters.Height / 256);
-					array2[5] = (byte)(this.displayCharacters.Height % 256);
-					array2[6] = (byte)(this.displayCharacters.Width / 256);
-					array2[7] = (byte)(this.displayCharacters.Width % 256);
-					array2[8] = (byte)(this.displayPixels.Width / 256);
-					array2[9] = (byte)(this.displayPixels.Width % 256);
-					array2[10] = (byte)(this.displayPixels.Height / 256);
-					array2[11] = (byte)(this.displayPixels.Height % 256);
-					base.Write(array2, 0, array2.Length);
+					byte[] reply = new byte[12];
+					reply[0] = (reply[1] = byte.MaxValue);
+					reply[2] = (reply[3] = 115);
+					reply[4] = (byte)(this.displayCharacters.Height / 256);
+					reply[5] = (byte)(this.displayCharacters.Height % 256);
+					reply[6] = (byte)(this.displayCharacters.Width / 256);
+					reply[7] = (byte)(this.displayCharacters.Width % 256);
+					reply[8] = (byte)(this.displayPixels.Width / 256);
+					reply[9] = (byte)(this.displayPixels.Width % 256);
+					reply[10] = (byte)(this.displayPixels.Height / 256);
+					reply[11] = (byte)(this.displayPixels.Height % 256);
+					base.Write(reply, 0, reply.Length);
 				}
 			}
 			catch (Exception e)
