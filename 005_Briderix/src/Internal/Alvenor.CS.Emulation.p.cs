@@ -143,12 +143,12 @@ namespace Briderix.Internal
 			// This probe carries a replacement of 0. That is harmless because the comparer ignores
 			// the replacement field when matching.
 			CharMapping item = new CharMapping(charSet, original, 0);
-			int num = this.mappings.BinarySearch(item, this.comparer);
-			if (num < 0)
+			int index = this.mappings.BinarySearch(item, this.comparer);
+			if (index < 0)
 			{
 				return original;
 			}
-			CharMapping mapping = this.mappings[num];
+			CharMapping mapping = this.mappings[index];
 			return mapping.ReplacementChar;
 		}
 
