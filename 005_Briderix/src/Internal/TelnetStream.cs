@@ -137,7 +137,7 @@ namespace Briderix.Internal
 					return 0;
 				}
 
-				int count2 = -1;
+				int lastKept = -1;
 
 				if( !ServerOptions.TransmitBinary )
 				{
@@ -151,13 +151,13 @@ namespace Briderix.Internal
 							continue;
 						}
 
-						if( ++count2 != i )
+						if( ++lastKept != i )
 						{
-							readBuffer[ count2 ] = readBuffer[ i ];
+							readBuffer[ lastKept ] = readBuffer[ i ];
 						}
 						lastCR = readBuffer[ i ] == 0x0d;
 					}
-					readCount = count2 + 1;
+					readCount = lastKept + 1;
 				}
 
 				for( int i = 0; i < readCount; i++ )
