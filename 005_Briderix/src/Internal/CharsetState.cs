@@ -126,8 +126,7 @@ namespace Briderix.Internal
 
 		char CharSetTranslateGR( char ch )
 		{
-			char ch2 = ch;
-			switch( ch2 )
+			switch( ch )
 			{
 				case (char)0xa8:
 					return( (char)0xa4 ); // currency sign
