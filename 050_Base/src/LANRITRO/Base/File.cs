@@ -98,14 +98,14 @@ namespace LANRITRO.Base
 
 		public static object TryReadAllText(string path)
 		{
-			var obj = TryReadAllBytes(path);
+			var bytesOrError = TryReadAllBytes(path);
 
-			if (obj is Exception)
-				return obj;
+			if (bytesOrError is Exception)
+				return bytesOrError;
 
 			try
 			{
-				byte[] bytes = obj as byte[];
+				byte[] bytes = bytesOrError as byte[];
 
 				// The byte array is passed by ref, so the analyser may replace it before it is
 				// decoded.
@@ -132,14 +132,14 @@ namespace LANRITRO.Base
 
 		public static object TryReadAllLines(string path)
 		{
-			var obj = TryReadAllBytes(path);
+			var bytesOrError = TryReadAllBytes(path);
 
-			if (obj is Exception)
-				return obj;
+			if (bytesOrError is Exception)
+				return bytesOrError;
 
 			try
 			{
-				byte[] bytes = obj as byte[];
+				byte[] bytes = bytesOrError as byte[];
 				var otext = Parser.Analyser.Analyse_Bytes_MeineBOM(path, ref bytes);
 				// This returns the analyser's text as it is and does not split it into lines here.
 				return otext.text;
