@@ -796,7 +796,7 @@ namespace LANRITRO.Extensions
             // stable, so on a tie the value whose group was seen first in source wins. Example:
             // [3,1,3,1] gives 3.
             return source.GroupBy(o => o)
-                .Select(g => new a<T, int>(g.Key, g.Count()))
+                .Select(g => new ValueCount<T, int>(g.Key, g.Count()))
                 .OrderByDescending(i => i.Quantity)
                 .First()
                 .Number;
@@ -1269,7 +1269,7 @@ namespace LANRITRO.Extensions
             // Each item gets its own random key, and the items are sorted by that key. The ToList
             // forces the whole shuffle to happen now, so repeated enumeration returns the same
             // order.
-            return source.Select(x => new b<int, T>(rng.Next(), x))
+            return source.Select(x => new KeyedItem<int, T>(rng.Next(), x))
                 .OrderBy(x => x.Number)
                 .Select(x => x.Item)
                 .ToList();
