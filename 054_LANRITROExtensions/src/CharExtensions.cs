@@ -49,148 +49,148 @@ namespace LANRITRO.Extensions
                 {
                     // Space (32) matches no case below, so for it the empty string is what gets
                     // bracketed.
-                    string str = string.Empty;
+                    string name = string.Empty;
                     switch ((byte)value)
                     {
                         case 0:
-                            str = "NUL";
+                            name = "NUL";
                             break;
 
                         case 1:
-                            str = "SOH";
+                            name = "SOH";
                             break;
 
                         case 2:
-                            str = "STX";
+                            name = "STX";
                             break;
 
                         case 3:
-                            str = "ETX";
+                            name = "ETX";
                             break;
 
                         case 4:
-                            str = "EOT";
+                            name = "EOT";
                             break;
 
                         case 5:
-                            str = "ENQ";
+                            name = "ENQ";
                             break;
 
                         case 6:
-                            str = "ACK";
+                            name = "ACK";
                             break;
 
                         case 7:
-                            str = "BEL";
+                            name = "BEL";
                             break;
 
                         case 8:
-                            str = "BS";
+                            name = "BS";
                             break;
 
                         case 9:
-                            str = "TAB";
+                            name = "TAB";
                             break;
 
                         case 10:
-                            str = "LF";
+                            name = "LF";
                             break;
 
                         case 11:
-                            str = "VT";
+                            name = "VT";
                             break;
 
                         case 12:
-                            str = "FF";
+                            name = "FF";
                             break;
 
                         case 13:
-                            str = "CR";
+                            name = "CR";
                             break;
 
                         case 14:
-                            str = "SO";
+                            name = "SO";
                             break;
 
                         case 15:
-                            str = "SI";
+                            name = "SI";
                             break;
 
                         case 16:
-                            str = "DLE";
+                            name = "DLE";
                             break;
 
                         case 17:
-                            str = "DC1";
+                            name = "DC1";
                             break;
 
                         case 18:
-                            str = "DC2";
+                            name = "DC2";
                             break;
 
                         case 19:
-                            str = "DC3";
+                            name = "DC3";
                             break;
 
                         case 20:
-                            str = "DC4";
+                            name = "DC4";
                             break;
 
                         case 21:
-                            str = "NAK";
+                            name = "NAK";
                             break;
 
                         case 22:
-                            str = "SYN";
+                            name = "SYN";
                             break;
 
                         case 23:
-                            str = "ETB";
+                            name = "ETB";
                             break;
 
                         case 24:
-                            str = "CAN";
+                            name = "CAN";
                             break;
 
                         case 25:
-                            str = "EM";
+                            name = "EM";
                             break;
 
                         case 26:
-                            str = "SUB";
+                            name = "SUB";
                             break;
 
                         case 27:
-                            str = "ESC";
+                            name = "ESC";
                             break;
 
                         case 28:
-                            str = "FS";
+                            name = "FS";
                             break;
 
                         case 29:
-                            str = "GS";
+                            name = "GS";
                             break;
 
                         case 30:
-                            str = "RS";
+                            name = "RS";
                             break;
 
                         case 31:
-                            str = "US";
+                            name = "US";
                             break;
 
                         case 127:
-                            str = "DEL";
+                            name = "DEL";
                             break;
 
                         case 160:
-                            str = "NBS";
+                            name = "NBS";
                             break;
                     }
                     // Only named chars are bracketed; e.g. a line feed comes back as "LF" wrapped
                     // in Normal brackets.
-                    return str.AddBrackets(StringExtensions.BracketTypes.Normal);
+                    return name.AddBrackets(StringExtensions.BracketTypes.Normal);
                 }
             }
             // Printable chars and everything above 255 come back unchanged.
