@@ -22,23 +22,23 @@ namespace LANRITRO.IO.Protocols.AJ71
         {
             base.Bytes = bytes;
             data = new List<short>();
-            bool flag = false;
+            bool notHex = false;
             checked
             {
                 // Values start at byte 7; a trailing group shorter than four bytes is ignored.
                 // E.g. 15 bytes give groups at 7 and 11.
                 for (int i = 7; i + 4 <= bytes.Count; i += 4)
                 {
-                    List<byte> list = bytes.GetRange(i, 4);
-                    if (list.Any((byte p) => !ValidBytesForParseShort.Contains(p)))
+                    List<byte> group = bytes.GetRange(i, 4);
+                    if (group.Any((byte p) => !ValidBytesForParseShort.Contains(p)))
                     {
-                        flag = true;
+                        notHex = true;
                         break;
                     }
-                    data.Add(ParseShort(list[0], list[1], list[2], list[3]).Value);
+                    data.Add(ParseShort(group[0], group[1], group[2], group[3]).Value);
                 }
                 // One non-hex character discards all values, so Data is either complete or empty.
-                if (flag)
+                if (notHex)
                 {
                     data.Clear();
                 }

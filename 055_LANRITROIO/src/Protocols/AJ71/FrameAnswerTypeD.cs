@@ -23,8 +23,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 {
                     // byte.TryParse reads the pair as decimal, so "65" yields 'A'; a non-numeric
                     // pair makes Value throw.
-                    int num = ParseByte(bytes[i], bytes[i + 1]).Value;
-                    text += Convert.ToChar(num);
+                    int charCode = ParseByte(bytes[i], bytes[i + 1]).Value;
+                    text += Convert.ToChar(charCode);
                 }
                 data = text;
             }

@@ -77,14 +77,14 @@ namespace LANRITRO.IO.Protocols.AJ71
         /// </summary>
         protected static byte? ParseLength(IList<byte> bytes, int indexByteLength0, int indexByteLength1)
         {
-            byte b = bytes[indexByteLength0];
-            byte b2 = bytes[indexByteLength1];
-            string @string = Encoding.ASCII.GetString(new byte[2]
+            byte digit0 = bytes[indexByteLength0];
+            byte digit1 = bytes[indexByteLength1];
+            string digits = Encoding.ASCII.GetString(new byte[2]
             {
-                b,
-                b2
+                digit0,
+                digit1
             });
-            if (byte.TryParse(@string, out byte result))
+            if (byte.TryParse(digits, out byte result))
             {
                 return result;
             }
@@ -98,8 +98,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b0,
                 b1
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (byte.TryParse(@string, out byte result))
+            string digits = Encoding.ASCII.GetString(bytes);
+            if (byte.TryParse(digits, out byte result))
             {
                 return result;
             }
@@ -115,8 +115,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b2,
                 b3
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (ushort.TryParse(@string, System.Globalization.NumberStyles.HexNumber, null, out ushort result))
+            string hexDigits = Encoding.ASCII.GetString(bytes);
+            if (ushort.TryParse(hexDigits, System.Globalization.NumberStyles.HexNumber, null, out ushort result))
             {
                 return result;
             }
@@ -136,8 +136,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b2,
                 b3
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (short.TryParse(@string, System.Globalization.NumberStyles.HexNumber, null, out short result))
+            string hexDigits = Encoding.ASCII.GetString(bytes);
+            if (short.TryParse(hexDigits, System.Globalization.NumberStyles.HexNumber, null, out short result))
             {
                 return result;
             }

@@ -70,8 +70,8 @@ namespace LANRITRO.IO.Protocols.AJ71
             // Any non-hex group makes Value throw, unlike FrameAnswer which clears its data.
             for (int i = 8; i + 4 <= bytes.Count; i += 4)
             {
-                List<byte> bytes2 = frameReadPeriodicAnswer.bytes.GetRange(i, 4);
-                frameReadPeriodicAnswer.data.Add(FrameBase.ParseShort(bytes2[0], bytes2[1], bytes2[2], bytes2[3]).Value);
+                List<byte> group = frameReadPeriodicAnswer.bytes.GetRange(i, 4);
+                frameReadPeriodicAnswer.data.Add(FrameBase.ParseShort(group[0], group[1], group[2], group[3]).Value);
             }
             return frameReadPeriodicAnswer;
         }

@@ -76,8 +76,8 @@ namespace LANRITRO.IO.Protocols.AJ71
         {
             // The count is two ASCII decimal digits at bytes 13 and 14; a non-numeric value makes
             // Value throw.
-            byte? num = ParseLength(bytes);
-            return new FrameReadPeriodicStart(bytes[3], bytes[4], ParseAdresses(bytes, num.Value));
+            byte? addressesCount = ParseLength(bytes);
+            return new FrameReadPeriodicStart(bytes[3], bytes[4], ParseAdresses(bytes, addressesCount.Value));
         }
 
         public static byte? ParseLength(IList<byte> bytes)
@@ -96,7 +96,7 @@ namespace LANRITRO.IO.Protocols.AJ71
 
         private static List<ushort> ParseAdresses(List<byte> bytes, int addressesCount)
         {
-            List<ushort> list = new List<ushort>();
+            List<ushort> parsed = new List<ushort>();
             checked
             {
                 for (int i = 0; i < addressesCount; i++)
@@ -107,16 +107,16 @@ namespace LANRITRO.IO.Protocols.AJ71
                     {
                         break;
                     }
-                    byte? num = ParseByte(bytes[19 + i * 6], bytes[20 + i * 6]);
+                    byte? marker = ParseByte(bytes[19 + i * 6], bytes[20 + i * 6]);
                     // Only entries whose two-digit marker is zero contribute an address; others
                     // are skipped.
-                    if (num.Value == 0)
+                    if (marker.Value == 0)
                     {
-                        ushort? num4 = ParseUShort(bytes[21 + i * 6], bytes[22 + i * 6], bytes[23 + i * 6], bytes[24 + i * 6]);
-                        list.Add(num4.Value);
+                        ushort? address = ParseUShort(bytes[21 + i * 6], bytes[22 + i * 6], bytes[23 + i * 6], bytes[24 + i * 6]);
+                        parsed.Add(address.Value);
                     }
                 }
-                return list;
+                return parsed;
             }
         }
 
