@@ -53,9 +53,8 @@ namespace LANRITRO.IO.Protocols.AJ71
             {
                 checked
                 {
-                    // Reads index 3, the same position as IndexByteHeaderCounter; throws if the
-                    // frame has fewer than four bytes.
-                    return bytes[3];
+                    // Throws if the frame has fewer than four bytes.
+                    return bytes[IndexByteHeaderCounter];
                 }
             }
         }

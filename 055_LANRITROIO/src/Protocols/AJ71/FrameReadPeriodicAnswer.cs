@@ -12,7 +12,7 @@ namespace LANRITRO.IO.Protocols.AJ71
         private static readonly ILog log = LogManager.GetLogger(typeof(FrameReadPeriodicAnswer));
 
         /// <summary>
-        /// Values start at this offset; Get parses from byte 8.
+        /// Values start at this offset.
         /// </summary>
         public static int FrameLengthMin = 8;
 
@@ -42,7 +42,7 @@ namespace LANRITRO.IO.Protocols.AJ71
             {
                 checked
                 {
-                    return bytes[4];
+                    return bytes[SpeedByteIndex];
                 }
             }
         }
@@ -68,7 +68,7 @@ namespace LANRITRO.IO.Protocols.AJ71
         {
             FrameReadPeriodicAnswer frameReadPeriodicAnswer = new FrameReadPeriodicAnswer(bytes);
             // Any non-hex group makes Value throw, unlike FrameAnswer which clears its data.
-            for (int i = 8; i + 4 <= bytes.Count; i += 4)
+            for (int i = FrameLengthMin; i + 4 <= bytes.Count; i += 4)
             {
                 List<byte> group = frameReadPeriodicAnswer.bytes.GetRange(i, 4);
                 frameReadPeriodicAnswer.data.Add(FrameBase.ParseShort(group[0], group[1], group[2], group[3]).Value);

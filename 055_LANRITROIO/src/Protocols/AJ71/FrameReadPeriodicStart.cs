@@ -77,7 +77,7 @@ namespace LANRITRO.IO.Protocols.AJ71
             // The count is two ASCII decimal digits at bytes 13 and 14; a non-numeric value makes
             // Value throw.
             byte? addressesCount = ParseLength(bytes);
-            return new FrameReadPeriodicStart(bytes[3], bytes[4], ParseAdresses(bytes, addressesCount.Value));
+            return new FrameReadPeriodicStart(bytes[IndexByteHeaderCounter], bytes[IndexByteSpeed], ParseAdresses(bytes, addressesCount.Value));
         }
 
         public static byte? ParseLength(IList<byte> bytes)
