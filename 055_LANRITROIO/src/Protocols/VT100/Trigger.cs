@@ -108,8 +108,7 @@ namespace LANRITRO.IO.Protocols.VT100
         {
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append("Level: " + level);
-            string str = ", Location: ";
-            stringBuilder.Append(str + location.ToString());
+            stringBuilder.Append(", Location: " + location.ToString());
             stringBuilder.Append(", Text: " + text);
             stringBuilder.Append(", Id: " + id);
             return stringBuilder.ToString();
