@@ -150,18 +150,10 @@ namespace LANRITRO.IO.Protocols.VT100
                 // candidate trigger.
                 MatchCollection matchCollection = Regex.Matches(text, trigger.Text, RegexOptions.Multiline);
                 LogInfo($"Trigger matching at line {trigger.Location}: Found {matchCollection.Count} matches");
-                int timeoutInMsNoDataReceivedCausesScreenClear = TimeoutInMsNoDataReceivedCausesScreenClear;
-                DateTime now = DateTime.Now;
-                DateTime dateTime = dateTimeDataReceived;
-
-                double totalMilliseconds = timeoutInMsNoDataReceivedCausesScreenClear;
-                DateTime dateTime2 = now;
-                DateTime t = dateTime;
-
                 // When data has been silent longer than the timeout, a nonzero trigger with a
                 // lower level than the current one pulls the level down. With a zero timeout any
                 // positive gap counts as silent.
-                if (!(dateTime2.Subtract(t).TotalMilliseconds <= totalMilliseconds) && trigger.Level != 0 && trigger.Level < lastLevel)
+                if (!(DateTime.Now.Subtract(dateTimeDataReceived).TotalMilliseconds <= TimeoutInMsNoDataReceivedCausesScreenClear) && trigger.Level != 0 && trigger.Level < lastLevel)
                 {
                     LogInfo($"Timeout, resetting level {lastLevel} to {trigger.Level}");
                     lastLevel = trigger.Level;
@@ -172,7 +164,7 @@ namespace LANRITRO.IO.Protocols.VT100
                                            where p.Level < trigger.Level
                                            select p).Any(delegate (Trigger p)
                                            {
-                                               bool flag2 = false;
+                                               bool active = false;
                                                LogInfo($"Checking trigger {p}, dateTimeMin = {p.DateTimeMin}, dateTimeMax = {p.DateTimeMax}");
                                                if (p.DateTimeMin != DateTime.MinValue && DateTime.Now < p.DateTimeMin)
                                                {
@@ -184,38 +176,37 @@ namespace LANRITRO.IO.Protocols.VT100
                                                }
                                                else
                                                {
-                                                   MatchCollection matchCollection3 = Regex.Matches(text, p.Text, RegexOptions.Multiline);
-                                                   LogInfo($"Trigger matching at line {p.Location}: Found {matchCollection3.Count} matches");
-                                                   MatchCollection matchCollection4 = matchCollection3;
+                                                   MatchCollection matches = Regex.Matches(text, p.Text, RegexOptions.Multiline);
+                                                   LogInfo($"Trigger matching at line {p.Location}: Found {matches.Count} matches");
                                                    checked
                                                    {
-                                                       for (int j = 0; j < matchCollection4.Count; j++)
+                                                       for (int j = 0; j < matches.Count; j++)
                                                        {
-                                                           Match match2 = matchCollection4[j];
+                                                           Match match = matches[j];
                                                            // Location 0 or less means a match anywhere counts;
                                                            // otherwise the match must lie on a line greater
                                                            // than Location, e.g. Location 3 accepts line 4 but
                                                            // not line 3.
                                                            if (p.Location <= 0)
                                                            {
-                                                               LogInfo($"Match found -> Trigger active, match index = {match2.Index}");
-                                                               flag2 = true;
+                                                               LogInfo($"Match found -> Trigger active, match index = {match.Index}");
+                                                               active = true;
                                                            }
-                                                           else if (p.Location < match2.GetLineNumber())
+                                                           else if (p.Location < match.GetLineNumber())
                                                            {
-                                                               LogInfo($"Match found in line {match2.GetLineNumber()} -> Trigger active, match index = {match2.Index}");
-                                                               flag2 = true;
+                                                               LogInfo($"Match found in line {match.GetLineNumber()} -> Trigger active, match index = {match.Index}");
+                                                               active = true;
                                                            }
                                                            else
                                                            {
-                                                               LogInfo($"Match found in line {match2.GetLineNumber()} -> Trigger not active, match index = {match2.Index}");
+                                                               LogInfo($"Match found in line {match.GetLineNumber()} -> Trigger not active, match index = {match.Index}");
                                                            }
-                                                           if (flag2)
+                                                           if (active)
                                                            {
                                                                break;
                                                            }
                                                        }
-                                                       return flag2;
+                                                       return active;
                                                    }
                                                }
                                                return false;
@@ -238,25 +229,24 @@ namespace LANRITRO.IO.Protocols.VT100
                           {
                               return false;
                           }
-                          MatchCollection matchCollection5 = Regex.Matches(text, p.Text, RegexOptions.Multiline);
-                          LogDebug($"Trigger matching at line {p.Location}: Found {matchCollection5.Count} matches");
-                          MatchCollection matchCollection6 = matchCollection5;
+                          MatchCollection matches = Regex.Matches(text, p.Text, RegexOptions.Multiline);
+                          LogDebug($"Trigger matching at line {p.Location}: Found {matches.Count} matches");
                           checked
                           {
-                              for (int k = 0; k < matchCollection6.Count; k++)
+                              for (int k = 0; k < matches.Count; k++)
                               {
-                                  Match match3 = matchCollection6[k];
+                                  Match match = matches[k];
                                   if (p.Location <= 0)
                                   {
-                                      LogInfo($"Match found -> Trigger active, match index = {match3.Index}");
+                                      LogInfo($"Match found -> Trigger active, match index = {match.Index}");
                                       return true;
                                   }
-                                  if (p.Location < match3.GetLineNumber())
+                                  if (p.Location < match.GetLineNumber())
                                   {
-                                      LogDebug($"Match found in line {match3.GetLineNumber()} -> Trigger active, match index = {match3.Index}");
+                                      LogDebug($"Match found in line {match.GetLineNumber()} -> Trigger active, match index = {match.Index}");
                                       return true;
                                   }
-                                  LogInfo($"Match found in line {match3.GetLineNumber()} -> Trigger not active, match index = {match3.Index}");
+                                  LogInfo($"Match found in line {match.GetLineNumber()} -> Trigger not active, match index = {match.Index}");
                               }
                               return false;
                           }
