@@ -330,21 +330,21 @@ namespace LANRITRO.IO.Network
         /// <summary>
         /// The message to byte array.
         /// </summary>
-        /// <param name="obj">
-        /// The obj.
+        /// <param name="message">
+        /// The message.
         /// </param>
         /// <returns>
         /// The <see cref="byte[]"/>.
         /// </returns>
-        private static byte[] MessageToByteArray(Message obj)
+        private static byte[] MessageToByteArray(Message message)
         {
             // Converts a Message into the bytes that go on the wire; ByteArrayToMessage goes the
             // other way, so the two must keep the same layout: the count of the bytes that
             // follow, the id (4 bytes, least significant first), the message type, the data.
-            var data = obj.Data ?? new byte[0];
+            var data = message.Data ?? new byte[0];
             return new[] { (byte)(5 + data.Length) }
-                .Concat(BitConverter.GetBytes(obj.Id))
-                .Concat(new[] { obj.MessageType })
+                .Concat(BitConverter.GetBytes(message.Id))
+                .Concat(new[] { message.MessageType })
                 .Concat(data)
                 .ToArray();
         }
