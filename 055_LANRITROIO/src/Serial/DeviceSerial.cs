@@ -148,14 +148,14 @@ namespace LANRITRO.IO.Serial
                 var data = new byte[size];
                 // Read may return fewer bytes than BytesToRead reported, so the buffer is trimmed
                 // to the real count before it is passed on.
-                var size2 = serialPort.Read(data, 0, data.Length);
-                if (size2 != data.Length)       // может такого-то и не будет
-                    Array.Resize(ref data, size2);
+                var bytesRead = serialPort.Read(data, 0, data.Length);
+                if (bytesRead != data.Length)       // может такого-то и не будет
+                    Array.Resize(ref data, bytesRead);
 
-                dataCounterRx += size2;
+                dataCounterRx += bytesRead;
                 dataCounterRxMessages++;
 
-                OnDataIn(data, size2);
+                OnDataIn(data, bytesRead);
             }
             catch (Exception ex)
             {
