@@ -47,7 +47,7 @@ namespace LANRITRO.UI.Plvc
             public override string ToString()
             {
                 // A null brush throws here, and Parameters.ToString catches and logs it.
-                return (string)(this.ParamName + " " + this.SolidColorBrush.ToString() + " " + this.SeriesIndex.ToString());
+                return this.ParamName + " " + this.SolidColorBrush.ToString() + " " + this.SeriesIndex.ToString();
             }
         }
 
@@ -572,11 +572,11 @@ namespace LANRITRO.UI.Plvc
             return true;
         }
 
-        private void Add(TChart chart, int seriesIndex, DateTime dateTime, bool b, bool deleteDataOnChartMaxPointsOverflow, int chartMaxPoints, int timeInMsHistory)
+        private void Add(TChart chart, int seriesIndex, DateTime dateTime, bool state, bool deleteDataOnChartMaxPointsOverflow, int chartMaxPoints, int timeInMsHistory)
         {
             // Digital values are plotted as ValueForDigitalTrue or ValueForDigitalFalse, and these
             // int settings resolve to the double overload.
-            if (b == true)
+            if (state == true)
                 Add(chart, seriesIndex, dateTime, ValueForDigitalTrue, deleteDataOnChartMaxPointsOverflow, chartMaxPoints, timeInMsHistory);
             else
                 Add(chart, seriesIndex, dateTime, ValueForDigitalFalse, deleteDataOnChartMaxPointsOverflow, chartMaxPoints, timeInMsHistory);
