@@ -57,7 +57,7 @@ public partial class ConnectionBase :
         return false;
       DictDeviceTypeTreeViewItemType[key] = type;
 
-      logger.Debug((object) ("registered type: " + key + " [" + type.FullName + "]"));
+      logger.Debug("registered type: " + key + " [" + type.FullName + "]");
       return true;
   }
 
@@ -99,11 +99,11 @@ public partial class ConnectionBase :
     instance.Parameter = (Dictionary<string, object>) dict[type];
     // The parent's first child must be a TreeViewItemBase, because matching parameters are added
     // under it.
-    foreach (string str in ((IEnumerable<string>) instance.ParameterKeys).Where<string>((Func<string, bool>) (key => dict.ContainsKey(key))))
-      ((TreeViewItemBase) parent.Items[0]).Items.Add((object) new DeviceParameter()
+    foreach (string parameterKey in instance.ParameterKeys.Where(key => dict.ContainsKey(key)))
+      ((TreeViewItemBase) parent.Items[0]).Items.Add(new DeviceParameter()
       {
-        ParentItem = (TreeViewItemBase) this,
-        Parameter = (Dictionary<string, object>) dict[str]
+        ParentItem = this,
+        Parameter = (Dictionary<string, object>) dict[parameterKey]
       });
   }
 }

@@ -33,7 +33,7 @@ public partial class ConnectionComPort : ConnectionBase
   public override Dictionary<string, object> GetParameter()
   {
       Dictionary<string, object> parameter = base.GetParameter();
-      parameter["PortName"] = (object) this.PortName;
+      parameter["PortName"] = this.PortName;
       return parameter;
   }
 
@@ -42,13 +42,13 @@ public partial class ConnectionComPort : ConnectionBase
       base.EventHandler_NewDeviceAdded(sender, e);
       // Skip devices that are not ICom. Also skip when a device under the parent already has every
       // parameter key equal to this connection's values. A device with no keys counts as equal.
-      if (!(e.GetInstance() is ICom) || ((IEnumerable<TreeViewItemBase>) this.getDevicesFromParent()).Any<TreeViewItemBase>((Func<TreeViewItemBase, bool>) (d => d.ParameterKeys.All<string>((Func<string, bool>) (k => d.Parameter.ContainsKey(k) && this.Parameter.ContainsKey(k) && object.Equals(this.Parameter[k], d.Parameter[k]))))))
+      if (!(e.GetInstance() is ICom) || this.getDevicesFromParent().Any(d => d.ParameterKeys.All(k => d.Parameter.ContainsKey(k) && this.Parameter.ContainsKey(k) && object.Equals(this.Parameter[k], d.Parameter[k]))))
         return;
       TreeViewItemBase instance = (TreeViewItemBase) e.GetInstance();
       // Every key in ParameterKeys must exist in this connection's Parameter, or the lookup
       // throws.
       foreach (string parameterKey in this.ParameterKeys)
         instance.Parameter[parameterKey] = this.Parameter[parameterKey];
-      instance.ParentItem = (TreeViewItemBase) this;
+      instance.ParentItem = this;
   }
 }

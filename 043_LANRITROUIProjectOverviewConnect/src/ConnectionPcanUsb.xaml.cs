@@ -65,14 +65,14 @@ public partial class ConnectionPcanUsb : ConnectionBase
     }
     // This calls the base handler directly, so the override below does not run during
     // construction.
-    base.EventHandler_ConnectionDeviceStatusChanged((object) null, EventArgs.Empty);
+    base.EventHandler_ConnectionDeviceStatusChanged(null, EventArgs.Empty);
   }
 
     public override Dictionary<string, object> GetParameter()
     {
         Dictionary<string, object> parameter = base.GetParameter();
         // Stored as a byte. The constructor reads it back through ToString and byte.TryParse.
-        parameter["DeviceHandle"] = (object)this.DeviceHandle;
+        parameter["DeviceHandle"] = this.DeviceHandle;
         return parameter;
 
     }

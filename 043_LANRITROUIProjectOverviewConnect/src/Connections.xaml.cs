@@ -178,7 +178,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                         }
                     }
 
-                    devicesNum = (int)devicehandle.Length;//对devicesNum进行更新,这里将它作为Combox的总个数,2024.7.12证实这不仅仅是作为Combox的总个数了，它应该是一个防止插拔混乱的计数器
+                    devicesNum = devicehandle.Length;//对devicesNum进行更新,这里将它作为Combox的总个数,2024.7.12证实这不仅仅是作为Combox的总个数了，它应该是一个防止插拔混乱的计数器
                 }
                 else if (devicehandle.Length < devicesNum)//如果设备数量小于之前的数量
                 {
@@ -195,7 +195,7 @@ namespace LANRITRO.UI.ProjectOverview.Connections
                             deviceCollection.Remove(deviceCollection[i]);
                         }
                     }
-                    devicesNum = (int)devicehandle.Length;//对devicesNum进行更新,这里将它作为Combox的总个数
+                    devicesNum = devicehandle.Length;//对devicesNum进行更新,这里将它作为Combox的总个数
 
                     // Losing every device puts the state back to the same starting point as an
                     // empty list.
