@@ -126,9 +126,9 @@ namespace LANRITRO.Devices.Plvc
       // The pipeline check and the pipeline creation take the mutex separately. Another thread
       // holding addIoEndpointMutex, such as a timeout removing the endpoint, can run between them.
       addIoEndpointMutex.WaitOne();
-      bool flag = (GetRxPipeline("PLVC_MANAGER") == null || GetTxPipeline("PLVC_MANAGER") == null) ? true : false;
+      bool pipelineMissing = GetRxPipeline("PLVC_MANAGER") == null || GetTxPipeline("PLVC_MANAGER") == null;
       addIoEndpointMutex.ReleaseMutex();
-      if (flag)
+      if (pipelineMissing)
       {
         ((IFunctionLoggingConsoleError)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleError("Adding TRx pieline of IO port is slow, try it later", null);
         return;
@@ -252,13 +252,13 @@ namespace LANRITRO.Devices.Plvc
       {
         // Takes a snapshot, so the loop walks a fixed list even if deviceInfos changes during the
         // reset.
-        List<IDevicePlvc> list = deviceInfos.ToList();
+        List<IDevicePlvc> devices = deviceInfos.ToList();
         // This flag is set only while waiting for the clear-data mutex. It is logged on failure to
         // show whether the reset was blocked waiting for the lock.
         about_to_lock_clear_data = true;
         deviceInfosClearDataMutex.WaitOne();
         about_to_lock_clear_data = false;
-        list.ForEach(delegate (IDevicePlvc deviceDescription)
+        devices.ForEach(delegate (IDevicePlvc deviceDescription)
         {
           deviceDescription.DeviceDataClear();
           deviceDescription.Error = DeviceError.NoError;
@@ -269,9 +269,9 @@ namespace LANRITRO.Devices.Plvc
         ret = true;
         ((IFunctionLoggingConsoleDebug)GetStandardConfiguration("devicemanager", "DEVICEMANAGER")).LogConsoleDebug("ResetDevices returned successfully", null);
       }
-      catch (Exception ex2)
+      catch (Exception ex)
       {
-        ((IFunctionLoggingConsoleError)GetStandardConfiguration("devicemanager", "DEVICEMANAGER")).LogConsoleError(ex2.Message, new Tuple<string, object>[6]
+        ((IFunctionLoggingConsoleError)GetStandardConfiguration("devicemanager", "DEVICEMANAGER")).LogConsoleError(ex.Message, new Tuple<string, object>[6]
         {
           new Tuple<string, object>("deviceid", id),
           new Tuple<string, object>("about_to_lock_clear_data", about_to_lock_clear_data),
@@ -407,25 +407,14 @@ namespace LANRITRO.Devices.Plvc
     /// </summary>
     public void ReadPeriodicStart(string deviceid, List<string> paramnames, int? speed, string idsender = null)
     {
-      Tuple<string, object>[] array = new Tuple<string, object>[3]
+      Tuple<string, object>[] logParameters = new Tuple<string, object>[3]
       {
         new Tuple<string, object>("deviceid", deviceid),
         new Tuple<string, object>("paramnames", paramnames),
         null
       };
-      // Copies speed into a boxed nullable so that the log shows either null or the value.
-      int? num;
-      if (!speed.HasValue)
-      {
-        num = null;
-      }
-      else
-      {
-        int valueOrDefault = speed.GetValueOrDefault();
-        num = valueOrDefault;
-      }
-      array[2] = new Tuple<string, object>("speed", num);
-      ((IFunctionLoggingConsoleInformation)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleInformation("ReadPeriodicStart called", array);
+      logParameters[2] = new Tuple<string, object>("speed", speed);
+      ((IFunctionLoggingConsoleInformation)base.GetStandardConfiguration(base.Type, base.Id)).LogConsoleInformation("ReadPeriodicStart called", logParameters);
       lock (periodicReads)
         periodicReads[idsender ?? ""] = Tuple.Create(paramnames, speed);
       OnReadPeriodic();
