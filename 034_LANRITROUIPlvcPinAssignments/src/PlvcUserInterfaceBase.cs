@@ -1531,17 +1531,17 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 {
                                     // Each nested group replaces the content set by the one before
                                     // it.
-                                    Grid grid2 = Get(parentGrid, subelement, datainputs, level + 1, data, isCustom);
-                                    content.Content = grid2;
+                                    Grid subgrid = Get(parentGrid, subelement, datainputs, level + 1, data, isCustom);
+                                    content.Content = subgrid;
                                 }
                                 else if (subelement.DisplayType == UiTypeElement)
                                 {
-                                    Grid grid2 = new Grid();
+                                    Grid subgrid = new Grid();
 
                                     var subtreeViewItem = new TreeViewItem
                                     {
                                         Name = Constants.LayoutElement.TREE_VIEW_ITEM_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + subelement.Id,
-                                        Header = grid2,
+                                        Header = subgrid,
                                         Padding = new Thickness(0, 0, 0, 0),
                                         IsExpanded = false,
                                     };
@@ -1602,9 +1602,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                         {
                             // isCustom is not passed on, so nested elements always get false.
                             // Each nested element takes a row of its own below the header.
-                            Grid grid2 = Get(parentGrid, subelement, datainputs, level + 1, data);
+                            Grid subgrid = Get(parentGrid, subelement, datainputs, level + 1, data);
                             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-                            AddToGrid(grid, 0, grid.RowDefinitions.Count - 1, grid2);
+                            AddToGrid(grid, 0, grid.RowDefinitions.Count - 1, subgrid);
                         }
                     }
                     break;
