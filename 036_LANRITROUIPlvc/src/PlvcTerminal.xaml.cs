@@ -71,8 +71,7 @@ namespace LANRITRO.UI.Plvc
             BaseUserControl baseUserControl = Parent as BaseUserControl;
             if (!CheckStatus(baseUserControl, FlagMenu, 2000))
             {
-                var str = string.Format("Hosting module {0} does not meet menu requirements!", baseUserControl.Name);
-                Logger.Log(str);
+                Logger.Log(string.Format("Hosting module {0} does not meet menu requirements!", baseUserControl.Name));
             }
 
             #endregion
