@@ -197,7 +197,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 // Maps each pin assignment to the trimmed group of the first parameter that uses
                 // it. If the same pin turns up under a different group, Add on the existing key
                 // throws ArgumentException, so each pin may belong to only one group.
-                string paramGroupName1 = null;
+                string lastParamGroupName = null;
                 foreach (string pinassignmentname in device.DistinctPinAssignmentNames)
                     foreach (DeviceParameter deviceParameter in deviceParameters)
                         if (deviceParameter.PinAssignmentName.Equals(pinassignmentname))
@@ -205,16 +205,16 @@ namespace LANRITRO.Devices.Plvc.Parameters
                             // Pin assignment does not exist, add it with current param group name
                             if (!device.DictPinAssignmentNameParamGroupName.ContainsKey(pinassignmentname))
                             {
-                                paramGroupName1 = deviceParameter.ParamGroup.Trim();
-                                device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, paramGroupName1);
+                                lastParamGroupName = deviceParameter.ParamGroup.Trim();
+                                device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, lastParamGroupName);
                             }
                             // Pin assignment already exist, add it with old param group name
                             else
                             {
-                                if (!deviceParameter.ParamGroup.Trim().Equals(paramGroupName1))
+                                if (!deviceParameter.ParamGroup.Trim().Equals(lastParamGroupName))
                                 {
-                                    paramGroupName1 = deviceParameter.ParamGroup.Trim();
-                                    device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, paramGroupName1);
+                                    lastParamGroupName = deviceParameter.ParamGroup.Trim();
+                                    device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, lastParamGroupName);
                                 }
                             }
                         }
