@@ -16,10 +16,10 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
             var text = value?.ToString() ?? "";
             // NUL and 'ÿ' characters become spaces, so any at the ends are trimmed away.
             var rplChars = text.TryReplace('\0', ' ').TryReplace('ÿ', ' ').Trim();
-            var regexRepl1 = new Regex("_");
+            var underscore = new Regex("_");
             // Only the first underscore is doubled: "A_B_C" gives "A__B_C". WPF access-key text
             // shows a doubled underscore literally.
-            return regexRepl1.Replace(rplChars, "__", 1);
+            return underscore.Replace(rplChars, "__", 1);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
