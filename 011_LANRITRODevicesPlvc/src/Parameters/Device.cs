@@ -558,17 +558,17 @@ namespace LANRITRO.Devices.Plvc.Parameters
         public List<DeviceParameter> GetParameterScopeable(string[] deviceNames, ulong? accesslevel)
         {
             Device[] devices = _list.FindAll(p => deviceNames.Contains(p.Name, StringComparer.CurrentCultureIgnoreCase)).ToArray();
-            List<DeviceParameter> tmp = null;
+            List<DeviceParameter> common = null;
             for (int i = 0; i < devices.Length; i++)
             {
                 // The first matched device seeds the list with a copy. Each later device narrows
                 // it to names it also has.
-                if (tmp == null) tmp = devices[i].GetDeviceParametersScopeable(accesslevel).FindAll(p => true);
+                if (common == null) common = devices[i].GetDeviceParametersScopeable(accesslevel).FindAll(p => true);
                 else
-                    tmp = tmp.FindAll(p => devices[i].GetDeviceParametersScopeable(accesslevel).Select(t => t.Name).Contains(p.Name, StringComparer.CurrentCultureIgnoreCase));
+                    common = common.FindAll(p => devices[i].GetDeviceParametersScopeable(accesslevel).Select(t => t.Name).Contains(p.Name, StringComparer.CurrentCultureIgnoreCase));
             }
 
-            return tmp != null ? tmp.ToList() : null;
+            return common != null ? common.ToList() : null;
         }
     }
 }
