@@ -30,9 +30,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
         /// </summary>
         protected override object GetInstance(Dictionary<string, object> dict)
         {
-            DeviceCommand tmp = DeviceCommand.FromDictionary(dict);
-
-            return tmp;
+            return DeviceCommand.FromDictionary(dict);
         }
 
         protected override bool Add(object o)
