@@ -94,9 +94,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
 			// The arrow buttons are expected to be used only when a value is present, because the
 			// cast throws on null.
 			var value = (Int32)ValueComputedEnteredByUser;
-			if (GetValue(ListValueComputedEnteredByUserValidValues, ValueComputedEnteredByUser, increase) is Int32 value1)
+			if (GetValue(ListValueComputedEnteredByUserValidValues, ValueComputedEnteredByUser, increase) is Int32 validValue)
 			{
-				value = value1;
+				value = validValue;
 			}
 			else
 			{
