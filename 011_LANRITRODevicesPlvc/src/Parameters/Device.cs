@@ -197,7 +197,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 // Maps each pin assignment to the trimmed group of the first parameter that uses
                 // it. If the same pin turns up under a different group, Add on the existing key
                 // throws ArgumentException, so each pin may belong to only one group.
-                string paramGroupName1 = null;
+                string lastParamGroupName = null;
                 foreach (string pinassignmentname in device.DistinctPinAssignmentNames)
                     foreach (DeviceParameter deviceParameter in deviceParameters)
                         if (deviceParameter.PinAssignmentName.Equals(pinassignmentname))
@@ -205,16 +205,16 @@ namespace LANRITRO.Devices.Plvc.Parameters
                             // Pin assignment does not exist, add it with current param group name
                             if (!device.DictPinAssignmentNameParamGroupName.ContainsKey(pinassignmentname))
                             {
-                                paramGroupName1 = deviceParameter.ParamGroup.Trim();
-                                device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, paramGroupName1);
+                                lastParamGroupName = deviceParameter.ParamGroup.Trim();
+                                device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, lastParamGroupName);
                             }
                             // Pin assignment already exist, add it with old param group name
                             else
                             {
-                                if (!deviceParameter.ParamGroup.Trim().Equals(paramGroupName1))
+                                if (!deviceParameter.ParamGroup.Trim().Equals(lastParamGroupName))
                                 {
-                                    paramGroupName1 = deviceParameter.ParamGroup.Trim();
-                                    device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, paramGroupName1);
+                                    lastParamGroupName = deviceParameter.ParamGroup.Trim();
+                                    device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, lastParamGroupName);
                                 }
                             }
                         }
@@ -558,17 +558,17 @@ namespace LANRITRO.Devices.Plvc.Parameters
         public List<DeviceParameter> GetParameterScopeable(string[] deviceNames, ulong? accesslevel)
         {
             Device[] devices = _list.FindAll(p => deviceNames.Contains(p.Name, StringComparer.CurrentCultureIgnoreCase)).ToArray();
-            List<DeviceParameter> tmp = null;
+            List<DeviceParameter> common = null;
             for (int i = 0; i < devices.Length; i++)
             {
                 // The first matched device seeds the list with a copy. Each later device narrows
                 // it to names it also has.
-                if (tmp == null) tmp = devices[i].GetDeviceParametersScopeable(accesslevel).FindAll(p => true);
+                if (common == null) common = devices[i].GetDeviceParametersScopeable(accesslevel).FindAll(p => true);
                 else
-                    tmp = tmp.FindAll(p => devices[i].GetDeviceParametersScopeable(accesslevel).Select(t => t.Name).Contains(p.Name, StringComparer.CurrentCultureIgnoreCase));
+                    common = common.FindAll(p => devices[i].GetDeviceParametersScopeable(accesslevel).Select(t => t.Name).Contains(p.Name, StringComparer.CurrentCultureIgnoreCase));
             }
 
-            return tmp != null ? tmp.ToList() : null;
+            return common != null ? common.ToList() : null;
         }
     }
 }

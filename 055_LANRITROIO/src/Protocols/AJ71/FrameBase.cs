@@ -53,9 +53,8 @@ namespace LANRITRO.IO.Protocols.AJ71
             {
                 checked
                 {
-                    // Reads index 3, the same position as IndexByteHeaderCounter; throws if the
-                    // frame has fewer than four bytes.
-                    return bytes[3];
+                    // Throws if the frame has fewer than four bytes.
+                    return bytes[IndexByteHeaderCounter];
                 }
             }
         }
@@ -77,14 +76,14 @@ namespace LANRITRO.IO.Protocols.AJ71
         /// </summary>
         protected static byte? ParseLength(IList<byte> bytes, int indexByteLength0, int indexByteLength1)
         {
-            byte b = bytes[indexByteLength0];
-            byte b2 = bytes[indexByteLength1];
-            string @string = Encoding.ASCII.GetString(new byte[2]
+            byte digit0 = bytes[indexByteLength0];
+            byte digit1 = bytes[indexByteLength1];
+            string digits = Encoding.ASCII.GetString(new byte[2]
             {
-                b,
-                b2
+                digit0,
+                digit1
             });
-            if (byte.TryParse(@string, out byte result))
+            if (byte.TryParse(digits, out byte result))
             {
                 return result;
             }
@@ -98,8 +97,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b0,
                 b1
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (byte.TryParse(@string, out byte result))
+            string digits = Encoding.ASCII.GetString(bytes);
+            if (byte.TryParse(digits, out byte result))
             {
                 return result;
             }
@@ -115,8 +114,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b2,
                 b3
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (ushort.TryParse(@string, System.Globalization.NumberStyles.HexNumber, null, out ushort result))
+            string hexDigits = Encoding.ASCII.GetString(bytes);
+            if (ushort.TryParse(hexDigits, System.Globalization.NumberStyles.HexNumber, null, out ushort result))
             {
                 return result;
             }
@@ -136,8 +135,8 @@ namespace LANRITRO.IO.Protocols.AJ71
                 b2,
                 b3
             };
-            string @string = Encoding.ASCII.GetString(bytes);
-            if (short.TryParse(@string, System.Globalization.NumberStyles.HexNumber, null, out short result))
+            string hexDigits = Encoding.ASCII.GetString(bytes);
+            if (short.TryParse(hexDigits, System.Globalization.NumberStyles.HexNumber, null, out short result))
             {
                 return result;
             }
