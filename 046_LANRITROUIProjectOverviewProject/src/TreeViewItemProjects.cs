@@ -64,36 +64,36 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			{
 				return;
 			}
-			object obj = eventArgsUpdate.Value;
-			if (obj == null)
+			object updated = eventArgsUpdate.Value;
+			if (updated == null)
 			{
-				obj = eventArgsUpdate.Item;
+				updated = eventArgsUpdate.Item;
 			}
 			if (!(sender is string path) || !(path == Resource.BBBrp))
 			{
 				return;
 			}
-			Type type = obj.GetType();
+			Type type = updated.GetType();
 			if (!typeof(IList<Project>).IsAssignableFrom(type))
 			{
 				if (typeof(Devices).IsAssignableFrom(type))
 				{
-					ProcessUpdateEvent_Devices(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemProject).FullName) as TreeViewItemProject, obj as Devices);
+					ProcessUpdateEvent_Devices(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemProject).FullName) as TreeViewItemProject, updated as Devices);
 				}
 				else if (typeof(Device).IsAssignableFrom(type))
 				{
-					ProcessUpdateEvent_Device(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) as TreeViewItemDevices, obj as Device);
+					ProcessUpdateEvent_Device(OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) as TreeViewItemDevices, updated as Device);
 				}
 			}
 			else if (OverviewWindow.Configuration.GetAdapterItem(GetType().FullName) is TreeViewItemProjects treeViewItemProjects)
 			{
-				ProcessUpdateEvent_Projects(treeViewItemProjects, obj as IList<Project>);
+				ProcessUpdateEvent_Projects(treeViewItemProjects, updated as IList<Project>);
 				if (eventArgsUpdate.Queue == UpdateQueue.REVERSE)
 				{
-					MouseButtonEventArgs e2 = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
+					MouseButtonEventArgs mouseDown = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
 					treeViewItemProjects.Dispatcher.Invoke(delegate
 					{
-						Root_MouseDown(treeViewItemProjects, e2);
+						Root_MouseDown(treeViewItemProjects, mouseDown);
 					}, DispatcherPriority.Send);
 				}
 			}
@@ -116,11 +116,11 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			}
 			Dispatcher.InvokeAsync(delegate
 			{
-				int num = 0;
-				while (num < projects.Count)
+				int index = 0;
+				while (index < projects.Count)
 				{
-					ProcessUpdateEvent_Project(treeViewItemProjects, projects[num]);
-					num++;
+					ProcessUpdateEvent_Project(treeViewItemProjects, projects[index]);
+					index++;
 				}
 			}, DispatcherPriority.Send);
 		}
@@ -147,9 +147,9 @@ namespace LANRITRO.UI.ProjectOverview.Project
 
 		private void ProcessUpdateEvent_Devices(TreeViewItemProject treeViewItemProject, Devices devices)
 		{
-			if (devices != null && treeViewItemProject != null && treeViewItemProject.Root is TreeViewItemProject treeViewItemProject2 && OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) is TreeViewItemDevices treeViewItemDevices)
+			if (devices != null && treeViewItemProject != null && treeViewItemProject.Root is TreeViewItemProject rootProject && OverviewWindow.Configuration.GetAdapterItem(typeof(TreeViewItemDevices).FullName) is TreeViewItemDevices treeViewItemDevices)
 			{
-				treeViewItemProject2.Devices = devices;
+				rootProject.Devices = devices;
 				foreach (Device item in devices)
 				{
 					ProcessUpdateEvent_Device(treeViewItemDevices, item);
@@ -163,10 +163,10 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			// takes the device's configuration and starts it.
 			if (device != null && !devices.AddItem(ViewModel.Configuration[device.DeviceId]))
 			{
-				string text = Resource.Ha45V + device.BaseDevice + Resource.vJ9IK + device.Extension1 + "]";
+				string baseDeviceSuffix = Resource.Ha45V + device.BaseDevice + Resource.vJ9IK + device.Extension1 + "]";
 				TreeViewItemDevice treeViewItemDevice = new TreeViewItemDevice();
 				treeViewItemDevice.Init(null);
-				treeViewItemDevice.Root.Header = device.DeviceName + Resource.hz9LG + device.ConnectionType + Resource.ufPue + device.DeviceIndex + Resource.D34wQ + device.DeviceType + text;
+				treeViewItemDevice.Root.Header = device.DeviceName + Resource.hz9LG + device.ConnectionType + Resource.ufPue + device.DeviceIndex + Resource.D34wQ + device.DeviceType + baseDeviceSuffix;
 				treeViewItemDevice.Root.Tag = device;
 				treeViewItemDevice.Parameter["DevicesDevice"] = device;
 				devices.Root.Items.Add(treeViewItemDevice.Root);
@@ -195,8 +195,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			if (OverviewWindow.IsOnline())
 			{
 				MessageBoxResult messageBoxResult = OverviewWindow.ShowMessageBox(Resource.ywW2D, Resource.F0Gdw, MessageBoxButton.YesNo);
-				MessageBoxResult messageBoxResult2 = messageBoxResult;
-				if (messageBoxResult2 == MessageBoxResult.No)
+				if (messageBoxResult == MessageBoxResult.No)
 				{
 					return;
 				}
@@ -218,10 +217,10 @@ namespace LANRITRO.UI.ProjectOverview.Project
 					treeViewItemProjects.ForEach(p => p.ConfigurationChangeKeeper.isDirty = false);
 					OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
 				}
-				catch (Exception value)
+				catch (Exception ex)
 				{
-					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
-					Log.Error(filename, value);
+					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + ex, Resource.aDKtX, MessageBoxButton.OK);
+					Log.Error(filename, ex);
 				}
 			}
 		}
@@ -240,18 +239,17 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			saveFileDialog.OverwritePrompt = false;
 			saveFileDialog.FileName = OverviewWindow.Configuration.Filename;
 			saveFileDialog.InitialDirectory = ((!string.IsNullOrEmpty(saveFileDialog.FileName)) ? Path.GetDirectoryName(saveFileDialog.FileName) : Environment.CurrentDirectory);
-			SaveFileDialog saveFileDialog2 = saveFileDialog;
 			string result = null;
-			if (saveFileDialog2.ShowDialog() == true)
+			if (saveFileDialog.ShowDialog() == true)
 			{
-				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
+				OverviewWindow.Configuration.Filename = saveFileDialog.FileName;
 				result = OverviewWindow.Configuration.Filename;
 				Logger.Log("root project \"" + result + "\" selected");
 			}
 			else
 			{
-				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
-				Logger.Warning("could not access root project \"" + saveFileDialog2.FileName + "\" !", new StackTrace());
+				MessageBox.Show(Resource.nAotn + saveFileDialog.FileName + "\" !", Resource.dwhQC);
+				Logger.Warning("could not access root project \"" + saveFileDialog.FileName + "\" !", new StackTrace());
 			}
 			return result;
 		}
