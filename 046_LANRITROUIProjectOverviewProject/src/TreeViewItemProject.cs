@@ -108,8 +108,7 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			if (OverviewWindow.IsOnline())
 			{
 				MessageBoxResult messageBoxResult = OverviewWindow.ShowMessageBox(Resource.ywW2D, Resource.F0Gdw, MessageBoxButton.YesNo);
-				MessageBoxResult messageBoxResult2 = messageBoxResult;
-				if (messageBoxResult2 == MessageBoxResult.No)
+				if (messageBoxResult == MessageBoxResult.No)
 				{
 					return;
 				}
@@ -129,10 +128,10 @@ namespace LANRITRO.UI.ProjectOverview.Project
 						OverviewWindow.ShowMessageBox(Resource.X28yc + filename + "\" saved successfully !", Resource.F0Gdw, MessageBoxButton.OK);
 					}
 				}
-				catch (Exception value)
+				catch (Exception ex)
 				{
-					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + value, Resource.aDKtX, MessageBoxButton.OK);
-					Log.Error(filename, value);
+					OverviewWindow.ShowMessageBox(Resource.x4wzH + filename + "\". \r\n" + ex, Resource.aDKtX, MessageBoxButton.OK);
+					Log.Error(filename, ex);
 				}
 			}
 		}
@@ -147,18 +146,17 @@ namespace LANRITRO.UI.ProjectOverview.Project
 			saveFileDialog.OverwritePrompt = false;
 			saveFileDialog.FileName = OverviewWindow.Configuration.Filename;
 			saveFileDialog.InitialDirectory = ((!string.IsNullOrEmpty(saveFileDialog.FileName)) ? Path.GetDirectoryName(saveFileDialog.FileName) : Environment.CurrentDirectory);
-			SaveFileDialog saveFileDialog2 = saveFileDialog;
 			string result = null;
-			if (saveFileDialog2.ShowDialog() == true)
+			if (saveFileDialog.ShowDialog() == true)
 			{
-				OverviewWindow.Configuration.Filename = saveFileDialog2.FileName;
+				OverviewWindow.Configuration.Filename = saveFileDialog.FileName;
 				result = OverviewWindow.Configuration.Filename;
 				Logger.Log("root project \"" + result + "\" selected");
 			}
 			else
 			{
-				MessageBox.Show(Resource.nAotn + saveFileDialog2.FileName + "\" !", Resource.dwhQC);
-				Logger.Warning("could not access root project \"" + saveFileDialog2.FileName + "\" !", new StackTrace());
+				MessageBox.Show(Resource.nAotn + saveFileDialog.FileName + "\" !", Resource.dwhQC);
+				Logger.Warning("could not access root project \"" + saveFileDialog.FileName + "\" !", new StackTrace());
 			}
 			return result;
 		}
