@@ -221,22 +221,22 @@ namespace LANRITRO.VisualTool
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string CheckPcanDriver()
         {
-            string str1;
+            string error;
             try
             {
                 PCANBasicClassLoader.Load();
-                str1 = (string)null;
+                error = null;
             }
             catch (Exception ex)
             {
-                str1 = ResourcesApp.Exception_Pcan.Replace("\\r\\n", "\r\n") + "(" + ex.Message + "\r\n" + ex.StackTrace + ")";
-                string str2 = ResourcesApp.Connections_PCAN_NoMultipleLanritroPCANConnectionsAllowed + "\r\n";
-                if (((IEnumerable<string>)Environment.GetCommandLineArgs()).Contains<string>("restarted"))
-                    str2 = "";
-                MessageBox.Show(str2 + str1, "LANRITRO.OS", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                error = ResourcesApp.Exception_Pcan.Replace("\\r\\n", "\r\n") + "(" + ex.Message + "\r\n" + ex.StackTrace + ")";
+                string hint = ResourcesApp.Connections_PCAN_NoMultipleLanritroPCANConnectionsAllowed + "\r\n";
+                if (Environment.GetCommandLineArgs().Contains("restarted"))
+                    hint = "";
+                MessageBox.Show(hint + error, "LANRITRO.OS", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 this.Shutdown();
             }
-            return str1;
+            return error;
         }
 
         /// <summary>
@@ -442,32 +442,31 @@ namespace LANRITRO.VisualTool
         private void ShowUnhandeledException(Exception ex)
         {
             object exceptionData = ProcessingManager.DefaultEnvironment.ExceptionData;
-            string s = string.Empty;
-            string str1;
+            string backupMessage = string.Empty;
+            string backupNote;
             if (exceptionData != null)
             {
                 try
                 {
                     using (FileStream fileStream = new FileStream(FileSystemManager.DefaultEnvironment.BackupFileName, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
-                        using (Stream stream = GZip.Compress((Stream)fileStream))
+                        using (Stream stream = GZip.Compress(fileStream))
                             new XmlSerializer(exceptionData.GetType()).Serialize(stream, exceptionData);
                     }
-                    s = ResourcesApp.MessageBox_BackupSaved.Replace("%FILENAME%", FileSystemManager.DefaultEnvironment.BackupFileName).Replace("\n", "\r\n");
+                    backupMessage = ResourcesApp.MessageBox_BackupSaved.Replace("%FILENAME%", FileSystemManager.DefaultEnvironment.BackupFileName).Replace("\n", "\r\n");
                 }
-                catch (Exception ex1)
+                catch (Exception saveException)
                 {
-                    s = ex1.Message;
+                    backupMessage = saveException.Message;
                 }
-                str1 = "\r\n" + ResourcesApp.MessageBox_BackupSaveFailure + s.Trim() + "\r\n\r\n";
+                backupNote = "\r\n" + ResourcesApp.MessageBox_BackupSaveFailure + backupMessage.Trim() + "\r\n\r\n";
             }
             else
-                str1 = "\r\n";
-            string str2 = str1;
+                backupNote = "\r\n";
 
             if (LANRITRO.VisualTool.App.log.IsFatalEnabled == true)
-                LANRITRO.VisualTool.App.log.Fatal((object)"runtime exception", ex);
-            MessageBox.Show(ResourcesApp.Exception_Default + str2 + ex.Message + "\r\n\r\n" + ex.StackTrace + "\r\n", ResourcesApp.MessageBox_Error, MessageBoxButton.OK, MessageBoxImage.Hand);
+                LANRITRO.VisualTool.App.log.Fatal("runtime exception", ex);
+            MessageBox.Show(ResourcesApp.Exception_Default + backupNote + ex.Message + "\r\n\r\n" + ex.StackTrace + "\r\n", ResourcesApp.MessageBox_Error, MessageBoxButton.OK, MessageBoxImage.Hand);
             if (ex.Message.Contains("Im Zugriff auf den Pfad") == true && ex.Message.Contains("verweigert") == true)
                 return;
             this.Shutdown();
