@@ -318,11 +318,11 @@ namespace LANRITRO.VisualTool
                 catch (Exception ex)
                 {
                     if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
-                        LANRITRO.VisualTool.App.log.Error((object)string.Format(ResourcesApp.Exception_SettingsMaintenanceException, (object)ResourcesApp.MessageBox_Information, (object)"SettingsManager.Default"), ex);
-                    MessageBox.Show(string.Format(ResourcesApp.Exception_SettingsMaintenanceException, (object)ResourcesApp.MessageBox_Information, (object)"SettingsManager.Default"), ResourcesApp.MessageBox_Information, MessageBoxButton.OK);
+                        LANRITRO.VisualTool.App.log.Error(string.Format(ResourcesApp.Exception_SettingsMaintenanceException, ResourcesApp.MessageBox_Information, "SettingsManager.Default"), ex);
+                    MessageBox.Show(string.Format(ResourcesApp.Exception_SettingsMaintenanceException, ResourcesApp.MessageBox_Information, "SettingsManager.Default"), ResourcesApp.MessageBox_Information, MessageBoxButton.OK);
                     EventHandler connectionDeviceStatusChanged = this.ConnectionDeviceStatusChanged;
                     if (connectionDeviceStatusChanged != null)
-                        connectionDeviceStatusChanged((object)this, (EventArgs)new ApplicationRestartRequestedEventArgs("restarted"));
+                        connectionDeviceStatusChanged(this, new ApplicationRestartRequestedEventArgs("restarted"));
                 }
             }
         }
@@ -405,7 +405,7 @@ namespace LANRITRO.VisualTool
             catch (Exception ex)
             {
                 if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
-                    LANRITRO.VisualTool.App.log.Error((object)ResourcesApp.Exception_EventWatcherManagerInitUnavailable, ex);
+                    LANRITRO.VisualTool.App.log.Error(ResourcesApp.Exception_EventWatcherManagerInitUnavailable, ex);
             }
             UiManager.Default.UiOpenRequested += (EventHandler)((sender, e) =>
             {
@@ -417,7 +417,7 @@ namespace LANRITRO.VisualTool
                 {
                     if (LANRITRO.VisualTool.App.log.IsErrorEnabled == false)
                         return;
-                    LANRITRO.VisualTool.App.log.Error((object)string.Format(ResourcesApp.Exception_UiRequestError, (object)((UiOpenRequestedEventArgs)e).Type), ex);
+                    LANRITRO.VisualTool.App.log.Error(string.Format(ResourcesApp.Exception_UiRequestError, ((UiOpenRequestedEventArgs)e).Type), ex);
                 }
             });
         }
@@ -509,7 +509,7 @@ namespace LANRITRO.VisualTool
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessApplicationRestartRequested()
         {
-            new Process((IProcessor)RestartApplication.Construct()).Start();
+            new Process(RestartApplication.Construct()).Start();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -587,18 +587,18 @@ namespace LANRITRO.VisualTool
         {
             try
             {
-                if (App.mutex.WaitOne((int)seconds * 1000) == false)
+                if (App.mutex.WaitOne(seconds * 1000) == false)
                     return false;
             }
             catch (AbandonedMutexException ex)
             {
                 if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
-                    LANRITRO.VisualTool.App.log.Error((object)ResourcesApp.Exception_Singleton, (Exception)ex);
+                    LANRITRO.VisualTool.App.log.Error(ResourcesApp.Exception_Singleton, ex);
             }
             catch (Exception ex)
             {
                 if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
-                    LANRITRO.VisualTool.App.log.Error((object)ResourcesApp.Exception_Singleton, ex);
+                    LANRITRO.VisualTool.App.log.Error(ResourcesApp.Exception_Singleton, ex);
                 return false;
             }
             return true;
@@ -691,7 +691,7 @@ namespace LANRITRO.VisualTool
             EventHandler eventHandler = this.UiOpenRequested;
             if (eventHandler == null)
                 return;
-            eventHandler((object)this, (EventArgs)new UiOpenRequestedEventArgs((Dictionary<string, object>)request.Object));
+            eventHandler(this, new UiOpenRequestedEventArgs((Dictionary<string, object>)request.Object));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
