@@ -262,8 +262,6 @@ namespace LANRITRO.VisualTool
 
 		private void Start()
 		{
-			AppWindow self = this;
-
 			// Flyouts.
 
 			int mv_FlyoutHead = 0;
@@ -279,12 +277,12 @@ namespace LANRITRO.VisualTool
 					// On success, continue skips the close-flyout step below but still runs the
 					// finally. Only a head entry whose action throws makes the next flyout in
 					// order get closed.
-					this.MenuManager.MetroWindow_FlyoutHead[mv_FlyoutHead].InvokeAction((_1) =>
+					this.MenuManager.MetroWindow_FlyoutHead[mv_FlyoutHead].InvokeAction((flyout) =>
 					{
 						// The lambda captures the loop variable i. It assumes InvokeAction runs
 						// the callback before i changes, so each flyout lands at the index of its
 						// head entry.
-						self.Flyouts.Items.Insert(i, _1);
+						this.Flyouts.Items.Insert(i, flyout);
 					});
 
 					continue;
@@ -328,9 +326,9 @@ namespace LANRITRO.VisualTool
 			{
 				// The loop stops at the smaller of the head count and the current tab count. With
 				// an empty tab control nothing is inserted.
-				this.MenuManager.MetroWindow_TabControlHead[i].InvokeAction((_1) =>
+				this.MenuManager.MetroWindow_TabControlHead[i].InvokeAction((tab) =>
 				{
-					self._TabControl.Items.Insert(i, _1);
+					this._TabControl.Items.Insert(i, tab);
 				});
 			}
 
@@ -443,9 +441,7 @@ COMMENTS/NOTES
 
 		private void ProjectOverviewItemStart(TabControl tabControl, Tree tree, string header)
 		{
-			AppWindow self = this;
-
-			Type thisType = self.GetType();
+			Type thisType = this.GetType();
 
 			// A missing tab control or tree is logged and skipped, so Start can go on with the
 			// other overview tab.
@@ -495,13 +491,11 @@ COMMENTS/NOTES
 
 		private void EventHandler_UiManager_UpdateEvent(object sender, EventArgs e)
 		{
-			AppWindow self = this;
-
-			if (self.eventHandler_UpdateEvent_ is EventHandler _1)
+			if (this.eventHandler_UpdateEvent_ is EventHandler handler)
 			{
 				// The subscribers run on a thread-pool thread, not on the UI thread, so handlers must
 				// dispatch any UI access themselves.
-				Task.Run(() => _1(self, e));
+				Task.Run(() => handler(this, e));
 			}
 		}
 
@@ -549,10 +543,10 @@ COMMENTS/NOTES
 			// does not resolve to an existing file.
 			if ((mv_Path is null) || ((mv_Path = LANRITRO.IO.FileUtils.GetExistingPath(mv_Path)) is null))
 			{
-				string path2 = AppDomain.CurrentDomain?.BaseDirectory is string baseDir ? Path.Combine(baseDir, "Projects.json") : "Projects.json";
+				string standardPath = AppDomain.CurrentDomain?.BaseDirectory is string baseDir ? Path.Combine(baseDir, "Projects.json") : "Projects.json";
 
-				Console.WriteLine("AppWindow.ProcessProjectsFile: could not find projects file " + pathPassed + ", will use standard projects file " + path2);
-				path = path2;
+				Console.WriteLine("AppWindow.ProcessProjectsFile: could not find projects file " + pathPassed + ", will use standard projects file " + standardPath);
+				path = standardPath;
 			}
 
 			// If the fallback file is also missing, or the tree content is not Projects, the
@@ -595,12 +589,10 @@ COMMENTS/NOTES
 
 		private void PublishStatusMessage(string level, string content)
 		{
-			AppWindow self = this;
-
 			// With no subscribers, no event args are created and the message is dropped.
-			if (self.eventHandler_NewStatusMessage_ is EventHandler eventHandler)
+			if (this.eventHandler_NewStatusMessage_ is EventHandler eventHandler)
 			{
-				eventHandler.Invoke(self, new EventArgsStatus(level, thisType.ToString(), content));
+				eventHandler.Invoke(this, new EventArgsStatus(level, thisType.ToString(), content));
 			}
 		}
 
