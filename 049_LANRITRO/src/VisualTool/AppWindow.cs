@@ -222,7 +222,7 @@ namespace LANRITRO.VisualTool
 		{
 			Task<MessageDialogResult> messageDialogResult;
 
-			Disclaimer.TextModule text;
+			Disclaimer.TextModule texts;
 
 			try
 			{
@@ -231,13 +231,13 @@ namespace LANRITRO.VisualTool
 				// catch below.
 				Disclaimer disclaimer = new Disclaimer();
 
-				text = disclaimer.RegionalDisclaimer;
+				texts = disclaimer.RegionalDisclaimer;
 
 				MetroDialogSettings mds = new MetroDialogSettings()
 				{
-					AffirmativeButtonText = text.Accept,
-					FirstAuxiliaryButtonText = text.ReadAccept,
-					NegativeButtonText = text.Decline,
+					AffirmativeButtonText = texts.Accept,
+					FirstAuxiliaryButtonText = texts.ReadAccept,
+					NegativeButtonText = texts.Decline,
 					ColorScheme = MetroDialogColorScheme.Accented,
 					CustomResourceDictionary = new ResourceDictionary()
 					{
@@ -248,7 +248,7 @@ namespace LANRITRO.VisualTool
 
 				// Shows four buttons: accept, read-and-accept as the first auxiliary, and decline.
 				// The second auxiliary button has no text set in these settings.
-				messageDialogResult = this.ShowMessageAsync(text.DisclaimerHeader, text.Disclaimer, MessageDialogStyle.AffirmativeAndNegativeAndDoubleAuxiliary, mds);
+				messageDialogResult = this.ShowMessageAsync(texts.DisclaimerHeader, texts.Disclaimer, MessageDialogStyle.AffirmativeAndNegativeAndDoubleAuxiliary, mds);
 			}
 			catch (Exception ex)
 			{
@@ -395,11 +395,11 @@ namespace LANRITRO.VisualTool
 				operatingSystem = string.Concat(Environment.OSVersion.ToString(), " ", (Environment.Is64BitOperatingSystem ? "64" : "32"), "Bit OS");
 			}
 
-			string aw = MetaData.VersionOfApplication(this.GetType().Assembly);
+			string appVersion = MetaData.VersionOfApplication(this.GetType().Assembly);
 			// Assembly.Load throws if either library cannot be resolved, and the feedback mail is
 			// then not opened.
-			string bw = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.Configuration")));
-			string cw = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.IO")));
+			string configurationVersion = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.Configuration")));
+			string coreVersion = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.IO")));
 
 			string body = @"
 DISCLAIMER(section to be deleted)
@@ -418,9 +418,9 @@ Please attach all relevant screenshots including your logs for the report.
 
 PRODUCT INFO(section to be Completed)
 --------------------------------------------
-- APP NAME AND VERSION	:LANRITRO VisualTool " + aw + @"
-- CONFIGURATION LIB : " + bw + @"
-- CORE LIBRARY   : " + cw + @"
+- APP NAME AND VERSION	:LANRITRO VisualTool " + appVersion + @"
+- CONFIGURATION LIB : " + configurationVersion + @"
+- CORE LIBRARY   : " + coreVersion + @"
 - USER ACCESS LEVEL : " + ((AccessLevel.Get() is not ulong accesslevel) ? "NULL" : accesslevel.ToString()) + @"
 - OPERATING SYSTEM : " + operatingSystem + @"
 
