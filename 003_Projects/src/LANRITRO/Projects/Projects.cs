@@ -161,20 +161,20 @@ namespace LANRITRO.Projects
 
             // Connector X1 selects the module's A1 address and X2 its A2; any other connector
             // leaves the IP from the plvc file. When several match, the last one wins.
-            foreach (var device1 in devices)
+            foreach (var coupledModule in devices)
             {
                 var mapping = LANRITRO.Configuration.Mapping.instance as LANRITRO.Configuration.Mapping;
-                var plcm_devicename = mapping == null ? device1.devicename : mapping.GetPlcmDeviceName(device1.devicename);
+                var plcm_devicename = mapping == null ? coupledModule.devicename : mapping.GetPlcmDeviceName(coupledModule.devicename);
                 var slave = mapping == null ? null : mapping.Elements.FirstOrDefault(k => k.Connection == "ETHERNET" && k.Name == plcm_devicename);
 
                 if (slave == null)
                 {
                 }
-                else if (device1.connector == "X1")
+                else if (coupledModule.connector == "X1")
                 {
                     aks.Data.Set("ConnectionData", "IpAddress", slave.A1);
                 }
-                else if (device1.connector == "X2")
+                else if (coupledModule.connector == "X2")
                 {
                     aks.Data.Set("ConnectionData", "IpAddress", slave.A2);
                 }
