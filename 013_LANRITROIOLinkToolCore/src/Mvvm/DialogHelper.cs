@@ -121,7 +121,7 @@ namespace LANRITRO.IOLink.Tool.Core.Mvvm
 
             // Only one existing file on an existing path can be chosen; names are validated by the
             // dialog.
-            OpenFileDialog openFileDialog1 = new OpenFileDialog
+            OpenFileDialog openFileDialog = new OpenFileDialog
             {
                 CheckFileExists = true,
                 CheckPathExists = true,
@@ -134,10 +134,10 @@ namespace LANRITRO.IOLink.Tool.Core.Mvvm
 
             // ShowDialog returns null or false on cancel; only an explicit true yields a file
             // name.
-            bool? result = openFileDialog1.ShowDialog();
+            bool? result = openFileDialog.ShowDialog();
             if (result == true)
             {
-                filename = openFileDialog1.FileName;
+                filename = openFileDialog.FileName;
             }
 
             return filename;
@@ -156,7 +156,7 @@ namespace LANRITRO.IOLink.Tool.Core.Mvvm
 
             // CheckFileExists is false so a new file name can be entered; the folder must still
             // exist.
-            SaveFileDialog openFileDialog1 = new SaveFileDialog
+            SaveFileDialog saveFileDialog = new SaveFileDialog
             {
                 CheckFileExists = false,
                 CheckPathExists = true,
@@ -167,10 +167,10 @@ namespace LANRITRO.IOLink.Tool.Core.Mvvm
             };
 
             // Cancel leaves filename null, which callers must handle.
-            bool? result = openFileDialog1.ShowDialog();
+            bool? result = saveFileDialog.ShowDialog();
             if (result == true)
             {
-                filename = openFileDialog1.FileName;
+                filename = saveFileDialog.FileName;
             }
 
             return filename;
