@@ -91,8 +91,8 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
                 {
                     try
                     {
-                        string logText2 = $"{Properties.Resources.IoLinkTool_NoIoddInPaths}   VendorId: {dev.VendorID} DeviceId: {dev.DeviceID} !";
-                        bool result = SearchDeviceDescriptionInLokalFilesystem(dev, logText2);
+                        string logText = $"{Properties.Resources.IoLinkTool_NoIoddInPaths}   VendorId: {dev.VendorID} DeviceId: {dev.DeviceID} !";
+                        bool result = SearchDeviceDescriptionInLokalFilesystem(dev, logText);
                         logger.LogDebug($"result of SearchDeviceDescriptionInLokalFilesystem: {result}");
                         iodd = settingsService.GetDeviceDescriptionOrNullFromDictionary(dev.VendorID, dev.DeviceID);
                         // The dictionary is read before the result check so that iodd is also set,
@@ -116,17 +116,17 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
             return iodd;
         }
 
-        private async Task<bool> AskAndDownloadIoddAsync(IDevice dev, IoddAttributes? ioddFinderAttributes, string logText1)
+        private async Task<bool> AskAndDownloadIoddAsync(IDevice dev, IoddAttributes? ioddFinderAttributes, string logText)
         {
             bool result = false;
             try
             {
-                logger.LogDebug("AskAndDownloadIodd:" + logText1.Replace("\n", " "));
+                logger.LogDebug("AskAndDownloadIodd:" + logText.Replace("\n", " "));
                 // The download is only attempted after the user confirms. On a no, the method
                 // returns false without touching the dictionary.
                 result = DialogHelper.MessageDialogResultDispatcher(
                                     Properties.Resources.IoLinkTool_IoddFinderDP,
-                                    logText1 + "\n\n\n" + Properties.Resources.IoLinkTool_DownloadDeviceDescription);
+                                    logText + "\n\n\n" + Properties.Resources.IoLinkTool_DownloadDeviceDescription);
                 logger.LogDebug($"AskAndDownloadIodd:Question User Answer: {result}");
                 if (result)
                 {
@@ -334,16 +334,16 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
             // The directory is created before the name is built so that File.Create in
             // DownloadIoddFileAsync has a target folder. A creation failure is only logged, and
             // the later download then fails and returns false.
-            string iODDPath = zipFileHandler.GetIODDPath(configuration);
-            if (!Directory.Exists(iODDPath))
+            string ioddPath = zipFileHandler.GetIODDPath(configuration);
+            if (!Directory.Exists(ioddPath))
             {
                 try
                 {
-                    Directory.CreateDirectory(iODDPath);
+                    Directory.CreateDirectory(ioddPath);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    logger.LogError("Exception by Creating Directory: " + ex2.Message);
+                    logger.LogError("Exception by Creating Directory: " + ex.Message);
                 }
             }
 
@@ -356,7 +356,7 @@ namespace LANRITRO.IOLink.Tool.Modules.IoddFinder.Helper
 
             // Path.GetFileName removes any directory parts from the driver name, so the download
             // always lands directly in the IODD path.
-            return Path.Combine(iODDPath, Path.GetFileName(GetFileName(ioddAttributes)));
+            return Path.Combine(ioddPath, Path.GetFileName(GetFileName(ioddAttributes)));
         }
 
         private static string GetFileName(IoddAttributes ioddAttributes)
