@@ -878,7 +878,7 @@ namespace LANRITRO.UI
                 // SetValue throw.
                 foreach (var param in (Dictionary<string, object>)dict[Constants.PARAMETER])
                 {
-                    PropertyInfo propInfo = tp.GetProperty(param.Key.ToString());
+                    PropertyInfo propInfo = tp.GetProperty(param.Key);
                     if (propInfo != null)
                         propInfo.SetValue(uc, param.Value);
                 }
