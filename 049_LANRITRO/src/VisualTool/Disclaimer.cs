@@ -48,9 +48,9 @@ namespace LANRITRO.VisualTool
 		{
 			// The language file is read from the directory of this assembly, not from the working
 			// directory.
-			string xlang = new System.IO.FileInfo(this.GetType().Assembly.Location)!.DirectoryName + @"\Language_License.xml";
+			string languageFile = new System.IO.FileInfo(this.GetType().Assembly.Location)!.DirectoryName + @"\Language_License.xml";
 
-			string? xml = System.IO.File.Exists(xlang) ? System.IO.File.ReadAllText(xlang) : null;
+			string? xml = System.IO.File.Exists(languageFile) ? System.IO.File.ReadAllText(languageFile) : null;
 
 			// A missing file gives an empty list, and then the fallback lookup below throws
 			// InvalidOperationException. An existing file with invalid XML throws in
