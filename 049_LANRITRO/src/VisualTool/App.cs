@@ -407,7 +407,7 @@ namespace LANRITRO.VisualTool
                 if (LANRITRO.VisualTool.App.log.IsErrorEnabled == true)
                     LANRITRO.VisualTool.App.log.Error(ResourcesApp.Exception_EventWatcherManagerInitUnavailable, ex);
             }
-            UiManager.Default.UiOpenRequested += (EventHandler)((sender, e) =>
+            UiManager.Default.UiOpenRequested += (sender, e) =>
             {
                 try
                 {
@@ -419,7 +419,7 @@ namespace LANRITRO.VisualTool
                         return;
                     LANRITRO.VisualTool.App.log.Error(string.Format(ResourcesApp.Exception_UiRequestError, ((UiOpenRequestedEventArgs)e).Type), ex);
                 }
-            });
+            };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
