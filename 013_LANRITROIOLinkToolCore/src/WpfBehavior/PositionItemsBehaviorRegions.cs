@@ -107,8 +107,7 @@ public class PositionItemsBehaviorRegions : Behavior<Panel>, IAddChild {
         SetSegmentPosition(first, SegmentPosition.First);
         SetSegmentPosition(last, _childCount == 1 ? SegmentPosition.FirstAndLast : SegmentPosition.Last);
         foreach (var child in children) {
-            var tmp = GetSegmentPosition(child);
-            if (tmp is not (SegmentPosition.First or SegmentPosition.FirstAndLast or SegmentPosition.Last)) {
+            if (GetSegmentPosition(child) is not (SegmentPosition.First or SegmentPosition.FirstAndLast or SegmentPosition.Last)) {
                 SetSegmentPosition(child, SegmentPosition.Middle);
             }
 
