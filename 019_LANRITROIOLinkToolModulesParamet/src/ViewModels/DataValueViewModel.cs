@@ -355,14 +355,14 @@ public class DataValueViewModel : ViewModelBase, INotifyDataErrorInfo
 		if (inputValue.Length > 0)
 		{
 			var numberstyle = GetNumberStyle(inputValue);
-			var tmp = GetNumberString(inputValue);
+			var digits = GetNumberString(inputValue);
 
 			try
 			{
 				// With HexNumber the digits are read as a two's-complement 64-bit pattern: "FF"
 				// gives 255, while sixteen F's give -1. Parse and overflow messages go into the
 				// error text.
-				valueS = long.Parse(tmp, numberstyle);
+				valueS = long.Parse(digits, numberstyle);
 			}
 			catch (Exception ex)
 			{
@@ -390,13 +390,13 @@ public class DataValueViewModel : ViewModelBase, INotifyDataErrorInfo
 		if (inputValue.Length > 0)
 		{
 			var numberstyle = GetNumberStyle(inputValue);
-			var tmp = GetNumberString(inputValue);
+			var digits = GetNumberString(inputValue);
 
 			try
 			{
 				// A decimal input may carry a sign, but a negative value overflows and is reported
 				// as an error.
-				valueU = ulong.Parse(tmp, numberstyle);
+				valueU = ulong.Parse(digits, numberstyle);
 			}
 			catch (Exception ex)
 			{
