@@ -222,7 +222,7 @@ namespace LANRITRO.VisualTool
 		{
 			Task<MessageDialogResult> messageDialogResult;
 
-			Disclaimer.TextModule text;
+			Disclaimer.TextModule texts;
 
 			try
 			{
@@ -231,13 +231,13 @@ namespace LANRITRO.VisualTool
 				// catch below.
 				Disclaimer disclaimer = new Disclaimer();
 
-				text = disclaimer.RegionalDisclaimer;
+				texts = disclaimer.RegionalDisclaimer;
 
 				MetroDialogSettings mds = new MetroDialogSettings()
 				{
-					AffirmativeButtonText = text.Accept,
-					FirstAuxiliaryButtonText = text.ReadAccept,
-					NegativeButtonText = text.Decline,
+					AffirmativeButtonText = texts.Accept,
+					FirstAuxiliaryButtonText = texts.ReadAccept,
+					NegativeButtonText = texts.Decline,
 					ColorScheme = MetroDialogColorScheme.Accented,
 					CustomResourceDictionary = new ResourceDictionary()
 					{
@@ -248,7 +248,7 @@ namespace LANRITRO.VisualTool
 
 				// Shows four buttons: accept, read-and-accept as the first auxiliary, and decline.
 				// The second auxiliary button has no text set in these settings.
-				messageDialogResult = this.ShowMessageAsync(text.DisclaimerHeader, text.Disclaimer, MessageDialogStyle.AffirmativeAndNegativeAndDoubleAuxiliary, mds);
+				messageDialogResult = this.ShowMessageAsync(texts.DisclaimerHeader, texts.Disclaimer, MessageDialogStyle.AffirmativeAndNegativeAndDoubleAuxiliary, mds);
 			}
 			catch (Exception ex)
 			{
@@ -262,8 +262,6 @@ namespace LANRITRO.VisualTool
 
 		private void Start()
 		{
-			AppWindow self = this;
-
 			// Flyouts.
 
 			int mv_FlyoutHead = 0;
@@ -279,12 +277,12 @@ namespace LANRITRO.VisualTool
 					// On success, continue skips the close-flyout step below but still runs the
 					// finally. Only a head entry whose action throws makes the next flyout in
 					// order get closed.
-					this.MenuManager.MetroWindow_FlyoutHead[mv_FlyoutHead].InvokeAction((_1) =>
+					this.MenuManager.MetroWindow_FlyoutHead[mv_FlyoutHead].InvokeAction((flyout) =>
 					{
 						// The lambda captures the loop variable i. It assumes InvokeAction runs
 						// the callback before i changes, so each flyout lands at the index of its
 						// head entry.
-						self.Flyouts.Items.Insert(i, _1);
+						this.Flyouts.Items.Insert(i, flyout);
 					});
 
 					continue;
@@ -328,9 +326,9 @@ namespace LANRITRO.VisualTool
 			{
 				// The loop stops at the smaller of the head count and the current tab count. With
 				// an empty tab control nothing is inserted.
-				this.MenuManager.MetroWindow_TabControlHead[i].InvokeAction((_1) =>
+				this.MenuManager.MetroWindow_TabControlHead[i].InvokeAction((tab) =>
 				{
-					self._TabControl.Items.Insert(i, _1);
+					this._TabControl.Items.Insert(i, tab);
 				});
 			}
 
@@ -397,11 +395,11 @@ namespace LANRITRO.VisualTool
 				operatingSystem = string.Concat(Environment.OSVersion.ToString(), " ", (Environment.Is64BitOperatingSystem ? "64" : "32"), "Bit OS");
 			}
 
-			string aw = MetaData.VersionOfApplication(this.GetType().Assembly);
+			string appVersion = MetaData.VersionOfApplication(this.GetType().Assembly);
 			// Assembly.Load throws if either library cannot be resolved, and the feedback mail is
 			// then not opened.
-			string bw = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.Configuration")));
-			string cw = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.IO")));
+			string configurationVersion = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.Configuration")));
+			string coreVersion = MetaData.VersionOfApplication(System.Reflection.Assembly.Load(new AssemblyName(@"LANRITRO.IO")));
 
 			string body = @"
 DISCLAIMER(section to be deleted)
@@ -420,9 +418,9 @@ Please attach all relevant screenshots including your logs for the report.
 
 PRODUCT INFO(section to be Completed)
 --------------------------------------------
-- APP NAME AND VERSION	:LANRITRO VisualTool " + aw + @"
-- CONFIGURATION LIB : " + bw + @"
-- CORE LIBRARY   : " + cw + @"
+- APP NAME AND VERSION	:LANRITRO VisualTool " + appVersion + @"
+- CONFIGURATION LIB : " + configurationVersion + @"
+- CORE LIBRARY   : " + coreVersion + @"
 - USER ACCESS LEVEL : " + ((AccessLevel.Get() is not ulong accesslevel) ? "NULL" : accesslevel.ToString()) + @"
 - OPERATING SYSTEM : " + operatingSystem + @"
 
@@ -443,9 +441,7 @@ COMMENTS/NOTES
 
 		private void ProjectOverviewItemStart(TabControl tabControl, Tree tree, string header)
 		{
-			AppWindow self = this;
-
-			Type thisType = self.GetType();
+			Type thisType = this.GetType();
 
 			// A missing tab control or tree is logged and skipped, so Start can go on with the
 			// other overview tab.
@@ -495,13 +491,11 @@ COMMENTS/NOTES
 
 		private void EventHandler_UiManager_UpdateEvent(object sender, EventArgs e)
 		{
-			AppWindow self = this;
-
-			if (self.eventHandler_UpdateEvent_ is EventHandler _1)
+			if (this.eventHandler_UpdateEvent_ is EventHandler handler)
 			{
 				// The subscribers run on a thread-pool thread, not on the UI thread, so handlers must
 				// dispatch any UI access themselves.
-				Task.Run(() => _1(self, e));
+				Task.Run(() => handler(this, e));
 			}
 		}
 
@@ -549,10 +543,10 @@ COMMENTS/NOTES
 			// does not resolve to an existing file.
 			if ((mv_Path is null) || ((mv_Path = LANRITRO.IO.FileUtils.GetExistingPath(mv_Path)) is null))
 			{
-				string path2 = AppDomain.CurrentDomain?.BaseDirectory is string baseDir ? Path.Combine(baseDir, "Projects.json") : "Projects.json";
+				string standardPath = AppDomain.CurrentDomain?.BaseDirectory is string baseDir ? Path.Combine(baseDir, "Projects.json") : "Projects.json";
 
-				Console.WriteLine("AppWindow.ProcessProjectsFile: could not find projects file " + pathPassed + ", will use standard projects file " + path2);
-				path = path2;
+				Console.WriteLine("AppWindow.ProcessProjectsFile: could not find projects file " + pathPassed + ", will use standard projects file " + standardPath);
+				path = standardPath;
 			}
 
 			// If the fallback file is also missing, or the tree content is not Projects, the
@@ -595,12 +589,10 @@ COMMENTS/NOTES
 
 		private void PublishStatusMessage(string level, string content)
 		{
-			AppWindow self = this;
-
 			// With no subscribers, no event args are created and the message is dropped.
-			if (self.eventHandler_NewStatusMessage_ is EventHandler eventHandler)
+			if (this.eventHandler_NewStatusMessage_ is EventHandler eventHandler)
 			{
-				eventHandler.Invoke(self, new EventArgsStatus(level, thisType.ToString(), content));
+				eventHandler.Invoke(this, new EventArgsStatus(level, thisType.ToString(), content));
 			}
 		}
 
