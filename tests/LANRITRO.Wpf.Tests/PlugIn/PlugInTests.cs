@@ -19,7 +19,7 @@ namespace LANRITRO.Wpf.Tests.PlugIn
         /// <summary>
         /// Tools\ beside the VisualTool after the build.
         /// </summary>
-        private static readonly string toolsDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../049_LANRITRO/src/AppStarter/bin/Debug/net48/bin/Tools"));
+        private static readonly string toolsDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../LANRITRO/src/AppStarter/bin/Debug/net48/bin/Tools"));
 
         [Fact]
         public void TheBuiltPlugInsAreFoundInTheToolsFolderAndAnAssemblyThatDoesNotLoadIsLeftOut()

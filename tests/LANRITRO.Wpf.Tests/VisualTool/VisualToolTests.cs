@@ -22,7 +22,7 @@ namespace LANRITRO.Wpf.Tests.VisualTool
         /// The launcher's folder after the build (049 AppStarter's output), where the VisualTool
         /// is built into bin\.
         /// </summary>
-        internal static readonly string launcherDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../049_LANRITRO/src/AppStarter/bin/Debug/net48"));
+        internal static readonly string launcherDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../LANRITRO/src/AppStarter/bin/Debug/net48"));
 
         [Fact]
         public void AfterTheBuildTheLauncherFindsTheVisualToolInBinBesideItself()
