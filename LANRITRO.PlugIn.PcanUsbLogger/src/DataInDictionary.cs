@@ -11,7 +11,7 @@ using LANRITRO.IO.Protocols.AJ71;
 namespace LANRITRO.PlugIn.PcanUsbLogger
 {
     /// <summary>
-    /// What the IO (055) tells the logger, as the dictionaries the logger's lists are made from.
+    /// What the IO (LANRITRO.IO) tells the logger, as the dictionaries the logger's lists are made from.
     /// </summary>
     public static class DataInDictionary
     {
@@ -100,7 +100,7 @@ namespace LANRITRO.PlugIn.PcanUsbLogger
 
     /// <summary>
     /// The data processor of one device and direction on the logger's bus, as the AJ71 protocol
-    /// (055) knows it: the protocol whose IdDataProcessor is this Id takes the data it sends.
+    /// (LANRITRO.IO) knows it: the protocol whose IdDataProcessor is this Id takes the data it sends.
     /// </summary>
     public sealed class DataProcessorId : IIdentifiable
     {

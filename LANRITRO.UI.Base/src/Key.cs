@@ -49,7 +49,9 @@ namespace LANRITRO.UI
         public static string Localization = "Localization";
         public static string WatchControl = "WatchControl";
         /// <summary>
-        /// The PLVC screens (032-037), as the tree's leaves and the menu's device tab ask for them.
+        /// The PLVC screens (LANRITRO.UI.Plvc.BatchProcessor, LANRITRO.UI.Devices.Plvc.DeviceInfo,
+        /// LANRITRO.UI.Plvc.PinAssignments, LANRITRO.UI.Plvc.Scope, LANRITRO.UI.Plvc.Terminal,
+        /// LANRITRO.UI.Plvc.TransmitBinary), as the tree's leaves and the menu's device tab ask for them.
         /// </summary>
         public static string PlvcBatchProcessor = "PlvcBatchProcessor";
         public static string PlvcCyclicMessageReceiver = "PlvcCyclicMessageReceiver";
@@ -58,9 +60,9 @@ namespace LANRITRO.UI
         public static string PlvcTransmitBinary = "PlvcTransmitBinary";
         public static string PlvcVisualizer = "PlvcVisualizer";
         /// <summary>
-        /// The device information of a PLVC (033), as its item in the devices tree asks for it, and
-        /// the generic screen of one pin assignment (034), as the tree's pin-assignment items ask
-        /// for it.
+        /// The device information of a PLVC (LANRITRO.UI.Devices.Plvc.DeviceInfo), as its item in the
+        /// devices tree asks for it, and the generic screen of one pin assignment
+        /// (LANRITRO.UI.Plvc.PinAssignments), as the tree's pin-assignment items ask for it.
         /// </summary>
         public static string PlvcDeviceInfo = "PlvcDeviceInfo";
         public static string PlvcPinAssignmentImpl = "PlvcPinAssignmentImpl";

@@ -10,7 +10,7 @@ using LANRITRO.Devices.Plvc.Parameters;
 namespace LANRITRO.UI.ProjectOverview.Devices
 {
     /// <summary>
-    /// The configuration of the device that the connection wizard (028) asks for with its message
+    /// The configuration of the device that the connection wizard (LANRITRO.UI) asks for with its message
     /// "project id,newdevice_ok,textok=…,type=…,hardware=th|can,connection=…,baudrate=…[,deviceindex=…]":
     /// the project id names the kind of device (plvc_object) and its number (plvc_oid), type the
     /// catalogue's base device, hardware the link (th: serial, can: CAN).
@@ -40,9 +40,9 @@ namespace LANRITRO.UI.ProjectOverview.Devices
         /// <summary>
         /// The device's data (one Datum per value: id, type, name, link, port, IP address, baud
         /// rate, index, adapter, base device and extensions, as the device items read them, of the
-        /// type a project's device (003) has them, so a project saves them); its id is the kind and
-        /// the first number from plvc_oid on that no configured device has, e.g. "plvc_001". Null
-        /// for any other message (a cancel).
+        /// type a project's device (LANRITRO.Projects) has them, so a project saves them); its id is the
+        /// kind and the first number from plvc_oid on that no configured device has, e.g. "plvc_001".
+        /// Null for any other message (a cancel).
         /// </summary>
         public static Data GetData(string message, ConfigurationIo configuration)
         {

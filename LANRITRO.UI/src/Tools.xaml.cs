@@ -84,7 +84,7 @@ namespace LANRITRO.UI
         }
 
         /// <summary>
-        /// Path overload, separate from Init(object): the plug-ins of the folder (023's Discovery).
+        /// Path overload, separate from Init(object): the plug-ins of the folder (LANRITRO.PlugIn's Discovery).
         /// </summary>
         private static List<IIsVisualToolPlugIn> Init(String path)
         {

@@ -1,6 +1,7 @@
-// Stand-in for SciChart, a chart renderer: only the types that the SoftwareDesign controls (026)
-// build on. It draws nothing; series, axes and surfaces are what a chart hands in, the markers and
-// annotations hold their settings, and a point selection picks the data point nearest the mouse.
+// Stand-in for SciChart, a chart renderer: only the types that the SoftwareDesign controls
+// (LANRITRO.SoftwareDesign.Controls) build on. It draws nothing; series, axes and surfaces are what a
+// chart hands in, the markers and annotations hold their settings, and a point selection picks the
+// data point nearest the mouse.
 using System;
 using System.Collections;
 using System.Collections.Generic;

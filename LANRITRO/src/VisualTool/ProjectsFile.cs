@@ -31,7 +31,7 @@ namespace LANRITRO.Projects
 			if (!projects.Load(path))
 				throw new FormatException(path);
 
-			// A device of the file (Device.ToXElement) gives its data as 003 reads it: its id, name,
+			// A device of the file (Device.ToXElement) gives its data as LANRITRO.Projects reads it: its id, name,
 			// type, connection and address (DeviceIndex) and the items of its groups.
 			foreach (XElement element in XElement.Load(path).Descendants("Device"))
 				ProjectOverviewBase.Default.Configuration[(string)element.Attribute("id")] = Device.FromXElement(element).Data;

@@ -7,8 +7,8 @@ using Xunit;
 namespace LANRITRO.Tests.Base
 {
     /// <summary>
-    /// The system screen's root (028 SystemInfo, opened from the home tab): the computer's name as
-    /// its title, and each fact of the system as a description of its block.
+    /// The system screen's root (LANRITRO.UI's SystemInfo, opened from the home tab): the computer's
+    /// name as its title, and each fact of the system as a description of its block.
     /// </summary>
     public class BaseSystemTests
     {

@@ -18,7 +18,7 @@ using Key = LANRITRO.PlugIn.PcanUsbLogger.Key;
 namespace LANRITRO.Wpf.Tests.PlugIn
 {
     /// <summary>
-    /// What the PCAN-USB logger takes from the IO (055) as the dictionaries its lists are made
+    /// What the PCAN-USB logger takes from the IO (LANRITRO.IO) as the dictionaries its lists are made
     /// from. Its channel routing (the data-out id and its last byte, the data-in ids), the 8-byte
     /// filter and the export line stand in its WPF screen and list elements, which do not load here.
     /// </summary>
@@ -103,7 +103,7 @@ namespace LANRITRO.Wpf.Tests.PlugIn
         }
 
         /// <summary>
-        /// Each kind of frame is the request (055's Command) or answer (ResponseType) the logger
+        /// Each kind of frame is the request (LANRITRO.IO's Command) or answer (ResponseType) the logger
         /// lists, with what it holds; a frame of no such kind is none.
         /// </summary>
         [Fact]

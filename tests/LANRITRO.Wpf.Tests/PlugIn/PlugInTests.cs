@@ -11,8 +11,9 @@ using Xunit;
 namespace LANRITRO.Wpf.Tests.PlugIn
 {
     /// <summary>
-    /// The VisualTool's plug-ins: found in the folder the build puts them into (023's Discovery, as
-    /// 028's Tools reads it), and the UI custom designer's (025) layout kept in a device's data.
+    /// The VisualTool's plug-ins: found in the folder the build puts them into (LANRITRO.PlugIn's
+    /// Discovery, as LANRITRO.UI's Tools reads it), and the UI custom designer's
+    /// (LANRITRO.PlugIn.UiCustomDesigner) layout kept in a device's data.
     /// </summary>
     public class PlugInTests
     {

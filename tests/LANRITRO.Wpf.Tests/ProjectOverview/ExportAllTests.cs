@@ -8,8 +8,8 @@ using Xunit;
 namespace LANRITRO.Wpf.Tests.ProjectOverview
 {
     /// <summary>
-    /// Export all (046 TreeViewItemProjects) saves each project with its devices as its devices
-    /// node holds them, and the program loads them back from the file.
+    /// Export all (TreeViewItemProjects of LANRITRO.UI.ProjectOverview.Projects) saves each project
+    /// with its devices as its devices node holds them, and the program loads them back from the file.
     /// </summary>
     public class ExportAllTests
     {

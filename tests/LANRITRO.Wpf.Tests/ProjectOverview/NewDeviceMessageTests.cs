@@ -6,8 +6,8 @@ using Xunit;
 namespace LANRITRO.Wpf.Tests.ProjectOverview
 {
     /// <summary>
-    /// The devices node (044) configures the device the connection wizard's new-device message
-    /// asks for.
+    /// The devices node (LANRITRO.UI.ProjectOverview.Devices) configures the device the connection
+    /// wizard's new-device message asks for.
     /// </summary>
     public class NewDeviceMessageTests
     {

@@ -7,7 +7,8 @@ using Xunit;
 namespace LANRITRO.Wpf.Tests.ProjectOverview
 {
     /// <summary>
-    /// The projects editor (048) saves and loads its projects in 003's model.
+    /// The projects editor (LANRITRO.UI.Projects) saves and loads its projects in the model of
+    /// LANRITRO.Projects.
     /// </summary>
     public class ProjectSaveLoadTests
     {

@@ -19,7 +19,7 @@ namespace LANRITRO.Wpf.Tests.VisualTool
     public class VisualToolTests
     {
         /// <summary>
-        /// The launcher's folder after the build (049 AppStarter's output), where the VisualTool
+        /// The launcher's folder after the build (LANRITRO/src/AppStarter's output), where the VisualTool
         /// is built into bin\.
         /// </summary>
         internal static readonly string launcherDirectory = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../LANRITRO/src/AppStarter/bin/Debug/net48"));

@@ -29,7 +29,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         /// </summary>
         private static readonly Dictionary<string, string> mappings_DeviceParamGroup_UserInterfaceType = new Dictionary<string, string>()
         {
-            // The groups of the catalogue (011) whose screens are those of the module types below
+            // The groups of the catalogue (LANRITRO.Devices.Plvc) whose screens are those of the module types below
             { "CommunicationViaCAN",   "CommunicationSettings"    },
             { "DigitalInput",          "PlvcInputModule"      },
             { "DigitalPWMOutput",      "PlvcOutputModule"     },
@@ -70,8 +70,9 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         };
 
         /// <summary>
-        /// The Type of the entries of the device's data that the user interface designer (025)
-        /// writes for each custom user interface; its leaf asks for a screen of that key.
+        /// The Type of the entries of the device's data that the user interface designer
+        /// (LANRITRO.PlugIn.UiCustomDesigner) writes for each custom user interface; its leaf asks for
+        /// a screen of that key.
         /// </summary>
         private const string UserInterfacePlvcCustom = "UserInterfacePlvcCustom";
 
@@ -182,7 +183,7 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc
         }
 
         /// <summary>
-        /// The catalogue's devices (011), loaded once.
+        /// The catalogue's devices (LANRITRO.Devices.Plvc), loaded once.
         /// </summary>
         private LANRITRO.Devices.Plvc.Parameters.Devices GetDevices()
         {

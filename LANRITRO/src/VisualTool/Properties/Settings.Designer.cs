@@ -143,8 +143,8 @@ namespace LANRITRO.VisualTool.Properties
 		}
 
 		/// <summary>
-		/// The language the program starts in: the culture the Localization screen (028) keeps in
-		/// the UI core's settings (029).
+		/// The language the program starts in: the culture the Localization screen (LANRITRO.UI) keeps in
+		/// the UI core's settings (LANRITRO.UI.Base).
 		/// </summary>
 		public string LanritroVtLanguageKey => LANRITRO.UI.Base.Properties.Settings.Default.Culture;
 

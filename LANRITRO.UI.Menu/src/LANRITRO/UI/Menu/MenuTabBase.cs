@@ -623,7 +623,7 @@ namespace LANRITRO.UI.Menu
             if (comboBox is null)
             { return; }
 
-            // Each enumeration queries the adapters again (055's PCAN Helper), so the list shows
+            // Each enumeration queries the adapters again (LANRITRO.IO's PCAN Helper), so the list shows
             // only what is attached at the time of the call.
             List<object> items = LANRITRO.IO.Can.Peak.PcanUsb.Helper.GetHardwareInfos().Cast<object>().ToList();
 
