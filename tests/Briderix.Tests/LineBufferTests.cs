@@ -67,24 +67,21 @@ namespace Briderix.Tests
 			Assert.Equal(new[] { l[2], l[3], l[0] }, Rows(buffer));
 		}
 
+		/// <summary>
+		/// A line inserted at a row stored before the origin, and one inserted at row 0, stand at
+		/// the row asked for.
+		/// </summary>
 		[Fact]
-		public void InsertingALineBeforeTheOriginKeepsTheRowOrder()
+		public void InsertingALineKeepsTheRowOrder()
 		{
 			object[] l = { Line(1), Line(1), Line(1), Line(1) };
 			object buffer = Lines(l);
 			object x = Line(1);
 			Internals.Call(buffer, "InsertAt", 3, x);
 			Assert.Equal(new[] { l[2], l[3], l[0], x, l[1] }, Rows(buffer));
-		}
-
-		[Fact]
-		public void InsertingAtRowZeroMakesTheLineTheFirstRow()
-		{
-			object[] l = { Line(1), Line(1), Line(1), Line(1) };
-			object buffer = Lines(l);
-			object x = Line(1);
-			Internals.Call(buffer, "InsertAt", 0, x);
-			Assert.Equal(new[] { x, l[2], l[3], l[0], l[1] }, Rows(buffer));
+			object y = Line(1);
+			Internals.Call(buffer, "InsertAt", 0, y);
+			Assert.Equal(new[] { y, l[2], l[3], l[0], x, l[1] }, Rows(buffer));
 		}
 	}
 }
