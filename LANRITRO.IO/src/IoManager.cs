@@ -312,12 +312,14 @@ namespace LANRITRO.IO
 
         protected override void Close()
         {
-            references.Clear();
+            lock (references)
+                references.Clear();
         }
 
         protected override void ProcessTimeout()
         {
-            references.RemoveInvalid();
+            lock (references)
+                references.RemoveInvalid();
         }
 
         protected override void ProcessStatus(object sender, EventArgs e)
@@ -409,8 +411,9 @@ namespace LANRITRO.IO
         public event EventHandler DataCounterRxChanged;
 
         /// <summary>
-        /// A queued wrapper takes precedence over the direct raise. WaitOne(0) takes the slot back
-        /// without blocking, keeping the semaphore count in step with the queue length.
+        /// A queued wrapper takes precedence over the direct raise. Its slot is given back to the
+        /// semaphore (20 free slots while the queue is empty), keeping the count in step with the
+        /// queue length.
         /// </summary>
         protected void EventHandler_DataCounterRxChanged(object sender, EventArgs e)
         {
@@ -419,7 +422,7 @@ namespace LANRITRO.IO
                 if (queueDataCounterRxChanged.Count > 0)
                 {
                     ehw = queueDataCounterRxChanged.Dequeue();
-                    semaphoreDataCounterRxChanged.WaitOne(0);
+                    semaphoreDataCounterRxChanged.Release();
                 }
 
             if (ehw != null)
@@ -445,7 +448,7 @@ namespace LANRITRO.IO
                 if (queueDataCounterTxChanged.Count > 0)
                 {
                     ehw = queueDataCounterTxChanged.Dequeue();
-                    semaphoreDataCounterTxChanged.WaitOne(0);
+                    semaphoreDataCounterTxChanged.Release();
                 }
 
             if (ehw != null)

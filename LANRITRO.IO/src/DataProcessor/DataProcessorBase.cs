@@ -21,9 +21,10 @@ namespace LANRITRO.IO.DataProcessor
             {
                 lock (rxFrames)
                 {
-                    // Blocks the caller until rxBytes has been drained elsewhere, so a new frame
-                    // never mixes with unread bytes.
-                    SpinWait.SpinUntil(() => rxBytes.Count == 0);
+                    // Only ProcessDataIn below takes the bytes, and it runs under these locks:
+                    // bytes the frame before left unread are dropped, so a new frame never mixes
+                    // with them.
+                    rxBytes.Clear();
 
                     byte[] bytes = ((DataPublisherEventArgs)e).Data;
 

@@ -27,7 +27,7 @@ namespace LANRITRO.IO.DataProcessor
             }
 
                 // Takes exactly one frame per call, matching the single enqueue in DataIn, and its
-                // bytes, which DataIn waits for to be taken.
+                // bytes.
                 var ef = rxFrames.Dequeue();
                 rxBytes.Clear();
                 uint? id = ef.Id;

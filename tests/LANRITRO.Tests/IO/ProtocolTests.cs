@@ -54,6 +54,8 @@ namespace LANRITRO.Tests.IO
             Assert.Equal((ushort)0x0010, ((FrameRead)frames[1]).Address);
             Assert.Equal(new List<short> { 1, -1 }, ((FrameAnswer)frames[2]).Data);
             Assert.Equal(0x22, ((FrameAcknowledge)frames[3]).HeaderCounter);
+            // An acknowledge built for sending has the bytes of one received.
+            Assert.Equal(frames[3].Bytes, new FrameAcknowledge(0, 0, 0x22, 0).Bytes);
             Assert.Equal("HO", ((FrameAnswerTypeD)frames[5]).Data);
             Assert.Equal(new List<byte> { ASCII.STX, (byte)'A' }, frames[6].Bytes);
         }
@@ -131,6 +133,14 @@ namespace LANRITRO.Tests.IO
             Assert.Equal(0x7E9u, message.Id);
             Assert.Equal(new byte[] { 3, 4 }, message.Data);
             Assert.Equal(0x20, message.Timestamp);
+
+            // A processor that takes no bytes (no filter) still takes the next message.
+            var unfiltered = new DataProcessorCan(null);
+            Assert.True(System.Threading.Tasks.Task.Run(() =>
+            {
+                unfiltered.DataIn(this, new DataPublisherEventArgs(0x7E9, new byte[] { 0x10, 0x00, 1, 2 }, (ushort)0x10));
+                unfiltered.DataIn(this, new DataPublisherEventArgs(0x7E9, new byte[] { 0x20, 0x00, 3, 4 }, (ushort)0x20));
+            }).Wait(5000));
         }
 
         [Fact]
@@ -139,8 +149,9 @@ namespace LANRITRO.Tests.IO
             var monitor = new Vt100TriggerMonitor();
             monitor.Init(XElement.Parse(
                 "<Vt100TriggerMonitor>" +
-                "<Trigger Id='Login'><Match Level='1' Text='login:' /></Trigger>" +
+                "<TimeoutInMsNoDataReceivedCausesScreenClear>60000</TimeoutInMsNoDataReceivedCausesScreenClear>" +
                 "<Trigger Id='Menu'><Match Level='2' Text='^Main menu' /></Trigger>" +
+                "<Trigger Id='Login'><Match Level='1' Text='login:' /></Trigger>" +
                 "</Vt100TriggerMonitor>"));
             var levels = new BlockingCollection<int>();
             monitor.DataInEvent += (s, e) => levels.Add((int)((ObjectEventArgs)e).Object);

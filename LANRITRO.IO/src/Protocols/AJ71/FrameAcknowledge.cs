@@ -1,14 +1,16 @@
 using System.Collections.Generic;
+using LANRITRO.Base;
 
 namespace LANRITRO.IO.Protocols.AJ71
 {
     /// <summary>
-    /// Acknowledge frame built from four raw bytes, the third being the header counter.
+    /// Acknowledge frame: ACK and four raw bytes, the third of them (index 3) being the header
+    /// counter.
     /// </summary>
     public class FrameAcknowledge : FrameBase
     {
         /// <summary>
-        /// Not enforced by either constructor; the public constructor builds four bytes.
+        /// Not enforced by either constructor; the public constructor builds five bytes.
         /// </summary>
         public static readonly int FrameLength = 5;
 
@@ -18,6 +20,7 @@ namespace LANRITRO.IO.Protocols.AJ71
             {
                 base.Bytes = new List<byte>
                 {
+                    ASCII.ACK,
                     byte1,
                     byte2,
                     headerCounter,

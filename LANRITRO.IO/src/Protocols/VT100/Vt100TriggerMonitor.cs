@@ -215,10 +215,10 @@ namespace LANRITRO.IO.Protocols.VT100
                     LogDebug($"Trigger {trigger} not active because of higher priority conditions");
                     continue;
                 }
-                // The trigger becomes the level if any trigger of equal or higher level, itself
-                // included, is in its window and matches; otherwise the level is left unchanged.
+                // The trigger becomes the level if any trigger of its level, itself included, is
+                // in its window and matches; otherwise the level is left unchanged.
                 if ((from p in triggers
-                      where p.Level >= trigger.Level
+                      where p.Level == trigger.Level
                       select p).Any(delegate (Trigger p)
                       {
                           if (p.DateTimeMin != DateTime.MinValue && DateTime.Now < p.DateTimeMin)
