@@ -819,13 +819,9 @@ namespace LANRITRO.Devices.Plvc
         /// <param name="e"></param>
         protected void EventHandler_Protocol_StatusChanged(object sender, EventArgs e)
         {
-            // A protocol status change triggers a refresh only when the protocol drops out of the
-            // ready state. A change back to ready is not recomputed here. It is picked up by the
-            // next IoManager or DataProcessor status event, which always call ProcessStatus.
-            if (this.Protocol.ProtocolIsStateReady == false)
-            {
-                this.ProcessStatus();
-            }
+            // A protocol status change, out of the ready state or back into it, recomputes the
+            // device's readiness.
+            this.ProcessStatus();
         }
 
         /// <summary>

@@ -258,14 +258,19 @@ namespace LANRITRO.Devices.Plvc
         about_to_lock_clear_data = true;
         deviceInfosClearDataMutex.WaitOne();
         about_to_lock_clear_data = false;
-        devices.ForEach(delegate (IDevicePlvc deviceDescription)
+        try
         {
-          deviceDescription.DeviceDataClear();
-          deviceDescription.Error = DeviceError.NoError;
-        });
-        // This release is skipped if a device throws while clearing. The mutex then stays held by
-        // this thread.
-        deviceInfosClearDataMutex.ReleaseMutex();
+          devices.ForEach(delegate (IDevicePlvc deviceDescription)
+          {
+            deviceDescription.DeviceDataClear();
+            deviceDescription.Error = DeviceError.NoError;
+          });
+        }
+        finally
+        {
+          // Released also when a device throws while clearing.
+          deviceInfosClearDataMutex.ReleaseMutex();
+        }
         ret = true;
         ((IFunctionLoggingConsoleDebug)GetStandardConfiguration("devicemanager", "DEVICEMANAGER")).LogConsoleDebug("ResetDevices returned successfully", null);
       }
@@ -275,9 +280,9 @@ namespace LANRITRO.Devices.Plvc
         {
           new Tuple<string, object>("deviceid", id),
           new Tuple<string, object>("about_to_lock_clear_data", about_to_lock_clear_data),
-          new Tuple<string, object>("devicemanager_locked", deviceInfosMutex.WaitOne(0)),
-          new Tuple<string, object>("deviceDataClearEvent_locked", deviceInfosClearDataMutex.WaitOne(0)),
-          new Tuple<string, object>("plcmutex_locked", addIoEndpointMutex.WaitOne(0)),
+          new Tuple<string, object>("devicemanager_locked", CanTake(deviceInfosMutex)),
+          new Tuple<string, object>("deviceDataClearEvent_locked", CanTake(deviceInfosClearDataMutex)),
+          new Tuple<string, object>("plcmutex_locked", CanTake(addIoEndpointMutex)),
           new Tuple<string, object>("about_to_lock", about_to_lock)
         });
       }
@@ -287,6 +292,17 @@ namespace LANRITRO.Devices.Plvc
         OnStopRequested();
         OnDeviceDataChanged();
       }
+    }
+    /// <summary>
+    /// Whether the mutex could be taken at once (free, or held by this thread); one taken is given
+    /// back.
+    /// </summary>
+    private static bool CanTake(Mutex mutex)
+    {
+      if (!mutex.WaitOne(0))
+        return false;
+      mutex.ReleaseMutex();
+      return true;
     }
     /// <summary>
     /// Indicates reset hard requested

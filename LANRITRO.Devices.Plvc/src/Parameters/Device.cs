@@ -195,8 +195,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                 device.DictPinAssignmentNameParamGroupName = new Dictionary<string, string>();
 
                 // Maps each pin assignment to the trimmed group of the first parameter that uses
-                // it. If the same pin turns up under a different group, Add on the existing key
-                // throws ArgumentException, so each pin may belong to only one group.
+                // it. If the same pin turns up under a different group, the first group is kept.
                 string lastParamGroupName = null;
                 foreach (string pinassignmentname in device.DistinctPinAssignmentNames)
                     foreach (DeviceParameter deviceParameter in deviceParameters)
@@ -214,7 +213,7 @@ namespace LANRITRO.Devices.Plvc.Parameters
                                 if (!deviceParameter.ParamGroup.Trim().Equals(lastParamGroupName))
                                 {
                                     lastParamGroupName = deviceParameter.ParamGroup.Trim();
-                                    device.DictPinAssignmentNameParamGroupName.Add(pinassignmentname, lastParamGroupName);
+                                    device.DictPinAssignmentNameParamGroupName.TryAdd(pinassignmentname, lastParamGroupName);
                                 }
                             }
                         }

@@ -77,6 +77,18 @@ namespace LANRITRO.Tests.Plvc
         }
 
         [Fact]
+        public void APinAssignmentInTwoGroupsIsListedUnderBoth()
+        {
+            var parameters = PlvcBase.DeviceParameters.Get().Where(p => p.DeviceName == "Plvc 4").Select(p => DeviceParameter.FromDictionary(p.ToDictionary())).ToList();
+            parameters.First(p => p.ParamName == "AnaTyp").ParamGroup = "CommunicationViaCAN";
+
+            Device device = Device.GetDevice("plvc 4", PlvcBase.DeviceDescriptions.Get(), parameters, PlvcBase.DeviceParamGroups.Get(), PlvcBase.DeviceTypes.Get(), PlvcBase.DeviceConverters.Get());
+
+            Assert.Contains("AI1", device.GetDistinctPinAssignments("AnalogInput"));
+            Assert.Contains("AI1", device.GetDistinctPinAssignments("CommunicationViaCAN"));
+        }
+
+        [Fact]
         public void AnUnknownDeviceTypeHasNoName()
         {
             Assert.Null(PlvcBase.DeviceTypes.GetName(DeviceTypes.GroupIdExtension1, 999));
