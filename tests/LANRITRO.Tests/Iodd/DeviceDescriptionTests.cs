@@ -133,6 +133,10 @@ namespace LANRITRO.Tests.Iodd
             Assert.True(offset.InitializeWithIndexSubindex(iodd, 65, 0));
             Assert.Equal(("V_Offset", (long)short.MinValue, (long)short.MaxValue), (offset.ParameterId, offset.ParameterLow, offset.ParameterUp));
 
+            // A range declared after an enumerated value still gives the limits.
+            var valueThenRange = new VariableT { Item = new IntegerT { bitLength = 8, Items = { new IntegerValueT { value = 1 }, new IntegerValueRangeT { lowerValue = -5, upperValue = 5 } } } };
+            Assert.Equal(((object)-5L, (object)5L), (IoddHelper.GetLowerValue(valueThenRange, 8), IoddHelper.GetUpperValue(valueThenRange, 8)));
+
             var vendorName = new IoddVariableRecord();
             Assert.True(vendorName.InitializeWithId(iodd, "V_VendorName"));
             Assert.Equal((64, (object)null), (vendorName.ParameterLength, vendorName.ParameterUp));

@@ -80,9 +80,8 @@ namespace LANRITRO.IOLink.IODDReader
                 return null;
             if (variable?.Item is IntegerT)
             {
-                // Only the first entry is checked, so a range listed after an enumerated value is
-                // ignored and the full type range is used instead.
-                var item = (variable?.Item as IntegerT)?.Items?.FirstOrDefault();
+                // The first range declared counts, also when enumerated values stand before it.
+                var item = (variable?.Item as IntegerT)?.Items?.OfType<IntegerValueRangeT>().FirstOrDefault();
 
                 if (item is IntegerValueRangeT)
                 {
@@ -95,7 +94,7 @@ namespace LANRITRO.IOLink.IODDReader
             if (variable?.Item is UIntegerT)
             {
                 var ui = variable?.Item as UIntegerT;
-                var item = ui?.Items?.FirstOrDefault();
+                var item = ui?.Items?.OfType<UIntegerValueRangeT>().FirstOrDefault();
 
                 if (item is UIntegerValueRangeT)
                 {
@@ -114,7 +113,7 @@ namespace LANRITRO.IOLink.IODDReader
                 return null;
             if (variable?.Item is IntegerT)
             {
-                var item = (variable?.Item as IntegerT)?.Items?.FirstOrDefault();
+                var item = (variable?.Item as IntegerT)?.Items?.OfType<IntegerValueRangeT>().FirstOrDefault();
 
                 if (item is IntegerValueRangeT)
                 {
@@ -125,7 +124,7 @@ namespace LANRITRO.IOLink.IODDReader
             if (variable?.Item is UIntegerT)
             {
                 var ui = variable?.Item as UIntegerT;
-                var item = ui?.Items?.FirstOrDefault();
+                var item = ui?.Items?.OfType<UIntegerValueRangeT>().FirstOrDefault();
 
                 if (item is UIntegerValueRangeT)
                 {
