@@ -1455,9 +1455,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 {
                                     tb.Margin = new Thickness(Constants.LayoutElement.GROUP_MARGIN_LEFT, Constants.LayoutElement.GROUP_MARGIN_TOP, 0, Constants.LayoutElement.GROUP_MARGIN_BOTTOM);
                                 }
-                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Id)
+                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name == element.Id)
                                 {
-                                    var control = parentGrid.FindName(Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
+                                    // The group's content area stands in its grid; names given in code are in no name scope.
+                                    var control = LogicalTreeHelper.FindLogicalNode(grid, Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
                                     if (control is ContentControl c)
                                     {
                                         c.Visibility = Visibility.Visible;
@@ -1470,9 +1471,10 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 {
                                     tb.Margin = new Thickness(Constants.LayoutElement.GROUP_MARGIN_LEFT, Constants.LayoutElement.GROUP_MARGIN_TOP, 0, Constants.LayoutElement.GROUP_MARGIN_BOTTOM);
                                 }
-                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name != element.Id)
+                                if (headerToggleButton.Name.Replace(Constants.LayoutElement.TOGGLE_BUTTON_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX, "") is string name && name == element.Id)
                                 {
-                                    var control = parentGrid.FindName(Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
+                                    // The group's content area stands in its grid; names given in code are in no name scope.
+                                    var control = LogicalTreeHelper.FindLogicalNode(grid, Constants.LayoutElement.CONTENT_CONTROL_PREFIX + Constants.LayoutElement.Group.NAME_SUFFIX + name);
                                     if (control is ContentControl c)
                                     {
                                         c.Visibility = Visibility.Collapsed;
@@ -1536,7 +1538,7 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                 }
                                 else if (subelement.DisplayType == UiTypeElement)
                                 {
-                                    Grid subgrid = new Grid();
+                                    Grid subgrid = Get(parentGrid, subelement, datainputs, level + 1, data, isCustom);
 
                                     var subtreeViewItem = new TreeViewItem
                                     {
@@ -1547,6 +1549,9 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                                     };
 
                                     treeViewItem.Items.Add(subtreeViewItem);
+                                    // The group's elements are shown in its tree item, in the
+                                    // content area.
+                                    content.Content = treeViewItem;
                                 }
                             }
                         }

@@ -636,7 +636,6 @@ namespace LANRITRO.UI.Plvc
             }
 
             // Add or update series for new parameters
-            var seriesCount = 0;
             foreach (Parameter parameter in parameters)
             {
                 FastLine fastline;
@@ -685,10 +684,8 @@ namespace LANRITRO.UI.Plvc
                     SeriesCollection[chartSeriesIndex].ParamName = parameter.ParamName;
 
                 }
-                // Titles are set by position, not by the index found above, so this relies on the
-                // parameter order matching the series order in the chart.
-                chart.Series[seriesCount].Title = parameter.ParamName;
-                seriesCount++;
+                // The title goes to the parameter's own series, found or created above.
+                fastline.Title = parameter.ParamName;
             }
         }
 

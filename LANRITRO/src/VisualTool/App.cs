@@ -310,8 +310,9 @@ namespace LANRITRO.VisualTool
                     LANRITRO.VisualTool.App.log.Info(ResourcesApp.Logging_Info_MigrateUserSettings);
                 try
                 {
-                    SettingsManager.Default.Upgrade();
+                    // From the defaults, the earlier version's settings are taken over.
                     SettingsManager.Default.Reset();
+                    SettingsManager.Default.Upgrade();
                     SettingsManager.Default.SettingsUpgradeRequired = false;
                     SettingsManager.Default.Save();
                 }

@@ -87,7 +87,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
             else if (menuControl.Fields.OfType<UiField>().FirstOrDefault(f => f.ProcessName == AssemblyChecksums.UiMessages) is not UiField uiField)
             { }
             else
-            { userControl.EventHandler_UiOpenRequested(new UiField(uiField, menuControl.IODevice.ProcessName, menuControl.IsSimultaneously), EventArgs.Empty); }
+            { userControl.EventHandler_UiOpenRequested(userControl, new UiField(uiField, menuControl.IODevice.ProcessName, menuControl.IsSimultaneously)); }
         }
     }
 
@@ -161,7 +161,7 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
             else if (menu.Fields.OfType<UiField>().FirstOrDefault(f => f.ProcessName == AssemblyChecksums.UiMessages) is not UiField uiField)
             { }
             else
-            { EventHandler_UiOpenRequested(new UiField(uiField, menu.IODevice.ProcessName, menu.IsSimultaneously), EventArgs.Empty); }
+            { EventHandler_UiOpenRequested(this, new UiField(uiField, menu.IODevice.ProcessName, menu.IsSimultaneously)); }
         }
         catch (Exception ex)
         {
@@ -468,12 +468,14 @@ public partial class MenuManager : IApplicationCloseRequestedEventPublisher, ICo
 
     #region Menu Events
 
+    private readonly HashSet<MenuControl> menusLoaded = [];
+
     private void Menu_Loaded(object sender, RoutedEventArgs e)
     {
-        if (sender is MenuControl menuControl)
+        // Loaded can fire more than once for the same control; its handlers are added once.
+        if (sender is MenuControl menuControl && menusLoaded.Add(menuControl))
         {
-            // Every forwarded event uses this control as sender. Loaded can fire more than once
-            // for the same control, and each time adds another set of handlers.
+            // Every forwarded event uses this control as sender.
             menuControl.ApplicationCloseRequested += (sender, e) => ApplicationCloseRequested?.Invoke(this, e);
             menuControl.CommandEvent += (sender, e) => CommandEvent?.Invoke(this, e);
             menuControl.ConnectionDeviceStatusChanged += (sender, e) => ConnectionDeviceStatusChanged?.Invoke(this, e);

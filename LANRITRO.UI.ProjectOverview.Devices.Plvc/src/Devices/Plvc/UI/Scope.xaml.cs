@@ -273,16 +273,14 @@ namespace LANRITRO.UI.ProjectOverview.Devices.Plvc.UI
             var child = list.Where(p => p.FirstAttribute.Value == numb.ToString())
               .SingleOrDefault();
 
+            // An existing entry for this column is taken out and added again with its new index.
             if (child != null)
             {
-              // An existing entry for this column is removed here, so a checked column already in
-              // the list is dropped rather than updated.
               element = child;
               list.Remove(element);
             }
 
-            else
-              list.Add(element);
+            list.Add(element);
 
             // index vom datagrid
             element.SetAttributeValue("index", index++);

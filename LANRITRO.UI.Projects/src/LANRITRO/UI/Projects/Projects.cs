@@ -606,13 +606,17 @@ namespace LANRITRO.UI.Projects
         /// <returns>XElement.</returns>
         public XElement ToXElement(int index, XElement element)
         {
-            // Only the index attribute is written here; the project's data items are not exported
-            // by this overload.
+            // The index attribute and the project's device groups, each with its devices, are
+            // written here; the project's data items are not exported by this overload.
             XElement xml;
             
             xml = new XElement(Constants.KeyProject);
             Attributes.SetAttribute(this, xml, Constants.KeyIndex, Constants.PatternIndex,
                 index);
+
+            foreach (object item in Items)
+                if (item is IToXElement toXElement)
+                    xml.Add(toXElement.ToXElement(index));
 
             return xml;
         }
@@ -694,15 +698,14 @@ namespace LANRITRO.UI.Projects
             // attribute.
             XElement xml = new XElement(Constants.KeyProjects);
 
-            // Each descendant that can export itself is exported through its parameterless form,
-            // so the project, device group and device nodes each write their own element with
-            // default indexes.
+            // Each project of the list is exported through its parameterless form, with its device
+            // groups and their devices inside it; deeper descendants are left to their project.
             WindowsFramework.EnumerateDescendants(this,
                 delegate (DependencyObject desendant)
                 {
                     TreeViewItem item = desendant as TreeViewItem;
 
-                    if (item != null)
+                    if (item != null && item.Parent == this)
                     {
                         IToXElement toXElement = item as IToXElement;
 
