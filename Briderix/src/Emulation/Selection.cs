@@ -501,14 +501,14 @@ namespace Briderix.Emulation
 				{
 					newSelectMove.Offset( 0,-1 );
 				}
-				// The old marks are cleared on every move and are set again only when the cell
-				// changed.
+				// The old marks are cleared on every move and set again, over the new range when
+				// the cell changed, else over the range kept.
 				SetBits( false );
 				if( newSelectMove != SelectSelectMove )
 				{
 					SetStartEnd( p,newSelectMove ); // move valid: reset start&end
-					SetBits( true );
 				}
+				SetBits( true );
 			}
 		}
 	} // End of Selection
