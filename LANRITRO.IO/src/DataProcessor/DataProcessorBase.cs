@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using LANRITRO.IO.Interfaces;
 using LANRITRO.Base.Interfaces;
 
