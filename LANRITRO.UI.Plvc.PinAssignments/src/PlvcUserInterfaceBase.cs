@@ -904,12 +904,12 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                 short? value = GetValueByParamType(DeviceData.PlvcData, param[0].ParamType);
                 if (value != null)
                 {
-                    // ValueIndex is the position of the matching entry in ParamValueList, not in
-                    // ListData.
-                    string index = param[0].ParamValueList.FirstOrDefault(i => Convert.ToInt32(i.Split('=')[0]) == value);
-                    if (index != null)
+                    // ValueIndex is the position of the matching entry in ListData, as the editor
+                    // and the value change read it.
+                    int index = ItemDataInput.ListData.FindIndex(p => p.Key == value);
+                    if (index >= 0)
                     {
-                        ItemDataInput.ValueIndex = param[0].ParamValueList.IndexOf(index);
+                        ItemDataInput.ValueIndex = index;
                     }
                 }
             }
@@ -1531,10 +1531,11 @@ namespace LANRITRO.UI.Plvc.PinAssignments
                             {
                                 if (subelement.DisplayType == UiTypeGroup)
                                 {
-                                    // Each nested group replaces the content set by the one before
-                                    // it.
+                                    // Nested groups stand in the group's tree item beside its
+                                    // elements.
                                     Grid subgrid = Get(parentGrid, subelement, datainputs, level + 1, data, isCustom);
-                                    content.Content = subgrid;
+                                    treeViewItem.Items.Add(subgrid);
+                                    content.Content = treeViewItem;
                                 }
                                 else if (subelement.DisplayType == UiTypeElement)
                                 {

@@ -428,11 +428,11 @@ namespace LANRITRO.UI.Plvc
                 }
                 else
                 {
-                    // Without device indices, the next free series position is used, and the
-                    // default color is picked by that same count.
-                    int index = SeriesCollection.Count;
+                    // Without device indices, the next free series position after the parameters
+                    // listed before is used, and the default color is picked by that same count.
+                    int index = SeriesCollection.Count + parameters.Count;
                     watchelement.Parameter.Index = index;
-                    watchelement.SolidColorBrush = new SolidColorBrush(GetDefaultColor(SeriesCollection.Count));
+                    watchelement.SolidColorBrush = new SolidColorBrush(GetDefaultColor(index));
                     parameters.Add(watchelement.Parameter.Name, new[] { watchelement.SolidColorBrush });
                 }
             }
@@ -945,16 +945,14 @@ public bool CursorHorizontalLocked { get; private set; } = true;
             {
                 cursorTool2.XValue = cursorTool1.XValue;
 
-                // Besides the position, cursor 2 also takes over cursor 1's pen color and dash
-                // style.
-                cursorTool2.Pen.Color = cursorTool1.Pen.Color;
+                // Besides the position, cursor 2 also takes over cursor 1's dash style; its pen
+                // color stays, as it tells the cursors apart.
                 cursorTool2.Pen.DashStyle = cursorTool1.Pen.DashStyle;
             }
             else if (orientation == "V")
             {
                 cursorTool2.YValue = cursorTool1.YValue;
 
-                cursorTool2.Pen.Color = cursorTool1.Pen.Color;
                 cursorTool2.Pen.DashStyle = cursorTool1.Pen.DashStyle;
             }
         }
@@ -1096,11 +1094,11 @@ public bool CursorHorizontalLocked { get; private set; } = true;
 
                         var xValue = cursorTool.XAxis.Pixels2Value(cursorTool.Left + deltaShift);
 
-                        if (xValue < cursorTool.XAxis.MinimumPixel)
-                            xValue = cursorTool.XAxis.MinimumPixel;
+                        if (xValue < cursorTool.XAxis.Minimum)
+                            xValue = cursorTool.XAxis.Minimum;
 
-                        if (xValue > cursorTool.XAxis.MaximumPixel)
-                            xValue = cursorTool.XAxis.MaximumPixel;
+                        if (xValue > cursorTool.XAxis.Maximum)
+                            xValue = cursorTool.XAxis.Maximum;
 
                         cursorTool.XValue = xValue;
                     }
@@ -1130,16 +1128,16 @@ public bool CursorHorizontalLocked { get; private set; } = true;
                         double yValue = 0;
 
                         if (cursorTool.Axis == "Left")
-                            yValue = cursorTool.YAxis.Pixels2Value(cursorTool.YAxis.CalcPos(cursorTool.Top + deltaShift));
+                            yValue = cursorTool.YAxis.Pixels2Value(cursorTool.Top + deltaShift);
                         else
                             yValue = cursorTool.CustomVertAxis.Pixels2Value(
-                                cursorTool.CustomVertAxis.CalcPos(cursorTool.Top + deltaShift));
+                                cursorTool.Top + deltaShift);
 
-                        if (yValue < cursorTool.YAxis.MinimumPixel)
-                            yValue = cursorTool.YAxis.MinimumPixel;
+                        if (yValue < cursorTool.YAxis.Minimum)
+                            yValue = cursorTool.YAxis.Minimum;
 
-                        if (yValue > cursorTool.YAxis.MaximumPixel)
-                            yValue = cursorTool.YAxis.MaximumPixel;
+                        if (yValue > cursorTool.YAxis.Maximum)
+                            yValue = cursorTool.YAxis.Maximum;
 
                         cursorTool.YValue = yValue;
                     }
@@ -1252,6 +1250,7 @@ public bool CursorHorizontalLocked { get; private set; } = true;
 
             Visibility visibility = Visibility.Visible;
             Cursor1Visibility = visibility;
+            CursorValuesVisibility = visibility;
 
             // Only _chart1 decides whether cursor 1 exists, and a newly created cursor is added to
             // both charts.
@@ -1326,6 +1325,7 @@ public bool CursorHorizontalLocked { get; private set; } = true;
         {
             Visibility visibility = Visibility.Visible;
             Cursor2Visibility = visibility;
+            CursorValuesVisibility = visibility;
 
             bool foundCursor = false;
             for (int i = 0; i < _chart1.Tools.Count; i++)

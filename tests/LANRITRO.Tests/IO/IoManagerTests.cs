@@ -116,6 +116,24 @@ namespace LANRITRO.Tests.IO
         }
 
         [Fact]
+        public void AClientIsConnectedToTheNetItIsGiven()
+        {
+            const byte net = 0xF0;
+            CanApi2.CanApiAPI.CreateNet(net, CanApi2.CanApiAPI.PCAN_USBBUS1, null, Helper.GetBaudRatePeak(50_000), CanApi2.CanApiAPI.MSGTYPE_STANDARD);
+            CanApi2.CanApiAPI.RegisterClient("joining", out byte client);
+            try
+            {
+                Assert.True(Helper.Connect(client, net));
+                Assert.Equal(net, CanApi2.CanApiAPI.ActiveClients[client]);
+            }
+            finally
+            {
+                CanApi2.CanApiAPI.RemoveClient(client);
+                CanApi2.CanApiAPI.RemoveNet(net);
+            }
+        }
+
+        [Fact]
         public void NetworkDeviceExchangesCanMessagesWithATcpServer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -585,9 +585,7 @@ namespace LANRITRO.IO.Can.Peak.PcanUsb
 
         public static bool Connect(byte clientHandle, byte netHandle)
         {
-            // The client handle is passed as the net handle to CreateNet. .Value throws if the
-            // baud rate query for netHandle fails.
-            TPCANStatus result = CanApiAPI.CreateNet(clientHandle, CanApiAPI.PCAN_USBBUS1, null, GetNetParameter(netHandle, CanApiAPI.NETP_BAUDRATE).Value, CanApiAPI.MSGTYPE_STANDARD);
+            TPCANStatus result = CanApiAPI.ConnectToNet(clientHandle, netHandle);
             return result == TPCANStatus.PCAN_ERROR_OK;
         }
 

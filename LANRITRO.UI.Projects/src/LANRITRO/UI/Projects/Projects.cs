@@ -606,13 +606,17 @@ namespace LANRITRO.UI.Projects
         /// <returns>XElement.</returns>
         public XElement ToXElement(int index, XElement element)
         {
-            // The index attribute and the project's device groups, each with its devices, are
-            // written here; the project's data items are not exported by this overload.
+            // The index attribute, the project's data items (as the device writes its own) and
+            // its device groups, each with its devices, are written here.
             XElement xml;
             
             xml = new XElement(Constants.KeyProject);
             Attributes.SetAttribute(this, xml, Constants.KeyIndex, Constants.PatternIndex,
                 index);
+
+            foreach (Datum datum in Data)
+                if (datum.Id != Constants.KeyData && datum.Id != Constants.KeyHeader)
+                    Attributes.SetAttribute(this, xml, datum.Id, datum.Type, datum.Value);
 
             foreach (object item in Items)
                 if (item is IToXElement toXElement)
